@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.IO;
+using LitJson;
+
+namespace Data{
+	/// <summary>
+	/// One MoveMotion row: a timed segment with start, duration, vertical and horizontal rotation,
+	/// and speed.
+	/// </summary>
+	public class MoveMotion {
+
+		public MoveMotion() {
+
+		}
+
+		public MoveMotion(string json, bool isFile = false) : this() {
+			Parse(json, isFile);
+		}
+
+		public MoveMotion(JsonData json) : this() {
+			Parse(json);
+		}
+
+
+
+		#region Serialize field
+		[SerializeField] private int _id;
+		public int id {
+			get {
+				return _id;
+			}
+
+			protected set {
+				_id = value;
+			}
+		}
+
+		[SerializeField] private double _start;
+		public double start {
+			get {
+				return _start;
+			}
+
+			protected set {
+				_start = value;
+			}
+		}
+
+		[SerializeField] private double _duration;
+		public double duration {
+			get {
+				return _duration;
+			}
+
+			protected set {
+				_duration = value;
+			}
+		}
+
+		[SerializeField] private double _rotate_v;
+		public double rotate_v {
+			get {
+				return _rotate_v;
+			}
+
+			protected set {
+				_rotate_v = value;
+			}
+		}
+
+		[SerializeField] private double _rotate_h;
+		public double rotate_h {
+			get {
+				return _rotate_h;
+			}
+
+			protected set {
+				_rotate_h = value;
+			}
+		}
+
+		[SerializeField] private double _speed;
+		public double speed {
+			get {
+				return _speed;
+			}
+
+			protected set {
+				_speed = value;
+			}
+		}
+
+		#endregion Serialize field
+
+		/// <summary>
+		/// Parse the specified json and isFile.
+		/// </summary>
+		/// <param name="json">JSONファイルのパスまたはJSON文字列</param>
+		/// <param name="isFile">If set to <c>true</c> is file.</param>
+		public void Parse(string json, bool isFile = false){
+			if (isFile) {
+				var jsonFileReader = new StreamReader(json);
+				json = jsonFileReader.ReadToEnd ();
+			}
+			var myObject = JsonMapper.ToObject (json);
+			Parse (myObject);
+		}
+
+		/// <summary>
+		/// Parse the specified json.
+		/// </summary>
+		/// <param name="json">JSONクラス</param>
+		public void Parse(JsonData json){
+			id = (int)json["id"];
+			// All five numbers are cast to double, so each JSON value must be a real literal like
+			// 0.0; LitJson fails this cast on a plain integer like 0.
+			start = (double)json["start"];
+			duration = (double)json["duration"];
+			rotate_v = (double)json["rotate_v"];
+			rotate_h = (double)json["rotate_h"];
+			speed = (double)json["speed"];
+		}
+	}
+}

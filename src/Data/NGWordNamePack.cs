@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.IO;
+using LitJson;
+
+namespace Data {
+	/// <summary>
+	/// Flat list of strings for the name word check, with the same layout as NGWordChatPack.
+	/// </summary>
+	public class NGWordNamePack {
+		public NGWordNamePack() {
+
+		}
+
+		public NGWordNamePack(string json, bool isFile = false) : this() {
+			Parse(json, isFile);
+		}
+
+		public NGWordNamePack(JsonData json) : this() {
+			Parse(json);
+		}
+
+
+
+		#region Serialize field
+		[SerializeField] private string[] _packValue;
+		public string[] packValue {
+			get {
+				return _packValue;
+			}
+
+			protected set {
+				_packValue = value;
+			}
+		}
+
+
+		#endregion Serialize field
+
+		/// <summary>
+		/// Parse the specified json and isFile.
+		/// </summary>
+		/// <param name="json">JSONファイルのパスまたはJSON文字列</param>
+		/// <param name="isFile">If set to <c>true</c> is file.</param>
+		public void Parse(string json, bool isFile = false){
+			if (isFile) {
+				var jsonFileReader = new StreamReader(json);
+				json = jsonFileReader.ReadToEnd ();
+			}
+			var myObject = JsonMapper.ToObject (json);
+			Parse (myObject);
+		}
+
+		/// <summary>
+		/// Parse the specified json.
+		/// </summary>
+		/// <param name="json">JSONクラス</param>
+		public void Parse(JsonData json){
+			packValue = new string[json.Count];
+			for (var i = 0; i < json.Count; i++) {
+				// Every element must be a JSON string, or the cast throws partway through, leaving
+				// the list part-filled.
+				packValue [i] = (string)json [i];
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using Solnemex;
+using DesignScriptEditor;
+
+namespace ZENVITEC.UI
+{
+	public class BeforeBattleControl : UIVariablePanel, IDesignScript
+	{
+	}
+}
