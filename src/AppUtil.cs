@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using PacketAuthRequest;
+using static PacketAuthRequest;
 using ZENVITEC;
 using Solnemex.Extension.Standard;
 

@@ -4,7 +4,6 @@ using System.IO;
 
 using UnityEngine;
 using ICSharpCode.SharpZipLib.GZip;
-using MsgPack;
 using IO;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 
 using UnityEngine;
 using ICSharpCode.SharpZipLib.GZip;
-using MsgPack;
 using IO;
 
 // パケットで使用しているStruct型はBufStructsを参考に定義すること。

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using IO;
-using MxUtail;
 
 
 public sealed class PacketSkillExplodeLand : ResponsePacket

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 using IO;
-using MxUtail;
 
 public sealed class PacketTreasureBoxOpenRequest : RequestPacket
 {

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.IO;
 
 using UnityEngine;
-using MsgPack;
 using System.Collections.Generic;
 using IO;
 

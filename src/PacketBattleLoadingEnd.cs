@@ -1,5 +1,4 @@
 using System.IO;
-using GameBase;
 using UnityEngine;
 /// <summary>
 /// バトルロード完了パケットリクエスト.

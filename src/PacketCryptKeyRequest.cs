@@ -1,6 +1,5 @@
 using System.IO;
 
-using GameBase;
 
 /// <summary>
 /// 暗号キー要求パケット.

@@ -1,6 +1,5 @@
 using System.IO;
 
-using GameBase;
 using IO;
 
 /// <summary>

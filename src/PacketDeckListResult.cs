@@ -2,7 +2,6 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameBase;
 using IO;
 
 /// <summary>

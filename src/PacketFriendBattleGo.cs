@@ -1,7 +1,6 @@
 using System.IO;
 using System.Text;
 using UnityEngine;
-using GameBase;
 using IO;
 
 

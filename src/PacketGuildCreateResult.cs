@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 
-using GameBase;
 using IO;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Text;
 
-using GameBase;
 using IO;
 
 /// <summary>

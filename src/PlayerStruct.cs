@@ -2,7 +2,6 @@ using UnityEngine;
 using System.IO;
 using System.Text;
 using IO;
-using MxUtail;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using MsgPack;
 
 namespace Packet
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Solnemex.Extension.Standard;
-using MsgPack.Serialization;
 using Solnemex.Extension.Generic;
 using System.Linq;
 using Solnemex.Util;

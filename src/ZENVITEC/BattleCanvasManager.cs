@@ -11,7 +11,6 @@ using ZENVITEC.UI.Battle;
 using ZENVITEC.UI.Battle.Hud;
 using ZENVITEC.UI.Battle.Result;
 
-using MsgPack;
 using UnityEngine;
 
 

@@ -1,7 +1,6 @@
 using Solnemex.Extension.Standard;
 using Solnemex.Extension.Ultimate;
 using Solnemex.Util;
-using ZENVITEC.Message;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-using Environment;
+using static ZENVITEC.Environment;
 using Solnemex;
 using Solnemex.Extension.Standard;
 

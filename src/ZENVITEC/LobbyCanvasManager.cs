@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Environment;
-using WAR.Response;
 using ZENVITEC.UI;
 using ZENVITEC.UI.LobbyMenu;
 using Load = ZENVITEC.UI.Load;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 
-using uLink;
 using Solnemex.Extension.Standard;
 
 using ZENVITEC.Context;

@@ -5,7 +5,7 @@ using System.Text;
 
 using Solnemex;
 using Solnemex.Extension.Standard;
-using Environment;
+using static ZENVITEC.Environment;
 
 namespace ZENVITEC {
 

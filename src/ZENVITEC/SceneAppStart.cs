@@ -1,5 +1,5 @@
 using ZENVITEC;
-using Environment;
+using static ZENVITEC.Environment;
 using System.Collections;
 using UnityEngine;
 

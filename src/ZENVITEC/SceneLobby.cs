@@ -17,11 +17,8 @@ using Solnemex.Extension.Standard;
 using com.garnorex.auth;
 
 using ZENVITEC;
-using ZENVITEC.Audio;
-using ZENVITEC.ExchangeData;
 using ZENVITEC.Context;
 using ZENVITEC.UI;
-using ZENVITEC.Network;
 using ZENVITEC.Web;
 
 using Data;

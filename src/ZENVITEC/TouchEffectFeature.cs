@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using MiniJSON;
 
 using Data;
 using Solnemex.Extension.Standard;

@@ -7,7 +7,6 @@ using Solnemex.Enums;
 using Solnemex.Types;
 using Solnemex.Extension;
 using ZENVITEC.UI;
-using ZENVITEC.Network.Packet;
 using ZENVITEC.Context;
 using Solnemex.Debugger;
 namespace ZENVITEC { namespace UI {

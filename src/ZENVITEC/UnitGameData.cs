@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using Solnemex.Extension.Standard;
 using UnityEngine.Events;
-using Skill.Data;
 using Data;
-using Table;
 using Environment = ZENVITEC.Environment;
 
 namespace ZENVITEC

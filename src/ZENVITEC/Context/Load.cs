@@ -5,9 +5,7 @@ using System.Text;
 
 using Solnemex.Extension.Standard;
 using ZENVITEC.Data;
-using ZENVITEC.Input;
 using ICSharpCode.SharpZipLib.Zip;
-using Security.Cachan;
 using UnityEngine;
 using UnityEngine.Networking;
 

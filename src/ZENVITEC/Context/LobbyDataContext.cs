@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Map.Data;
 using Solnemex.Extension;
 using Solnemex.Extension.Standard;
 

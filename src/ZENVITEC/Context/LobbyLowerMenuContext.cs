@@ -1,9 +1,6 @@
 using UnityEngine;
-using MsgPack;
 using Network;
-using Lobby;
 using ZENVITEC.UI;
-using ZENVITEC.Utility;
 
 namespace ZENVITEC.Context
 {

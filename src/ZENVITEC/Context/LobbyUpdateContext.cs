@@ -1,11 +1,7 @@
 using System.Collections;
-using ZENVITEC.Request;
-using BestHTTP;
 using ZENVITEC.UI;
-using ZENVITEC.Data.DataManager;
 using Solnemex.Extension.Standard;
 using System.Collections.Generic;
-using PlayFab.MultiplayerModels;
 
 namespace ZENVITEC.Context
 {

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using ZENVITEC.Input;
 
 namespace ZENVITEC.Context
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using Solnemex.Extension.Standard;
-using BestHTTP;
 using Fabric.Twitter;
 using UnityEngine;
 using ZENVITEC.UI;

@@ -1,8 +1,5 @@
 using Solnemex.Extension.Standard;
-using ZENVITEC.Application;
 using ZENVITEC.Data;
-using ZENVITEC.Data.DataManager;
-using ZENVITEC.Item;
 using ZENVITEC.UI;
 using ZENVITEC.Unit;
 

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using Solnemex.Extension.Standard;
-using BestHTTP;
-using MiniJSON;
 using UnityEngine;
 using ZENVITEC.UI;
 

@@ -1,7 +1,5 @@
 using Solnemex.Extension.Standard;
-using ZENVITEC.Application;
 using ZENVITEC.Data;
-using ZENVITEC.Data.DataManager;
 using ZENVITEC.UI;
 
 namespace ZENVITEC.Context

@@ -1,5 +1,5 @@
 namespace ZENVITEC.UI {
-using Environment;
+using static ZENVITEC.Environment;
 using ZENVITEC.Context;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ namespace ZENVITEC.UI {
 	using Solnemex;
 	using Context;
 	using System.Collections;
-	using Environment;
+	using static ZENVITEC.Environment;
 	using UnityEngine.UI;
 
 	/// <summary>

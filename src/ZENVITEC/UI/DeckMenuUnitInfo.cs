@@ -1,4 +1,3 @@
-using Cute;
 using DesignScriptEditor;
 using ZENVITEC.UI;
 using UnityEngine;

@@ -6,7 +6,6 @@ using Solnemex.Extension.Standard;
 using DesignScriptEditor;
 
 using ZENVITEC.Context;
-using ZENVITEC.Battle;
 
 namespace ZENVITEC.UI
 {

@@ -8,10 +8,7 @@ using Solnemex.Extension.Standard;
 using Solnemex.Line.Extension.Unity;
 using Solnemex.Utility;
 
-using ZENVITEC.Battle;
 using ZENVITEC.UI;
-using ZENVITEC.Command;
-using ZENVITEC.Common;
 using ZENVITEC.Context;
 using ZENVITEC.Unit;
 

@@ -7,7 +7,6 @@ using Solnemex.UI;
 using DesignScriptEditor;
 
 using ZENVITEC.Context;
-using ZENVITEC.Battle;
 
 namespace ZENVITEC.UI
 {

@@ -1,4 +1,3 @@
-using ZENVITEC.Unity.Service.Device;
 using ZENVITEC.Context;
 using ZENVITEC.Context.Data;
 using ZENVITEC.UI;
@@ -8,13 +7,10 @@ using UnityEngine.UI;
 using Solnemex;
 using Solnemex.Zip;
 using Solnemex.Reference;
-using Device = ZENVITEC.Unity.Service.Device;
 using Solnemex.Extension.Standard;
 using Solnemex.Extension.VisualBasic;
-using ZENVITEC.Context.Config;
 using ZENVITEC.UI.LobbyMenu;
 using Solnemex.Animation;
-using ZENVITEC.Common;
 using Environment = ZENVITEC.Context.Environment;
 using Solnemex.SolnemexBehaviour;
 

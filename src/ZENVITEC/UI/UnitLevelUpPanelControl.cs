@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Solnemex;
 using Solnemex.Extension.Standard;
-using Environment;
+using static ZENVITEC.Environment;
 using ZENVITEC.Context;
 using ZENVITEC.Data;
 

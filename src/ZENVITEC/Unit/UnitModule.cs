@@ -4,7 +4,7 @@ using System.Linq;
 using Solnemex.Extension.Standard;
 using UnityEngine;
 using UnityEngine.Events;
-using Environment.Unit;
+using static ZENVITEC.Environment.Unit;
 using Solnemex;
 
 namespace ZENVITEC.Unit

@@ -6,8 +6,7 @@ using DesignScriptEditor;
 using UnityEngine;                                  //| SolnemexUnityコンテキスト
 using Solnemex.Extension.Standard;                       //| SolnemexUnityRUコンテキスト
 using ZENVITEC.Context;                                //| EXAVAゲームロジック固有コンテキスト
-using ZENVITEC.Model;                                  //| EXAVA向けモデルクラス
-using ZENVITEC.Environment;                            //| EXAVA環境設定クラス
+using static ZENVITEC.Environment;                          //| EXAVA環境設定クラス
 using ZENVITEC.UI.LobbyMenu;                           //  ロビーメニュー作成呼出し
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using Solnemex;
 using Solnemex.Extension.Standard;
-using Cute;
 using ZENVITEC.UI;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using ZENVITEC.Unity.Service.Device;
-using ZENVITEC.Scene;
 using ZENVITEC.Context;
 using ZENVITEC.UI;
 using System;
@@ -12,13 +10,9 @@ using Solnemex.Zip;
 using Solnemex.Reference;
 using Solnemex.Extension.Standard;
 using Solnemex.Extension.VisualBasic;
-using ZENVITEC.Context.Config;
-using ZENVITEC.Common;
 using Environment = ZENVITEC.Context.Environment;
 using Solnemex.SolnemexBehaviour;
 
-using Device = ZENVITEC.Unity.Service.Device;
-using Game = ZENVITEC.Scene;
 using Data = ZENVITEC.Context.Data;
 
 namespace ZENVITEC.UI.LobbyMenu

@@ -1,6 +1,5 @@
 using Solnemex;
 using Solnemex.Extension.Standard;
-using Unit;
 using UnityEngine;
 using UnityEngine.UI;
 
