@@ -415,35 +415,35 @@ namespace Data
         /// <summary>
         /// id is cast to long, so the JSON value must be a long. Enum fields are read as ints and
         /// cast without a range check, so an unknown number becomes an unnamed enum value. Floats
-        /// must come as JSON doubles, since an integer token fails the float cast. The first bad
-        /// key throws and leaves earlier fields set.
+        /// may be whole or fractional JSON numbers. The first bad key throws and leaves earlier
+        /// fields set.
         /// </summary>
         public void Parse(JsonData json)
         {
             id = (long)json["id"];
             effect_id = (int)json["effect_id"];
-            effect_start = (float)json["effect_start"];
-            effect_duration = (float)json["effect_duration"];
+            effect_start = (float)JsonNumber.ToDouble(json["effect_start"]);
+            effect_duration = (float)JsonNumber.ToDouble(json["effect_duration"]);
             sound_file = (string)json["sound_file"];
-            sound_start = (float)json["sound_start"];
-            collision_start = (float)json["collision_start"];
-            collision_duration = (float)json["collision_duration"];
+            sound_start = (float)JsonNumber.ToDouble(json["sound_start"]);
+            collision_start = (float)JsonNumber.ToDouble(json["collision_start"]);
+            collision_duration = (float)JsonNumber.ToDouble(json["collision_duration"]);
             shape_type = (CollisionShapeType)(int)json["shape_type"];
-            shape_radius = (float)json["shape_radius"];
-            shape_length = (float)json["shape_length"];
-            shape_cangle = (float)json["shape_cangle"];
-            shape_vrotate = (float)json["shape_vrotate"];
-            shape_hrotate = (float)json["shape_hrotate"];
+            shape_radius = (float)JsonNumber.ToDouble(json["shape_radius"]);
+            shape_length = (float)JsonNumber.ToDouble(json["shape_length"]);
+            shape_cangle = (float)JsonNumber.ToDouble(json["shape_cangle"]);
+            shape_vrotate = (float)JsonNumber.ToDouble(json["shape_vrotate"]);
+            shape_hrotate = (float)JsonNumber.ToDouble(json["shape_hrotate"]);
             hit_target = (CollisionTargetType)(int)json["hit_target"];
             hit_generation = (CollisionSpownType)(int)json["hit_generation"];
             damage_kind = (Definition.DamageKindType)(int)json["damage_kind"];
-            dam_edge = (float)json["dam_edge"];
-            damage_rate = (float)json["damage_rate"];
+            dam_edge = (float)JsonNumber.ToDouble(json["dam_edge"]);
+            damage_rate = (float)JsonNumber.ToDouble(json["damage_rate"]);
             hit_effect_id = (int)json["hit_effect_id"];
-            hit_effect_start = (float)json["hit_effect_start"];
-            hit_effect_duration = (float)json["hit_effect_duration"];
+            hit_effect_start = (float)JsonNumber.ToDouble(json["hit_effect_start"]);
+            hit_effect_duration = (float)JsonNumber.ToDouble(json["hit_effect_duration"]);
             hit_sound_id = (string)json["hit_sound_id"];
-            hit_sound_start = (float)json["hit_sound_start"];
+            hit_sound_start = (float)JsonNumber.ToDouble(json["hit_sound_start"]);
             rolling_invincible = (bool)json["rolling_invincible"];
             add_effect_cmd = (string)json["add_effect_cmd"];
         }

@@ -362,9 +362,9 @@ namespace Data{
             this.is_hit_stop = (bool)json["is_hit_stop"];
             this.hit_delete = (bool)json["hit_delete"];
             this.is_force_land = (bool)json["is_force_land"];
-            this.hit_start = (float)json["hit_start"];
+            this.hit_start = (float)JsonNumber.ToDouble(json["hit_start"]);
             this.hit_count = (int)json["hit_count"];
-            this.hit_interval = (float)json["hit_interval"];
+            this.hit_interval = (float)JsonNumber.ToDouble(json["hit_interval"]);
             // Enums are read as raw integers and cast with no range check. A number with no
             // matching member is still stored as that integer value.
             this.spown_origin_type = (Data.CollisionSpownOriginType)(int)json["spown_origin_type"];
@@ -378,9 +378,9 @@ namespace Data{
                 // The meaning of x, y and z depends on spown_set_type. See
                 // optimize_spown_set_vector.
                 LitJson.JsonData spown_set_vector_json = json["spown_set_vector"];
-                spownSetVector.x = (float)spown_set_vector_json["x"];
-                spownSetVector.y = (float)spown_set_vector_json["y"];
-                spownSetVector.z = (float)spown_set_vector_json["z"];
+                spownSetVector.x = (float)JsonNumber.ToDouble(spown_set_vector_json["x"]);
+                spownSetVector.y = (float)JsonNumber.ToDouble(spown_set_vector_json["y"]);
+                spownSetVector.z = (float)JsonNumber.ToDouble(spown_set_vector_json["z"]);
                 this.spown_set_vector = spownSetVector;
             }
             
@@ -391,14 +391,14 @@ namespace Data{
                 // components.
                 UnityEngine.Vector2 spownDirectionVector = new UnityEngine.Vector2();
                 LitJson.JsonData spown_direction_vector_json = json["spown_direction_vector"];
-                spownDirectionVector.x = (float)spown_direction_vector_json["x"];
-                spownDirectionVector.y = (float)spown_direction_vector_json["y"];
+                spownDirectionVector.x = (float)JsonNumber.ToDouble(spown_direction_vector_json["x"]);
+                spownDirectionVector.y = (float)JsonNumber.ToDouble(spown_direction_vector_json["y"]);
                 this.spown_direction_vector = spownDirectionVector;
             }
             
             this.move_type = (Data.CollisionMoveType)(int)json["move_type"];
             this.move_option = (string)json["move_option"];
-            this.move_speed = (float)json["move_speed"];
+            this.move_speed = (float)JsonNumber.ToDouble(json["move_speed"]);
             
             {
                 // An empty JSON array gives a zero-length array, not null. The order of entries is

@@ -918,29 +918,29 @@ namespace Data{
         /// and fields assigned before it keep their new values while the rest keep their old ones.
         /// </summary>
         public void Parse(LitJson.JsonData json){
-            this.BattleTime = (float)json["BattleTime"];
+            this.BattleTime = (float)JsonNumber.ToDouble(json["BattleTime"]);
             this.BattleColdScore = (int)json["BattleColdScore"];
-            this.BattleRespawnTime = (float)json["BattleRespawnTime"];
+            this.BattleRespawnTime = (float)JsonNumber.ToDouble(json["BattleRespawnTime"]);
             this.BattleRespawnType = (int)json["BattleRespawnType"];
-            this.BattleRespawnFriendSize = (float)json["BattleRespawnFriendSize"];
+            this.BattleRespawnFriendSize = (float)JsonNumber.ToDouble(json["BattleRespawnFriendSize"]);
             // Each fixed respawn start and end point is stored as four separate scalars (X, Y, Z,
             // H) rather than as a vector. Points 1 and 2 must each have all four keys present.
-            this.BattleRespawnFixPositionStart1X = (float)json["BattleRespawnFixPositionStart1X"];
-            this.BattleRespawnFixPositionStart1Y = (float)json["BattleRespawnFixPositionStart1Y"];
-            this.BattleRespawnFixPositionStart1Z = (float)json["BattleRespawnFixPositionStart1Z"];
-            this.BattleRespawnFixPositionStart1H = (float)json["BattleRespawnFixPositionStart1H"];
-            this.BattleRespawnFixPositionEnd1X = (float)json["BattleRespawnFixPositionEnd1X"];
-            this.BattleRespawnFixPositionEnd1Y = (float)json["BattleRespawnFixPositionEnd1Y"];
-            this.BattleRespawnFixPositionEnd1Z = (float)json["BattleRespawnFixPositionEnd1Z"];
-            this.BattleRespawnFixPositionEnd1H = (float)json["BattleRespawnFixPositionEnd1H"];
-            this.BattleRespawnFixPositionStart2X = (float)json["BattleRespawnFixPositionStart2X"];
-            this.BattleRespawnFixPositionStart2Y = (float)json["BattleRespawnFixPositionStart2Y"];
-            this.BattleRespawnFixPositionStart2Z = (float)json["BattleRespawnFixPositionStart2Z"];
-            this.BattleRespawnFixPositionStart2H = (float)json["BattleRespawnFixPositionStart2H"];
-            this.BattleRespawnFixPositionEnd2X = (float)json["BattleRespawnFixPositionEnd2X"];
-            this.BattleRespawnFixPositionEnd2Y = (float)json["BattleRespawnFixPositionEnd2Y"];
-            this.BattleRespawnFixPositionEnd2Z = (float)json["BattleRespawnFixPositionEnd2Z"];
-            this.BattleRespawnFixPositionEnd2H = (float)json["BattleRespawnFixPositionEnd2H"];
+            this.BattleRespawnFixPositionStart1X = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart1X"]);
+            this.BattleRespawnFixPositionStart1Y = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart1Y"]);
+            this.BattleRespawnFixPositionStart1Z = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart1Z"]);
+            this.BattleRespawnFixPositionStart1H = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart1H"]);
+            this.BattleRespawnFixPositionEnd1X = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd1X"]);
+            this.BattleRespawnFixPositionEnd1Y = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd1Y"]);
+            this.BattleRespawnFixPositionEnd1Z = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd1Z"]);
+            this.BattleRespawnFixPositionEnd1H = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd1H"]);
+            this.BattleRespawnFixPositionStart2X = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart2X"]);
+            this.BattleRespawnFixPositionStart2Y = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart2Y"]);
+            this.BattleRespawnFixPositionStart2Z = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart2Z"]);
+            this.BattleRespawnFixPositionStart2H = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionStart2H"]);
+            this.BattleRespawnFixPositionEnd2X = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd2X"]);
+            this.BattleRespawnFixPositionEnd2Y = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd2Y"]);
+            this.BattleRespawnFixPositionEnd2Z = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd2Z"]);
+            this.BattleRespawnFixPositionEnd2H = (float)JsonNumber.ToDouble(json["BattleRespawnFixPositionEnd2H"]);
             
             {
                 // Each array block allocates to the JSON length, so an empty JSON array gives a
@@ -969,13 +969,13 @@ namespace Data{
                 LitJson.JsonData TrophyBonusPoint_json = json["TrophyBonusPoint"];
                 this.TrophyBonusPoint = new double[TrophyBonusPoint_json.Count];
                 for(int i = 0; i < TrophyBonusPoint_json.Count; i++){
-                    this.TrophyBonusPoint[i] = (double)TrophyBonusPoint_json[i];
+                    this.TrophyBonusPoint[i] = (double)JsonNumber.ToDouble(TrophyBonusPoint_json[i]);
                 }
             }
             
             this.TrophyBonusBorderScore = (int)json["TrophyBonusBorderScore"];
             this.TrophyBonusBorderScorePoint = (int)json["TrophyBonusBorderScorePoint"];
-            this.MatchingBaseRate = (double)json["MatchingBaseRate"];
+            this.MatchingBaseRate = (double)JsonNumber.ToDouble(json["MatchingBaseRate"]);
             
             {
                 // MatchingRangeTime and MatchingRangeRate are separate arrays. Parse does not
@@ -983,7 +983,7 @@ namespace Data{
                 LitJson.JsonData MatchingRangeTime_json = json["MatchingRangeTime"];
                 this.MatchingRangeTime = new double[MatchingRangeTime_json.Count];
                 for(int i = 0; i < MatchingRangeTime_json.Count; i++){
-                    this.MatchingRangeTime[i] = (double)MatchingRangeTime_json[i];
+                    this.MatchingRangeTime[i] = (double)JsonNumber.ToDouble(MatchingRangeTime_json[i]);
                 }
             }
             
@@ -991,7 +991,7 @@ namespace Data{
                 LitJson.JsonData MatchingRangeRate_json = json["MatchingRangeRate"];
                 this.MatchingRangeRate = new double[MatchingRangeRate_json.Count];
                 for(int i = 0; i < MatchingRangeRate_json.Count; i++){
-                    this.MatchingRangeRate[i] = (double)MatchingRangeRate_json[i];
+                    this.MatchingRangeRate[i] = (double)JsonNumber.ToDouble(MatchingRangeRate_json[i]);
                 }
             }
             
@@ -1001,7 +1001,7 @@ namespace Data{
             this.MatchingLowRankA = (int)json["MatchingLowRankA"];
             this.MatchingLowRankB = (int)json["MatchingLowRankB"];
             this.MatchingLowRankC = (int)json["MatchingLowRankC"];
-            this.MatchingLowRankBRange = (double)json["MatchingLowRankBRange"];
+            this.MatchingLowRankBRange = (double)JsonNumber.ToDouble(json["MatchingLowRankBRange"]);
             
             {
                 // Border and point arrays are paired only by index in the source. No length check
@@ -1009,7 +1009,7 @@ namespace Data{
                 LitJson.JsonData UpperTrophyDiffBonusBorder_json = json["UpperTrophyDiffBonusBorder"];
                 this.UpperTrophyDiffBonusBorder = new double[UpperTrophyDiffBonusBorder_json.Count];
                 for(int i = 0; i < UpperTrophyDiffBonusBorder_json.Count; i++){
-                    this.UpperTrophyDiffBonusBorder[i] = (double)UpperTrophyDiffBonusBorder_json[i];
+                    this.UpperTrophyDiffBonusBorder[i] = (double)JsonNumber.ToDouble(UpperTrophyDiffBonusBorder_json[i]);
                 }
             }
             
@@ -1025,7 +1025,7 @@ namespace Data{
                 LitJson.JsonData LowerTrophyDiffBonusBorder_json = json["LowerTrophyDiffBonusBorder"];
                 this.LowerTrophyDiffBonusBorder = new double[LowerTrophyDiffBonusBorder_json.Count];
                 for(int i = 0; i < LowerTrophyDiffBonusBorder_json.Count; i++){
-                    this.LowerTrophyDiffBonusBorder[i] = (double)LowerTrophyDiffBonusBorder_json[i];
+                    this.LowerTrophyDiffBonusBorder[i] = (double)JsonNumber.ToDouble(LowerTrophyDiffBonusBorder_json[i]);
                 }
             }
             
@@ -1047,14 +1047,14 @@ namespace Data{
                     // receives the finished value.
                     Vector3 element = new Vector3();
                     LitJson.JsonData elementJson = UnitSpawnPos_json[(int)index];
-                    element.x = (float)elementJson["x"];
-                    element.y = (float)elementJson["y"];
-                    element.z = (float)elementJson["z"];
+                    element.x = (float)JsonNumber.ToDouble(elementJson["x"]);
+                    element.y = (float)JsonNumber.ToDouble(elementJson["y"]);
+                    element.z = (float)JsonNumber.ToDouble(elementJson["z"]);
                     this.UnitSpawnPos[index] = element;
                 }
             }
             
-            this.BattleReadyWaitTime = (float)json["BattleReadyWaitTime"];
+            this.BattleReadyWaitTime = (float)JsonNumber.ToDouble(json["BattleReadyWaitTime"]);
             
             {
                 LitJson.JsonData FirstMagic_json = json["FirstMagic"];

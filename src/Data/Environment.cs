@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Solnemex.Extension.Standard;
-using Solnemex.Helper;
 
 namespace Data
 {
@@ -549,9 +548,7 @@ namespace Data
 		/// <param name="lang">Lang.</param>
 		public virtual string WebQandAUri(UnityEngine.SystemLanguage lang)
 		{
-			WebAddress address = WebAddressFromLang(lang);
-			// This returns the language's web address and not web_QandA_address.
-			return address.address;
+			return web_QandA_address;
 		}
 		/// <summary>
 		/// 現在の言語情報からWebURLを取得
@@ -572,10 +569,7 @@ namespace Data
 		/// <param name="lang">Lang.</param>
 		public virtual string WebContactUri(UnityEngine.SystemLanguage lang)
 		{
-			WebAddress address = WebAddressFromLang(lang);
-			// This returns the same web_server_map address as WebQandAUri, not
-			// web_contact_address.
-			return address.address;
+			return web_contact_address;
 		}
 		/// <summary>
 		/// These two are virtual so that a subclass can swap in the iOS flag and minimum version.

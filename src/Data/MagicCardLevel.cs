@@ -104,9 +104,8 @@ namespace Data
         {
 
             this.id                   = (int           )json["id"];
-            // The value is cast to float, so the JSON must hold a number LitJson can convert to
-            // float; a missing key throws.
-            this.reload_duration      = (float         )json["reload_duration"];
+            // The value may be a whole or a fractional JSON number; a missing key throws.
+            this.reload_duration      = (float         )JsonNumber.ToDouble(json["reload_duration"]);
             this.available_num        = (int           )json["available_num"];
             this.level                = (int           )json["level"];
             // NeedExp, NeedGold and PlayerExp keep their mixed-case JSON key names, so the data

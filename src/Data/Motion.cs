@@ -133,14 +133,13 @@ namespace Data{
 					move_motion[i] = (int)move_motion_[i];
 				}
 			}
-			// start_time is cast to double, and fall_speed and fall_duration to float. The JSON
-			// number kind must suit each cast, since LitJson does not coerce between them, so an
-			// integer literal like 1 may throw where 1.0 is needed.
-			start_time = (double)json["start_time"];
+			// start_time is read as double, and fall_speed and fall_duration as float; each may be
+			// a whole or a fractional JSON number.
+			start_time = (double)JsonNumber.ToDouble(json["start_time"]);
 			// is_ignore_gravity must be a JSON boolean, not 0 or 1.
 			is_ignore_gravity = (bool)json["is_ignore_gravity"];
-			fall_speed = (float)json["fall_speed"];
-			fall_duration = (float)json["fall_duration"];
+			fall_speed = (float)JsonNumber.ToDouble(json["fall_speed"]);
+			fall_duration = (float)JsonNumber.ToDouble(json["fall_duration"]);
 		}
 	}
 }

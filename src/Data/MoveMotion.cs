@@ -112,13 +112,12 @@ namespace Data{
 		/// <param name="json">JSONクラス</param>
 		public void Parse(JsonData json){
 			id = (int)json["id"];
-			// All five numbers are cast to double, so each JSON value must be a real literal like
-			// 0.0; LitJson fails this cast on a plain integer like 0.
-			start = (double)json["start"];
-			duration = (double)json["duration"];
-			rotate_v = (double)json["rotate_v"];
-			rotate_h = (double)json["rotate_h"];
-			speed = (double)json["speed"];
+			// All five numbers are read as double; each may be a whole or a fractional JSON number.
+			start = (double)JsonNumber.ToDouble(json["start"]);
+			duration = (double)JsonNumber.ToDouble(json["duration"]);
+			rotate_v = (double)JsonNumber.ToDouble(json["rotate_v"]);
+			rotate_h = (double)JsonNumber.ToDouble(json["rotate_h"]);
+			speed = (double)JsonNumber.ToDouble(json["speed"]);
 		}
 	}
 }

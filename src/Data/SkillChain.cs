@@ -174,13 +174,12 @@ namespace Data
             this.cost                 = (int           )json["cost"];
             this.move_correct_type    = (SkillMoveCorretType)(int           )json["move_correct_type"];
             this.camera_correct_type  = (SkillCameraCorrectType)(int           )json["camera_correct_type"];
-            this.range                = (float         )json["range"];
-            this.pray_duration        = (float         )json["pray_duration"];
-            this.spown_duration       = (float         )json["spown_duration"];
-            this.recoil_duration      = (float         )json["recoil_duration"];
-            // reload_duration is the one double here, unlike the other durations, so the JSON
-            // value must convert to double.
-            this.reload_duration      = (double        )json["reload_duration"];
+            this.range                = (float         )JsonNumber.ToDouble(json["range"]);
+            this.pray_duration        = (float         )JsonNumber.ToDouble(json["pray_duration"]);
+            this.spown_duration       = (float         )JsonNumber.ToDouble(json["spown_duration"]);
+            this.recoil_duration      = (float         )JsonNumber.ToDouble(json["recoil_duration"]);
+            // reload_duration is the one double here, unlike the other durations.
+            this.reload_duration      = (double        )JsonNumber.ToDouble(json["reload_duration"]);
             // hit_groups must be a JSON array; an empty array gives a zero-length int array, and a
             // missing key throws.
             LitJson.JsonData hit_groups       = json["hit_groups"];
@@ -201,8 +200,8 @@ namespace Data
             this.is_ignore_collision  = (bool          )json["is_ignore_collision"];
             this.is_fall_wait         = (bool          )json["is_fall_wait"];
             this.script               = (string        )json["script"];
-            this.ideal_range_min      = (float         )json["ideal_range_min"];
-            this.ideal_range_max      = (float         )json["ideal_range_max"];
+            this.ideal_range_min      = (float         )JsonNumber.ToDouble(json["ideal_range_min"]);
+            this.ideal_range_max      = (float         )JsonNumber.ToDouble(json["ideal_range_max"]);
             // All keys are required; a failure partway leaves earlier fields set and later ones at
             // their previous values.
             this.skill_feature_type   = (SkillFeatureType)(int           )json["skill_feature_type"];

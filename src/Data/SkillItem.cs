@@ -55,12 +55,12 @@ namespace Data
 		}
 
 		/// <summary>
-		/// All three keys must be present. charge_time goes through LitJson's float cast, and both
-		/// ids must be JSON integers.
+		/// All three keys must be present. charge_time may be a whole or a fractional number, and
+		/// both ids must be JSON integers.
 		/// </summary>
 		public void Parse(JsonData	json)
 		{
-			charge_time = (float)json["charge_time"];
+			charge_time = (float)JsonNumber.ToDouble(json["charge_time"]);
 			skill_id = (int)json["skill_id"];
 			jump_skill_id = (int)json["jump_skill_id"];
 		}

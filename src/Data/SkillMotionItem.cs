@@ -81,17 +81,17 @@ namespace Data
 		}
 
 		/// <summary>
-		/// All six keys are required. The id fields must be JSON integers, and the timing fields go
-		/// through LitJson's float cast.
+		/// All six keys are required. The id fields must be JSON integers, and the timing fields may
+		/// be whole or fractional numbers.
 		/// </summary>
 		public void Parse(JsonData	json)
 		{
 			motion_id = (int)json["motion_id"];
 			effect_id = (int)json["effect_id"];
-			effect_start = (float)json["effect_start"];
-			effect_duration = (float)json["effect_duration"];
+			effect_start = (float)JsonNumber.ToDouble(json["effect_start"]);
+			effect_duration = (float)JsonNumber.ToDouble(json["effect_duration"]);
 			sound_file = (string)json["sound_file"];
-			sound_start = (float)json["sound_start"];
+			sound_start = (float)JsonNumber.ToDouble(json["sound_start"]);
 		}
 	}
 

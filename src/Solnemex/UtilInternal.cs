@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Generic;
 using System.Linq;
-using Solnemex.Util;
 
 namespace  Solnemex{
     public class UtilInternal : UtilAbstract {

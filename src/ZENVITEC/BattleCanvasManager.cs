@@ -123,7 +123,7 @@ namespace ZENVITEC
                 // that is filled with the countdown seconds below.
                 string killString = string.Format(fixbody, killerName, killer.unitLevelMasterData.level) + secBody;
 
-                ZENVITEC.Context.BattleContextAbstract.battleCanvasManager.deathPopup = ZENVITEC.UI.NonButtonPopupView.Create(title, string.Empty);
+                ZENVITEC.Context.BattleContextAbstract.battleCanvasManager.deathPopup = ZENVITEC.UI.NonButtonPopupView.Create(title, string.Empty, null);
 
                 // The loop also ends as soon as the unit has HP again, so an early revive closes
                 // the popup.

@@ -1,5 +1,4 @@
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Ultimate;
 using ZENVITEC.Unit;
 using System;
 using System.Collections.Generic;

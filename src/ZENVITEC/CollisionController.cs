@@ -6,7 +6,6 @@ namespace ZENVITEC
 	using UnityEngine.UI;
 	using Solnemex;
 	using Solnemex.Extension.Standard;
-	using Solnemex.Extension.Unity;
 	using ZENVITEC.Algorithm;
 
 	/// <summary>
@@ -268,7 +267,7 @@ namespace ZENVITEC
 			// 有効な場合のみ
 			if (!isCollisionEnable) { return null; }
 			// ダメージ可能か
-			if (collisionElement.damage_kind == Data.CollisionKindsType.None) { return null; }
+			if (collisionElement.damage_kind == Definition.DamageKindType.None) { return null; }
 			// 無敵中にダメージを受けるか
 			if (collisionElement.rolling_invincible)
 			{
@@ -371,7 +370,7 @@ namespace ZENVITEC
 		[Conditional("BUILD_DEBUG")]
 		private void InitializeHitShapeVisual(Data.Collision element)
 		{
-			if (element.damage_kind == Data.CollisionKindsType.None) { return; }
+			if (element.damage_kind == Definition.DamageKindType.None) { return; }
 
 			// 判定データから生成
 			GameObject gameObject = null;

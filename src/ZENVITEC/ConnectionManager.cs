@@ -35,6 +35,15 @@ namespace ZENVITEC
             }
 
             /// <summary>
+            /// 暗号キー通知を受け取り、以後の送受信の暗号情報にする
+            /// </summary>
+            public static void ReceiveCryptKey(ConnectionManager manager, ExchangePacket packet)
+            {
+                PacketCryptKeyNotify notify = packet.GetReceivePacket<PacketCryptKeyNotify>();
+                systemManager.cryptInfo = new Packet.CryptInfo(manager.encryptLevel, notify.Key, notify.Pattern);
+            }
+
+            /// <summary>
             /// 内部レスポンスを受け取ったときに利用するコンテナ
             /// </summary>
             public class InternalExchangePacket : ExchangePacket
@@ -84,6 +93,7 @@ namespace ZENVITEC
 
         public ConnectionManager(MonoBehaviour ownerBehaviour) : base(ownerBehaviour)
         {
+            RegistReceivePacketEvent(PacketId.CRYPT_KEY_NOTIFY, (packet) => InternalContext.ReceiveCryptKey(this, packet));
         }
 
         private Network.ServerConnection _connection;
@@ -275,8 +285,8 @@ namespace ZENVITEC
             if (connection.IsNull())
             {
                 connection = new Network.ServerConnection();
+                connection.recivePacketHandler += ReceivePacket;
             }
-            connection.recivePacketHandler += ReceivePacket;
             try
             {
                 // Any exception from connecting is turned into the lost-connection path.
@@ -285,7 +295,11 @@ namespace ZENVITEC
             catch
             {
                 LostConnection();
+                return;
             }
+            // A new connection starts in clear and asks the server for its key (CRYPT_KEY_NOTIFY).
+            systemManager.cryptInfo = new Packet.CryptInfo();
+            SendPacket(new PacketCryptKeyRequest());
         }
         /// <summary>
         /// サーバーに再接続

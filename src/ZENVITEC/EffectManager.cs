@@ -1,6 +1,4 @@
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Ultimate;
-using Solnemex.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZENVITEC.Packet.Utility;
 using System.IO;
 
 namespace ZENVITEC
@@ -137,11 +136,11 @@ namespace ZENVITEC
         /// <returns></returns>
         public virtual T GetReceivePacket<T>() where T : ResponsePacket, new()
         {
-            // 時間がたったストリームは先頭のシークまでシークしなおし
-            this.packetStream.Seek(0, SeekOrigin.Begin);
+            // 時間がたったストリームはヘッダーの直後までシークしなおし
+            this.packetStream.Seek(Packet.Header.headerSize, SeekOrigin.Begin);
 
-            // Plain packets reuse packetStream itself, which is why the seek to the start above
-            // must come first.
+            // Plain packets reuse packetStream itself, which is why the seek to the end of the
+            // header above must come first.
             MemoryStream responseStream = (short)packetHeader.crypt_level == 0 ? packetStream : DecryptStream(packetStream, packetHeader);
             if (responseStream == null || !VerifyStream(responseStream, packetHeader))
             {
@@ -162,8 +161,8 @@ namespace ZENVITEC
         /// <returns></returns>
         public virtual ResponsePacket GetReceivePacket(System.Type type)
         {
-            // Unlike the generic overload, this one does not seek back to the start before
-            // reading.
+            // Unlike the generic overload, this one does not seek: a plain packet is read from
+            // where the header read in the constructor left the stream.
             MemoryStream responseStream = (short)packetHeader.crypt_level == 0 ? packetStream : DecryptStream(packetStream, packetHeader);
             if (responseStream == null || !VerifyStream(responseStream, packetHeader))
             {

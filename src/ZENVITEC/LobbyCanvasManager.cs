@@ -9,6 +9,7 @@ using Solnemex.Extension.Standard;
 using FriendBattle = ZENVITEC.UI.Lobby.FriendBattle;
 using Matching = ZENVITEC.UI.Lobby.Matching;
 using Sell = ZENVITEC.UI.Lobby.Sell;
+using rsc = ZENVITEC.Environment.Resource;
 
 namespace ZENVITEC
 {
@@ -47,7 +48,7 @@ namespace ZENVITEC
             {
                 // Looked up once under canvasRoot and cached; a destroyed transform compares as
                 // null through IsNull, so the next read searches again.
-                return cameraCanvas.IsNull() ? cameraCanvas = util.FindReference( canvasRoot, "CameraCanvas" ).transform : cameraCanvas;
+                return cameraCanvas.IsNull() ? cameraCanvas = Util.FindReference( canvasRoot, "CameraCanvas" ).transform : cameraCanvas;
             }
         }
 
@@ -57,7 +58,7 @@ namespace ZENVITEC
             {
                 // Same lazy lookup as the areas, but for a Camera component; the final argument is
                 // passed through to FindReference unchanged.
-                return uiCamera.IsNull() ? uiCamera = util.FindReference<Camera>( canvasRoot, "LobbyCanvasCamera", true ) : uiCamera;
+                return uiCamera.IsNull() ? uiCamera = Util.FindReference<Camera>( canvasRoot, "LobbyCanvasCamera", true ) : uiCamera;
             }
         }
 
@@ -72,7 +73,7 @@ namespace ZENVITEC
         {
             get
             {
-                return windowArea.IsNull() ? windowArea = util.FindReference( canvasRoot, "WindowArea" ).transform : windowArea;
+                return windowArea.IsNull() ? windowArea = Util.FindReference( canvasRoot, "WindowArea" ).transform : windowArea;
             }
         }
 
@@ -80,7 +81,7 @@ namespace ZENVITEC
         {
             get
             {
-                return alertArea.IsNull() ? alertArea = util.FindReference( canvasRoot, "AlertArea" ).transform : alertArea;
+                return alertArea.IsNull() ? alertArea = Util.FindReference( canvasRoot, "AlertArea" ).transform : alertArea;
             }
         }
 
@@ -88,7 +89,7 @@ namespace ZENVITEC
         {
             get
             {
-                return contentArea.IsNull() ? contentArea = util.FindReference( canvasRoot, "ContentArea" ).transform : contentArea;
+                return contentArea.IsNull() ? contentArea = Util.FindReference( canvasRoot, "ContentArea" ).transform : contentArea;
             }
         }
 
@@ -96,7 +97,7 @@ namespace ZENVITEC
         {
             get
             {
-                return overlayArea.IsNull() ? overlayArea = util.FindReference( canvasRoot, "OverlayCanvas" ).transform : overlayArea;
+                return overlayArea.IsNull() ? overlayArea = Util.FindReference( canvasRoot, "OverlayCanvas" ).transform : overlayArea;
             }
         }
 
@@ -223,7 +224,7 @@ namespace ZENVITEC
         /// </summary>
         public LobbyCanvasManager(MonoBehaviour ownerBehaviour ) : base( ownerBehaviour )
         {
-            canvasRoot = util.InstantiateGameObject( rsc.lobbyCanvas, null, false );     // カンバスの生成
+            canvasRoot = Util.InstantiateGameObject( rsc.lobbyCanvas, null, false );     // カンバスの生成
             scrollPanel = LobbyScrollPanel.Create(ContentArea);
             scrollController = scrollPanel.ScrollRect;
 
@@ -304,12 +305,12 @@ namespace ZENVITEC
             // DestroyFriendBattleMenu never removes it.
             if( friendBattleBackground.IsNull() )
             {
-                friendBattleBackground = util.InstantiateUI<FriendBattle.BackControl>( rsc.FriendBattleBackground, FriendArea, null, false );
+                friendBattleBackground = Util.InstantiateUI<FriendBattle.BackControl>( rsc.FriendBattleBackground, FriendArea, null, false );
                 friendBattleBackground.Initialize();
             }
             if( friendBattleHome.IsNull() )
             {
-                friendBattleHome = util.InstantiateUI<FriendBattle.HomeControl>( rsc.FriendBattleHome, FriendArea, null, false );
+                friendBattleHome = Util.InstantiateUI<FriendBattle.HomeControl>( rsc.FriendBattleHome, FriendArea, null, false );
                 friendBattleHome.Initialize();
                 // Placed at index 1 so it sits directly above the background, which is expected at
                 // index 0 in FriendArea.
@@ -325,25 +326,25 @@ namespace ZENVITEC
 
         public virtual void CreateFriendBattleJoinRoomId()
         {
-            friendBattleJoinId = util.InstantiateUI<FriendBattle.JoinRoomIdControl>( rsc.FriendBattleJoinId, FriendArea, null, false );
+            friendBattleJoinId = Util.InstantiateUI<FriendBattle.JoinRoomIdControl>( rsc.FriendBattleJoinId, FriendArea, null, false );
             friendBattleJoinId.Initialize();
         }
 
         public virtual void CreateFriendBattleJoinPassword()
         {
-            friendBattleJoinPass = util.InstantiateUI<FriendBattle.JoinPasswordControl>( rsc.FriendBattleJoinPass, FriendArea, null, false );
+            friendBattleJoinPass = Util.InstantiateUI<FriendBattle.JoinPasswordControl>( rsc.FriendBattleJoinPass, FriendArea, null, false );
             friendBattleJoinPass.Initialize();
         }
 
         public virtual void CreateFriendBattleRecruit()
         {
-            friendBattleRecruit = util.InstantiateUI<FriendBattle.RecruitControl>( rsc.FriendBattleRecruit, FriendArea, null, false );
+            friendBattleRecruit = Util.InstantiateUI<FriendBattle.RecruitControl>( rsc.FriendBattleRecruit, FriendArea, null, false );
             friendBattleRecruit.Initialize();
         }
 
         public virtual void CreateFriendBattleStandby()
         {
-            friendBattleStandby = util.InstantiateUI<FriendBattle.StandbyControl>( rsc.FriendBattleStandby, FriendArea, null, false );
+            friendBattleStandby = Util.InstantiateUI<FriendBattle.StandbyControl>( rsc.FriendBattleStandby, FriendArea, null, false );
             friendBattleStandby.Initialize();
         }
 
@@ -360,25 +361,25 @@ namespace ZENVITEC
         public virtual void DestroyFriendBattleJoinRoomId()
         {
             if( !friendBattleJoinId.IsNull())
-                util.DestroyUnityObject( friendBattleJoinId.gameObject );
+                Util.DestroyUnityObject( friendBattleJoinId.gameObject );
         }
 
         public virtual void DestroyFriendBattleJoinPassword()
         {
             if( !friendBattleJoinPass.IsNull())
-                util.DestroyUnityObject( friendBattleJoinPass.gameObject );
+                Util.DestroyUnityObject( friendBattleJoinPass.gameObject );
         }
 
         public virtual void DestroyFriendBattleRecruit()
         {
             if( !friendBattleRecruit.IsNull())
-                util.DestroyUnityObject( friendBattleRecruit.gameObject );
+                Util.DestroyUnityObject( friendBattleRecruit.gameObject );
         }
 
         public virtual void DestroyFriendBattleStandby()
         {
             if( !friendBattleStandby.IsNull())
-                util.DestroyUnityObject( friendBattleStandby.gameObject );
+                Util.DestroyUnityObject( friendBattleStandby.gameObject );
         }
 
         public virtual void DestroyAllFriendBattleWindow()
@@ -397,9 +398,9 @@ namespace ZENVITEC
         {
             // The background goes on the system manager's pre-overlay canvas, so it outlives this
             // lobby's panels unless destroyed with withBack set.
-            matchingBack = util.InstantiateUI<Load.MatchingBackControl>( rsc.MatchingBackPanel, systemManager.canvasManager.preOverlayCanvas, null, false );
+            matchingBack = Util.InstantiateUI<Load.MatchingBackControl>( rsc.MatchingBackPanel, systemManager.canvasManager.preOverlayCanvas, null, false );
             matchingBack.Initialize();
-            matchingPanel = util.InstantiateUI<Matching.MatchingControl>( rsc.MatchingPanel, OverlayArea, null, false );
+            matchingPanel = Util.InstantiateUI<Matching.MatchingControl>( rsc.MatchingPanel, OverlayArea, null, false );
             matchingPanel.Initialize();
         }
 
@@ -410,19 +411,19 @@ namespace ZENVITEC
         public virtual void DestroyMatchingPanel( bool withBack = false )
         {
             if( !matchingPanel.IsNull() )
-                util.DestroyUnityObject( matchingPanel.gameObject );
+                Util.DestroyUnityObject( matchingPanel.gameObject );
 
             if( withBack && !matchingBack.IsNull() )
-                util.DestroyUnityObject( matchingBack.gameObject );
+                Util.DestroyUnityObject( matchingBack.gameObject );
         }
 
         public virtual void CreateFriendBattleMatchingPanel()
         {
             // Shares the matchingBack slot with CreateMatchingPanel, so creating both replaces the
             // reference and only the later background can be destroyed through it.
-            matchingBack = util.InstantiateUI<Load.MatchingBackControl>( rsc.MatchingBackPanel, systemManager.canvasManager.preOverlayCanvas, null, false );
+            matchingBack = Util.InstantiateUI<Load.MatchingBackControl>( rsc.MatchingBackPanel, systemManager.canvasManager.preOverlayCanvas, null, false );
             matchingBack.Initialize();
-            roomMatchingPanel = util.InstantiateUI<Matching.RoomMatchingControl>( rsc.MatchingRoomPanel, OverlayArea, null, false );
+            roomMatchingPanel = Util.InstantiateUI<Matching.RoomMatchingControl>( rsc.MatchingRoomPanel, OverlayArea, null, false );
             roomMatchingPanel.Initialize();
         }
 
@@ -433,38 +434,38 @@ namespace ZENVITEC
         public virtual void DestroyFriendBattleReady( bool withBack = false )
         {
             if( !roomMatchingPanel.IsNull() )
-                util.DestroyUnityObject( roomMatchingPanel.gameObject );
+                Util.DestroyUnityObject( roomMatchingPanel.gameObject );
 
             if( withBack && !matchingBack.IsNull() )
-                util.DestroyUnityObject( matchingBack.gameObject );
+                Util.DestroyUnityObject( matchingBack.gameObject );
         }
 
         public virtual void CreateSellUnitSelect()
         {
-            sellUnitSelect = util.InstantiateUI<Sell.SellSelectControl>( rsc.SellSelect, WindowArea, null, false );
+            sellUnitSelect = Util.InstantiateUI<Sell.SellSelectControl>( rsc.SellSelect, WindowArea, null, false );
             sellUnitSelect.InitializeUnit();
         }
         public virtual void CreateSellUnitConfirm()
         {   
-            sellUnitConfirm = util.InstantiateUI<Sell.SellConfirmControl>( rsc.SellConfirm, WindowArea, null, false );
+            sellUnitConfirm = Util.InstantiateUI<Sell.SellConfirmControl>( rsc.SellConfirm, WindowArea, null, false );
             sellUnitConfirm.InitializeUnit();
         }
         public virtual void CreateSellUnitResult()
         {
-            sellUnitResult = util.InstantiateUI<Sell.SellResultControl>( rsc.SellResult, WindowArea, null, false );
+            sellUnitResult = Util.InstantiateUI<Sell.SellResultControl>( rsc.SellResult, WindowArea, null, false );
             sellUnitResult.InitializeUnit();
         }
         public virtual void DestroySellUnitSelect()
         {
-            if(!sellUnitSelect.IsNull()) util.DestroyUnityObject(sellUnitSelect.gameObject);
+            if(!sellUnitSelect.IsNull()) Util.DestroyUnityObject(sellUnitSelect.gameObject);
         }
         public virtual void DestroySellUnitConfirm()
         {
-            if (!sellUnitConfirm.IsNull()) util.DestroyUnityObject(sellUnitConfirm.gameObject);
+            if (!sellUnitConfirm.IsNull()) Util.DestroyUnityObject(sellUnitConfirm.gameObject);
         }
         public virtual void DestroySellUnitResult()
         {
-            if (!sellUnitResult.IsNull()) util.DestroyUnityObject(sellUnitResult.gameObject);
+            if (!sellUnitResult.IsNull()) Util.DestroyUnityObject(sellUnitResult.gameObject);
         }
 
         /// <summary>
@@ -473,27 +474,27 @@ namespace ZENVITEC
         /// </summary>
         public virtual void CreateSellMagicSelect()
         {
-            sellMagicSelect = util.InstantiateUI<Sell.SellSelectControl>(rsc.SellSelect, WindowArea, null, false);
+            sellMagicSelect = Util.InstantiateUI<Sell.SellSelectControl>(rsc.SellSelect, WindowArea, null, false);
         }
         public virtual void CreateSellMagicConfirm()
         {
-            sellMagicConfirm = util.InstantiateUI<Sell.SellConfirmControl>(rsc.SellConfirm, WindowArea, null, false);
+            sellMagicConfirm = Util.InstantiateUI<Sell.SellConfirmControl>(rsc.SellConfirm, WindowArea, null, false);
         }
         public virtual void CreateSellMagicResult()
         {
-            sellMagicResult = util.InstantiateUI<Sell.SellResultControl>(rsc.SellResult, WindowArea, null, false);
+            sellMagicResult = Util.InstantiateUI<Sell.SellResultControl>(rsc.SellResult, WindowArea, null, false);
         }
         public virtual void DestroySellMagicSelect()
         {
-            if (!sellMagicSelect.IsNull()) util.DestroyUnityObject(sellMagicSelect.gameObject);
+            if (!sellMagicSelect.IsNull()) Util.DestroyUnityObject(sellMagicSelect.gameObject);
         }
         public virtual void DestroySellMagicConfirm()
         {
-            if (!sellMagicConfirm.IsNull()) util.DestroyUnityObject(sellMagicConfirm.gameObject);
+            if (!sellMagicConfirm.IsNull()) Util.DestroyUnityObject(sellMagicConfirm.gameObject);
         }
         public virtual void DestroySellMagicResult()
         {
-            if (!sellMagicResult.IsNull()) util.DestroyUnityObject(sellMagicResult.gameObject);
+            if (!sellMagicResult.IsNull()) Util.DestroyUnityObject(sellMagicResult.gameObject);
         }
 
         /*
@@ -521,14 +522,14 @@ namespace ZENVITEC
         {
             // A new detail panel is made on each call; the previous one must be removed with
             // DeleteUnitDetail first or it is left in DeckStatusArea with no reference.
-            deckEditUnitDetaileControl = util.InstantiateUI<UnitDetailPanelControl>( rsc.UnitStatus, DeckStatusArea, null, false );
+            deckEditUnitDetaileControl = Util.InstantiateUI<UnitDetailPanelControl>( rsc.UnitStatus, DeckStatusArea, null, false );
             yield return deckEditUnitDetaileControl.SetUnitData( unitData );
         }
 
         public void DeleteUnitDetail()                   // ユニット詳細非表示
         {
             if( !deckEditUnitDetaileControl.IsNull() )
-                util.DestroyUnityObject( deckEditUnitDetaileControl.gameObject );
+                Util.DestroyUnityObject( deckEditUnitDetaileControl.gameObject );
         }
 
         public void CreateUnitImage(int unitNo)          // ユニットイラスト表示
@@ -540,12 +541,12 @@ namespace ZENVITEC
         public void DeleteUnitImage()                       // ユニットイラスト非表示
         {
             if( !deckEditUnitIllustControl.IsNull() )
-                util.DestroyUnityObject( deckEditUnitIllustControl.gameObject );
+                Util.DestroyUnityObject( deckEditUnitIllustControl.gameObject );
         }
 
         public IEnumerator CreateUnitLevelUp( UnitStruct prevUnitInfo, UnitStruct curUnitInfo )       // ユニットレベルアップ確認表示
         {
-            deckEditUnitLevelUpControl = util.InstantiateUI<UnitLevelUpPanelControl>( rsc.LobbyUnitLevelUpPanel, OtherArea, null, false );
+            deckEditUnitLevelUpControl = Util.InstantiateUI<UnitLevelUpPanelControl>( rsc.LobbyUnitLevelUpPanel, OtherArea, null, false );
             deckEditUnitLevelUpControl.Initialize();                
             yield return StartCoroutine( deckEditUnitLevelUpControl.SetLevelUpUnitData( prevUnitInfo, curUnitInfo ) );
         }
@@ -553,12 +554,12 @@ namespace ZENVITEC
         public void DeleteUnitLevelUp()                  // ユニットレベルアップ確認非表示
         {
             if( !deckEditUnitLevelUpControl.IsNull() )
-                util.DestroyUnityObject( deckEditUnitLevelUpControl.gameObject );
+                Util.DestroyUnityObject( deckEditUnitLevelUpControl.gameObject );
         }
 
         public IEnumerator CreateSkillLevelUp(SkillStruct prevSkillInfo, int prevExp, SkillStruct curSkillInfo, int curExp)      // スキルレベルアップ確認表示
         {
-            deckEditSkillLevelUpControl = util.InstantiateUI<SkillLevelUpPanelControl>( rsc.LobbySkillLevelUpPanel, OtherArea, null, false );
+            deckEditSkillLevelUpControl = Util.InstantiateUI<SkillLevelUpPanelControl>( rsc.LobbySkillLevelUpPanel, OtherArea, null, false );
             deckEditSkillLevelUpControl.Initialize();
             yield return StartCoroutine( deckEditSkillLevelUpControl.SetSkillData( prevSkillInfo, prevExp, curSkillInfo, curExp ) );
         }
@@ -566,7 +567,7 @@ namespace ZENVITEC
         public void DeleteSkillLevelUp()                 // スキルレベルアップ確認非表示
         {
             if( !deckEditSkillLevelUpControl.IsNull() )
-                util.DestroyUnityObject( deckEditSkillLevelUpControl.gameObject );
+                Util.DestroyUnityObject( deckEditSkillLevelUpControl.gameObject );
         }
 
         public void CreateChangeSkill()
@@ -590,7 +591,7 @@ namespace ZENVITEC
             // Same build-once pattern as the unit menu; DeleteMagicMenu only disables the panel.
             if( deckEditMagicCardControl.IsNull() )
             {
-                deckEditMagicCardControl = util.InstantiateUI<MagicCardPanelControl>( rsc.LobbyMagicCardPanel, DeckMenuArea, null, false );
+                deckEditMagicCardControl = Util.InstantiateUI<MagicCardPanelControl>( rsc.LobbyMagicCardPanel, DeckMenuArea, null, false );
                 yield return StartCoroutine( deckEditMagicCardControl.Initialize() );
             }
             else deckEditMagicCardControl.SetEnable( true );
@@ -604,26 +605,26 @@ namespace ZENVITEC
 
         public void CreateMagicDetail( int magicNo )    // 魔法カードの詳細を表示
         {
-            deckEditMagicCradDetailControl = util.InstantiateUI<MagicCardDetailPanelControl>( rsc.MagicStatusControl, DeckStatusArea, null, false );
+            deckEditMagicCradDetailControl = Util.InstantiateUI<MagicCardDetailPanelControl>( rsc.MagicStatusControl, DeckStatusArea, null, false );
             deckEditMagicCradDetailControl.Initialize( magicNo );
         }
 
         public void DeleteMagicDetail()                 // 魔法カードの詳細を非表示
         {
             if( !deckEditMagicCradDetailControl.IsNull() )
-                util.DestroyUnityObject( deckEditMagicCradDetailControl.gameObject );
+                Util.DestroyUnityObject( deckEditMagicCradDetailControl.gameObject );
         }
 
         public void CreateOpenMagicSlot(int slotIdx)    // 魔法カード解放枠選択を表示
         {
-            deckEditUnlockMagicCardControl = util.InstantiateUI<UnLockMagicCardPanelControl>( rsc.LobbyUnLockMagicPanel, OtherArea, null, false );
+            deckEditUnlockMagicCardControl = Util.InstantiateUI<UnLockMagicCardPanelControl>( rsc.LobbyUnLockMagicPanel, OtherArea, null, false );
             deckEditUnlockMagicCardControl.Initialize( slotIdx );
         }
 
         public void DeleteOpenMagicSlot()                   // 魔法カード解放枠選択を非表示
         {
             if( !deckEditUnlockMagicCardControl.IsNull() )
-                util.DestroyUnityObject( deckEditUnlockMagicCardControl.gameObject );
+                Util.DestroyUnityObject( deckEditUnlockMagicCardControl.gameObject );
         }
 
         /// <summary>
@@ -645,12 +646,12 @@ namespace ZENVITEC
         public void DeleteOpenedMagicSlot()                 // 解放された魔法カード解放枠を非表示
         {
             if( !deckEditUnlockMagicCardControl.IsNull() )
-                util.DestroyUnityObject( deckEditUnlockMagicCardControl.gameObject );
+                Util.DestroyUnityObject( deckEditUnlockMagicCardControl.gameObject );
         }
 
         public IEnumerator CreateMagicLevelUp(MagicStruct prevMagicInfo, MagicStruct curMagicInfo)       // 魔法カードレベルアップ確認画面を表示
         {
-            deckEditMagicLevelUpControl = util.InstantiateUI<MagicLevelUpPanelControl>( rsc.LobbyMagicLevelUpPanel, OtherArea, null, false );
+            deckEditMagicLevelUpControl = Util.InstantiateUI<MagicLevelUpPanelControl>( rsc.LobbyMagicLevelUpPanel, OtherArea, null, false );
             deckEditMagicLevelUpControl.Initialize();
             yield return StartCoroutine( deckEditMagicLevelUpControl.SetLevelUpMagicData( prevMagicInfo, curMagicInfo ) );
         }
@@ -658,7 +659,7 @@ namespace ZENVITEC
         public void DeleteMagicLevelUp()              // 魔法カードレベルアップ確認画面を非表示
         {
             if( !deckEditMagicLevelUpControl.IsNull() )
-                util.DestroyUnityObject( deckEditMagicLevelUpControl.gameObject );
+                Util.DestroyUnityObject( deckEditMagicLevelUpControl.gameObject );
         }
 
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using LitJson;
 
-using ZENVITEC.Data;
+using Data;
 using Solnemex;
 using Solnemex.Extension.Standard;
 

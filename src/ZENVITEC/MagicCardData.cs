@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Ultimate;
-using Solnemex.Util;
-using ZENVITEC.Data;
+using Data;
 
 namespace ZENVITEC
 {

@@ -172,7 +172,7 @@ namespace ZENVITEC
             SystemManager.instance.loadingManager.SetLabel(SystemManager.instance.localizeManager.LocalizeConstString("UI_beginning_014"));
             yield return coroutineManager.StartCoroutine(LoadMap(arenaId));
 
-            SolnemexBehaviour.Util.InstantiateGameObject("EventSystem", null);
+            SolnemexBehaviour.Util.InstantiateGameObject("EventSystem", null, false);
             // バトル開始
             var sceneScript = SolnemexBehaviour.Util.CreateGameObject<SceneBattle>("SceneBattle");
             sceneScript.currentProgress = 0;

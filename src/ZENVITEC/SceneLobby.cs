@@ -15,6 +15,7 @@ using Solnemex;
 using Solnemex.Extension.Standard;
 
 using com.garnorex.auth;
+using GarnorexAuth = com.garnorex.auth.GarnorexAuth;
 
 using ZENVITEC;
 using ZENVITEC.Context;
@@ -33,7 +34,7 @@ namespace ZENVITEC
         protected static DownloadManager downloadManager { get { return lobbySceneManager.downloadManager; } }
         protected static AssetBundleManager assetBundleManager { get { return lobbySceneManager.assetBundleManager; } }
         protected static MasterDataManager masterDataManager { get { return lobbySceneManager.masterDataManager; } }
-        protected static SoundManager soundManager { get { return lobbySceneManager.soundMagaer; } }
+        protected static SoundManager soundManager { get { return lobbySceneManager.soundManager; } }
         protected static ConnectionManager lobbyConnectionManager { get { return lobbySceneManager.lobbyConnectionManager; } }
         protected static LobbyCanvasManager lobbyCanvasManager { get { return lobbySceneManager.lobbyCanvasManager; } }
         protected static LobbyDataManager lobbyDataManager { get { return lobbySceneManager.lobbyDataManager; } }
@@ -64,7 +65,7 @@ namespace ZENVITEC
             // succeeds.
             yield return coroutineManager.StartCoroutine(AuthExec(Environment.lobbyIp, Environment.lobbyPort));
 
-            XignCode.XignCodeAuth(Solnemex.SolnemexSingletonBehaviour<GarnorexAuth>.instance.GarnorexID);
+            Context.XignCode.XignCodeAuth(Solnemex.SolnemexSingletonBehaviour<GarnorexAuth>.instance.GarnorexID);
 
             ConnectionManager conMnr = LobbySceneManager.instance.lobbyConnectionManager;
             conMnr.lostConnection += delegate ()
@@ -481,7 +482,7 @@ namespace ZENVITEC
                     {
                         // Maintenance: show the notice, then open the localized web page. The
                         // attempt still counts against the 5 and is retried after the delay.
-                        if ((PacketAuthResult.Result)authResult.error_code == PacketAuthResult.Result.InMaintenance)
+                        if ((PacketAuthResult.Result)authResult.error_code == PacketAuthResult.Result.ERROR_MENTENANS)
                         {
                             yield return Popup.AuthMaintenance();
 
@@ -589,7 +590,7 @@ namespace ZENVITEC
                 yield break;
             }
 
-            if (response.ErrorCode != (int)PacketRoomInfoResponse.ErrorCodeType.None)
+            if (response.ErrorCode != (int)PacketRoomInfoResponse.ErrorCodeType.SUCCESS)
             {
                 yield return Popup.FriendBattleRoomInfoPopup((PacketRoomInfoResponse.ErrorCodeType)response.ErrorCode);
                 lobbyCanvasManager.CreateFriendBattleJoinRoomId();
@@ -639,7 +640,7 @@ namespace ZENVITEC
                 yield break;
             }
 
-            if (response.ErrorCode != (int)PacketRoomJoinResponse.ErrorCodeType.None)
+            if (response.ErrorCode != (int)PacketRoomJoinResponse.ErrorCodeType.SUCCESS)
             {
                 yield return Popup.FriendBattleRoomJoinPopup((PacketRoomJoinResponse.ErrorCodeType)response.ErrorCode);
                 ClearFriendBattleData();
@@ -1147,7 +1148,7 @@ namespace ZENVITEC
 
             // No response or a non-success result closes the whole sell flow. A popup is shown
             // only when the server gave a result code.
-            if (response.IsNull() || response._Result != (int)PacketUnitSellResult.Result.Success)
+            if (response.IsNull() || response._Result != (int)PacketUnitSellResult.Result.SUCCESS)
             {
                 if (!response.IsNull()) { Popup.UnitSellResultPopup((PacketUnitSellResult.Result)response._Result); }
 
@@ -1259,7 +1260,7 @@ namespace ZENVITEC
         
         protected virtual void OnShowUserId()
         {
-            StartCoroutine(OkPopupView.Execute("UserID", string.Format("{0}", SystemManager.instance.appDataManager.lastLobbyAuthResult.AccountCode), "OK"));
+            StartCoroutine(OkPopupView.Execute("UserID", string.Format("{0}", SystemManager.instance.appDataManager.lastLobbyAuthResult.AccountCode), "OK", null));
         }
 
         protected virtual void OnGameConfig()

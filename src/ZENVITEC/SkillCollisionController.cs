@@ -5,7 +5,6 @@ namespace ZENVITEC
 	using UnityEngine;
 	using Solnemex;
 	using Solnemex.Extension.Standard;
-	using Solnemex.Extension.Unity;
 
 	/// <summary>
 	/// スキル判定のコントローラ

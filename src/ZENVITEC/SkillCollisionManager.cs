@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Solnemex.Extension.Ultimate;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC

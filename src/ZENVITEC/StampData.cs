@@ -1,6 +1,7 @@
 using ZENVITEC;
 using UnityEngine;
 using UnityEngine.Events;
+using Solnemex.Extension.Standard;
 
 namespace ZENVITEC
 {

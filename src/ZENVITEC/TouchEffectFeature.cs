@@ -4,7 +4,6 @@ using Solnemex;
 
 using Data;
 using Solnemex.Extension.Standard;
-using Solnemex.UI.Pager;
 
 namespace ZENVITEC
 {

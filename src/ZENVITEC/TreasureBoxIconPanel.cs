@@ -3,19 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using ZENVITEC.Context;
-using ZENVITEC.Data;
+using Data;
 using Solnemex;
-using Solnemex.Types;
-using Solnemex.Enums;
 using Solnemex.Extension;
-using Solnemex.Extension.CSharp;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Unity;
+using static Solnemex.Extension.Standard.UnityObjectExtension_Standard;
 using ZENVITEC.UI;
-using Solnemex.Utility.Buffer;
-using Solnemex.Utility.Json;
-using Solnemex.Debugger;
-using Solnemex.SolnemexBehaviour;
 namespace ZENVITEC { namespace UI {
     /// <summary>
     /// Icon for one treasure box slot. Each icon renders its own 3D box scene into a private render
@@ -231,7 +224,7 @@ namespace ZENVITEC { namespace UI {
             // The image stays hidden until the ring load finishes, so a blank or stale texture is
             // not shown.
             rawImage.gameObject.SetActive(false);
-            yield return Load.LoadManagedAssetBundle((res)=>
+            yield return Context.Load.LoadManagedAssetBundle((res)=>
             {
                 if(IsNull(res))
                 {
@@ -268,7 +261,7 @@ namespace ZENVITEC { namespace UI {
                 yield break;
             }
             var treasureBox = SystemManager.instance.masterDataManager.treasureBoxType.Find(boxType.Value);
-            yield return Load.LoadManagedAssetBundle((res)=>
+            yield return Context.Load.LoadManagedAssetBundle((res)=>
             {
                 if(IsNull(res))
                 {
@@ -284,7 +277,7 @@ namespace ZENVITEC { namespace UI {
                 shakeBoxObject.SetActive(false);
                 shakeBoxObject.transform.SetParent(rootObj.transform, true);
             }, treasureBox.icon_shake, true);
-            yield return Load.LoadManagedAssetBundle((res)=>
+            yield return Context.Load.LoadManagedAssetBundle((res)=>
             {
                 if(IsNull(res))
                 {
@@ -296,7 +289,7 @@ namespace ZENVITEC { namespace UI {
                 waitBoxObject.SetActive(false);
                 waitBoxObject.transform.SetParent(rootObj.transform, true);
             }, treasureBox.icon_wait, true);
-            yield return Load.LoadManagedAssetBundle((res)=>
+            yield return Context.Load.LoadManagedAssetBundle((res)=>
             {
                 if(IsNull(res))
                 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZENVITEC.UI;
 using Solnemex;
-using Solnemex.Types;
 using Solnemex.Extension;
 namespace ZENVITEC { namespace UI {
     /// <summary>

@@ -2,13 +2,11 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Solnemex.UIAnimation;
-using Solnemex.Enums;
-using Solnemex.Types;
 using Solnemex.Extension;
+using Solnemex.Extension.Standard;
+using static Solnemex.Extension.Standard.UnityObjectExtension_Standard;
 using ZENVITEC.UI;
 using ZENVITEC.Context;
-using Solnemex.Debugger;
 namespace ZENVITEC { namespace UI {
     /// <summary>
     /// Drives the box opening scene. It keeps portrait and landscape panels in step, renders the

@@ -11,6 +11,8 @@ using UnityEngine.UI;
 
 namespace Solnemex.UI
 {
+    using EventTrigger = UnityEngine.EventSystems.EventTrigger;
+
     /// <summary>
     /// Forwards drag and scroll events from this object's EventTrigger to every ScrollRect in the
     /// list, so one gesture moves several views together.

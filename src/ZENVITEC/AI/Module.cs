@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Environment = ZENVITEC.Common.Data.Environment;
 
 namespace ZENVITEC.AI
 {

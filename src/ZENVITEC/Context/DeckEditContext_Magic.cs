@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 
 using Solnemex.Extension.Standard;
 
-using ZENVITEC.Data;
+using Data;
 
 namespace ZENVITEC.Context
 {
@@ -28,14 +28,14 @@ namespace ZENVITEC.Context
             // 未選択の場合は選択にする.
             if (lobbyDataManager.SelectMagicNo == 0 || magicNo == 0) {
                 lobbyDataManager.SelectMagicNo = magicNo;	// 選択魔法を保持.
-                lobbyDataManager.OnSetSelectMagic(magicNo);
+                lobbyDataManager.OnSetSelectMagic.Invoke(magicNo);
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
             // 同時に選択した場合　キャンセルする.
             if (lobbyDataManager.SelectMagicNo == magicNo) {
                 lobbyDataManager.SelectMagicNo = 0;
-                lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+                lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
@@ -54,7 +54,7 @@ namespace ZENVITEC.Context
                 // 両方未入場の場合.
                 if (prevSelectIdx < 0 && curSelectIdx < 0) {
                     lobbyDataManager.SelectMagicNo = magicNo;		// 選択魔法を保持.
-                    lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+                    lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
                     lobbyDataManager.IsDeckTask = false;
                     yield break;
                 }
@@ -99,7 +99,7 @@ namespace ZENVITEC.Context
 
             // 選択魔法を解除する.
             lobbyDataManager.SelectMagicNo = 0;
-            lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+            lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             lobbyDataManager.IsDeckTask = false;
 
@@ -144,7 +144,7 @@ namespace ZENVITEC.Context
 
             // 選択魔法情報をクリアする.
             lobbyDataManager.SelectMagicNo = 0;
-            lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+            lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             yield return StartCoroutine(lobbyCanvasManager.CreateUnitMenu());
 
@@ -170,7 +170,7 @@ namespace ZENVITEC.Context
 
             // 選択魔法情報をクリアする.
             lobbyDataManager.SelectMagicNo = 0;
-            lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+            lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             // サーバーへ編成NO を更新.
             PacketDeckActiveResult result = null;
@@ -220,7 +220,7 @@ namespace ZENVITEC.Context
                     yield return Popup.DeckInspectedMagicPopup((PacketMagicInspectedResult.Result)result._Result);
                     // On a refusal the selection is cleared too, matching the success path.
                     lobbyDataManager.SelectMagicNo = 0;
-                    lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+                    lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
                     lobbyDataManager.IsDeckTask = false;
                     yield break;
                 }
@@ -230,7 +230,7 @@ namespace ZENVITEC.Context
             }
 
             lobbyDataManager.SelectMagicNo = 0;
-            lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+            lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(false);
             lobbyCanvasManager.SetLobbyScrollLock(false);
@@ -330,7 +330,7 @@ namespace ZENVITEC.Context
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
-            MagicCard magicData = masterDataManager.magicCard.Find(magicNo);
+            Data.MagicCard magicData = masterDataManager.magicCard.Find(magicNo);
             MagicCardLevel magicLevel = masterDataManager.magicCardLevel.Find(magicNo, magicinfo.Level);
             PlayerRank playerRank = masterDataManager.playerRank.Find(lobbyDataManager.Rank);
             if (magicData.IsNull() || magicLevel.IsNull() || playerRank.IsNull()) {
@@ -438,9 +438,9 @@ namespace ZENVITEC.Context
 
             // Both selections are cleared because the reloaded data may no longer contain them.
             lobbyDataManager.SelectUnitNo = 0;
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
             lobbyDataManager.SelectMagicNo = 0;
-            lobbyDataManager.OnSetSelectMagic(lobbyDataManager.SelectMagicNo);
+            lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             lobbyCanvasManager.SetLobbyScrollLock(false);
 

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 
 using Solnemex.Extension.Standard;
 
-using ZENVITEC.Data;
+using Data;
 
 namespace ZENVITEC.Context
 {
@@ -34,14 +34,14 @@ namespace ZENVITEC.Context
             // 未選択の場合は選択にする.
             if (lobbyDataManager.SelectUnitNo <= 0 || unitNo == 0) {
                 lobbyDataManager.SelectUnitNo = unitNo;	// 選択キャラを保持.
-                lobbyDataManager.OnSetSelectUnit(unitNo);
+                lobbyDataManager.OnSetSelectUnit.Invoke(unitNo);
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
             // 同時に選択した場合　キャンセルする.
             if (lobbyDataManager.SelectUnitNo == unitNo) {
                 lobbyDataManager.SelectUnitNo = 0;
-                lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+                lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
@@ -53,7 +53,7 @@ namespace ZENVITEC.Context
             // 両方未入場の場合.
             if (prevSelectIdx < 0 && curSelectIdx < 0) {
                 lobbyDataManager.SelectUnitNo = unitNo;	// 選択キャラを保持.
-                lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+                lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
             }
@@ -110,7 +110,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.SelectUnitNo = 0;
             // The selection must be cleared only after deckEditExchangeUnit has read SelectUnitNo
             // above.
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
 
             lobbyDataManager.IsDeckTask = false;
 
@@ -159,7 +159,7 @@ namespace ZENVITEC.Context
 
             // 選択キャラ情報をクリアする.
             lobbyDataManager.SelectUnitNo = 0;
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
 
             // The busy flag stays set until the detail screen has finished building, blocking
             // other actions during its creation.
@@ -191,7 +191,7 @@ namespace ZENVITEC.Context
 
             // 選択キャラ情報をクリアする.
             lobbyDataManager.SelectUnitNo = 0;
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
 
             yield return StartCoroutine(lobbyCanvasManager.CreateMagicMenu());
 
@@ -208,7 +208,7 @@ namespace ZENVITEC.Context
 
             // ユニット選択解除.
             lobbyDataManager.SelectUnitNo = 0;
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
 
             lobbyDataManager.IsDeckTask = false;
         }
@@ -243,7 +243,7 @@ namespace ZENVITEC.Context
 
             // 選択キャラ情報をクリアする.
             lobbyDataManager.SelectUnitNo = 0;
-            lobbyDataManager.OnSetSelectUnit(lobbyDataManager.SelectUnitNo);
+            lobbyDataManager.OnSetSelectUnit.Invoke(lobbyDataManager.SelectUnitNo);
 
             lobbyDataManager.IsDeckTask = false;
         }

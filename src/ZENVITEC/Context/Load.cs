@@ -4,12 +4,10 @@ using System.IO;
 using System.Text;
 
 using Solnemex.Extension.Standard;
-using ZENVITEC.Data;
+using Data;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 using UnityEngine.Networking;
-
-using Environment = ZENVITEC.Data.Environment;
 
 namespace ZENVITEC.Context
 {
@@ -432,10 +430,10 @@ namespace ZENVITEC.Context
             }
         }
 
-        public static Coroutine LoadEnvironment(Action<Environment> dest)
+        public static Coroutine LoadEnvironment(Action<Data.Environment> dest)
             => StartCoroutine(LoadEnvironmentInternal(dest));
 
-        private static IEnumerator LoadEnvironmentInternal(Action<Environment> dest)
+        private static IEnumerator LoadEnvironmentInternal(Action<Data.Environment> dest)
         {
             if (dest.IsNull())
             {
@@ -457,7 +455,7 @@ namespace ZENVITEC.Context
 
             // Parsing happens only after text arrives, so the Environment is never built from an
             // empty string.
-            var result = new Environment(jsonText, false);
+            var result = new Data.Environment(jsonText, false);
             dest(result);
             yield break;
         }

@@ -156,7 +156,7 @@ namespace ZENVITEC.Context
                 // the listener on every tick.
                 if (treasure[i]._Status == 1 && treasure[i]._NeedSec > 0) {
                     treasure[i]._NeedSec--;
-                    lobbyDataManager.onTreasureBoxRemainTimeSecUpdate(treasure[i]._Index, treasure[i]._NeedSec);
+                    lobbyDataManager.onTreasureBoxRemainTimeSecUpdate.Invoke(treasure[i]._Index, treasure[i]._NeedSec);
                     if (treasure[i]._NeedSec <= 0) {
                         shouldUpdate = true;
                     }
@@ -188,7 +188,7 @@ namespace ZENVITEC.Context
             {
                 // The value shown is clamped at 0, so it never goes below zero once the countdown
                 // passes the end.
-                lobbyDataManager.onMatchingAvgTimeSecUpdate(Mathf.Max(lobbyDataManager.matchingRemainingTimeSec, 0));
+                lobbyDataManager.onMatchingAvgTimeSecUpdate.Invoke(Mathf.Max(lobbyDataManager.matchingRemainingTimeSec, 0));
             }
         }
 

@@ -28,21 +28,21 @@ namespace ZENVITEC.Context
         public static void SendKpiGameSetup()
         {
             PacketKpiRequest req = new PacketKpiRequest();
-            req.type = PacketKpiRequest.Type.GAME_SETUP;
+            req.type = (int)PacketKpiRequest.TYPE.GAMESETUP;
             SendPacket(req);
         }
 
         public static void SendKpiMakingSetup()
         {
             PacketKpiRequest req = new PacketKpiRequest();
-            req.type = PacketKpiRequest.Type.MAKING_SETUP;
+            req.type = (int)PacketKpiRequest.TYPE.MAKINGSETUP;
             SendPacket(req);
         }
 
         public static void SendKpiTitleSetup()
         {
             PacketKpiRequest req = new PacketKpiRequest();
-            req.type = PacketKpiRequest.Type.TITLE_SETUP;
+            req.type = (int)PacketKpiRequest.TYPE.TITLESETUP;
             SendPacket(req);
         }
 

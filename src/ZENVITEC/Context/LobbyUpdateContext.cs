@@ -112,7 +112,7 @@ namespace ZENVITEC.Context
 		{
 			// On any result but Success, waits for the system-failure popup and leaves lobby data
 			// unchanged.
-			if (unitPacket._Result != PacketUnitListResult.Result.Success)
+			if (unitPacket._Result != (int)PacketUnitListResult.Result.SUCCESS)
 			{
 				yield return Popup.ResultSystemFail();
 				yield break;
@@ -150,7 +150,7 @@ namespace ZENVITEC.Context
 			lobbyDataManager.Gold = levelPacket._Gold;
 
 			// Fired after the list and gold are written, so listeners read the new values.
-			lobbyDataManager.OnLevelUpUnit(levelPacket._Unit);
+			lobbyDataManager.OnLevelUpUnit.Invoke(levelPacket._Unit);
 			yield break;
 		}
 
@@ -177,7 +177,7 @@ namespace ZENVITEC.Context
             }
             lobbyDataManager.Gold = levelPacket._Gold;
 
-            lobbyDataManager.OnLevelUpSkill(levelPacket._Unit);
+            lobbyDataManager.OnLevelUpSkill.Invoke(levelPacket._Unit);
             yield break;
         }
         #endregion
@@ -197,7 +197,7 @@ namespace ZENVITEC.Context
 
 		protected static IEnumerator UpdateDeckListInternal(PacketDeckListResult deckPacket)
 		{
-			if (deckPacket._Result != PacketDeckListResult.Result.Success)
+			if (deckPacket._Result != (int)PacketDeckListResult.Result.SUCCESS)
 			{
 				yield return Popup.ResultSystemFail();
 				yield break;
@@ -218,7 +218,7 @@ namespace ZENVITEC.Context
 		/// </summary>
 		protected static IEnumerator UpdateActiveDeckDataInternal(PacketDeckEntryUnitResult entryPacket)
 		{
-			if (entryPacket._Result != PacketDeckEntryUnitResult.Result.Success)
+			if (entryPacket._Result != (int)PacketDeckEntryUnitResult.Result.SUCCESS)
 			{
 				Popup.DeckEntryUnitPopup((PacketDeckEntryUnitResult.Result)entryPacket._Result);
 				yield break;
@@ -254,7 +254,7 @@ namespace ZENVITEC.Context
 
 		protected static IEnumerator UpdateDeckMagicCardInternal(PacketDeckEntryMagicResult magicPacket)
 		{
-			if (magicPacket._Result != PacketDeckEntryMagicResult.Result.Success)
+			if (magicPacket._Result != (int)PacketDeckEntryMagicResult.Result.SUCCESS)
 			{
 				Popup.DeckEntryMagicPopup((PacketDeckEntryMagicResult.Result)magicPacket._Result);
 				yield break;
@@ -325,7 +325,7 @@ namespace ZENVITEC.Context
 
 		protected static IEnumerator UpdateMagicCardListInternal(PacketMagicListResult magicListPacket)
 		{
-			if (magicListPacket._Result != PacketMagicListResult.Result.Success)
+			if (magicListPacket._Result != (int)PacketMagicListResult.Result.SUCCESS)
 			{
 				yield return Popup.ResultSystemFail();
 				yield break;
@@ -342,7 +342,7 @@ namespace ZENVITEC.Context
 
 		protected static IEnumerator UpdateOpenMagicIndexInternal(PacketDeckOpenMagicIndexResult openMagicIndexPacket)
 		{
-			if (openMagicIndexPacket._Result != PacketDeckOpenMagicIndexResult.Result.Success)
+			if (openMagicIndexPacket._Result != (int)PacketDeckOpenMagicIndexResult.Result.SUCCESS)
 			{
 				Popup.MagicOpenPopup((PacketDeckOpenMagicIndexResult.Result)openMagicIndexPacket._Result);
 				yield break;
@@ -366,7 +366,7 @@ namespace ZENVITEC.Context
                     break;
 				}
 			}
-			lobbyDataManager.OnLevelUpMagic(packet._Magic);
+			lobbyDataManager.OnLevelUpMagic.Invoke(packet._Magic);
         }
         #endregion
 

@@ -1,5 +1,5 @@
 using Solnemex.Extension.Standard;
-using ZENVITEC.Data;
+using Data;
 using ZENVITEC.UI;
 using ZENVITEC.Unit;
 

@@ -1,5 +1,5 @@
 using Solnemex.Extension.Standard;
-using ZENVITEC.Data;
+using Data;
 using ZENVITEC.UI;
 
 namespace ZENVITEC.Context
@@ -25,7 +25,7 @@ namespace ZENVITEC.Context
 
 				LobbyServerAPI.AuthXignCookie((PacketXignCodeAuthResult xignResult) =>
 				{
-					if (xignResult._Result != PacketXignCodeAuthResult.Result.Success)
+					if (xignResult._Result != (int)PacketXignCodeAuthResult.Result.SUCCESS)
 					{
 					}
 				}, cookieCode);

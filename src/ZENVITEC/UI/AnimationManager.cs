@@ -6,7 +6,7 @@ namespace ZENVITEC.UI
 	using UnityEngine;
 
 	using Solnemex;
-	using Solnemex.Utils;
+	using Solnemex.Extension.Standard;
 	using Solnemex.Extension;
 	using Solnemex.Task;
 	using Solnemex.Tween.Value;
@@ -890,6 +890,14 @@ namespace ZENVITEC.UI
 			});
 
 			return tween;
+		}
+
+		/// <summary>最小から現在のスケールまでスケールインアニメーションを行う</summary>
+		/// <param name="targetObject">スケールインする対象のGameObject</param>
+		/// <return>IsFinish()で成功か失敗かを取得できる便利クラス。null か isFinish が true の時は呼べない</return>
+		public virtual TaskAbstract ScaleAnimationFromMinToMax(GameObject targetObject)
+		{
+			return this.ScaleInAnimation(targetObject.transform);
 		}
 
 		//--------------------------------------------------

@@ -16,8 +16,8 @@ namespace ZENVITEC.UI
     public class DeckMagicCardInfoControl : SolnemexBehaviour
     {
         private MagicCardInfoMenu magicCardInfo;
-        private ZENVITEC.Data.MagicCard magicData;
-        private ZENVITEC.Data.MagicCardLevel magicLevelData;
+        private Data.MagicCard magicData;
+        private Data.MagicCardLevel magicLevelData;
         private L10NString nameLocalize;
         private L10NString statusLocalize;
         public int magicNo { get; set; }
@@ -59,7 +59,7 @@ namespace ZENVITEC.UI
             this.magicCardInfo.exp.text = string.Empty;
             this.magicCardInfo.newIcon.gameObject.SetActive(false);
             this.magicCardInfo.levelUpIcon.gameObject.SetActive(false);
-            this.statusLocalize = ContextAbstract.systemManager.localizeManager.LocalizeString("UI_MAGIC_004");
+            this.statusLocalize = SystemManager.instance.localizeManager.LocalizeString("UI_MAGIC_004");
             // The status label follows the localized string, so a language change updates it
             // without a refresh call.
             this.statusLocalize.onStringChanged += () => { this.magicCardInfo.statusText.text = this.statusLocalize; };
@@ -83,7 +83,7 @@ namespace ZENVITEC.UI
         /// </summary>
         public Coroutine SetMagicData(int magicNo, MagicStruct magicData, Dictionary<string, Sprite> iconDic)
         {
-            return ContextAbstract.systemManager.coroutineManager.StartCoroutine(
+            return SystemManager.instance.coroutineManager.StartCoroutine(
                 InternalContext.SetMagicData(this, this.magicCardInfo, magicData, iconDic));
         }
 

@@ -204,7 +204,7 @@ namespace ZENVITEC.UI
                 }
 
                 uiPanel.selectButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickUnitMenu_SelectUnit(uiControl.unitNo)
+                    () => lobbyDataManager.onClickUnitMenu_SelectUnit.Invoke(uiControl.unitNo)
                 );
             }
 
@@ -216,7 +216,7 @@ namespace ZENVITEC.UI
                 }
 
                 uiPanel.statusButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickUnitMenu_ToUnitDetail(uiControl.unitNo)
+                    () => lobbyDataManager.onClickUnitMenu_ToUnitDetail.Invoke(uiControl.unitNo)
                 );
 
                 // The status label updates through onStringChanged whenever the localized string

@@ -45,6 +45,25 @@ namespace ZENVITEC.UI
         }
         #endregion
 
+        #region field
+        /// <summary>
+        /// 入力ブロッカー
+        /// A panel behind the popup that catches touches meant for the screen below; shown only
+        /// while a popup run with isBlock is open.
+        /// </summary>
+        [SerializeField]
+        private GameObject _blocker;
+
+        /// <summary>
+        /// 入力ブロッカーのプロパティ
+        /// </summary>
+        public virtual GameObject blocker
+        {
+            get { return _blocker; }
+            set { _blocker = value; }
+        }
+        #endregion
+
         #region transit behavior
 
         /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Solnemex.SolnemexBehaviour;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.UI

@@ -170,28 +170,28 @@ namespace ZENVITEC.UI
             public static void AddButtonEvent(MagicCardBattleDeckMenu menu)
             {
                 menu.deckSwitchButton[0].switchButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck(0)
+                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck.Invoke(0)
                 );
                 
                 menu.deckSwitchButton[1].switchButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck(1)
+                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck.Invoke(1)
                 );
                 
                 menu.deckSwitchButton[2].switchButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck(2)
+                    () => lobbyDataManager.onClickMagicMenu_ChangeMagicDeck.Invoke(2)
                 );
                 
                 menu.unitMenuSwitchButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_ToUnitMenu()
+                    () => lobbyDataManager.onClickMagicMenu_ToUnitMenu.Invoke()
                 );
 
                 menu.practiceButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_ToPractice()
+                    () => lobbyDataManager.onClickMagicMenu_ToPractice.Invoke()
                 );
                 
                 // Cancel sends selection 0 back to the magic-select handler.
                 menu.cancelButton.onClick.AddListener(
-                    () => lobbyDataManager.onClickMagicMenu_SelectMagic(0)
+                    () => lobbyDataManager.onClickMagicMenu_SelectMagic.Invoke(0)
                 );
             }
 

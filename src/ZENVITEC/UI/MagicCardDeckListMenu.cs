@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using ZENVITEC.Data;
+using Data;
 using ZENVITEC.Context;
 using Solnemex.Extension.Standard;
 
@@ -113,7 +113,7 @@ namespace ZENVITEC.UI
                 // added. It therefore uses the index set later by SetSlotState.
                 menu.unLockButton.onClick.AddListener(() =>
                 {
-                    lobbyDataManager.onClickMagicMenu_OpenMagicSlot(menu._slotIdx);
+                    lobbyDataManager.onClickMagicMenu_OpenMagicSlot.Invoke(menu._slotIdx);
                 });
 
                 menu.gem.text = "0";
@@ -133,7 +133,7 @@ namespace ZENVITEC.UI
                     // An empty slot is reported as a negative number: slot 0 gives -1 and slot 2
                     // gives -3. The +1 keeps slot 0 from becoming 0, so any index of 0 or more
                     // maps to a negative value.
-                    lobbyDataManager.onClickMagicMenu_SelectMagic(-(menu._slotIdx + 1));
+                    lobbyDataManager.onClickMagicMenu_SelectMagic.Invoke(-(menu._slotIdx + 1));
                 });
 
                 menu.unSetMagicCard.selectImage.gameObject.SetActive(false);

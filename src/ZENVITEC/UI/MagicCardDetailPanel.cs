@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
 
-using ZENVITEC.Data;
+using Data;
 using ZENVITEC.Context;
 using Solnemex.Extension.Standard;
 
@@ -27,8 +27,8 @@ namespace ZENVITEC.UI
 
         int MagicNo;
         MagicStruct magicInfo;
-        ZENVITEC.Data.MagicCard magicData;
-        ZENVITEC.Data.MagicCardLevel magicLevel;
+        Data.MagicCard magicData;
+        Data.MagicCardLevel magicLevel;
 
         bool isNeedGold;
         bool isNeedExp;
@@ -98,19 +98,19 @@ namespace ZENVITEC.UI
                 // record stored by UpdateMagicData.
                 panel.magicCardInfoMenu.levelUpButton.onClick.AddListener(() =>
                 {
-                    lobbyDataManager.onClickMagicDetail_LevelUpMagic(panel.magicInfo.MagicMasterNo);
+                    lobbyDataManager.onClickMagicDetail_LevelUpMagic.Invoke(panel.magicInfo.MagicMasterNo);
                 });
 
                 // cancelButton needs at least two entries; otherwise this throws
                 // IndexOutOfRangeException. Both entries lead back to the magic menu.
                 panel.cancelButton[0].onClick.AddListener(() =>
                 {
-                    lobbyDataManager.onClickMagicDetail_ToMagicMenu();
+                    lobbyDataManager.onClickMagicDetail_ToMagicMenu.Invoke();
                 });
 
                 panel.cancelButton[1].onClick.AddListener(() =>
                 {
-                    lobbyDataManager.onClickMagicDetail_ToMagicMenu();
+                    lobbyDataManager.onClickMagicDetail_ToMagicMenu.Invoke();
                 });
 
                 panel.buyButton.onClick.AddListener(() =>
@@ -278,7 +278,7 @@ namespace ZENVITEC.UI
             public static bool CheckMaxLevel(MagicStruct magicInfo)
             {                
                 // A card is at its maximum level when no master row exists for Level + 1.
-                ZENVITEC.Data.MagicCardLevel magicLevel = masterDataManager.magicCardLevel.Find(magicInfo.MagicMasterNo, magicInfo.Level + 1);
+                Data.MagicCardLevel magicLevel = masterDataManager.magicCardLevel.Find(magicInfo.MagicMasterNo, magicInfo.Level + 1);
 
                 return magicLevel.IsNull();
             }
@@ -298,7 +298,7 @@ namespace ZENVITEC.UI
                         skillValue.Initialize();
                         panel.paramList.Add(skillValue);
                     }
-                    ZENVITEC.Data.StatusDefine statusDefine = masterDataManager.statusDefine.Find(param[i][0]);
+                    Data.StatusDefine statusDefine = masterDataManager.statusDefine.Find(param[i][0]);
                     // When no status definition is found, the raw key is shown instead.
                     panel.paramList[i].SetText(statusDefine.IsNull() ? param[i][0] : statusDefine.name, param[i][1]);
                 }

@@ -5,8 +5,6 @@ using Solnemex;
 using Solnemex.UI;
 using DesignScriptEditor;
 using Solnemex.Extension.Standard;
-using Solnemex.Line.Extension.Unity;
-using Solnemex.Utility;
 
 using ZENVITEC.UI;
 using ZENVITEC.Context;
@@ -138,7 +136,7 @@ namespace ZENVITEC.UI
 					panel.cancelButton[i].onClick.AddListener(
 						() => 
 						{
-							lobbyDataManager.onClickOpenMagicSlot_ToMagicMenu();
+							lobbyDataManager.onClickOpenMagicSlot_ToMagicMenu.Invoke();
 						}
 					);
 				}
@@ -146,14 +144,14 @@ namespace ZENVITEC.UI
 				panel.returnButton.onClick.AddListener(
 					() => 
 					{
-						lobbyDataManager.onClickOpenMagicSlot_ToMagicMenu();
+						lobbyDataManager.onClickOpenMagicSlot_ToMagicMenu.Invoke();
 					}
 				);
 				
 				panel.okButton.onClick.AddListener(
 					() => 
 					{
-						lobbyDataManager.onClickOpenMagicSlot_OpenSlot( control.SlotIdx );
+						lobbyDataManager.onClickOpenMagicSlot_OpenSlot.Invoke( control.SlotIdx );
 					}
 				);
 			}

@@ -4,13 +4,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using Solnemex.Zip;
-using Solnemex.Reference;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.VisualBasic;
-using Environment = ZENVITEC.Context.Environment;
 using ZENVITEC.UI.LobbyMenu;
-using Solnemex.SolnemexBehaviour;
 
 
 namespace ZENVITEC.UI

@@ -1,18 +1,11 @@
 using ZENVITEC.Context;
-using ZENVITEC.Context.Data;
 using ZENVITEC.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using Solnemex.Zip;
-using Solnemex.Reference;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.VisualBasic;
 using ZENVITEC.UI.LobbyMenu;
-using Solnemex.Animation;
-using Environment = ZENVITEC.Context.Environment;
-using Solnemex.SolnemexBehaviour;
 
 namespace ZENVITEC.UI
 {

@@ -5,7 +5,7 @@ using Solnemex;
 using Solnemex.Extension.Standard;
 using static ZENVITEC.Environment;
 using ZENVITEC.Context;
-using ZENVITEC.Data;
+using Data;
 
 using Object = UnityEngine.Object;
 
@@ -248,7 +248,7 @@ namespace ZENVITEC.UI
 					// sprite.
 					if (iconPath != string.Empty)
 					{
-						yield return Load.LoadSpriteFromLocalResource(
+						yield return Context.Load.LoadSpriteFromLocalResource(
 							(dst) =>
 							{
 								landscape.statusIcon.sprite = dst;

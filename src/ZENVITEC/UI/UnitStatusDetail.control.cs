@@ -36,7 +36,7 @@ namespace ZENVITEC.UI
 		    // An empty path leaves the current sprite in place rather than loading anything.
 		    if(strIconPath != string.Empty)
 		    {
-		        Load.LoadSpriteFromLocalResource(dst =>{	
+		        Context.Load.LoadSpriteFromLocalResource(dst =>{	
 					unitStatusDetail.statusIcon.sprite = dst;
 				},strIconPath);
 		    }

@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using ZENVITEC.Context;
-using Solnemex.Animation;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.UI
@@ -84,7 +83,7 @@ namespace ZENVITEC.UI
 				
 						if(control.unitNo != unitData.UnitMasterNo)
 						{
-							Load.LoadSpriteFromRemote(dst =>{	
+							Context.Load.LoadSpriteFromRemote(dst =>{	
 								control.viewMenu.characterIcon.sprite = dst;
 								control.viewMenu.animationIcon.sprite = dst;
 							},Environment.Path.CommonImagePath(unit.icon));
@@ -228,10 +227,10 @@ namespace ZENVITEC.UI
 
 			// The localized text arrives through onStringChanged, so the label fills in whenever
 			// the string is set or changed.
-			countstopLocalize = systemManager.localizeManager.LocalizeString( "UI_unitmenu_044" );
+			countstopLocalize = SystemManager.instance.localizeManager.LocalizeString( "UI_unitmenu_044" );
 			countstopLocalize.onStringChanged += () => viewMenu.countStopText.text = countstopLocalize;
 
-			sellLocalize = systemManager.localizeManager.LocalizeString( "UI_unitmenu_043" );
+			sellLocalize = SystemManager.instance.localizeManager.LocalizeString( "UI_unitmenu_043" );
 			sellLocalize.onStringChanged += () => viewMenu.sellButtonText.text = sellLocalize;
 
 

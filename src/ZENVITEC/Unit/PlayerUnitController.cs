@@ -1,5 +1,4 @@
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Unity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,11 +3,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using Solnemex;
 using Solnemex.Extension.Standard;
-using Master.Model;
 using ZENVITEC.Context;
 using ZENVITEC.Unit;
-using Data = Master.Data;
-using MasterData = Master.MasterDataManager;
+using MasterData = ZENVITEC.MasterDataManager;
 
 namespace ZENVITEC.Unit
 {
@@ -355,7 +353,7 @@ namespace ZENVITEC.Unit
             StartSkill(skillData, castSpeed, invokeSpeed);
             // The cooldown uses the reload of the chain actually started, which may be a derived
             // chain rather than the skill's own.
-            skillInstances[this.reserveSkill.index].StartCoolTimer(skillData.reload_duration);
+            skillInstances[this.reserveSkill.index].StartCoolTimer((float)skillData.reload_duration);
             skillChainLog.Add(this.reserveSkill);
 
             this.reserveSkill = null;
@@ -609,7 +607,7 @@ namespace ZENVITEC.Unit
         {
             // With camera correction off the aim target is cleared and no unit is returned, even
             // if one was passed in.
-            if (this.currentSkillChain.camera_correct_type == Data.SkillCameraCorrectType.NotUse)
+            if (this.currentSkillChain.camera_correct_type == Data.SkillCameraCorrectType.None)
             {
                 this.targetPos = null;
                 this.targetRadius = 0f;

@@ -1,8 +1,7 @@
 using Solnemex;
 using UnityEngine;
 using Solnemex.Extension.Standard;
-using Data = Master.Data;
-using MasterData = Master.MasterDataManager;
+using MasterData = ZENVITEC.MasterDataManager;
 using UnityEngine.Events;
 
 namespace ZENVITEC.Unit

@@ -1,5 +1,4 @@
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1144,11 +1144,11 @@ namespace ZENVITEC.Unit
 
             Vector3 motionOffset = Vector3.zero;
 
-            Vector3? dirMove;
+            Vector3? dirMove = null;
             // True when the first move motion has finished. It is dropped and the timer restarts
             // for the next one. With none left, motion movement stops and the final direction is
             // used.
-            if(unitModel.CalcMoveMotion(skillController.moveMotionFirst, moveMotionTimer, out dirMove))
+            if(unitModel.CalcMoveMotion(skillController.moveMotionFirst, moveMotionTimer, ref dirMove))
             {
                 skillController.moveMotions.RemoveAt(0);
                 moveMotionTimer = 0.0f;

@@ -245,7 +245,7 @@ namespace ZENVITEC.Web {
 			// The login path is appended to the caller's base URI, so openUri should be the site
 			// root.
 			openUri = PathExtension.CombineUri(openUri, showLoginUri);
-			yield return ContextAbstract.StartCoroutine(WebView.ExecutePostWebView(openUri, postParam, "OK"));
+			yield return ContextAbstract.StartCoroutine(Context.WebView.ExecutePostWebView(openUri, postParam, "OK"));
 
 			dest();
 		}

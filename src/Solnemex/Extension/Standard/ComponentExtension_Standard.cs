@@ -12,5 +12,6 @@ namespace Solnemex.Extension.Standard {
 		public static CanvasGroup CanvasGroup(this Component instance) { return GameObjectExtension.CanvasGroup(instance.gameObject); }
 		public static LayoutElement LauyoutElement(this Component instance) { return GameObjectExtension.LauyoutElement(instance.gameObject); }
 		public static RectTransform RectTransform(this Component instance) { return GameObjectExtension.RectTransform(instance.gameObject); }
+		public static void DestroyGameObject(this Component instance) { GameObjectExtension.DestroyGameObject(instance.gameObject); }
 	}
 }

@@ -10,6 +10,11 @@ namespace Solnemex.Extension.Standard {
 		/// </summary>
 		private static bool CheckFlag(int src, int flag) { return(src & flag).Equals(flag); }
 		private static bool CheckFlags(int src, int flag) { return(src & flag) > 0; }
+
+		/// <summary>
+		/// The enum's underlying value as an int (Convert.ToInt32 of the boxed value).
+		/// </summary>
+		public static int ToInt32(this Enum instance) { return Convert.ToInt32(instance); }
 		
 		/// <summary>
 		/// T must be an enum type, or Enum.GetValues throws; the values come back ordered by

@@ -145,7 +145,7 @@ namespace ZENVITEC.UI.Battle
 
         protected void UpdateBuffIcon(BuffDefine.STATUS_TYPE type, float value)
         {
-            Data.BuffIcon mstData = systemManager.masterDataManager.buffIcon.Find(type);
+            Data.BuffIcon mstData = SystemManager.instance.masterDataManager.buffIcon.Find(type);
             if (mstData.IsNull())
                 return;
 

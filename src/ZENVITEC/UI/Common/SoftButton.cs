@@ -132,7 +132,7 @@ namespace ZENVITEC.UI.Common
         {
             if (!this.current.IsNull())
             {
-                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(component: this);
+                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(com: this);
             }
 
             this.current = this.StartCoroutine(UpTask());
@@ -159,7 +159,7 @@ namespace ZENVITEC.UI.Common
         {
             if (!this.current.IsNull())
             {
-                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(component: this);
+                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(com: this);
             }
 
             this.current = this.StartCoroutine(ExitTask());
@@ -176,7 +176,7 @@ namespace ZENVITEC.UI.Common
 
         protected virtual TaskAbstract TweenTask(Vector2 start, Vector2 end, float factor)
         {
-            var tween = Util.AddComponent<Vector2Tween>(component: this);
+            var tween = Util.AddComponent<Vector2Tween>(com: this);
             tween.startValue = start;
             tween.endValue = end;
             tween.duration = factor;

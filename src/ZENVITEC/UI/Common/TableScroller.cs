@@ -118,7 +118,7 @@ namespace ZENVITEC.UI.Common
                 return;
 
             if(!this.currentAnim.IsNull())
-                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(component: this);
+                Util.RemoveComponent<Solnemex.Tween.TweenAbstract>(com: this);
 
             if (withAnim)
             {
@@ -140,7 +140,7 @@ namespace ZENVITEC.UI.Common
 
         protected virtual TaskAbstract TweenTask(float start, float end, float factor)
         {
-            var tween = Util.AddComponent<FloatTweenTask>(component: this);
+            var tween = Util.AddComponent<FloatTweenTask>(com: this);
             tween.startValue = start;
             tween.endValue = end;
             tween.duration = factor;

@@ -75,14 +75,14 @@ namespace ZENVITEC.UI.LobbyMenu
         buttonLandScape.transform.SetParent(LandScapeMenu.bannderArea, false);
         buttonLandScape.onClickBanner += (BannerButton res) =>
         {
-          LobbySceneManager.instance.lobbyDataManager.onBannerClick(res);
+          LobbySceneManager.instance.lobbyDataManager.onBannerClick.Invoke(res);
         };
 
         var buttonPortrait = BannerButton.Create(b);
         buttonPortrait.transform.SetParent(PortraitMenu.bannderArea, false);
         buttonPortrait.onClickBanner += (BannerButton res) =>
         {
-          LobbySceneManager.instance.lobbyDataManager.onBannerClick(res);
+          LobbySceneManager.instance.lobbyDataManager.onBannerClick.Invoke(res);
         };
       }
 
@@ -146,7 +146,7 @@ namespace ZENVITEC.UI.LobbyMenu
         // The asset inside the bundle is looked up by the bundle name with any extension removed.
         var pBundleName = Path.GetFileNameWithoutExtension(pName);
         Sprite pDetail = null;
-        yield return Load.LoadManagedAssetBundle(res =>
+        yield return Context.Load.LoadManagedAssetBundle(res =>
         {
           if (res.IsNull())
           {
@@ -161,7 +161,7 @@ namespace ZENVITEC.UI.LobbyMenu
         var lName = $"{unit.detail_image}-landscape";
         var lBundleName = Path.GetFileNameWithoutExtension(lName);
         Sprite lDetail = null;
-        yield return Load.LoadManagedAssetBundle(res =>
+        yield return Context.Load.LoadManagedAssetBundle(res =>
         {
           if (res.IsNull())
           {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Solnemex;
 using Solnemex.Extension.Standard;
 using ZENVITEC.Context;
-using ZENVITEC.Data;
+using Data;
 using ZENVITEC.UI;
 
 namespace ZENVITEC.UI.LobbyMenu

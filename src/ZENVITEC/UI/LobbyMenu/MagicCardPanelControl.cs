@@ -1089,7 +1089,7 @@ namespace ZENVITEC.UI.LobbyMenu
             public static void UpdateMagicListData(List<DeckMenuMagicElement> registList)
             {
                 // 一覧を登録
-                List<Data.MagicStruct> magicList = LobbyDataContext.GetMagicDatas();
+                List<MagicStruct> magicList = LobbyDataContext.GetMagicDatas();
                 for (int i = 0; i < magicList.Count; i++)
                 {
                     // There is no break here, so every element with a matching number is

@@ -6,14 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using Solnemex.Zip;
-using Solnemex.Reference;
 using Solnemex.Extension.Standard;
-using Solnemex.Extension.VisualBasic;
-using Environment = ZENVITEC.Context.Environment;
-using Solnemex.SolnemexBehaviour;
-
-using Data = ZENVITEC.Context.Data;
 
 namespace ZENVITEC.UI.LobbyMenu
 {

@@ -66,7 +66,7 @@ namespace ZENVITEC.UI.Battle.Hud
 
             // The lambda reads the index when clicked, so it always sends the index current at
             // that moment.
-            button.onClick.AddListener(() => battleSceneManager.battleGameDataManager.onSwitchUnitRequest(this.index));
+            button.onClick.AddListener(() => BattleSceneManager.instance.battleGameDataManager.onSwitchUnitRequest.Invoke(this.index));
 
             UpdateUnitInfo();
         }
@@ -85,7 +85,7 @@ namespace ZENVITEC.UI.Battle.Hud
             UpdateStatus(target.hp, target.unitStatus.MaxHp);
             // Padded to two digits, so 5 is shown as "05".
             level.text = target.unitStatus.Level.ToString("00");
-            characterIcon.sprite = battleSceneManager.battleGameDataManager.GetUnitIconSprite(target.masterNo);
+            characterIcon.sprite = BattleSceneManager.instance.battleGameDataManager.GetUnitIconSprite(target.masterNo);
         }
 
         protected void UpdateRespawn(float current, float max)

@@ -15,7 +15,7 @@ namespace ZENVITEC.UI.Battle.Hud
 
         public void Initialize()
         {
-            var allUnits = battleSceneManager.unitControllerManager.allUnits;
+            var allUnits = BattleSceneManager.instance.unitControllerManager.allUnits;
 
             // There must be at least as many serialized slots as units, or unitInfo[i] throws.
             for (int i = 0; i < allUnits.Length; i++)

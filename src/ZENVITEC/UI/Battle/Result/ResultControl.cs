@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Solnemex;
+using Solnemex.Extension.Standard;
 using DesignScriptEditor;
 using ZENVITEC.Context;
 using ZENVITEC.Unit;

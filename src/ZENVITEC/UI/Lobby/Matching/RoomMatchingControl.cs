@@ -1,7 +1,6 @@
 #region
 
 using Solnemex;
-using Solnemex.Lobby;
 using ZENVITEC.Context;
 
 #endregion

@@ -1,0 +1,129 @@
+using UnityEngine;
+using LitJson;
+using System.IO;
+using System;
+using System.Collections.Generic;
+
+//宝箱の種類
+
+namespace Data
+{
+    /// <summary>
+    /// Holds each treasure-box type row as unparsed JSON text keyed by id, and builds
+    /// TreasureBoxType objects only on first lookup.
+    /// </summary>
+    [Serializable]
+    public class TreasureBoxTypePack
+    {
+        [SerializeField]
+        private KeyValuePair<int, string>[] _packValue;
+        public KeyValuePair<int, string>[] packValue
+        {
+            get
+            {
+                return this._packValue;
+            }
+            protected set
+            {
+                this._packValue = value;
+            }
+        }
+
+        [SerializeField]
+        private List<KeyValuePair<int, TreasureBoxType>> _packMemberNameCache;
+        public List<KeyValuePair<int, TreasureBoxType>> packMemberNameCache
+        {
+            get
+            {
+                return this._packMemberNameCache;
+            }
+            protected set
+            {
+                this._packMemberNameCache = value;
+            }
+        }
+
+        public TreasureBoxTypePack()
+        {
+            packMemberNameCache = new List<KeyValuePair<int, TreasureBoxType>>();
+        }
+
+        public TreasureBoxTypePack(string json, bool isFile = false) : this()
+        {
+            Parse(json, isFile);
+        }
+
+        public TreasureBoxTypePack(JsonData json) : this()
+        {
+            Parse(json);
+        }
+
+        public void Parse(string json, bool isFile = false)
+        {
+            if (isFile)
+            {
+                StreamReader streamReader = new StreamReader(json);
+                json = streamReader.ReadToEnd();
+            }
+
+            JsonData jsonData = JsonMapper.ToObject(json);
+
+            Parse(jsonData);
+        }
+
+        /// <summary>
+        /// Expects a JSON array of objects with "Key" and "Value". Each Value is a JSON string of
+        /// one row. A second call replaces all rows but keeps the cache.
+        /// </summary>
+        public void Parse(JsonData json)
+        {
+            this.packValue = new KeyValuePair<int, string>[json.Count];
+
+            for (int i = 0; i < json.Count; i++)
+            {
+                JsonData item = json[i];
+
+                int itemKey = (int)item["Key"];
+                string itemValue = (string)item["Value"];
+
+                this.packValue[i] = new KeyValuePair<int, string>(itemKey, itemValue);
+            }
+        }
+
+        /// <summary>
+        /// Checks the cache first, because List.Find returns a default pair whose Value is null
+        /// when nothing matches. On a hit in the raw rows it parses once and caches the result.
+        /// With duplicate keys only the first row is used.
+        /// </summary>
+        public TreasureBoxType Find(int key)
+        {
+            KeyValuePair<int, TreasureBoxType> findData = packMemberNameCache.Find((item) => item.Key == key);
+
+            if (findData.Value != null)
+            {
+                return findData.Value;
+            }
+
+            foreach (KeyValuePair<int, string> item in packValue)
+            {
+                if (item.Key == key)
+                {
+                    TreasureBoxType paresedItem = new TreasureBoxType(item.Value);
+
+                    packMemberNameCache.Add(new KeyValuePair<int, TreasureBoxType>(key, paresedItem));
+
+                    return paresedItem;
+                }
+            }
+
+            // Reached only on a miss; it rebuilds packValue without that key, so a missing key
+            // costs a full array copy and still returns null.
+            packValue = Array.FindAll(packValue, (item) =>
+            {
+                return item.Key != key;
+            });
+
+            return null;
+        }
+    }
+}

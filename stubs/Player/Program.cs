@@ -1,0 +1,57 @@
+// Stand-in for the Unity player: starts the first scene (a GameObject holding ZENVITEC.SceneAppStart), says what each
+// scene the game loads holds, and runs frames at Application.targetFrameRate until Application.Quit or a limit.
+using System;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Player
+{
+	static int Main(string[] args)
+	{
+		int maxFrames = int.MaxValue;
+		double maxSeconds = double.MaxValue;
+		string firstScene = "SceneAppStart";
+		for(int i = 0; i + 1 < args.Length; i += 2)
+		{
+			switch(args[i])
+			{
+				case "--frames": maxFrames = int.Parse(args[i + 1]); break;
+				case "--seconds": maxSeconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+				case "--scene": firstScene = args[i + 1]; break;
+				case "--resource-server": ZENVITEC.Environment.Path.resourceServerAddress = args[i + 1]; break;
+				case "--language": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1], true); break;
+				default: Console.Error.WriteLine("usage: Player [--frames N] [--seconds S] [--scene SceneAppStart|SceneDebug] [--resource-server HOST:PORT/PATH] [--language English]"); return 2;
+			}
+		}
+
+		SceneManager.sceneBuilder = BuildScene;
+		SceneManager.LoadScene(firstScene);
+		var clock = Stopwatch.StartNew();
+		double last = 0;
+		int frames = 0;
+		while(!EngineLoop.quitRequested && frames < maxFrames && clock.Elapsed.TotalSeconds < maxSeconds)
+		{
+			int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+			double now = clock.Elapsed.TotalSeconds;
+			double wait = last + 1.0 / rate - now;
+			if(wait > 0) { Thread.Sleep(TimeSpan.FromSeconds(wait)); now = clock.Elapsed.TotalSeconds; }
+			EngineLoop.RunFrame((float)(frames == 0 ? 0.0 : now - last));
+			last = now;
+			frames++;
+		}
+		Console.WriteLine("[Player] stopped after " + frames + " frames, " + clock.Elapsed.TotalSeconds.ToString("F1") + " s" + (EngineLoop.quitRequested ? " (Application.Quit)" : ""));
+		return 0;
+	}
+
+	// What each scene holds. Map scenes (in the asset bundles) hold nothing the code looks for.
+	static void BuildScene(Scene scene)
+	{
+		switch(scene.name)
+		{
+			case "SceneAppStart": new GameObject("SceneAppStart").AddComponent<ZENVITEC.SceneAppStart>(); break;
+			case "SceneInit": new GameObject("SceneInit").AddComponent<ZENVITEC.SceneInit>(); break;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for unity-webview's WebViewObject: there is no native web view here, so a page is fetched (with its post data) and logged, not shown.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+public class WebViewObject : MonoBehaviour
+{
+	Action<string> callback;
+	public bool visibility { get; private set; }
+
+	public void Init(Action<string> cb) { this.callback = cb; }
+	public void SetMargins(int left, int top, int right, int bottom) { }
+	public void SetVisibility(bool v) { this.visibility = v; }
+	public void LoadURL(string url) { this.StartCoroutine(this.Fetch(new WWW(url))); }
+	public void LoadURL(string url, string postData)
+	{
+		var headers = new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
+		this.StartCoroutine(this.Fetch(new WWW(url, Encoding.UTF8.GetBytes(postData ?? ""), headers)));
+	}
+
+	IEnumerator Fetch(WWW www)
+	{
+		yield return www;
+		Debug.Log("[WebView] " + www.url + (string.IsNullOrEmpty(www.error) ? " loaded, " + www.bytes.Length + " bytes" : " failed: " + www.error));
+	}
+}
