@@ -35,12 +35,17 @@ public sealed class CharacterInfoStruct : PacketObject
 		// ヘッダー情報を除いたボディ部分のサイズを取得
 		int body_size = 0;
 		{
-			// Only the four int fields are measured here, giving 16 bytes.
+			// The measured size covers the four int fields, Status's own body, the skill count and each skill's body.
 			BinaryNullStream body_memory = new BinaryNullStream();
 			body_memory.WriteInt(UnitNo);
 			body_memory.WriteInt(MasterNo);
 			body_memory.WriteInt(Exp);
 			body_memory.WriteInt(TeamType);
+			MemoryStream nested = new MemoryStream();
+			Status.WriteRequestBody(nested);
+			BinaryStreamWriter.Write(nested, SkillLevel.Count);
+			foreach (CharacterSkillLevelStruct temp_send in SkillLevel) { temp_send.WriteRequestBody(nested); }
+			body_memory.WriteBytes(nested.ToArray());
 			
 			body_size = body_memory.Size;
 		}

@@ -28,9 +28,12 @@ public sealed class DeckStruct : PacketObject
 		// ヘッダー情報を除いたボディ部分のサイズを取得
 		int body_size = 0;
 		{
-			// No fixed fields come before the lists, so the measured size is 0.
+			// The measured size covers both lists: each count and each entry's own body.
 			BinaryNullStream body_memory = new BinaryNullStream();
-
+			body_memory.WriteInt(UnitList.Count);
+			foreach (DeckSingleStruct temp_send in UnitList) { MemoryStream entry = new MemoryStream(); temp_send.WriteRequestBody(entry); body_memory.WriteBytes(entry.ToArray()); }
+			body_memory.WriteInt(MagicList.Count);
+			foreach (DeckMagicSingleStruct temp_send in MagicList) { MemoryStream entry = new MemoryStream(); temp_send.WriteRequestBody(entry); body_memory.WriteBytes(entry.ToArray()); }
 			
 			body_size = body_memory.Size;
 		}
@@ -199,7 +202,8 @@ public sealed class DeckMagicStruct : PacketObject
 		int body_size = 0;
 		{
 			BinaryNullStream body_memory = new BinaryNullStream();
-
+			body_memory.WriteInt(MagicList.Count);
+			foreach (DeckMagicSingleStruct temp_send in MagicList) { MemoryStream entry = new MemoryStream(); temp_send.WriteRequestBody(entry); body_memory.WriteBytes(entry.ToArray()); }
 			
 			body_size = body_memory.Size;
 		}

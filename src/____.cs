@@ -194,11 +194,13 @@ public sealed class UnitStruct : PacketObject
 	{
 		int totalLength = 0;
 		
-		// The measured size is 4 + 4 + 4 + 2 = 14 bytes.
+		// The measured size covers the three ints, the skill count, each skill's own body and IsNew.
 		BinaryNullStream stream = new BinaryNullStream();
 		stream.WriteInt( this.UnitMasterNo );
 		stream.WriteInt( this.Level );
 		stream.WriteInt( this.Exp );
+		stream.WriteInt( _SkillStruct.Count );
+		foreach( SkillStruct obj in this._SkillStruct ) { System.IO.MemoryStream skill = new System.IO.MemoryStream(); obj.WriteRequestBody( skill ); stream.WriteBytes( skill.ToArray() ); }
 		stream.WriteShort( this.IsNew );
 		
 		totalLength = stream.Size;

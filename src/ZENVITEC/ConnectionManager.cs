@@ -297,7 +297,14 @@ namespace ZENVITEC
                 LostConnection();
                 return;
             }
-            // A new connection starts in clear and asks the server for its key (CRYPT_KEY_NOTIFY).
+            RequestCryptKey();
+        }
+
+        /// <summary>
+        /// A new connection starts in clear and asks the server for its key (CRYPT_KEY_NOTIFY).
+        /// </summary>
+        protected virtual void RequestCryptKey()
+        {
             systemManager.cryptInfo = new Packet.CryptInfo();
             SendPacket(new PacketCryptKeyRequest());
         }
@@ -309,6 +316,7 @@ namespace ZENVITEC
             if (!connection.IsNull())
             {
                 connection.Reconnect();
+                RequestCryptKey();
             }
         }
 

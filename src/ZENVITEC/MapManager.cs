@@ -27,7 +27,7 @@ namespace ZENVITEC
 
         /// <summary>
         /// Coroutine. The arena entry is always looked up with id 1, and the map comes from the
-        /// asset bundle named after that entry.
+        /// asset bundle at that entry's path, as SceneBattle.LoadMap reads it.
         /// </summary>
         public virtual System.Collections.IEnumerator Initialize(PacketBattleStartCharacterList packet)
         {
@@ -38,7 +38,7 @@ namespace ZENVITEC
             yield return Load.LoadManagedAssetBundle((b) =>
             {
                 asset = b.MainAsset();
-            }, PathExtension.Combine(new string[] { Environment.Path.mapDirectory, map.map + ".unity3d" }), true);
+            }, map.map, true);
 
             mapObj = UnityEngine.Object.Instantiate(asset as GameObject);
             textureObj = AppManagerAbstract.Util.FindReference<MiniMapTexture>(mapObj);

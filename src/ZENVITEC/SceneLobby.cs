@@ -185,7 +185,6 @@ namespace ZENVITEC
             lobbyDataManager.onClickFriendBattleExit.AddListener(FriendBattleRoomExit);
             lobbyDataManager.onClickFriendBattleTweetRecruit.AddListener(() => StartCoroutine(TweetExec()));
             lobbyDataManager.onClickFriendBattleBackButton.AddListener(FriendBattleReset);
-            lobbyDataManager.onRoomResume.AddListener(FriendBattleRoomResume);
             lobbyDataManager.onClickFriendBattleReady.AddListener(() => StartCoroutine(FriendBattleMatchingExec()));
             lobbyDataManager.onClickFriendBattleReadyCancel.AddListener(() => isFriendBattleMatchingCancel = true);
 

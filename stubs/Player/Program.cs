@@ -52,6 +52,7 @@ static class Player
 		{
 			case "SceneAppStart": new GameObject("SceneAppStart").AddComponent<ZENVITEC.SceneAppStart>(); break;
 			case "SceneInit": new GameObject("SceneInit").AddComponent<ZENVITEC.SceneInit>(); break;
+			case "SceneDebug": new GameObject("SceneDebug").AddComponent<ZENVITEC.DebugScene.SceneDebug>(); break;
 		}
 	}
 }

@@ -1,36 +1,207 @@
-// Stand-in for the game's battle server: takes the battle connection and authentication; the battle itself follows.
+// Stand-in for the game's battle server: takes the battle connection and authentication, then runs the matched battle (Battle.cs).
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
+using IO;
 
 namespace GameServer
 {
 	public sealed partial class BattleServer
 	{
 		readonly ServerHost host;
-		readonly List<PacketChannel> channels = new List<PacketChannel>();
+		readonly List<BattleSession> sessions = new List<BattleSession>();
+		readonly Dictionary<long, Battle> battles = new Dictionary<long, Battle>();
+
+		/// <summary>How much faster than real time the battles' waits run (ready, respawn, buffs, reloads, battle time).</summary>
+		public double TimeScale = 1;
 
 		public BattleServer(ServerHost host) { this.host = host; }
 
+		public ServerHost Host { get { return this.host; } }
+
+		Store store { get { return this.host.Store; } }
+
+		public TimeSpan Scaled(double seconds) { return TimeSpan.FromSeconds(seconds / this.TimeScale); }
+
+		/// <summary>The battle of a matching number, once its first player has connected.</summary>
+		public Battle Find(long matchingNo)
+		{
+			lock(this.battles) { return this.battles.TryGetValue(matchingNo, out Battle battle) ? battle : null; }
+		}
+
 		public async Task Serve(PacketChannel channel)
 		{
-			lock(this.channels) { this.channels.Add(channel); }
+			var session = new BattleSession { Channel = channel };
+			lock(this.sessions) { this.sessions.Add(session); }
 			try
 			{
 				Frame frame;
 				while((frame = await channel.ReadAsync()) != null)
 				{
-					this.host.Log("[Battle] " + frame.Id + ": not answered");
+					this.Handle(session, frame);
 				}
 			}
 			finally
 			{
-				lock(this.channels) { this.channels.Remove(channel); }
+				lock(this.sessions) { this.sessions.Remove(session); }
+				Battle battle = session.Battle;
+				if(battle != null) { lock(battle) { battle.Leave(session); } }
 			}
 		}
 
 		public void CloseAll()
 		{
-			lock(this.channels) { foreach(PacketChannel c in this.channels) { c.Close(); } }
+			lock(this.sessions) { foreach(BattleSession s in this.sessions) { s.Channel.Close(); } }
+		}
+
+		void Handle(BattleSession session, Frame frame)
+		{
+			MemoryStream body = frame.Body;
+			PacketChannel channel = session.Channel;
+			switch(frame.Id)
+			{
+				case PacketId.CRYPT_KEY_REQUEST:
+				{
+					string key = Guid.NewGuid().ToString("N");
+					const string pattern = "XOR,SHUFFLE";
+					channel.NewKey(key, pattern);
+					channel.Send(PacketId.CRYPT_KEY_NOTIFY, s => { LobbyServer.Write(s, key); LobbyServer.Write(s, pattern); });
+					return;
+				}
+				case PacketId.AUTH:
+				{
+					string id = LobbyServer.ReadString(body), token = LobbyServer.ReadString(body), version = LobbyServer.ReadString(body);
+					BinaryStreamReader.ReadInt32(body);
+					int error = id.Length == 0 || token.Length == 0 ? (int)PacketAuthResult.Result.ERROR_GARNOREX_TOKEN : (int)PacketAuthResult.Result.SUCCESS;
+					if(error == 0) { session.Account = this.store.SignIn(id); }
+					uint code = session.Account != null ? session.Account.AccountCode : 0;
+					this.host.Log("[Battle] auth " + id + " version " + version + ": " + (PacketAuthResult.Result)error);
+					channel.Send(PacketId.AUTH, s => { BinaryStreamWriter.Write(s, error); BinaryStreamWriter.Write(s, code); });
+					return;
+				}
+				case PacketId.PING:
+					channel.Send(PacketId.PING, null);
+					return;
+			}
+			if(session.Account == null)
+			{
+				this.host.Log("[Battle] " + frame.Id + " before auth: ignored");
+				return;
+			}
+			if(frame.Id == PacketId.BATTLE_CONNECT)
+			{
+				this.Connect(session, BinaryStreamReader.ReadInt64(body));
+				return;
+			}
+			Battle battle = session.Battle;
+			if(battle == null)
+			{
+				this.host.Log("[Battle] " + frame.Id + " before BATTLE_CONNECT: ignored");
+				return;
+			}
+			lock(battle) { this.HandleBattle(session, battle, frame); }
+		}
+
+		/// <summary>BATTLE_CONNECT: the match of the number, with a seat for the account, gets its battle (made by its first player).</summary>
+		void Connect(BattleSession session, long matchingNo)
+		{
+			Match match = this.store.FindMatch(matchingNo);
+			var result = PacketBattleConnectResponse.Result.SUCCESS;
+			Battle battle = null;
+			if(match == null)
+			{
+				result = PacketBattleConnectResponse.Result.ERROR_MATCHING_NO;
+			}
+			else if(!match.Team1.Contains(session.Account) && !match.Team2.Contains(session.Account))
+			{
+				result = PacketBattleConnectResponse.Result.ERROR_UNKNOWN_CLIENT;
+			}
+			else
+			{
+				lock(this.battles)
+				{
+					if(!this.battles.TryGetValue(matchingNo, out battle))
+					{
+						battle = new Battle(this, match);
+						this.battles[matchingNo] = battle;
+					}
+				}
+				if(battle.State == Battle.Phase.Ended) { result = PacketBattleConnectResponse.Result.ERROR_BATTLE_FINISH; }
+			}
+			this.host.Log("[Battle] connect " + matchingNo + " account " + session.Account.AccountCode + ": " + result);
+			session.Channel.Send(PacketId.BATTLE_CONNECT, s => BinaryStreamWriter.Write(s, (int)result));
+			if(result == PacketBattleConnectResponse.Result.SUCCESS)
+			{
+				lock(battle) { battle.Join(session); }
+			}
+		}
+
+		void HandleBattle(BattleSession session, Battle battle, Frame frame)
+		{
+			MemoryStream body = frame.Body;
+			byte[] rest = new byte[body.Length - body.Position];
+			Array.Copy(body.ToArray(), (int)body.Position, rest, 0, rest.Length);
+			switch(frame.Id)
+			{
+				case PacketId.BATTLE_LOAD_END:
+					battle.LoadEnd(session);
+					return;
+				case PacketId.BATTLE_MOVE:
+				{
+					UnityEngine.Vector3 position = BinaryStreamReader.ReadVector3(body);
+					battle.Move(session, BinaryStreamReader.ReadInt32(body), position);
+					return;
+				}
+				case PacketId.BATTLE_JUMP:
+				case PacketId.ROLLING:
+				case PacketId.SKILL_ADJUST_MOVE:
+				case PacketId.CAST_SPELL:
+				case PacketId.STAMP:
+					battle.Relay(session, frame.Id, rest);
+					return;
+				case PacketId.INVOKE_SKILL:
+				{
+					int chainId = BinaryStreamReader.ReadInt32(body);
+					BinaryStreamReader.ReadVector3(body);
+					BinaryStreamReader.ReadVector3(body);
+					BinaryStreamReader.ReadInt32(body);
+					battle.InvokeSkill(session, BinaryStreamReader.ReadInt32(body), chainId, rest);
+					return;
+				}
+				case PacketId.DEFENCE_HIT:
+				{
+					long collisionNo = BinaryStreamReader.ReadInt64(body);
+					int targetNo = BinaryStreamReader.ReadInt32(body);
+					BinaryStreamReader.ReadSingle(body);
+					BinaryStreamReader.ReadInt32(body);
+					UnityEngine.Vector3 position = BinaryStreamReader.ReadVector3(body);
+					BinaryStreamReader.ReadVector3(body);
+					battle.DefenceHit(session, collisionNo, targetNo, BinaryStreamReader.ReadInt32(body), position);
+					return;
+				}
+				case PacketId.BATTLE_CHARACTER_SWITCH:
+				{
+					int from = BinaryStreamReader.ReadInt32(body), to = BinaryStreamReader.ReadInt32(body);
+					battle.Switch(session, from, to, BinaryStreamReader.ReadVector3(body), rest);
+					return;
+				}
+				case PacketId.BATTLE_RESPAWN_COMPLETE:
+				{
+					BattleUnit unit = battle.Find(BinaryStreamReader.ReadInt32(body));
+					if(unit != null) { unit.Position = BinaryStreamReader.ReadVector3(body); }
+					return;
+				}
+				case PacketId.BATTLE_MAGIC_USE:
+					battle.UseMagic(session, BinaryStreamReader.ReadInt32(body));
+					return;
+				case PacketId.LOG_OUT:
+					this.host.Log("[Battle] log out " + session.Account.AccountCode);
+					battle.Leave(session);
+					session.Channel.Send(PacketId.LOG_OUT, null);
+					return;
+			}
+			this.host.Log("[Battle] " + frame.Id + ": not answered");
 		}
 	}
 }

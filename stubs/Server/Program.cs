@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: runs them on 127.0.0.1 until stdin closes or the process is stopped.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace GameServer
@@ -24,9 +25,11 @@ namespace GameServer
 			using(ServerHost.Start(options))
 			{
 				var stop = new ManualResetEventSlim();
-				Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-				AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
-				stop.Wait();
+				using(PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; stop.Set(); }))
+				using(PosixSignalRegistration.Create(PosixSignal.SIGINT, c => { c.Cancel = true; stop.Set(); }))
+				{
+					stop.Wait();
+				}
 			}
 			return 0;
 		}

@@ -17,11 +17,39 @@ namespace GameServer
 		public int Rank = 1;
 		public int Exp;
 		public int ArenaLevel = 1;
-		public int ActiveDeckNo = 1;
+		/// <summary>The deck the account fights with, by the lobby's deck numbers: its index in Decks (the client's deck tabs send 0 to 2).</summary>
+		public int ActiveDeckNo;
 		public List<UnitStruct> Units = new List<UnitStruct>();
 		public List<DeckStruct> Decks = new List<DeckStruct>();
 		public List<MagicStruct> Magics = new List<MagicStruct>();
 		public List<TreasureBoxStruct> Boxes = new List<TreasureBoxStruct>();
+		/// <summary>An account the server plays itself (an opponent when no second player comes).</summary>
+		public bool IsBot;
+		/// <summary>When each unlocking box (by its id) is open to take.</summary>
+		public Dictionary<long, DateTime> UnlockEnds = new Dictionary<long, DateTime>();
+		/// <summary>The row of the master data's treasure box order that the next box is taken from.</summary>
+		public int NextBoxOrder = 1;
+	}
+
+	/// <summary>A friend battle room: its members (the owner first), who of them is ready, and its password.</summary>
+	public sealed class Room
+	{
+		public int Code;
+		public string Password = "";
+		public List<Account> Members = new List<Account>();
+		public HashSet<Account> Ready = new HashSet<Account>();
+		public Account Owner { get { return this.Members[0]; } }
+	}
+
+	/// <summary>A battle made by the lobby (ranked matching or a friend room) and fought on the battle server.</summary>
+	public sealed class Match
+	{
+		public long MatchingNo;
+		public int ArenaNo;
+		public int BattleTimeSecond;
+		public bool IsFriendBattle;
+		public List<Account> Team1 = new List<Account>();
+		public List<Account> Team2 = new List<Account>();
 	}
 
 	public sealed class Store
@@ -29,7 +57,18 @@ namespace GameServer
 		public Data.Master Master { get; private set; }
 		public Data.Environment Environment { get; private set; }
 		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+		readonly Dictionary<long, Match> matches = new Dictionary<long, Match>();
+		readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
+		readonly Random random = new Random();
 		uint nextAccountCode = 100001;
+		long nextMatchingNo = 1;
+		long nextBoxId = 1;
+		/// <summary>The slots that hold an account's treasure boxes.</summary>
+		public const int BoxSlots = 4;
+		/// <summary>The magic card slots of a deck: the first cards of the master data in the first, the rest empty; the master data says how many start open.</summary>
+		public const int DeckMagicSlots = 4;
+		/// <summary>Members a friend battle room takes.</summary>
+		public const int RoomLimit = 2;
 		/// <summary>Garnorex ids that the lobby refuses (ERROR_BAN).</summary>
 		public HashSet<string> Banned { get; } = new HashSet<string>();
 		/// <summary>While true, sign-in is refused with ERROR_MENTENANS.</summary>
@@ -59,6 +98,97 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>A new battle between two teams; the battle server finds it by its matching number.</summary>
+		public Match NewMatch(int arenaNo, IEnumerable<Account> team1, IEnumerable<Account> team2, bool isFriendBattle)
+		{
+			lock(this.matches)
+			{
+				var match = new Match { MatchingNo = this.nextMatchingNo++, ArenaNo = arenaNo, BattleTimeSecond = (int)this.Master.constData.BattleTime, IsFriendBattle = isFriendBattle };
+				match.Team1.AddRange(team1);
+				match.Team2.AddRange(team2);
+				this.matches[match.MatchingNo] = match;
+				return match;
+			}
+		}
+
+		public Match FindMatch(long matchingNo)
+		{
+			lock(this.matches) { return this.matches.TryGetValue(matchingNo, out Match match) ? match : null; }
+		}
+
+		/// <summary>An opponent the server plays: a new account with the master data's first units and deck.</summary>
+		public Account NewBot()
+		{
+			Account bot = this.NewAccount("bot" + this.nextAccountCode);
+			bot.IsBot = true;
+			bot.Name = "CPU";
+			return bot;
+		}
+
+		/// <summary>
+		/// A locked box in the account's first free slot, of the type its next row of the treasure box order says (the order
+		/// starts again after its last row); null when every slot holds a box.
+		/// </summary>
+		public TreasureBoxStruct NewBox(Account account)
+		{
+			int slot = Enumerable.Range(0, BoxSlots).FirstOrDefault(i => !account.Boxes.Any(b => b._Index == i), -1);
+			if(slot < 0) { return null; }
+			Data.TreasureBoxOrder order = this.Master.treasureBoxOrder.Find(account.NextBoxOrder) ?? this.Master.treasureBoxOrder.Find(1);
+			account.NextBoxOrder = order.id + 1;
+			Data.TreasureBoxType type = this.Master.treasureBoxType.Find(order.type);
+			var box = new TreasureBoxStruct
+			{
+				_BoxId = this.nextBoxId++, _Index = slot, _BoxType = type.id, _Status = (int)TreasureBoxStruct.Status.STATUS_LOCKED,
+				_NeedSec = type.unlock_sec, _ArenaLevel = account.ArenaLevel, _GoldMin = type.gold_min, _GoldMax = type.gold_max,
+				_UnitCount = type.unit_count, _Rare1Count = type.rare1_count, _Rare2Count = type.rare2_count, _Rare3Count = type.rare3_count,
+			};
+			account.Boxes.Add(box);
+			return box;
+		}
+
+		/// <summary>The account's boxes, an unlocking box with the seconds it still needs (0 once it can be opened).</summary>
+		public List<TreasureBoxStruct> Boxes(Account account)
+		{
+			foreach(TreasureBoxStruct box in account.Boxes)
+			{
+				if(account.UnlockEnds.TryGetValue(box._BoxId, out DateTime end))
+				{
+					box._NeedSec = Math.Max(0, (int)Math.Ceiling((end - DateTime.UtcNow).TotalSeconds));
+				}
+			}
+			return account.Boxes;
+		}
+
+		/// <summary>A new room of the owner, with a six-digit code that no other room has.</summary>
+		public Room NewRoom(Account owner, string password)
+		{
+			lock(this.rooms)
+			{
+				int code;
+				do { code = this.random.Next(100000, 1000000); } while(this.rooms.ContainsKey(code));
+				var room = new Room { Code = code, Password = password ?? "" };
+				room.Members.Add(owner);
+				this.rooms[code] = room;
+				return room;
+			}
+		}
+
+		public Room FindRoom(int code)
+		{
+			lock(this.rooms) { return this.rooms.TryGetValue(code, out Room room) ? room : null; }
+		}
+
+		/// <summary>The room the account is a member of, or null.</summary>
+		public Room RoomOf(Account account)
+		{
+			lock(this.rooms) { return this.rooms.Values.FirstOrDefault(r => r.Members.Contains(account)); }
+		}
+
+		public void RemoveRoom(Room room)
+		{
+			lock(this.rooms) { this.rooms.Remove(room.Code); }
+		}
+
 		Account NewAccount(string garnorexId)
 		{
 			Data.InitializeSetting init = this.Master.initializeSetting;
@@ -76,11 +206,12 @@ namespace GameServer
 				for(int i = 0; i < decks[d].Length; i++)
 				{
 					Data.InitUnitItem unit = init.unit_list.FirstOrDefault(u => u.provisional_id == decks[d][i]);
-					deck.UnitList.Add(new DeckSingleStruct { DeckNo = d + 1, DeckIndex = i, UnitMasterNo = unit != null ? unit.id : decks[d][i] });
+					deck.UnitList.Add(new DeckSingleStruct { DeckNo = d, DeckIndex = i, UnitMasterNo = unit != null ? unit.id : decks[d][i] });
 				}
-				for(int i = 0; i < constData.FirstMagic.Length; i++)
+				for(int i = 0; i < Math.Max(DeckMagicSlots, constData.FirstMagic.Length); i++)
 				{
-					deck.MagicList.Add(new DeckMagicSingleStruct { DeckNo = d + 1, DeckIndex = i, MagicCardMasterNo = constData.FirstMagic[i], OpenedFlg = i < constData.FirstMagicIndexOpenCount ? 1 : 0 });
+					int card = i < constData.FirstMagic.Length ? constData.FirstMagic[i] : 0;
+					deck.MagicList.Add(new DeckMagicSingleStruct { DeckNo = d, DeckIndex = i, MagicCardMasterNo = card, OpenedFlg = i < constData.FirstMagicIndexOpenCount ? 1 : 0 });
 				}
 				account.Decks.Add(deck);
 			}

@@ -7,8 +7,9 @@ using UnityEngine.UI;
 namespace ZENVITEC.DebugScene
 {
     /// <summary>
-    /// Holds only inspector-assigned references to the menu items; their behaviour lives in the
-    /// item classes.
+    /// Holds inspector-assigned references to the menu items (their own behaviour lives in the item
+    /// classes) and fills the server tables from the debug settings. OnStartButton, called by the
+    /// scene's start button, copies the chosen values into Environment and loads the Init scene.
     /// </summary>
     public class SceneDebug : SolnemexBehaviour, IDesignScript
     {
@@ -91,7 +92,7 @@ namespace ZENVITEC.DebugScene
         [SerializeField]
         private SceneDebugButton _cacheClearButton;
         /// <summary>
-        /// Only the button reference is held here; no listener is attached in this class.
+        /// Start attaches the cache clear (Caching.CleanCache) to its button.
         /// </summary>
         public virtual SceneDebugButton cacheClearButton
         {
@@ -139,6 +140,39 @@ namespace ZENVITEC.DebugScene
         {
             get { return this._playerAiToggle; }
             set { this._playerAiToggle = value; }
+        }
+
+        //デバッグ設定（サーバー・アカウント・言語のリスト）
+        [SerializeField]
+        private DebugSettingScriptableObject _debugSetting;
+        public virtual DebugSettingScriptableObject debugSetting
+        {
+            get { return this._debugSetting; }
+            set { this._debugSetting = value; }
+        }
+
+        protected virtual void Start()
+        {
+            this.appVersionInfo.infoText.text = Environment.appVersion;
+            this.cacheClearButton.button.onClick.AddListener(() => Caching.CleanCache());
+            this.gameSeverTable.SetListElements<SceneDebugTableCell>((index, cell) => cell.text = this.debugSetting.gameServerAddressList[index].serverName, this.debugSetting.gameServerAddressList.Length);
+            this.resourceServerTable.SetListElements<SceneDebugTableCell>((index, cell) => cell.text = this.debugSetting.resServerAddressList[index].serverName, this.debugSetting.resServerAddressList.Length);
+        }
+
+        //ゲーム開始ボタン押した時の処理：選んだ設定を反映してInitシーンへ
+        public virtual void OnStartButton()
+        {
+            Environment.Debug.isEnableAI = this.enableAIToggle.isOn;
+            Environment.Debug.isPlayerAI = this.playerAIToggle.isOn;
+            Environment.Debug.isShowHitCollision = this.hitShapeVisibleToggle.isOn;
+            Environment.Debug.isDeviceLogWindow = this.deviceLogWindowToggle.isOn;
+            Environment.Debug.forceLoadMapNo = (int)this.debugMapNo.value;
+            Environment.battleUnitCount = (int)this.battleUnitCount.value;
+            var gameServer = this.debugSetting.gameServerAddressList[this.gameSeverTable.selectIndex];
+            Environment.lobbyIp = gameServer.ipAddress;
+            Environment.lobbyPort = gameServer.portNo;
+            Environment.Path.resourceServerAddress = this.debugSetting.resServerAddressList[this.resourceServerTable.selectIndex].ipAddress;
+            SceneInit.ChangeToInit();
         }
     }
 }

@@ -532,7 +532,7 @@ namespace ZENVITEC.Unit
             bool isPotent = false;
             for (int i = 0; baseMotion.move_motion.Length > i; i++)
             {
-                moveMotions.Add(master.moveMotion.Find(i));
+                moveMotions.Add(master.moveMotion.Find(baseMotion.move_motion[i]));
                 isPotent = true;
             }
 

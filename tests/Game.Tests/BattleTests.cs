@@ -1,0 +1,366 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using GameServer;
+using IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using ZENVITEC;
+using ZENVITEC.Context;
+using ZENVITEC.UI;
+using ZENVITEC.UI.Battle;
+using ZENVITEC.UI.Battle.Hud;
+using ZENVITEC.UI.Battle.Result;
+using GarnorexAuth = com.garnorex.auth.GarnorexAuth;
+
+namespace Game.Tests
+{
+	// The battle (SceneBattle, SceneFriendBattle and BattleSceneManager with the battle contexts) from the connect to the result and
+	// back to the lobby, against the battle server's stand-in on 127.0.0.1, whose waits (ready, respawn, buffs, battle time) run ten
+	// times faster here. Prefabs and asset bundles are blank placeholders: each screen gets the serialized parts its code reads, as the
+	// inspector would, a map bundle its camera, a unit model its hips, and the map scene its main camera.
+	[Collection("Engine")]
+	public class BattleTests
+	{
+		const double Speed = 10;
+
+		class BundleParts : AssetBundleManager
+		{
+			public BundleParts(MonoBehaviour owner) : base(owner) { }
+
+			public override Coroutine LoadManagedBundle(Action<AssetBundle, bool> dst, string bundleName, bool isUnload = true, int? retryCount = null, float? timeout = null)
+			{
+				return base.LoadManagedBundle((bundle, isTimeout) =>
+				{
+					GameObject main = bundle != null ? bundle.LoadAllAssets<GameObject>()[0] : null;
+					if(main != null && main.transform.childCount == 0 && bundleName.StartsWith("map/")) { new GameObject("camera", typeof(Camera)).transform.SetParent(main.transform); }
+					if(main != null && main.transform.childCount == 0 && bundleName.StartsWith("unit/")) { new GameObject("Hips", typeof(MeshRenderer)).transform.SetParent(main.transform); }
+					dst?.Invoke(bundle, isTimeout);
+				}, bundleName, isUnload, retryCount, timeout);
+			}
+		}
+
+		// The prefab's component with every serialized part it lacks: a GameObject or component field gets a child of its own, a list
+		// six, a string "". An orientation object of a screen gets the screen's panel (type) with its parts.
+		static void Part<T>(string path, Type panel = null) where T : Component
+		{
+			GameObject prefab = Resources.Load<GameObject>(path);
+			Fill(prefab.GetComponent<T>() ?? prefab.AddComponent<T>(), 4, panel);
+		}
+
+		static void Fill(Component target, int depth, Type panel = null)
+		{
+			for(Type t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				if(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(UIVariablePanel<>)) { panel = t.GetGenericArguments()[0]; }
+				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					object value = f.GetValue(target);
+					if((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || (value is UnityEngine.Object o ? o != null : value != null && !(value is System.Collections.IList l && l.Count == 0)))
+					{
+						continue;
+					}
+					Type type = f.FieldType, item = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+					if(type == typeof(string)) { f.SetValue(target, ""); }
+					else if(item != null && (item == typeof(GameObject) || typeof(Component).IsAssignableFrom(item)))
+					{
+						Array parts = Array.CreateInstance(item, 6);
+						for(int i = 0; i < 6; i++) { parts.SetValue(Make(item, f.Name + i, target, depth, null), i); }
+						f.SetValue(target, type.IsArray ? parts : Activator.CreateInstance(type, parts));
+					}
+					else { f.SetValue(target, Make(type, f.Name, target, depth, f.Name.Contains("PrefabObject") ? panel : null) ?? value); }
+				}
+			}
+		}
+
+		static object Make(Type type, string name, Component parent, int depth, Type panel)
+		{
+			if(depth <= 0 || (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract))) { return null; }
+			// Made inactive, so that its parts wake up (Awake) only once they are filled in.
+			var go = new GameObject(name);
+			go.SetActive(false);
+			go.transform.SetParent(parent.transform);
+			if(panel != null) { Fill(go.AddComponent(panel), depth - 1); }
+			Component part = type == typeof(GameObject) ? null : go.GetComponent(type) ?? go.AddComponent(type);
+			if(part != null) { Fill(part, depth - 1); }
+			go.SetActive(true);
+			return part ?? (object)go;
+		}
+
+		// The other side's client over a raw connection, framed as the client frames it (in clear: it asks for no key).
+		sealed class Rival : IDisposable
+		{
+			readonly PacketChannel channel;
+			readonly List<Frame> received = new List<Frame>();
+
+			public Rival(string garnorexId, long matchingNo)
+			{
+				this.channel = new PacketChannel(new TcpClient("127.0.0.1", GameFixture.Server.BattlePort));
+				Task.Run(async () =>
+				{
+					try { Frame frame; while((frame = await this.channel.ReadAsync()) != null) { lock(this.received) { this.received.Add(frame); } } }
+					catch(Exception) { }
+				});
+				this.Send(PacketId.AUTH, s => { LobbyServer.Write(s, garnorexId); LobbyServer.Write(s, "token"); LobbyServer.Write(s, "1.0.0"); BinaryStreamWriter.Write(s, 0); });
+				this.Send(PacketId.BATTLE_CONNECT, s => BinaryStreamWriter.Write(s, matchingNo));
+			}
+
+			public void Send(PacketId id, Action<MemoryStream> write) { this.channel.Send(id, write); }
+
+			/// <summary>The body of the first packet of the id that matches, taken once it has come (frames run meanwhile).</summary>
+			public MemoryStream Next(PacketId id, Func<MemoryStream, bool> match = null)
+			{
+				Frame found = null;
+				GameFixture.Pump(() =>
+				{
+					lock(this.received) { found = this.received.FirstOrDefault(f => f.Id == id && (match == null || match(Copy(f.Body)))); }
+					return found != null;
+				});
+				lock(this.received) { this.received.Remove(found); }
+				return Copy(found.Body);
+			}
+
+			static MemoryStream Copy(MemoryStream body) { return new MemoryStream(body.ToArray()) { Position = body.Position }; }
+
+			public void Dispose() { this.channel.Close(); }
+		}
+
+		// The lobby reached as SceneInit reaches it, with the managers the battle uses, and the match's battle server in the
+		// matching data (what ranked matching or the friend room hands over).
+		static SystemManager StartToLobby()
+		{
+			SystemManager system = GameFixture.StartToLobby();
+			system.assetBundleManager = new BundleParts(system);
+			GameFixture.Run(() => system.assetBundleManager.InitializeFromUrl(ZENVITEC.Environment.Path.singleManifestZipFile));
+			Part<ZENVITEC.UI.Load.LoadingGaugePanel>(ZENVITEC.Environment.Resource.LoadingGauge);
+			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
+			system.loadingManager = new LoadingManager(system, system.canvasManager.overlayCanvas);
+			system.bgmManager = new BgmManager(system);
+			system.soundManager = new SoundManager(system);
+			system.soundManager.Initialize();
+			system.StartWork();
+			Part<BattleCanvasRoot>(ZENVITEC.Environment.Resource.battleCanvas);
+			Part<BattleCountPanel>(ZENVITEC.Environment.Resource.BattleCount);
+			Part<BattleStatusControl>(ZENVITEC.Environment.Resource.BattleStatus, typeof(BattleStatusPanel));
+			Part<BattleMainControl>(ZENVITEC.Environment.Resource.BattleMain, typeof(BattleMainPanel));
+			Part<DamageIndicatorManager>(ZENVITEC.Environment.Resource.DamageIndicator);
+			Part<OverheadLifebar>(ZENVITEC.Environment.Resource.OverheadAllyLifebar);
+			Part<OverheadLifebar>(ZENVITEC.Environment.Resource.OverheadEnemyLifebar);
+			Part<ResultControl>(ZENVITEC.Environment.Resource.BattleResult, typeof(ResultPanel));
+			Part<TimelineControl>(ZENVITEC.Environment.Resource.Timeline, typeof(TimelinePanel));
+			Part<TreasureBoxIconPanel>(ZENVITEC.Environment.Resource.treasureBoxIcon);
+			Part<OkPopupView>(ZENVITEC.Environment.Resource.okPopupView);
+			SceneManager.sceneBuilder = scene => { if(scene.name.StartsWith("ARENA")) { new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera"; } };
+			GameFixture.Server.Battle.TimeScale = Speed;
+			// The lobby logs out before the battle (SceneLobby.LogoutExec).
+			GameFixture.Run(() => LobbyServerAPI.ServerLogOutStart(r => { }));
+			LobbySceneManager.instance.lobbyConnectionManager.DisConnect();
+			return system;
+		}
+
+		static void CleanUp()
+		{
+			GameFixture.Server.Battle.TimeScale = 1;
+			ZENVITEC.Environment.Debug.isPlayerAI = false;
+			SceneManager.sceneBuilder = null;
+		}
+
+		static PacketMatchingResult Matching(Match match)
+		{
+			return new PacketMatchingResult { BattleServerHost = "127.0.0.1", BattleServerPort = GameFixture.Server.BattlePort, MatchingNo = match.MatchingNo, BattleTimeSecond = match.BattleTimeSecond, ArenaNo = match.ArenaNo };
+		}
+
+		static BattleSceneManager WaitForTheStart()
+		{
+			GameFixture.Pump(() => !BattleSceneManager.isInstanceNull && BattleSceneManager.instance.unitControllerManager != null && BattleSceneManager.instance.unitControllerManager.isMovable);
+			return BattleSceneManager.instance;
+		}
+
+		// The result screen's OK leads back to the lobby, which signs in again and gets the account's numbers.
+		static PacketAccountInfo CloseResultAndGoBackToTheLobby(SystemManager system)
+		{
+			PacketAccountInfo before = system.appDataManager.packetAccountInfo;
+			GameFixture.Pump(() => UnityEngine.Object.FindObjectOfType<ResultPanel>() != null);
+			UnityEngine.Object.FindObjectOfType<ResultPanel>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => BattleSceneManager.isInstanceNull && system.appDataManager.packetAccountInfo != before);
+			return system.appDataManager.packetAccountInfo;
+		}
+
+		[Fact]
+		public void RankedBattleWithAnAiUnitRunsFromConnectToResultAndTheTrophiesReachTheLobby()
+		{
+			SystemManager system = StartToLobby();
+			try
+			{
+				Store store = GameFixture.Server.Store;
+				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Match match = store.NewMatch(1, new[] { me }, new[] { store.NewBot() }, false);
+				match.BattleTimeSecond = 60;
+				system.appDataManager.matchingInfo = Matching(match);
+				ZENVITEC.Environment.Debug.isPlayerAI = true;
+
+				SceneBattle.ChangeToBattle(match.ArenaNo);
+				BattleSceneManager battle = WaitForTheStart();
+				UnitControllerManager units = battle.unitControllerManager;
+				BattleGameDataManager data = battle.battleGameDataManager;
+				Assert.Equal(BattleTimeData.TimerState.Working, data.battleTimeData.state);
+				Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, units.allUnits.Select(u => u.unitNo));
+				Assert.IsType<ZENVITEC.Unit.AIUnitController>(units.Find(1));
+				Assert.IsType<ZENVITEC.Unit.EnemyUnitController>(units.Find(4));
+				Battle server = GameFixture.Server.Battle.Find(match.MatchingNo);
+				lock(server) { server.Find(4).Hp = 100; }
+
+				// The AI walks to the nearest enemy and hits it; the hits come back as damage, and the last one kills it.
+				GameFixture.Pump(() => units.Find(1).unitModule.skillTargetUnit != null);
+				Assert.Equal(4, units.Find(1).unitModule.skillTargetUnit.unitNo);
+				GameFixture.Pump(() => units.Find(4).state == UnitGameData.UnitState.Dead);
+				Assert.Equal(0, units.Find(4).hp);
+				Assert.Equal(1, data.scoreData.FindUnitScore(1).killCount);
+				GameFixture.Pump(() => data.scoreData.teamScoreList.Any(s => s.TeamNo == 1 && s.Score == 1));
+				// It comes back after the arena's respawn time, at its team's respawn point.
+				GameFixture.Pump(() => units.Find(4).state != UnitGameData.UnitState.Dead);
+				Assert.Equal(1200, units.Find(4).hp);
+				Assert.Equal(new Vector3(22f, 0f, 0f), units.Find(4).transform.position);
+
+				// Time's up: team 1 won, with the ranked win's trophies and a treasure box.
+				GameFixture.Pump(() => data.packetBattleResult != null && data.packetBattleReward != null);
+				Assert.Equal(1, data.packetBattleResult.WinTeamNo);
+				Assert.Contains(data.packetBattleResult.KillLog, k => k.AttackUnitNo == 1 && k.DestroyUnitNo == 4);
+				Assert.Equal(30, data.packetBattleResultTrophy.DeltaValue);
+				Assert.Equal((int)PacketBattleRewardResult.Status.GET_REWARD, data.packetBattleReward._Status);
+				Assert.Equal(BattleTimeData.TimerState.End, data.battleTimeData.state);
+				data.onResultTimelineClick.Invoke();
+				Assert.NotNull(battle.battleCanvasManager.timeline);
+
+				PacketAccountInfo account = CloseResultAndGoBackToTheLobby(system);
+				Assert.Equal(30, account.Trophy);
+				Assert.Equal(30, me.Trophy);
+			}
+			finally { CleanUp(); }
+		}
+
+		[Fact]
+		public void FriendBattleRelaysBothSidesMovesSwitchesAndStampsAndEndsWhenTheOtherSideLeaves()
+		{
+			SystemManager system = StartToLobby();
+			try
+			{
+				Store store = GameFixture.Server.Store;
+				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Account other = store.SignIn("rival" + me.AccountCode);
+				// The deck's second card is the move speed buff (buff=SPD,10,10).
+				me.Decks[me.ActiveDeckNo].MagicList[1].MagicCardMasterNo = 2005;
+				Match match = store.NewMatch(1, new[] { me }, new[] { other }, true);
+				system.appDataManager.friendBattleMatchingInfo = new PacketFriendBattleGo { BattleServerHost = "127.0.0.1", BattleServerPort = GameFixture.Server.BattlePort, MatchingNo = match.MatchingNo, BattleTimeSecond = match.BattleTimeSecond };
+				using(var rival = new Rival(other.GarnorexId, match.MatchingNo))
+				{
+					MemoryStream list = rival.Next(PacketId.BATTLE_CHARA_LIST);
+					var characters = new PacketBattleStartCharacterList();
+					characters.ReadResponseBinary(list);
+					Assert.Equal(2, characters.YourTeamType);
+					rival.Send(PacketId.BATTLE_LOAD_END, null);
+
+					SceneFriendBattle.ChangeToFriendBattle(1);
+					BattleSceneManager battle = WaitForTheStart();
+					UnitControllerManager units = battle.unitControllerManager;
+
+					// The other side's unit runs where its client says.
+					rival.Send(PacketId.BATTLE_MOVE, s => { BinaryStreamWriter.Write(s, new Vector3(12f, 0f, -3f)); BinaryStreamWriter.Write(s, 4); });
+					GameFixture.Pump(() => units.Find(4).transform.position.x < 19f);
+					GameFixture.Pump(() => Mathf.Abs(units.Find(4).transform.position.x - 12f) < 0.1f);
+					// And casts where it says; the server takes the chain's SP cost (10 of 100).
+					rival.Send(PacketId.INVOKE_SKILL, s =>
+					{
+						BinaryStreamWriter.Write(s, 100104);
+						BinaryStreamWriter.Write(s, new Vector3(0f, 0f, -3f));
+						BinaryStreamWriter.Write(s, new Vector3(12f, 0f, -3f));
+						BinaryStreamWriter.Write(s, 0);
+						BinaryStreamWriter.Write(s, 4);
+					});
+					GameFixture.Pump(() => units.Find(4).state == UnitGameData.UnitState.Attack);
+					GameFixture.Pump(() => units.Find(4).sp == 90);
+
+					// The stick moves the player's unit, and its moves reach the other side; the bench reports where it stands.
+					PlayerInputSetter stick = units.playerInputter.CreateSetter(true);
+					stick.SetMoveAxis(new Vector2(0f, 1f));
+					rival.Next(PacketId.BATTLE_MOVE, b => BinaryStreamReader.ReadInt32(b) == 1 && BinaryStreamReader.ReadVector3(b).x > -19f);
+					rival.Next(PacketId.BATTLE_MOVE, b => BinaryStreamReader.ReadInt32(b) == 2);
+
+					// The magic buttons: the damage card hurts the enemy, the buff card speeds the own unit until its time is up.
+					MagicInstance damageCard = battle.magicCardManager.GetMagic(2001), buffCard = battle.magicCardManager.GetMagic(2005);
+					stick.SetMagicOn(0);
+					stick.SetMagicOn(1);
+					GameFixture.Pump(() => damageCard.remainNum == 0 && buffCard.remainNum == 0);
+					stick.SetMagicOff(0);
+					stick.SetMagicOff(1);
+					GameFixture.Pump(() => units.Find(1).unitModule.buffStatus.moveSpeedRatio == 1.1f);
+					GameFixture.Pump(() => units.Find(4).hp < 1200);
+					GameFixture.Pump(() => units.Find(1).unitModule.buffStatus.moveSpeedRatio == 1f);
+
+					// A switch on either side: the bench unit comes in where the leaving one stood.
+					battle.battleGameDataManager.onSwitchUnitRequest.Invoke(1);
+					Assert.Equal(2, units.playerUnitNow.unitNo);
+					MemoryStream sw = rival.Next(PacketId.BATTLE_CHARACTER_SWITCH);
+					Assert.Equal(new[] { 1, 2 }, new[] { BinaryStreamReader.ReadInt32(sw), BinaryStreamReader.ReadInt32(sw) });
+					rival.Send(PacketId.BATTLE_CHARACTER_SWITCH, s => { BinaryStreamWriter.Write(s, 4); BinaryStreamWriter.Write(s, 5); BinaryStreamWriter.Write(s, new Vector3(12f, 0f, -3f)); });
+					GameFixture.Pump(() => !units.Find(5).unitModule.isSystemHide);
+					Assert.IsType<ZENVITEC.Unit.EnemyUnitController>(units.Find(5));
+
+					// Stamps go both ways.
+					battle.battleGameDataManager.onSendStampRequest.Invoke(3);
+					Assert.Equal(3, BinaryStreamReader.ReadInt32(rival.Next(PacketId.STAMP)));
+					rival.Send(PacketId.STAMP, s => BinaryStreamWriter.Write(s, 5));
+					GameFixture.Pump(() => battle.battleGameDataManager.stampData.opponentDispStamp != null);
+					Assert.Equal(5, battle.battleGameDataManager.stampData.opponentDispStamp.stampId);
+
+					rival.Dispose();
+					GameFixture.Pump(() => battle.battleGameDataManager.packetBattleResult != null && battle.battleGameDataManager.packetBattleReward != null);
+					Assert.Equal(1, battle.battleGameDataManager.packetBattleResult.WinTeamNo);
+					Assert.Equal((int)PacketBattleResult.FinishFactor.FINISH_LOGOUT, battle.battleGameDataManager.packetBattleResult.Factor);
+					// A friend battle moves no trophies and gives no reward.
+					Assert.Equal(0, battle.battleGameDataManager.packetBattleResultTrophy.DeltaValue);
+					Assert.Equal((int)PacketBattleRewardResult.Status.NO_REWARD, battle.battleGameDataManager.packetBattleReward._Status);
+				}
+				Assert.Equal(0, CloseResultAndGoBackToTheLobby(system).Trophy);
+			}
+			finally { CleanUp(); }
+		}
+
+		[Fact]
+		public void BattleWhoseOtherPlayerLeavesBeforeTheStartEndsAsNoGameAndGoesBackToTheLobby()
+		{
+			SystemManager system = StartToLobby();
+			try
+			{
+				Store store = GameFixture.Server.Store;
+				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Account other = store.SignIn("leaver" + me.AccountCode);
+				Match match = store.NewMatch(1, new[] { me }, new[] { other }, false);
+				system.appDataManager.matchingInfo = Matching(match);
+				PacketAccountInfo before = system.appDataManager.packetAccountInfo;
+				using(var rival = new Rival(other.GarnorexId, match.MatchingNo))
+				{
+					rival.Next(PacketId.BATTLE_CHARA_LIST);
+					SceneBattle.ChangeToBattle(match.ArenaNo);
+					GameFixture.Pump(() => !BattleSceneManager.isInstanceNull && BattleSceneManager.instance.battleGameDataManager != null && BattleSceneManager.instance.battleGameDataManager.packetBattleStartCharacterList != null);
+				}
+				// The other player is gone before loading: the server calls the battle off and the no-game popup shows.
+				BattleGameDataManager data = BattleSceneManager.instance.battleGameDataManager;
+				GameFixture.Pump(() => UnityEngine.Object.FindObjectOfType<OkPopupView>() != null);
+				Assert.False(BattleSceneManager.instance.unitControllerManager.isMovable);
+				// Its OK button listens from its first frame (Start).
+				EngineLoop.RunFrame(1f / 30f);
+				UnityEngine.Object.FindObjectOfType<OkPopupView>().okButton.onClick.Invoke();
+				GameFixture.Pump(() => BattleSceneManager.isInstanceNull && system.appDataManager.packetAccountInfo != before);
+				Assert.Null(data.packetBattleResult);
+				Assert.Equal(Battle.Phase.Ended, GameFixture.Server.Battle.Find(match.MatchingNo).State);
+			}
+			finally { CleanUp(); }
+		}
+	}
+}

@@ -1,0 +1,96 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZENVITEC.DebugScene;
+using Env = ZENVITEC.Environment;
+
+namespace Game.Tests
+{
+	// The debug scene (src/ZENVITEC/DebugScene): its views are made here as the scene asset holds them, since the scene
+	// is an engine asset.
+	[Collection("Engine")]
+	public class DebugSceneTests
+	{
+		// A view with each of its serialized parts (texts, buttons, toggles, panels, the cell template) made as a child and
+		// linked as the inspector would, then woken.
+		static T View<T>(string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			var view = go.AddComponent<T>();
+			for(var type = typeof(T); type != typeof(MonoBehaviour); type = type.BaseType)
+			{
+				foreach(FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					GameObject part = field.FieldType == typeof(GameObject) ? new GameObject(field.Name)
+						: field.FieldType == typeof(SceneDebugTableCell) ? View<SceneDebugTableCell>(field.Name).gameObject
+						: typeof(Component).IsAssignableFrom(field.FieldType) ? new GameObject(field.Name, field.FieldType)
+						: null;
+					if(part == null) { continue; }
+					part.transform.SetParent(go.transform, false);
+					field.SetValue(view, field.FieldType == typeof(GameObject) ? (object)part : part.GetComponent(field.FieldType));
+				}
+			}
+			go.SetActive(true);
+			return view;
+		}
+
+		[Fact]
+		public void ChosenSettingsGoToEnvironmentAndTheSceneLeavesForInit()
+		{
+			EngineLoop.Reset();
+			bool enableAI = Env.Debug.isEnableAI, playerAI = Env.Debug.isPlayerAI, showHit = Env.Debug.isShowHitCollision, logWindow = Env.Debug.isDeviceLogWindow;
+			int mapNo = Env.Debug.forceLoadMapNo, unitCount = Env.battleUnitCount, lobbyPort = Env.lobbyPort;
+			string lobbyIp = Env.lobbyIp, resourceServer = Env.Path.resourceServerAddress;
+			try
+			{
+				var setting = ScriptableObject.CreateInstance<DebugSettingScriptableObject>();
+				setting.gameServerAddressList = new[] { new GameServerAddress("dev", "10.0.0.1", 31001), new GameServerAddress("qa", "10.0.0.2", 31002) };
+				setting.resServerAddressList = new[] { new ResServerAddress("local", "127.0.0.1:8080/assets") };
+				var scene = new GameObject("SceneDebug").AddComponent<SceneDebug>();
+				scene.debugSetting = setting;
+				scene.appVersionInfo = View<SceneDebugInfo>("version");
+				scene.gameSeverTable = View<SceneDebugTable>("gameServer");
+				scene.resourceServerTable = View<SceneDebugTable>("resourceServer");
+				scene.cacheClearButton = View<SceneDebugButton>("cacheClear");
+				scene.enableAIToggle = View<SceneDebugToggle>("enableAI");
+				scene.playerAIToggle = View<SceneDebugToggle>("playerAI");
+				scene.hitShapeVisibleToggle = View<SceneDebugToggle>("hitShape");
+				scene.deviceLogWindowToggle = View<SceneDebugToggle>("logWindow");
+				scene.debugMapNo = View<SceneDebugCount>("mapNo");
+				scene.battleUnitCount = View<SceneDebugCount>("unitCount");
+				scene.battleUnitCount.value = 2;
+				EngineLoop.RunFrame(0f);
+
+				// The user picks "qa" in the game server list, turns the hit shapes on (AI stays off), and counts the map up to 2.
+				Transform cells = scene.gameSeverTable.transform.Find("_cellContentObject");
+				Assert.Equal(2, cells.childCount);
+				cells.GetChild(1).GetComponentInChildren<Button>().onClick.Invoke();
+				scene.hitShapeVisibleToggle.isOn = true;
+				scene.debugMapNo.upButton.onClick.Invoke();
+				scene.debugMapNo.upButton.onClick.Invoke();
+				Assert.Equal("qa", scene.gameSeverTable.selectItemTitle.text);
+
+				scene.OnStartButton();
+				EngineLoop.RunFrame(0.1f);
+
+				Assert.Equal("SceneInit", SceneManager.GetActiveScene().name);
+				Assert.True(Env.Debug.isShowHitCollision);
+				Assert.False(Env.Debug.isEnableAI);
+				Assert.Equal(2, Env.Debug.forceLoadMapNo);
+				Assert.Equal(2, Env.battleUnitCount);
+				Assert.Equal("10.0.0.2", Env.lobbyIp);
+				Assert.Equal(31002, Env.lobbyPort);
+				Assert.Equal("127.0.0.1:8080/assets", Env.Path.resourceServerAddress);
+			}
+			finally
+			{
+				Env.Debug.isEnableAI = enableAI; Env.Debug.isPlayerAI = playerAI; Env.Debug.isShowHitCollision = showHit; Env.Debug.isDeviceLogWindow = logWindow;
+				Env.Debug.forceLoadMapNo = mapNo; Env.battleUnitCount = unitCount; Env.lobbyPort = lobbyPort;
+				Env.lobbyIp = lobbyIp; Env.Path.resourceServerAddress = resourceServer;
+			}
+		}
+	}
+}

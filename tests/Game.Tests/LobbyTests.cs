@@ -1,0 +1,694 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using GameServer;
+using IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZENVITEC;
+using ZENVITEC.Context;
+using ZENVITEC.UI;
+using GarnorexAuth = com.garnorex.auth.GarnorexAuth;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The start up to the built lobby, as SceneInit and then SceneLobby.ChangeToLobby go. The engine stand-in's prefabs are
+	/// blank placeholders: the lobby's screens are given here what their code takes from their prefabs (the screen's
+	/// component, its serialized parts as blank objects, a variable panel's design component in both layouts), so that the
+	/// lobby's own code runs through them.
+	/// </summary>
+	static class LobbyStart
+	{
+		static readonly (string path, Type type)[] Screens =
+		{
+			(ZENVITEC.Environment.Resource.LoadingGauge, typeof(ZENVITEC.UI.Load.LoadingGaugePanel)),
+			(ZENVITEC.Environment.Resource.MenuListControl, typeof(ZENVITEC.UI.LobbyMenu.MenuListControl)),
+			(ZENVITEC.Environment.Resource.LobbyBattleMenuPanel, typeof(ZENVITEC.UI.LobbyMenu.BattleMenuControl)),
+			(ZENVITEC.Environment.Resource.UnitMenuControl, typeof(ZENVITEC.UI.LobbyMenu.UnitPanelControl)),
+			(ZENVITEC.Environment.Resource.LobbyUnLockUnit, typeof(UnLockCollection)),
+			(ZENVITEC.Environment.Resource.LobbyUnitInfoControl, typeof(DeckMenuUnitInfo)),
+			(ZENVITEC.Environment.Resource.LobbyUnitInfoControl, typeof(DeckMenuUnitInfoControl)),
+			(ZENVITEC.Environment.Resource.LobbyMagicCardInfoMenu, typeof(MagicCardInfoMenu)),
+			(ZENVITEC.Environment.Resource.LobbyMagicCardInfoMenu, typeof(DeckMagicCardInfoControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleBackground, typeof(ZENVITEC.UI.Lobby.FriendBattle.BackControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleHome, typeof(ZENVITEC.UI.Lobby.FriendBattle.HomeControl)),
+			(ZENVITEC.Environment.Resource.okPopupView, typeof(OkPopupView)),
+			(ZENVITEC.Environment.Resource.okCancelPopupView, typeof(OkCancelPopupView)),
+			(ZENVITEC.Environment.Resource.treasureBoxIcon, typeof(TreasureBoxIconPanel)),
+			(ZENVITEC.Environment.Resource.BannerButton, typeof(Image)),
+			(ZENVITEC.Environment.Resource.BannerButton, typeof(BannerButton)),
+			(ZENVITEC.Environment.Resource.UnitStatus, typeof(ZENVITEC.UI.LobbyMenu.UnitDetailPanelControl)),
+			(ZENVITEC.Environment.Resource.UnitDetailSkillInfo, typeof(SkillInfoMenu)),
+			(ZENVITEC.Environment.Resource.UnitDetailSkillInfo, typeof(SkillInfoMenuControl)),
+			(ZENVITEC.Environment.Resource.LobbySkillStatusValue, typeof(SkillStatusIncreaseValue)),
+			(ZENVITEC.Environment.Resource.LobbyLevelUpSkillStatusValue, typeof(SkillStatusIncreaseValue)),
+			(ZENVITEC.Environment.Resource.LobbyUnitStatusValue, typeof(UnitStatusDetail)),
+			(ZENVITEC.Environment.Resource.LobbyUnitLevelUpPanel, typeof(UnitLevelUpPanelControl)),
+			(ZENVITEC.Environment.Resource.LobbySkillLevelUpPanel, typeof(SkillLevelUpPanelControl)),
+			(ZENVITEC.Environment.Resource.LobbyMagicCardPanel, typeof(ZENVITEC.UI.LobbyMenu.MagicCardPanelControl)),
+			(ZENVITEC.Environment.Resource.MagicStatusControl, typeof(ZENVITEC.UI.LobbyMenu.MagicCardDetailPanelControl)),
+			(ZENVITEC.Environment.Resource.LobbyUnLockMagicPanel, typeof(UnLockMagicCardPanelControl)),
+			(ZENVITEC.Environment.Resource.LobbyMagicLevelUpPanel, typeof(MagicLevelUpPanelControl)),
+			(ZENVITEC.Environment.Resource.SellSelect, typeof(ZENVITEC.UI.Lobby.Sell.SellSelectControl)),
+			(ZENVITEC.Environment.Resource.SellConfirm, typeof(ZENVITEC.UI.Lobby.Sell.SellConfirmControl)),
+			(ZENVITEC.Environment.Resource.SellResult, typeof(ZENVITEC.UI.Lobby.Sell.SellResultControl)),
+			(ZENVITEC.Environment.Resource.MatchingBackPanel, typeof(ZENVITEC.UI.Load.MatchingBackControl)),
+			(ZENVITEC.Environment.Resource.MatchingPanel, typeof(ZENVITEC.UI.Lobby.Matching.MatchingControl)),
+			(ZENVITEC.Environment.Resource.MatchingRoomPanel, typeof(ZENVITEC.UI.Lobby.Matching.RoomMatchingControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleRecruit, typeof(ZENVITEC.UI.Lobby.FriendBattle.RecruitControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleJoinId, typeof(ZENVITEC.UI.Lobby.FriendBattle.JoinRoomIdControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleJoinPass, typeof(ZENVITEC.UI.Lobby.FriendBattle.JoinPasswordControl)),
+			(ZENVITEC.Environment.Resource.FriendBattleStandby, typeof(ZENVITEC.UI.Lobby.FriendBattle.StandbyControl)),
+			(ZENVITEC.Environment.Resource.gameConfigView, typeof(GameOptionVariableView)),
+			(ZENVITEC.Environment.Resource.InGameWebView, typeof(InGameWebView)),
+			("UI/TreasureBox/TreasureBoxVariablePanel", typeof(TreasureBoxVariablePanel)),
+		};
+		static int parts;
+		static bool prepared;
+
+		public static LobbyDataManager Data { get { return LobbySceneManager.instance.lobbyDataManager; } }
+		public static LobbyCanvasManager Canvas { get { return LobbySceneManager.instance.lobbyCanvasManager; } }
+		/// <summary>The signed-in player's account on the server stand-in.</summary>
+		public static Account Account { get { return GameFixture.Server.Store.SignIn(GarnorexAuth.instance.GarnorexID); } }
+
+		public static SystemManager ToLobby()
+		{
+			SystemManager system = GameFixture.StartToLobby();
+			if(!prepared)
+			{
+				prepared = true;
+				foreach((string path, Type type) in Screens) { Screen(path, type); }
+				foreach(BattleMenu menu in Resources.Load<GameObject>(ZENVITEC.Environment.Resource.LobbyBattleMenuPanel).GetComponentsInChildren<BattleMenu>(true))
+				{
+					menu.characterImageAnchor.AddComponent<Image>();
+				}
+			}
+			GameFixture.Prefab(ZENVITEC.Environment.Resource.lobbyCanvas, "ContentArea", "CameraCanvas", "WindowArea", "AlertArea", "OverlayCanvas", "LobbyCanvasCamera");
+			var scroll = (ScrollPanelController)Screen(ZENVITEC.Environment.Resource.LobbyScrollPanel, typeof(ScrollPanelController), "ScrollView");
+			foreach(string area in new[] { "DeckArea/MenuArea", "DeckArea/StatusArea", "DeckArea/OtherArea", "BattleArea", "FriendArea" })
+			{
+				Transform parent = scroll.content;
+				foreach(string name in area.Split('/')) { parent = parent.Find(name) ?? Child(parent.gameObject, name).transform; }
+			}
+			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
+			system.touchEffect = new TouchEffectCtrl(system.canvasManager.overlayCanvas);
+			system.loadingManager = new LoadingManager(system, system.canvasManager.overlayCanvas);
+			system.loadingManager.Create();
+			system.bgmManager = new BgmManager(system);
+			system.soundManager = new SoundManager(system);
+			system.soundManager.Initialize();
+			system.StartWork();
+			int seen = GameFixture.ServerLog.Count;
+			GameFixture.Run(() => SceneLobby.ChangeToLobby());
+			// The lobby is built when it asks for its boxes; its loop starts once the screen has faded in.
+			GameFixture.Pump(() => GameFixture.ServerLog.Skip(seen).Any(l => l.Contains("treasure box list")));
+			Frames(45);
+			return system;
+		}
+
+		public static void Frames(int count)
+		{
+			for(int i = 0; i < count; i++) { EngineLoop.RunFrame(1f / 30f); System.Threading.Thread.Sleep(1); }
+		}
+
+		/// <summary>Runs frames until the server stand-in has logged a line holding the text, after the lines it had.</summary>
+		public static string PumpToLog(string text)
+		{
+			int seen = GameFixture.ServerLog.Count;
+			string line = null;
+			GameFixture.Pump(() => (line = GameFixture.ServerLog.Skip(seen).FirstOrDefault(l => l.Contains(text))) != null);
+			return line;
+		}
+
+		/// <summary>The open popup of a type (the newest), once it shows and its buttons are wired.</summary>
+		public static T Popup<T>() where T : Component
+		{
+			T popup = null;
+			GameFixture.Pump(() => (popup = Object.FindObjectsOfType<T>().LastOrDefault()) != null);
+			Frames(1);
+			return popup;
+		}
+
+		/// <summary>The component of a screen's prefab, with its serialized parts; child names a part of the prefab that holds it.</summary>
+		public static Component Screen(string path, Type type, string child = null)
+		{
+			GameObject prefab = Resources.Load<GameObject>(path);
+			if(child != null) { prefab = prefab.transform.Find(child)?.gameObject ?? Child(prefab, child); }
+			Component c = prefab.GetComponent(type) ?? prefab.AddComponent(type);
+			Fill(c, prefab, 6);
+			return c;
+		}
+
+		static void Fill(object target, GameObject owner, int depth)
+		{
+			for(Type t = target.GetType(); target is Component && t != typeof(Component); t = t.BaseType)
+			{
+				if(t.Assembly != typeof(GameObject).Assembly) { continue; }
+				foreach(PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if(p.CanWrite && p.GetIndexParameters().Length == 0 && p.PropertyType == typeof(RectTransform) && p.GetValue(target) == null)
+					{
+						p.SetValue(target, Make(p.PropertyType, owner, p.Name, depth));
+					}
+				}
+			}
+			for(Type t = target.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
+			{
+				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsLiteral) { continue; }
+					object value = f.GetValue(target);
+					if(value != null && !(value is Array a && a.Length == 0)) { continue; }
+					object made = Make(f.FieldType, owner, f.Name, depth);
+					if(made != null) { f.SetValue(target, made); }
+				}
+			}
+			if(target is UIVariablePanel panel && depth > 0) { FillLayouts(panel, depth - 1); }
+		}
+
+		// A variable panel's two layouts hold its design component: the T of UIVariablePanel<T>, or the type of the
+		// component fields its code finds in them.
+		static void FillLayouts(UIVariablePanel panel, int depth)
+		{
+			var designs = new List<Type>();
+			for(Type t = panel.GetType(); t != typeof(UIVariablePanel); t = t.BaseType)
+			{
+				if(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(UIVariablePanel<>)) { designs.Add(t.GetGenericArguments()[0]); }
+				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if(!f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType.Assembly == t.Assembly) { designs.Add(f.FieldType); }
+				}
+			}
+			foreach(GameObject layout in new[] { panel.portraitPrefabObject, panel.landscapePrefabObject })
+			{
+				foreach(Type d in designs.Distinct()) { Fill(layout.GetComponent(d) ?? layout.AddComponent(d), layout, depth); }
+			}
+		}
+
+		// A part: a GameObject, a component on its own object, four of them for an array (six labels), an empty list.
+		static object Make(Type ft, GameObject owner, string name, int depth)
+		{
+			if(ft == typeof(GameObject)) { return Child(owner, name); }
+			if(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
+			{
+				GameObject go = Child(owner, name);
+				Component c = go.GetComponent(ft) ?? go.AddComponent(ft);
+				if(depth > 0) { Fill(c, go, depth - 1); }
+				return c;
+			}
+			Type element = ft.GetElementType();
+			if(ft.IsArray && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)))
+			{
+				Array array = Array.CreateInstance(element, element == typeof(Text) ? 6 : 4);
+				for(int i = 0; i < array.Length; i++) { array.SetValue(Make(element, owner, name + i, depth), i); }
+				return array;
+			}
+			if(ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { return Activator.CreateInstance(ft); }
+			if(ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsArray && ft.GetConstructor(Type.EmptyTypes) != null && depth > 0)
+			{
+				object o = Activator.CreateInstance(ft);
+				Fill(o, owner, depth - 1);
+				return o;
+			}
+			return null;
+		}
+
+		// Parts are made as assets (as a prefab's are, each with its RectTransform): they wake only in the screens made from them.
+		static GameObject Child(GameObject owner, string name)
+		{
+			GameObject go = Resources.Load<GameObject>("LobbyTests/part" + parts++);
+			go.name = name;
+			go.AddComponent<RectTransform>();
+			go.transform.SetParent(owner.transform);
+			return go;
+		}
+	}
+
+	/// <summary>A second player on a connection of its own to the lobby stand-in: it signs in and sends room requests as the game would.</summary>
+	sealed class Guest : IDisposable
+	{
+		readonly PacketChannel channel;
+		public readonly Account Account;
+
+		public Guest()
+		{
+			string id = "guest" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			this.channel = new PacketChannel(new TcpClient("127.0.0.1", GameFixture.Server.LobbyPort));
+			this.Send(PacketId.AUTH, b => { LobbyServer.Write(b, id); LobbyServer.Write(b, "token"); LobbyServer.Write(b, ZENVITEC.Environment.appVersion); BinaryStreamWriter.Write(b, 0); });
+			this.Next(PacketId.AUTH);
+			this.Account = GameFixture.Server.Store.SignIn(id);
+		}
+
+		public void Send(PacketId id, Action<MemoryStream> body) { this.channel.Send(id, body); }
+
+		/// <summary>The body of the next packet of this id from the server (packets of other ids before it are passed over).</summary>
+		public MemoryStream Next(PacketId id)
+		{
+			while(true)
+			{
+				System.Threading.Tasks.Task<Frame> read = this.channel.ReadAsync();
+				if(!read.Wait(TimeSpan.FromSeconds(10))) { throw new TimeoutException("no " + id); }
+				if(read.Result.Id == id) { return read.Result.Body; }
+			}
+		}
+
+		public int Join(int code, string password)
+		{
+			this.Send(PacketId.ROOM_JOIN, b => { BinaryStreamWriter.Write(b, code); LobbyServer.Write(b, password); });
+			return BinaryStreamReader.ReadInt32(this.Next(PacketId.ROOM_JOIN));
+		}
+
+		public void Dispose() { this.channel.Close(); }
+	}
+
+	[Collection("Engine")]
+	public class LobbyTests
+	{
+		[Fact]
+		public void LobbySceneLoadsTheArenaBuildsTheLobbyAndCountsTheBoxTimers()
+		{
+			LobbyStart.ToLobby();
+			Assert.Equal("ARENA01", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Account account = LobbyStart.Account;
+			Assert.Equal(account.Gold, LobbyStart.Data.Gold);
+			Assert.Equal(account.Units.Select(u => u.UnitMasterNo), LobbyStart.Data.UnitList.Select(u => u.UnitMasterNo));
+			Assert.Equal(3, LobbyStart.Data.DeckLists.Count);
+			Assert.NotNull(LobbyStart.Canvas.battleMenuCtrl);
+
+			// A box whose unlocking ends in two seconds: the list push brings it, the loop counts it down and asks again at zero.
+			TreasureBoxStruct box = GameFixture.Server.Store.NewBox(account);
+			box._Status = (int)TreasureBoxStruct.Status.STATUS_UNLOCK_PROCESSING;
+			account.UnlockEnds[box._BoxId] = DateTime.UtcNow.AddSeconds(2);
+			LobbyServerAPI.TreasureBoxListRequest();
+			GameFixture.Pump(() => LobbyStart.Data.TreasureBox.Count == 1);
+			Assert.InRange(LobbyStart.Data.TreasureBox[0]._NeedSec, 1, 2);
+			int asked = GameFixture.ServerLog.Count;
+			GameFixture.Pump(() => LobbyStart.Data.TreasureBox[0]._NeedSec == 0 && GameFixture.ServerLog.Skip(asked).Any(l => l.Contains("treasure box list")));
+		}
+
+		[Fact]
+		public void UnitDeckSwapSwitchAndDetailReachTheServerAndARefusedChangeReloadsTheLists()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			DeckStruct deck = data.GetDeckData(data.ActiveDeckNumber);
+			int first = deck.UnitList[0].UnitMasterNo, second = deck.UnitList[1].UnitMasterNo;
+
+			// Two units of the deck picked one after the other change places, here and on the server.
+			data.onClickUnitMenu_SelectUnit.Invoke(first);
+			Assert.Equal(first, data.SelectUnitNo);
+			data.onClickUnitMenu_SelectUnit.Invoke(second);
+			LobbyStart.PumpToLog("deck 0 slot 0 unit " + second + ": SUCCESS");
+			Assert.Equal(new[] { second, first }, deck.UnitList.Take(2).Select(u => u.UnitMasterNo));
+			Assert.Equal(deck.UnitList.Select(u => u.UnitMasterNo), account.Decks[0].UnitList.Select(u => u.UnitMasterNo));
+
+			data.onClickUnitMenu_SelectDeck.Invoke(2);
+			LobbyStart.PumpToLog("active deck 2");
+			Assert.Equal(2, data.ActiveDeckNumber);
+			Assert.Equal(2, account.ActiveDeckNo);
+
+			// A unit not seen yet is marked seen before its detail opens.
+			Assert.Equal(1, LobbyDataContext.GetUnitData(first).IsNew);
+			data.onClickUnitMenu_ToUnitDetail.Invoke(first);
+			LobbyStart.PumpToLog("unit " + first + " inspected: SUCCESS");
+			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditUnitDetaileControl != null);
+			Assert.Equal(0, LobbyDataContext.GetUnitData(first).IsNew);
+			Assert.Equal(0, account.Units.Find(u => u.UnitMasterNo == first).IsNew);
+			data.onClickUnitDetail_ToUnitMenu.Invoke();
+
+			// A unit the server no longer holds is refused: the lobby says so and loads its decks and units again.
+			account.Units.RemoveAll(u => u.UnitMasterNo == 1003);
+			data.onClickUnitMenu_SelectUnit.Invoke(1001);
+			data.onClickUnitMenu_SelectUnit.Invoke(1003);
+			LobbyStart.PumpToLog("unit 1003: NOT_HAVE_UNIT");
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => !data.IsDeckTask && LobbyDataContext.GetUnitData(1003) == null);
+			Assert.Equal(account.Decks[2].UnitList.Select(u => u.UnitMasterNo), data.GetDeckData(2).UnitList.Select(u => u.UnitMasterNo));
+		}
+
+		[Fact]
+		public void UnitAndSkillLevelUpsTakeGoldAndCardsAndTooLittleGoldIsRefused()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			account.Units.Find(u => u.UnitMasterNo == 1001).Exp = 60;
+			account.Units.Find(u => u.UnitMasterNo == 1002).Exp = 80;
+			LobbyServerAPI.UnitListRequest();
+			GameFixture.Pump(() => LobbyDataContext.GetUnitData(1002).Exp == 80);
+
+			// Levels 1 to 3 take 100 + 300 gold and 10 + 30 cards; the skill's level 1 to 2 then 200 gold and 20 cards.
+			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1001), "unit 1001 level up: SUCCESS, level 2");
+			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1001), "unit 1001 level up: SUCCESS, level 3");
+			UnitStruct unit = LobbyDataContext.GetUnitData(1001);
+			Assert.Equal((3, 20, 600), (unit.Level, unit.Exp, data.Gold));
+			LevelUp(() => data.onClickUnitDetail_SkillLevelUp.Invoke(1001, 10011), "unit 1001 skill 10011 level up: SUCCESS");
+			Assert.Equal(2, LobbyDataContext.GetSkillData(1001, 10011).Level);
+			Assert.Equal((0, 400, 5), (unit.Exp, data.Gold, data.UserExp));
+			Assert.Equal((3, 2, 400), (account.Units.Find(u => u.UnitMasterNo == 1001).Level, account.Units.Find(u => u.UnitMasterNo == 1001)._SkillStruct[0].Level, account.Gold));
+
+			// 1002 goes to level 2 for 200 gold; level 3 wants 600, more than the 200 left: a popup, and nothing is asked.
+			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1002), "unit 1002 level up: SUCCESS, level 2");
+			int asked = GameFixture.ServerLog.Count(l => l.Contains("level up"));
+			data.onClickUnitDetail_LevelUp.Invoke(1002);
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => !data.IsDeckTask);
+			Assert.Equal(asked, GameFixture.ServerLog.Count(l => l.Contains("level up")));
+			Assert.Equal((2, 200), (LobbyDataContext.GetUnitData(1002).Level, data.Gold));
+		}
+
+		[Fact]
+		public void MagicDeckSwapSlotOpeningAndLevelUpReachTheServer()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			data.onClickUnitMenu_ToMagicMenu.Invoke();
+			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditMagicCardControl != null);
+			List<DeckMagicSingleStruct> slots = data.GetDeckData(0).MagicList;
+			Assert.Equal(new[] { 2001, 2002, 0, 0 }, slots.Select(m => m.MagicCardMasterNo));
+
+			data.onClickMagicMenu_SelectMagic.Invoke(2001);
+			data.onClickMagicMenu_SelectMagic.Invoke(2002);
+			LobbyStart.PumpToLog("deck 0 magic slot 0 card 2002: SUCCESS");
+			Assert.Equal(new[] { 2002, 2001 }, account.Decks[0].MagicList.Take(2).Select(m => m.MagicCardMasterNo));
+			Assert.Equal(new[] { 2002, 2001 }, slots.Take(2).Select(m => m.MagicCardMasterNo));
+
+			// Opening the third slot costs 100 gold; the answer opens it in the lobby's deck.
+			data.onClickMagicMenu_OpenMagicSlot.Invoke(2);
+			data.onClickOpenMagicSlot_OpenSlot.Invoke(2);
+			LobbyStart.PumpToLog("deck 0 open magic slot 2: SUCCESS, gold 900");
+			GameFixture.Pump(() => data.GetDeckData(0).MagicList[2].OpenedFlg == 1);
+			data.onClickOpenedMagicSlot_ToMagicMenu.Invoke();
+
+			// Level 1 to 2 wants 2 cards and 100 gold; without cards the popup says so and nothing is asked.
+			data.onClickMagicMenu_ToMagicDetail.Invoke(2001);
+			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditMagicCradDetailControl != null);
+			int asked = GameFixture.ServerLog.Count(l => l.Contains("level up"));
+			data.onClickMagicDetail_LevelUpMagic.Invoke(2001);
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => !data.IsDeckTask);
+			Assert.Equal(asked, GameFixture.ServerLog.Count(l => l.Contains("level up")));
+
+			account.Magics.Find(m => m.MagicMasterNo == 2001).Exp = 2;
+			GameFixture.Run(() => LobbyServerAPI.MagicListRequest(list => LobbyUpdateContext.UpdateMagicCardList(list)));
+			data.onClickMagicDetail_LevelUpMagic.Invoke(2001);
+			LobbyStart.PumpToLog("magic 2001 level up: SUCCESS, level 2, gold 800");
+			GameFixture.Pump(() => !data.IsDeckTask);
+			Assert.Equal((2, 0, 800), (LobbyDataContext.GetMagicData(2001).Level, LobbyDataContext.GetMagicData(2001).Exp, data.Gold));
+			Assert.Equal(5, data.UserExp);
+		}
+
+		[Fact]
+		public void TreasureBoxesUnlockOneAtATimeAndOpenWithTheirRewards()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			TreasureBoxStruct first = GameFixture.Server.Store.NewBox(account), second = GameFixture.Server.Store.NewBox(account);
+			LobbyServerAPI.TreasureBoxListRequest();
+			GameFixture.Pump(() => data.TreasureBox.Count == 2);
+
+			// Unlocking asks first; OK starts the box's time.
+			Box(0).onBoxClickEvent.Invoke(0);
+			LobbyStart.Popup<OkCancelPopupView>().okButton.onClick.Invoke();
+			LobbyStart.PumpToLog("unlock treasure box " + first._BoxId + ": SUCCESS");
+			GameFixture.Pump(() => data.TreasureBox.Find(b => b._Index == 0)._Status == (int)TreasureBoxStruct.Status.STATUS_UNLOCK_PROCESSING);
+			Assert.InRange(data.TreasureBox.Find(b => b._Index == 0)._NeedSec, 890, 900);
+
+			// While one box unlocks, another is not started: a popup says so and nothing is asked.
+			Box(1).onBoxClickEvent.Invoke(1);
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			LobbyStart.Frames(2);
+			Box(0).onBoxClickEvent.Invoke(0);
+			Assert.Contains(data.TreasureBox.Find(b => b._Index == 0)._NeedSec.ToString(), LobbyStart.Popup<OkPopupView>().contentText.text);
+			Assert.DoesNotContain(GameFixture.ServerLog, l => l.Contains("unlock treasure box " + second._BoxId));
+
+			// Once its time is up, the box opens: its gold and unit cards come to the lobby's data.
+			account.UnlockEnds[first._BoxId] = DateTime.UtcNow;
+			LobbyServerAPI.TreasureBoxListRequest();
+			GameFixture.Pump(() => data.TreasureBox.Find(b => b._Index == 0)._NeedSec == 0);
+			int gold = data.Gold;
+			Box(0).onBoxClickEvent.Invoke(0);
+			LobbyStart.PumpToLog("open treasure box " + first._BoxId + ": SUCCESS");
+			GameFixture.Pump(() => data.Gold != gold && data.UnitList.Sum(u => u.Exp) == 3);
+			Assert.InRange(data.Gold - gold, 20, 50);
+			Assert.Equal(account.Gold, data.Gold);
+			Assert.Equal(new[] { second._BoxId }, account.Boxes.Select(b => b._BoxId));
+		}
+
+		[Fact]
+		public void UnitSaleTakesTheCardsChosenAndPaysTheirPrice()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			account.Units.Find(u => u.UnitMasterNo == 1001).Exp = 5;
+			LobbyServerAPI.UnitListRequest();
+			GameFixture.Pump(() => LobbyDataContext.GetUnitData(1001).Exp == 5);
+
+			data.onClickUnitSell.Invoke(1001);
+			data.onClickUnitSellPlus.Invoke();
+			data.onClickUnitSellPlus.Invoke();
+			Assert.Equal((3, 300), (data.currentUnitSellNum, data.currentUnitSellSumPrice));
+			data.onClickUnitSellSelected.Invoke();
+			data.onClickUnitSellApply.Invoke();
+			LobbyStart.PumpToLog("sell 3 of unit 1001: SUCCESS, gold 1300");
+			GameFixture.Pump(() => data.Gold == 1300 && LobbyDataContext.GetUnitData(1001).Exp == 2);
+			data.onClickUnitSellClose.Invoke();
+			Assert.Equal(LobbyDataManager.UnitSellState.None, data.unitSellState);
+
+			// A unit with no card beyond its level has nothing to sell: the server refuses and the sale closes.
+			data.onClickUnitSell.Invoke(1002);
+			data.onClickUnitSellSelected.Invoke();
+			data.onClickUnitSellApply.Invoke();
+			LobbyStart.PumpToLog("sell 1 of unit 1002: NOT_ENOUGH_HAVE_EXP");
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => data.unitSellState == LobbyDataManager.UnitSellState.None);
+			Assert.Equal(1300, data.Gold);
+		}
+
+		[Fact]
+		public void RankedMatchingAgainstTheServersPlayerLeadsToTheBattle()
+		{
+			SystemManager system = LobbyStart.ToLobby();
+			Account account = LobbyStart.Account;
+			LobbyServer lobby = GameFixture.Server.Lobby;
+			TimeSpan wait = lobby.MatchingBotWait;
+			lobby.MatchingBotWait = TimeSpan.FromSeconds(0.3);
+			try
+			{
+				LobbyStart.Data.onClickMatchingStart.Invoke();
+				GameFixture.Pump(() => system.appDataManager.matchingInfo != null);
+			}
+			finally { lobby.MatchingBotWait = wait; }
+			PacketMatchingResult matched = system.appDataManager.matchingInfo;
+			Assert.Equal(("127.0.0.1", GameFixture.Server.BattlePort, account.ArenaLevel), (matched.BattleServerHost, matched.BattleServerPort, matched.ArenaNo));
+			Match match = GameFixture.Server.Store.FindMatch(matched.MatchingNo);
+			Assert.Equal(new[] { account }, match.Team1);
+			Assert.True(match.Team2.Single().IsBot);
+
+			// The lobby signs out and gives way to the battle.
+			LobbyStart.PumpToLog("log out " + account.AccountCode);
+			GameFixture.Pump(() => LobbySceneManager.isInstanceNull);
+		}
+
+		[Fact]
+		public void RankedMatchingCountsTheAverageTimeAndIsCancelled()
+		{
+			SystemManager system = LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			LobbyServer lobby = GameFixture.Server.Lobby;
+			TimeSpan wait = lobby.MatchingBotWait;
+			lobby.MatchingBotWait = TimeSpan.FromSeconds(60);
+			try
+			{
+				data.onClickMatchingStart.Invoke();
+				LobbyStart.PumpToLog("matching " + account.AccountCode + ": 1 waiting");
+				float remaining = data.matchingRemainingTime;
+				Assert.True(remaining > 0);
+				LobbyStart.Frames(10);
+				Assert.True(data.matchingRemainingTime < remaining);
+
+				data.onClickMatchingCancel.Invoke();
+				LobbyStart.PumpToLog("matching cancel " + account.AccountCode + ": SUCCESS");
+				GameFixture.Pump(() => LobbyStart.Canvas.matchingPanel == null);
+				Assert.Null(system.appDataManager.matchingInfo);
+
+				// A cancel once matching has ended is answered at once, as failed.
+				PacketMatchingCancelResult late = null;
+				GameFixture.Run(() => LobbyServerAPI.MatchingCancelStart(r => late = r), 3);
+				Assert.Equal((int)PacketMatchingCancelResult.Result.FAILED, late.ErrorCode);
+			}
+			finally { lobby.MatchingBotWait = wait; }
+		}
+
+		[Fact]
+		public void FriendRoomOwnerTakesAGuestKicksAndClosesAndAMissingRoomIsRefused()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			data.onClickFriendBattleMenuRecruit.Invoke();
+			data.onApplyFriendBattleRecruitPassword.Invoke("pw");
+			GameFixture.Pump(() => data.packetRoomCreateResponse != null && data.packetRoomMenberList != null);
+			int code = data.packetRoomCreateResponse.RoomCode;
+			Assert.Equal(new[] { account.AccountCode }, data.packetRoomMenberList.AccountInfo.Select(m => m.AccountCode));
+
+			using(var guest = new Guest())
+			{
+				Assert.Equal((int)PacketRoomJoinResponse.ErrorCodeType.ERROR_PASSWORD, guest.Join(code, "no"));
+				Assert.Equal((int)PacketRoomJoinResponse.ErrorCodeType.SUCCESS, guest.Join(code, "pw"));
+				GameFixture.Pump(() => data.packetRoomMenberList.AccountInfo.Count == 2);
+				Assert.Equal(guest.Account.AccountCode, data.packetRoomMenberList.AccountInfo[1].AccountCode);
+				Assert.Equal(guest.Account.Decks[0].UnitList[0].UnitMasterNo, data.packetRoomMenberList.AccountInfo[1].DeckList[0].UnitList[0].UnitMasterNo);
+
+				data.onClickFriendBattleKick.Invoke();
+				LobbyStart.PumpToLog("room kick of " + guest.Account.AccountCode);
+				guest.Next(PacketId.ROOM_KICK_NOTIFY);
+				GameFixture.Pump(() => data.packetRoomMenberList.AccountInfo.Count == 1);
+
+				// The owner leaving removes the room: the guest is told why.
+				guest.Join(code, "pw");
+				data.onClickFriendBattleExit.Invoke();
+				LobbyStart.PumpToLog("room exit of " + account.AccountCode);
+				Assert.Equal((int)PacketRoomRemoveNotify.RemoveKind.HOST_EXIT, BinaryStreamReader.ReadInt32(guest.Next(PacketId.ROOM_REMOVE_NOTIFY)));
+				Assert.Null(GameFixture.Server.Store.FindRoom(code));
+				Assert.Null(data.packetRoomCreateResponse);
+			}
+
+			// The room is gone: its code is refused with a popup, and the room code screen comes back.
+			data.onClickFriendBattleMenuJoin.Invoke();
+			data.onApplyFriendBattleJoinRoomCode.Invoke(code);
+			LobbyStart.PumpToLog("room " + code + " info: NOT_FOUND");
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			GameFixture.Pump(() => LobbyStart.Canvas.friendBattleJoinId != null);
+			Assert.Null(data.packetRoomInfoResponse);
+		}
+
+		[Fact]
+		public void FriendRoomJoinedByCodeAndPasswordIsLeftWhenKickedAndGoesToTheBattleWhenBothAreReady()
+		{
+			SystemManager system = LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			using(var guest = new Guest())
+			{
+				guest.Send(PacketId.ROOM_CREATE, b => LobbyServer.Write(b, "pw"));
+				int code = BinaryStreamReader.ReadInt32(guest.Next(PacketId.ROOM_CREATE));
+				JoinByCode(code);
+				Assert.Equal(new[] { guest.Account.AccountCode, account.AccountCode }, data.packetRoomMenberList.AccountInfo.Select(m => m.AccountCode));
+
+				// Kicked by the owner: a popup, the room's data goes and the friend battle menu comes back.
+				guest.Send(PacketId.ROOM_KICK, b => BinaryStreamWriter.Write(b, account.AccountCode));
+				LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+				GameFixture.Pump(() => data.packetRoomJoinResponse == null && data.packetRoomMenberList == null);
+
+				JoinByCode(code);
+				data.onClickFriendBattleReady.Invoke();
+				LobbyStart.PumpToLog(account.AccountCode + " ready in room " + code);
+				guest.Send(PacketId.ROOM_FRIEND_BATTLE_READY, b => BinaryStreamWriter.Write(b, 1));
+				long matchingNo = BinaryStreamReader.ReadInt64(guest.Next(PacketId.ROOM_FRIEND_BATTLE_GO));
+				GameFixture.Pump(() => system.appDataManager.friendBattleMatchingInfo != null);
+				PacketFriendBattleGo go = system.appDataManager.friendBattleMatchingInfo;
+				Assert.Equal((matchingNo, "127.0.0.1", GameFixture.Server.BattlePort), (go.MatchingNo, go.BattleServerHost, go.BattleServerPort));
+				Match match = GameFixture.Server.Store.FindMatch(matchingNo);
+				Assert.True(match.IsFriendBattle);
+				Assert.Equal((1, guest.Account, account), (match.ArenaNo, match.Team1.Single(), match.Team2.Single()));
+				LobbyStart.PumpToLog("log out " + account.AccountCode);
+			}
+		}
+
+		// The friend battle menu's join: the room code, then (the room has one) its password.
+		static void JoinByCode(int code)
+		{
+			LobbyDataManager data = LobbyStart.Data;
+			data.onClickFriendBattleMenuJoin.Invoke();
+			data.onApplyFriendBattleJoinRoomCode.Invoke(code);
+			GameFixture.Pump(() => data.packetRoomInfoResponse != null && LobbyStart.Canvas.friendBattleJoinPass != null);
+			Assert.Equal(1, data.packetRoomInfoResponse.RoomInfo.NeedPassword);
+			data.onApplyFriendBattleJoinPassword.Invoke("pw");
+			GameFixture.Pump(() => data.packetRoomJoinResponse != null && data.packetRoomMenberList != null && data.packetRoomMenberList.AccountInfo.Count == 2);
+		}
+
+		[Fact]
+		public void LostConnectionShowsItsPopupReloadsTheLobbyAndTheRoomResumes()
+		{
+			LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			Account account = LobbyStart.Account;
+			data.onClickFriendBattleMenuRecruit.Invoke();
+			data.onApplyFriendBattleRecruitPassword.Invoke("");
+			GameFixture.Pump(() => data.packetRoomCreateResponse != null);
+			int code = data.packetRoomCreateResponse.RoomCode;
+			account.Gold = 1234;
+
+			GameFixture.Server.Lobby.CloseAll();
+			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
+			// The lobby is torn down and built again from a new sign-in, which brings the account as the server holds it.
+			GameFixture.Pump(() => LobbyStart.Data != data && LobbyStart.Data != null && LobbyStart.Data.packetRoomResumeNotify != null);
+			Assert.Equal(1234, LobbyStart.Data.Gold);
+			Assert.Equal(code, LobbyStart.Data.packetRoomResumeNotify.RoomCode);
+			Assert.Equal(code, LobbyStart.Data.currenFrendBattleRoomCode);
+		}
+
+		[Fact]
+		public void OptionsAreSavedTheUserIdIsShownAndTheFaqOpensInTheWebView()
+		{
+			SystemManager system = LobbyStart.ToLobby();
+			LobbyDataManager data = LobbyStart.Data;
+			data.onShowUserIdSelect.Invoke();
+			OkPopupView userId = LobbyStart.Popup<OkPopupView>();
+			Assert.Equal(LobbyStart.Account.AccountCode.ToString(), userId.contentText.text);
+			userId.okButton.onClick.Invoke();
+
+			float bgm = ZENVITEC.Environment.GameConfig.bgmVolume;
+			bool rotateLock = ZENVITEC.Environment.GameConfig.isRotateEasyLock;
+			try
+			{
+				data.onGameConfigSelect.Invoke();
+				GameOptionVariableView options = Object.FindObjectOfType<GameOptionVariableView>();
+				Assert.Same(system.canvasManager.overlayCanvas, options.transform.parent);
+				options.OnChangeBgmVolume(0.25f);
+				options.OnClickApply();
+				Assert.Equal(0.25f, ZENVITEC.Environment.GameConfig.bgmVolume);
+				Object.FindObjectOfType<BattleMenu>().rotateLockToggle.onValueChanged.Invoke(!rotateLock);
+				Assert.Equal(!rotateLock, ZENVITEC.Environment.GameConfig.isRotateEasyLock);
+			}
+			finally
+			{
+				ZENVITEC.Environment.GameConfig.bgmVolume = bgm;
+				ZENVITEC.Environment.GameConfig.isRotateEasyLock = rotateLock;
+			}
+
+			// The FAQ page opens in the web view, signed in with a post to the web API.
+			data.onWebFaqSelect.Invoke();
+			Assert.Contains("garnorex_id=" + GarnorexAuth.instance.GarnorexID, LobbyStart.PumpToLog("[Web] shop/login"));
+			Assert.NotNull(Object.FindObjectOfType<InGameWebView>());
+		}
+
+		static TreasureBoxIconPanel Box(int index)
+		{
+			return Object.FindObjectsOfType<TreasureBoxIconPanel>().First(icon => icon.boxIndex == index);
+		}
+
+		// Runs a level-up job to its end: the server's answer, then the level-up screen's steps until it can be tapped away.
+		static void LevelUp(Action click, string answer)
+		{
+			LobbyDataManager data = LobbyStart.Data;
+			click();
+			LobbyStart.PumpToLog(answer);
+			GameFixture.Pump(() => !data.IsDeckTask);
+			data.onClickUnitLevelUp_ToUnitDetail.Invoke();
+			data.onClickSkillLevelUp_ToUnitDetail.Invoke();
+		}
+	}
+}
