@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Solnemex.Extension.Standard;
-using Data;
 
 namespace ZENVITEC
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using ZENVITEC.Context;
-using Data;
 using Solnemex;
 using Solnemex.Extension;
 using Solnemex.Extension.Standard;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity player: starts the first scene (a GameObject holding ZENVITEC.SceneAppStart), says what each
-// scene the game loads holds, and runs frames at Application.targetFrameRate until Application.Quit or a limit.
+// Stand-in for the Unity player: starts the first scene, says what each scene the game loads holds, and runs frames until Application.Quit or a limit.
 using System;
 using System.Diagnostics;
 using System.Threading;

@@ -9,7 +9,6 @@ namespace com.garnorex.auth
 		public event Action<AuthResultCode, bool> onAuthFinish;
 		public string GarnorexID { get; private set; }
 		public string GarnorexToken { get; private set; }
-		public Data.Environment environment { get; private set; }
 
 		protected override void Awake()
 		{
@@ -17,19 +16,23 @@ namespace com.garnorex.auth
 			DontDestroyOnLoad(gameObject);
 		}
 
-		public void SetupWebAddress(Data.Environment environment) { this.environment = environment; }
+		// The account service's address: there is no account service here to ask.
+		public void SetupWebAddress(Data.Environment environment) { }
 
+		/// <summary>Signs in: the first sign-in makes the id (and says so); each one makes a new token.</summary>
 		public void Login(SystemLanguage language)
 		{
 			bool isChangeId = this.GarnorexID == null;
 			if(isChangeId) { this.GarnorexID = (Math.Abs(Guid.NewGuid().GetHashCode()) % 900000000 + 100000000).ToString(); }
-			this.RefreshToken();
+			this.NewToken(isChangeId);
 		}
 
-		public void RefreshToken()
+		public void RefreshToken() { this.NewToken(false); }
+
+		void NewToken(bool isChangeId)
 		{
 			this.GarnorexToken = Guid.NewGuid().ToString("N");
-			this.onAuthFinish?.Invoke(AuthResultCode.SUCCESS, false);
+			this.onAuthFinish?.Invoke(AuthResultCode.SUCCESS, isChangeId);
 		}
 	}
 }

@@ -7,12 +7,10 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	Action<string> callback;
-	public bool visibility { get; private set; }
-
-	public void Init(Action<string> cb) { this.callback = cb; }
+	// No page runs a script here to call back, and there is no native view to place or show.
+	public void Init(Action<string> cb) { }
 	public void SetMargins(int left, int top, int right, int bottom) { }
-	public void SetVisibility(bool v) { this.visibility = v; }
+	public void SetVisibility(bool v) { }
 	public void LoadURL(string url) { this.StartCoroutine(this.Fetch(new WWW(url))); }
 	public void LoadURL(string url, string postData)
 	{

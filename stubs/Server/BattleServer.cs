@@ -62,24 +62,11 @@ namespace GameServer
 			switch(frame.Id)
 			{
 				case PacketId.CRYPT_KEY_REQUEST:
-				{
-					string key = Guid.NewGuid().ToString("N");
-					const string pattern = "XOR,SHUFFLE";
-					channel.NewKey(key, pattern);
-					channel.Send(PacketId.CRYPT_KEY_NOTIFY, s => { LobbyServer.Write(s, key); LobbyServer.Write(s, pattern); });
+					channel.SendNewKey();
 					return;
-				}
 				case PacketId.AUTH:
-				{
-					string id = LobbyServer.ReadString(body), token = LobbyServer.ReadString(body), version = LobbyServer.ReadString(body);
-					BinaryStreamReader.ReadInt32(body);
-					int error = id.Length == 0 || token.Length == 0 ? (int)PacketAuthResult.Result.ERROR_GARNOREX_TOKEN : (int)PacketAuthResult.Result.SUCCESS;
-					if(error == 0) { session.Account = this.store.SignIn(id); }
-					uint code = session.Account != null ? session.Account.AccountCode : 0;
-					this.host.Log("[Battle] auth " + id + " version " + version + ": " + (PacketAuthResult.Result)error);
-					channel.Send(PacketId.AUTH, s => { BinaryStreamWriter.Write(s, error); BinaryStreamWriter.Write(s, code); });
+					session.Account = this.host.Lobby.Auth(channel, body, "[Battle]") ?? session.Account;
 					return;
-				}
 				case PacketId.PING:
 					channel.Send(PacketId.PING, null);
 					return;

@@ -1,5 +1,4 @@
-// Stand-in for the game's servers: the resource server (the files of data/) and the web API, on 127.0.0.1; the web API
-// is https with a certificate made at start.
+// Stand-in for the game's servers: the resource server (the files of data/) and the web API (https, with a certificate made at start), on 127.0.0.1.
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +6,6 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;

@@ -133,15 +133,7 @@ namespace GameServer
 					UnitStruct unit = Unit(a, unitNo);
 					var result = this.LevelUpUnit(a, unit);
 					this.host.Log("[Lobby] unit " + unitNo + " level up: " + result + (unit != null ? ", level " + unit.Level : "") + ", gold " + a.Gold);
-					channel.Send(PacketId.UNIT_LEVEL_UP, s =>
-					{
-						BinaryStreamWriter.Write(s, (int)result);
-						(unit ?? new UnitStruct { UnitMasterNo = unitNo }).WriteRequestBody(s);
-						BinaryStreamWriter.Write(s, a.Gold);
-						BinaryStreamWriter.Write(s, a.Rank);
-						BinaryStreamWriter.Write(s, a.Exp);
-						BinaryStreamWriter.Write(s, (short)0);
-					});
+					SendLevelUp(channel, PacketId.UNIT_LEVEL_UP, (int)result, unit ?? new UnitStruct { UnitMasterNo = unitNo }, a, false);
 					return;
 				}
 				case PacketId.SKILL_LEVEL_UP:
@@ -150,17 +142,8 @@ namespace GameServer
 					UnitStruct unit = Unit(a, unitNo);
 					int rank = a.Rank;
 					var result = this.LevelUpSkill(a, unit, skillNo);
-					short rankUp = (short)(a.Rank > rank ? 1 : 0);
 					this.host.Log("[Lobby] unit " + unitNo + " skill " + skillNo + " level up: " + result + ", gold " + a.Gold);
-					channel.Send(PacketId.SKILL_LEVEL_UP, s =>
-					{
-						BinaryStreamWriter.Write(s, (int)result);
-						(unit ?? new UnitStruct { UnitMasterNo = unitNo }).WriteRequestBody(s);
-						BinaryStreamWriter.Write(s, a.Gold);
-						BinaryStreamWriter.Write(s, a.Rank);
-						BinaryStreamWriter.Write(s, a.Exp);
-						BinaryStreamWriter.Write(s, rankUp);
-					});
+					SendLevelUp(channel, PacketId.SKILL_LEVEL_UP, (int)result, unit ?? new UnitStruct { UnitMasterNo = unitNo }, a, a.Rank > rank);
 					return;
 				}
 				case PacketId.MAGIC_LEVEL_UP:
@@ -169,17 +152,8 @@ namespace GameServer
 					MagicStruct magic = Magic(a, magicNo);
 					int rank = a.Rank;
 					var result = this.LevelUpMagic(a, magic);
-					short rankUp = (short)(a.Rank > rank ? 1 : 0);
 					this.host.Log("[Lobby] magic " + magicNo + " level up: " + result + (magic != null ? ", level " + magic.Level : "") + ", gold " + a.Gold);
-					channel.Send(PacketId.MAGIC_LEVEL_UP, s =>
-					{
-						BinaryStreamWriter.Write(s, (int)result);
-						(magic ?? new MagicStruct { MagicMasterNo = magicNo }).WriteRequestBody(s);
-						BinaryStreamWriter.Write(s, a.Gold);
-						BinaryStreamWriter.Write(s, a.Rank);
-						BinaryStreamWriter.Write(s, a.Exp);
-						BinaryStreamWriter.Write(s, rankUp);
-					});
+					SendLevelUp(channel, PacketId.MAGIC_LEVEL_UP, (int)result, magic ?? new MagicStruct { MagicMasterNo = magicNo }, a, a.Rank > rank);
 					return;
 				}
 				case PacketId.UNIT_SELL:
@@ -388,6 +362,20 @@ namespace GameServer
 		LobbySession SessionOf(Account a)
 		{
 			lock(this.sessions) { return this.sessions.LastOrDefault(s => s.Account == a && s.Channel.Connected); }
+		}
+
+		/// <summary>A level-up's answer: the result, the unit or card as it is now, then the account's gold, rank and experience and whether the rank went up.</summary>
+		static void SendLevelUp(PacketChannel channel, PacketId id, int result, PacketObject item, Account a, bool rankUp)
+		{
+			channel.Send(id, s =>
+			{
+				BinaryStreamWriter.Write(s, result);
+				item.WriteRequestBody(s);
+				BinaryStreamWriter.Write(s, a.Gold);
+				BinaryStreamWriter.Write(s, a.Rank);
+				BinaryStreamWriter.Write(s, a.Exp);
+				BinaryStreamWriter.Write(s, (short)(rankUp ? 1 : 0));
+			});
 		}
 
 		/// <summary>Adds to the player's experience; the rank goes up while the experience reaches its rank's NeedExp and a next rank exists.</summary>

@@ -59,24 +59,17 @@ namespace GameServer
 			switch(frame.Id)
 			{
 				case PacketId.CRYPT_KEY_REQUEST:
-				{
-					string key = Guid.NewGuid().ToString("N");
-					const string pattern = "XOR,SHUFFLE";
-					channel.NewKey(key, pattern);
-					channel.Send(PacketId.CRYPT_KEY_NOTIFY, s => { Write(s, key); Write(s, pattern); });
+					channel.SendNewKey();
 					this.host.Log("[Lobby] crypt key sent");
 					return;
-				}
 				case PacketId.AUTH:
 				{
-					string id = ReadString(body), token = ReadString(body), version = ReadString(body);
-					int kpiType = BinaryStreamReader.ReadInt32(body);
-					int error = this.CheckAuth(id, token, version);
-					if(error == 0) { session.Account = this.store.SignIn(id); }
-					uint code = session.Account != null ? session.Account.AccountCode : 0;
-					this.host.Log("[Lobby] auth " + id + " version " + version + " kpi " + kpiType + ": " + (PacketAuthResult.Result)error);
-					channel.Send(PacketId.AUTH, s => { BinaryStreamWriter.Write(s, error); BinaryStreamWriter.Write(s, code); });
-					if(error == 0) { this.SendAccountInfo(session); }
+					Account account = this.Auth(channel, body, "[Lobby]");
+					if(account != null)
+					{
+						session.Account = account;
+						this.SendAccountInfo(session);
+					}
 					return;
 				}
 				case PacketId.PING:
@@ -125,11 +118,23 @@ namespace GameServer
 			if(!this.HandleLobby(session, frame)) { this.host.Log("[Lobby] " + frame.Id + ": not answered"); }
 		}
 
+		/// <summary>AUTH, on the lobby or the battle server: the account of the Garnorex id, or null when the sign-in is refused; the answer carries the result and the account's code.</summary>
+		public Account Auth(PacketChannel channel, MemoryStream body, string server)
+		{
+			string id = ReadString(body), token = ReadString(body), version = ReadString(body);
+			int kpiType = BinaryStreamReader.ReadInt32(body);
+			int error = this.CheckAuth(id, token, version);
+			Account account = error == 0 ? this.store.SignIn(id) : null;
+			uint code = account != null ? account.AccountCode : 0;
+			this.host.Log(server + " auth " + id + " version " + version + " kpi " + kpiType + ": " + (PacketAuthResult.Result)error);
+			channel.Send(PacketId.AUTH, s => { BinaryStreamWriter.Write(s, error); BinaryStreamWriter.Write(s, code); });
+			return account;
+		}
+
 		int CheckAuth(string id, string token, string version)
 		{
 			if(id.Length == 0 || token.Length == 0) { return (int)PacketAuthResult.Result.ERROR_GARNOREX_TOKEN; }
 			if(this.store.Banned.Contains(id)) { return (int)PacketAuthResult.Result.ERROR_BAN; }
-			if(this.store.InMaintenance) { return (int)PacketAuthResult.Result.ERROR_MENTENANS; }
 			return (int)PacketAuthResult.Result.SUCCESS;
 		}
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Packet;
-using Packet.Utility;
 
 namespace GameServer
 {
@@ -32,10 +31,14 @@ namespace GameServer
 
 		public bool Connected { get { return this.client.Connected; } }
 
-		public void NewKey(string key, string pattern)
+		/// <summary>CRYPT_KEY_REQUEST: a new key and pattern for this connection, handed out in CRYPT_KEY_NOTIFY.</summary>
+		public void SendNewKey()
 		{
+			string key = Guid.NewGuid().ToString("N");
+			const string pattern = "XOR,SHUFFLE";
 			this.Crypt = new CryptInfo(CryptLevel.Default, key, pattern);
 			this.clientEncrypts = false;
+			this.Send(PacketId.CRYPT_KEY_NOTIFY, s => { LobbyServer.Write(s, key); LobbyServer.Write(s, pattern); });
 		}
 
 		/// <summary>Reads one packet; null at the end of the stream. A packet that fails its hash check throws.</summary>
@@ -78,26 +81,11 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>Sends one packet: the header, a zero result, then what write puts in the body.</summary>
+		/// <summary>Sends one packet: the header, then what write puts in the body.</summary>
 		public void Send(PacketId id, Action<MemoryStream> write)
 		{
-			byte[] buffer;
-			using(var ms = new MemoryStream())
-			{
-				short zero = 0;
-				IO.BinaryStreamWriter.Write(ms, zero);
-				IO.BinaryStreamWriter.Write(ms, zero);
-				IO.BinaryStreamWriter.Write(ms, zero);
-				IO.BinaryStreamWriter.Write(ms, (ushort)id);
-				IO.BinaryStreamWriter.Write(ms, zero);
-				IO.BinaryStreamWriter.Write(ms, zero);
-				write?.Invoke(ms);
-				buffer = ms.ToArray();
-			}
+			byte[] buffer = Framing.Bytes(id, write, this.clientEncrypts ? this.Crypt : new CryptInfo());
 			if(buffer.Length > ushort.MaxValue) { throw new InvalidDataException(id + " is too large: " + buffer.Length); }
-			CryptLevel level = this.clientEncrypts ? this.Crypt.crypt_level : CryptLevel.None;
-			CryptService.EncryptPacket(ref buffer, buffer.Length, level, this.Crypt);
-			BinUtil.SetShortBe(buffer, 0, buffer.Length);
 			lock(this.sendLock)
 			{
 				try { this.stream.Write(buffer, 0, buffer.Length); }
@@ -108,6 +96,22 @@ namespace GameServer
 		public void Close()
 		{
 			try { this.client.Close(); } catch(Exception) { }
+		}
+	}
+	/// <summary>A packet framed and encrypted by the client's own ConnectionManager.CreateSendBytes, so that both ends frame alike.</summary>
+	public sealed class Framing : ZENVITEC.ConnectionManager
+	{
+		Framing() : base(null) { }
+
+		public static byte[] Bytes(PacketId id, Action<MemoryStream> write, CryptInfo crypt) { return CreateSendBytes(new Body(id, write), crypt); }
+
+		sealed class Body : RequestPacket
+		{
+			readonly PacketId id;
+			readonly Action<MemoryStream> write;
+			public Body(PacketId id, Action<MemoryStream> write) { this.id = id; this.write = write; }
+			public override PacketId packetType { get { return this.id; } }
+			public override void WriteRequestBody(MemoryStream stream) { this.write?.Invoke(stream); }
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the game's servers: starts the resource and web server, the lobby server and the battle server on 127.0.0.1.
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;

@@ -71,8 +71,6 @@ namespace GameServer
 		public const int RoomLimit = 2;
 		/// <summary>Garnorex ids that the lobby refuses (ERROR_BAN).</summary>
 		public HashSet<string> Banned { get; } = new HashSet<string>();
-		/// <summary>While true, sign-in is refused with ERROR_MENTENANS.</summary>
-		public bool InMaintenance { get; set; }
 
 		public Store(string dataDir)
 		{

@@ -24,7 +24,7 @@ namespace GameServer
 			var answer = new Dictionary<string, object>();
 			switch(api.Trim('/'))
 			{
-				case "ignition/reviewinformation": answer["is_under_review"] = false; answer["review_version"] = ""; break;
+				case "ignition/reviewinformation": answer["is_under_review"] = host.Store.Environment.review_flag; answer["review_version"] = host.Store.Environment.review_version; break;
 				case "ignition/gamemaintenance": answer["is_game_maintenance"] = host.Options.WebMaintenance; break;
 				case "ignition/openbrowser": answer["is_open_browser"] = false; answer["open_browser_parameter"] = ""; break;
 				case "ignition/displaytitle": answer["is_display_title"] = true; break;

@@ -1,21 +1,16 @@
-// Stand-in for the Unity engine's Android bridge: there is no Android here, so a call answers its type's default, an object
-// call answers another such stand-in object, and the package's versionName is the player's Application.version.
+// Stand-in for the Unity engine's Android bridge: there is no Android here, so a call answers its type's default (an object call another such object, versionName Application.version).
 using System;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-		protected readonly string className;
-		public void Call(string methodName, params object[] args) { }
+		public AndroidJavaObject(string className, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
 		public T Get<T>(string fieldName) { return Answer<T>(fieldName); }
-		public void Set<T>(string fieldName, T val) { }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName); }
-		public void SetStatic<T>(string fieldName, T val) { }
 		public void Dispose() { }
 
 		static T Answer<T>(string name)

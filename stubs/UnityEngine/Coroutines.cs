@@ -10,7 +10,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal int resumeFrame;
@@ -22,7 +21,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator root)
 		{
 			this.owner = owner;
-			this.root = root;
 			this.stack.Push(root);
 		}
 	}
@@ -34,7 +32,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -58,13 +55,6 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return this.predicate(); } }
 	}
 
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { this.until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < this.until; } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		Func<bool> doneCheck;
@@ -72,7 +62,6 @@ namespace UnityEngine
 		public event Action<AsyncOperation> completed;
 
 		internal AsyncOperation() { }
-		internal AsyncOperation(Func<bool> doneCheck) { this.doneCheck = doneCheck; }
 
 		public bool isDone
 		{
@@ -84,7 +73,6 @@ namespace UnityEngine
 		}
 		public float progress { get { return this.isDone ? 1f : (this.allowSceneActivation ? 0f : 0.9f); } }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 
 		internal void Finish()
 		{
@@ -113,13 +101,5 @@ namespace UnityEngine
 		readonly AssetBundle bundle;
 		internal AssetBundleCreateRequest(AssetBundle bundle) { this.bundle = bundle; this.finished = true; }
 		public AssetBundle assetBundle { get { return this.bundle; } }
-	}
-
-	public class AssetBundleRequest : AsyncOperation
-	{
-		readonly Object loaded;
-		internal AssetBundleRequest(Object asset) { this.loaded = asset; this.finished = true; }
-		public Object asset { get { return this.loaded; } }
-		public Object[] allAssets { get { return this.loaded == null ? new Object[0] : new[] { this.loaded }; } }
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's player loop: messages, coroutines, deferred destroys and scene loads, frame by frame.
-// The host (stubs/Player) and the tests call RunFrame; nothing in src does.
+// Stand-in for the Unity engine's player loop: messages, coroutines, deferred destroys and scene loads, frame by frame, run by the host and the tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -157,10 +156,6 @@ namespace UnityEngine
 		}
 
 		internal static void StopCoroutine(Coroutine co) { if(co != null) { co.done = true; } }
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach(Coroutine co in coroutines) { if(co.owner == owner && co.root == routine) { co.done = true; } }
-		}
 		internal static void StopCoroutine(MonoBehaviour owner, string methodName)
 		{
 			foreach(Coroutine co in coroutines) { if(co.owner == owner && co.methodName == methodName) { co.done = true; } }

@@ -8,14 +8,12 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 	[Serializable]
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> listeners = new List<Delegate>();
 		public void RemoveAllListeners() { this.listeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
 		protected void AddDelegate(Delegate d) { if(d != null) { this.listeners.Add(d); } }
 		protected void RemoveDelegate(Delegate d) { int i = this.listeners.LastIndexOf(d); if(i >= 0) { this.listeners.RemoveAt(i); } }
 		protected void InvokeAll(Action<Delegate> call)
@@ -53,14 +51,5 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction<T0, T1, T2> call) { this.AddDelegate(call); }
 		public void RemoveListener(UnityAction<T0, T1, T2> call) { this.RemoveDelegate(call); }
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2) { this.InvokeAll(d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2)); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1, T2, T3> call) { this.AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { this.RemoveDelegate(call); }
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { this.InvokeAll(d => ((UnityAction<T0, T1, T2, T3>)d)(arg0, arg1, arg2, arg3)); }
 	}
 }

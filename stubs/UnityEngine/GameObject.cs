@@ -6,7 +6,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public sealed class GameObject : Object
 	{
@@ -46,8 +45,6 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetSceneByName(this.transform.root.gameObject.sceneName); } }
-		public bool CompareTag(string t) { return this.tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -114,7 +111,7 @@ namespace UnityEngine
 			if(type.IsAbstract) { Debug.LogError("Cannot add component of abstract type " + type.Name); return null; }
 			foreach(RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
 			{
-				foreach(Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				foreach(Type need in new[] { req.m_Type0, req.m_Type1 })
 				{
 					if(need != null && this.GetComponent(need) == null) { this.AddComponent(need); }
 				}
@@ -151,11 +148,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach(Component c in this.components) { if(!c.destroyed && type.IsInstanceOfType(c)) { return c; } }
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach(Component c in this.components) { if(!c.destroyed && c.GetType().Name == type) { return c; } }
 			return null;
 		}
 		public T[] GetComponents<T>()
@@ -237,55 +229,6 @@ namespace UnityEngine
 				if(includeInactive || t.gameObject.activeInHierarchy) { list.AddRange(t.gameObject.GetComponents(type)); }
 			}
 			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName) { this.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { this.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach(Component c in this.components.ToArray())
-			{
-				if(!(c is MonoBehaviour)) { continue; }
-				MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, value == null ? 0 : 1) ?? EngineLoop.FindMethod(c.GetType(), methodName, 0);
-				if(m == null) { continue; }
-				try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
-				catch(TargetInvocationException e) { Debug.LogException(e.InnerException); }
-			}
-		}
-		public void BroadcastMessage(string methodName)
-		{
-			this.SendMessage(methodName);
-			foreach(Transform child in this.transformComponent.children.ToArray()) { child.gameObject.BroadcastMessage(methodName); }
-		}
-
-		public static GameObject Find(string name)
-		{
-			string[] path = name.TrimStart('/').Split('/');
-			foreach(GameObject root in SceneManagement.SceneManager.AllRootObjects())
-			{
-				if(!root.activeInHierarchy) { continue; }
-				if(path.Length > 1)
-				{
-					if(root.name != path[0]) { continue; }
-					Transform t = root.transform.Find(string.Join("/", path, 1, path.Length - 1));
-					if(t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
-					continue;
-				}
-				GameObject found = FindActiveByName(root, name);
-				if(found != null) { return found; }
-			}
-			return null;
-		}
-		static GameObject FindActiveByName(GameObject go, string name)
-		{
-			if(!go.activeInHierarchy) { return null; }
-			if(go.name == name) { return go; }
-			foreach(Transform child in go.transformComponent.children)
-			{
-				GameObject found = FindActiveByName(child.gameObject, name);
-				if(found != null) { return found; }
-			}
-			return null;
 		}
 		public static GameObject FindWithTag(string tag)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return this.objectName; } set { this.objectName = value ?? ""; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return this.instanceId; }
 		public override int GetHashCode() { return this.instanceId; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && this.destroyed; }
 		public override string ToString() { return this.name + " (" + this.GetType().FullName + ")"; }
@@ -30,7 +29,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -55,19 +53,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Instantiate((Object)original, parent, instantiateInWorldSpace); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 		public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			Object clone = Instantiate(original, parent, true);
-			Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-			if(t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
-		}
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
 		{
 			if(original == null) { throw new ArgumentException("The Object you want to instantiate is null."); }
@@ -142,27 +128,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this.owner; } }
 		public Transform transform { get { return this.owner?.transform; } }
 		public override string name { get { return this.owner != null ? this.owner.name : base.name; } set { if(this.owner != null) { this.owner.name = value; } else { base.name = value; } } }
-		public string tag { get { return this.owner.tag; } set { this.owner.tag = value; } }
-		public bool CompareTag(string t) { return this.owner.CompareTag(t); }
 
 		public T GetComponent<T>() { return this.owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return this.owner.GetComponent(type); }
-		public Component GetComponent(string type) { return this.owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return this.owner.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return this.owner.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return this.owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return this.owner.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return this.owner.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return this.owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.owner.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return this.owner.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return this.owner.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type type) { return this.owner.GetComponentInParent(type); }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return this.owner.GetComponentsInParent<T>(includeInactive); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return this.owner.GetComponentsInParent(type, includeInactive); }
-		public void SendMessage(string methodName) { this.owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { this.owner.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { this.owner.BroadcastMessage(methodName); }
 
 		internal override void DestroyNow()
 		{
@@ -230,7 +201,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -251,16 +221,6 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(routine); }
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, routine); }
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopAllCoroutines(this); }
-		public void Invoke(string methodName, float time) { this.StartCoroutine(this.InvokeLater(methodName, time)); }
-		public void CancelInvoke() { }
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			EngineLoop.FindMethod(this.GetType(), methodName, 0)?.Invoke(this, null);
-		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

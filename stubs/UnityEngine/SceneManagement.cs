@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's scene manager. A scene's contents are engine assets; the host says what each
-// scene holds through SceneManager.sceneBuilder, and a scene it knows nothing of loads empty.
+// Stand-in for the Unity engine's scene manager: the host says what each scene holds (SceneManager.sceneBuilder); a scene it knows nothing of loads empty.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -12,16 +11,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal string sceneName;
 		public string name { get { return this.sceneName; } }
-		public string path { get { return this.sceneName == null ? null : "Assets/Scenes/" + this.sceneName + ".unity"; } }
 		public bool isLoaded { get { return this.sceneName != null && SceneManager.loaded.Contains(this.sceneName); } }
-		public int buildIndex { get { return -1; } }
-		public bool IsValid() { return this.sceneName != null; }
-		public int rootCount { get { return this.GetRootGameObjects().Length; } }
-		public GameObject[] GetRootGameObjects()
-		{
-			string n = this.sceneName;
-			return SceneManager.AllRootObjects().FindAll(g => g.sceneName == n && !g.dontDestroyOnLoad).ToArray();
-		}
 	}
 
 	public static class SceneManager
@@ -35,12 +25,8 @@ namespace UnityEngine.SceneManagement
 		public static Action<Scene> sceneBuilder;
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
-
-		public static int sceneCount { get { return loaded.Count; } }
 		public static Scene GetActiveScene() { return new Scene { sceneName = activeSceneName }; }
-		public static bool SetActiveScene(Scene scene) { if(!scene.isLoaded) { return false; } activeSceneName = scene.name; return true; }
 		public static Scene GetSceneByName(string name) { return loaded.Contains(name) ? new Scene { sceneName = name } : default(Scene); }
-		public static Scene GetSceneAt(int index) { return new Scene { sceneName = loaded[index] }; }
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { pending.Add(new KeyValuePair<string, LoadSceneMode>(sceneName, mode)); pendingOps.Add(null); }
@@ -51,11 +37,6 @@ namespace UnityEngine.SceneManagement
 			pending.Add(new KeyValuePair<string, LoadSceneMode>(sceneName, mode));
 			pendingOps.Add(op);
 			return op;
-		}
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			Unload(sceneName);
-			return AsyncOperation.Done();
 		}
 
 		internal static List<GameObject> AllRootObjects()
@@ -81,7 +62,6 @@ namespace UnityEngine.SceneManagement
 				}
 				if(!loaded.Contains(name)) { loaded.Add(name); }
 				activeSceneName = name;
-				Time.LevelLoaded();
 				Debug.Log("[Scene] loaded " + name);
 				var scene = new Scene { sceneName = name };
 				sceneBuilder?.Invoke(scene);

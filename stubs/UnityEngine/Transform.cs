@@ -37,15 +37,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return this.rotation * Vector3.forward; } set { this.rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return this.rotation * Vector3.right; } set { this.rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 		public Vector3 up { get { return this.rotation * Vector3.up; } set { this.rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 local = Matrix4x4.TRS(this.localPositionValue, this.localRotationValue, this.localScaleValue);
-				return this.parentTransform == null ? local : this.parentTransform.localToWorldMatrix * local;
-			}
-		}
-		public Matrix4x4 worldToLocalMatrix { get { return this.localToWorldMatrix.inverse; } }
 
 		public Transform parent { get { return this.parentTransform; } set { this.SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while(t.parentTransform != null) { t = t.parentTransform; } return t; } }
@@ -80,9 +71,6 @@ namespace UnityEngine
 			go.OnHierarchyActiveChanged(was);
 		}
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
-
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-		public int GetSiblingIndex() { return this.parentTransform == null ? 0 : this.parentTransform.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if(this.parentTransform == null) { return; }
@@ -90,10 +78,7 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
-		public void SetAsFirstSibling() { this.SetSiblingIndex(0); }
-		public void SetAsLastSibling() { this.SetSiblingIndex(int.MaxValue); }
 		public void DetachChildren() { foreach(Transform child in this.children.ToArray()) { child.SetParent(null, true); } }
-		public bool IsChildOf(Transform p) { for(Transform t = this; t != null; t = t.parentTransform) { if(t == p) { return true; } } return false; }
 
 		public Transform Find(string n)
 		{
@@ -115,7 +100,6 @@ namespace UnityEngine
 			Vector3 local = this.localRotationValue * Vector3.Scale(this.localScaleValue, p) + this.localPositionValue;
 			return this.parentTransform == null ? local : this.parentTransform.TransformPoint(local);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return this.TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 inParent = this.parentTransform == null ? p : this.parentTransform.InverseTransformPoint(p);
@@ -123,19 +107,12 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, this.localScaleValue.x), Div(v.y, this.localScaleValue.y), Div(v.z, this.localScaleValue.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return this.rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(this.rotation) * d; }
-		public Vector3 TransformVector(Vector3 v) { return this.TransformPoint(v) - this.TransformPoint(Vector3.zero); }
-		public Vector3 InverseTransformVector(Vector3 v) { return this.InverseTransformPoint(v) - this.InverseTransformPoint(Vector3.zero); }
-
-		public void LookAt(Transform target) { this.LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { this.LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { this.LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 d = worldPosition - this.position;
 			if(d.sqrMagnitude > 0f) { this.rotation = Quaternion.LookRotation(d, worldUp); }
 		}
-		public void Rotate(Vector3 eulers) { this.Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
@@ -144,19 +121,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) { this.Rotate(new Vector3(x, y, z), Space.Self); }
 		public void Rotate(float x, float y, float z, Space relativeTo) { this.Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle) { this.Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if(relativeTo == Space.Self) { this.localRotationValue = this.localRotationValue * q; }
-			else { this.rotation = q * this.rotation; }
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			this.position = point + q * (this.position - point);
-			this.rotation = q * this.rotation;
-		}
 		public void Translate(Vector3 translation) { this.Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
@@ -174,9 +138,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis { Horizontal, Vertical }
-		public enum Edge { Left, Right, Top, Bottom }
-
 		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
@@ -186,7 +147,6 @@ namespace UnityEngine
 			get { return new Vector2(this.localPosition.x, this.localPosition.y); }
 			set { this.localPosition = new Vector3(value.x, value.y, this.localPosition.z); }
 		}
-		public Vector3 anchoredPosition3D { get { return this.localPosition; } set { this.localPosition = value; } }
 		public Vector2 offsetMin
 		{
 			get { return this.anchoredPosition - Vector2.Scale(this.sizeDelta, this.pivot); }
@@ -221,30 +181,6 @@ namespace UnityEngine
 				return new Rect(-size.x * this.pivot.x, -size.y * this.pivot.y, size.x, size.y);
 			}
 		}
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 d = this.sizeDelta;
-			if(axis == Axis.Horizontal) { d.x = size; } else { d.y = size; }
-			this.sizeDelta = d;
-		}
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			this.SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
-		}
-		public void GetLocalCorners(Vector3[] corners)
-		{
-			Rect r = this.rect;
-			corners[0] = new Vector3(r.xMin, r.yMin, 0f);
-			corners[1] = new Vector3(r.xMin, r.yMax, 0f);
-			corners[2] = new Vector3(r.xMax, r.yMax, 0f);
-			corners[3] = new Vector3(r.xMax, r.yMin, 0f);
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			this.GetLocalCorners(corners);
-			for(int i = 0; i < 4; i++) { corners[i] = this.TransformPoint(corners[i]); }
-		}
-		public void ForceUpdateRectTransforms() { }
 
 		internal override void CopyLocalFrom(Transform other)
 		{

@@ -1,99 +1,40 @@
-// Stand-in for the Unity engine's UI components: plain holders of their values; a click, a toggle, a slider or a scroll
-// only changes values and raises the component's events.
+// Stand-in for the Unity engine's UI components: plain holders of their values; a click, a toggle, a slider or a scroll only changes values and raises events.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum HorizontalWrapMode { Wrap, Overflow }
-	public enum VerticalWrapMode { Truncate, Overflow }
-
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : UIBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
-		public virtual Material material { get; set; }
-		public virtual bool raycastTarget { get; set; } = true;
 		public RectTransform rectTransform { get { return (RectTransform)this.transform; } }
-		public Canvas canvas { get { return this.GetComponentInParent<Canvas>(); } }
-		public CanvasRenderer canvasRenderer { get { return this.GetComponent<CanvasRenderer>() ?? this.gameObject.AddComponent<CanvasRenderer>(); } }
-		public virtual void SetAllDirty() { }
-		public virtual void SetVerticesDirty() { }
-		public virtual void SetLayoutDirty() { }
-		public virtual void SetNativeSize() { }
-		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = this.color; c.a = alpha; this.color = c; }
-		public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { this.color = targetColor; }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		public bool maskable { get; set; } = true;
-	}
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Text : MaskableGraphic
 	{
 		string value = "";
 		public virtual string text { get { return this.value; } set { this.value = value ?? ""; } }
-		public Font font { get; set; }
-		public int fontSize { get; set; } = 14;
-		public FontStyle fontStyle { get; set; }
-		public TextAnchor alignment { get; set; }
-		public bool supportRichText { get; set; } = true;
-		public bool resizeTextForBestFit { get; set; }
-		public int resizeTextMinSize { get; set; } = 10;
-		public int resizeTextMaxSize { get; set; } = 40;
-		public float lineSpacing { get; set; } = 1f;
-		public HorizontalWrapMode horizontalOverflow { get; set; }
-		public VerticalWrapMode verticalOverflow { get; set; }
-		public float preferredWidth { get { return this.value.Length * this.fontSize * 0.6f; } }
-		public float preferredHeight { get { return (this.value.Split('\n').Length) * this.fontSize * this.lineSpacing; } }
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get { return this.overrideValue ?? this.sprite; } set { this.overrideValue = value; } }
-		Sprite overrideValue;
-		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; }
 		public float fillAmount { get { return this.fill; } set { this.fill = Mathf.Clamp01(value); } }
 		float fill = 1f;
-		public bool fillClockwise { get; set; } = true;
-		public int fillOrigin { get; set; }
-		public bool preserveAspect { get; set; }
-		public Texture mainTexture { get { return this.sprite != null ? this.sprite.texture : null; } }
 	}
 
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture { get; set; }
-		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-	}
-
-	[Serializable]
-	public struct ColorBlock
-	{
-		public Color normalColor;
-		public Color highlightedColor;
-		public Color pressedColor;
-		public Color disabledColor;
-		public float colorMultiplier;
-		public float fadeDuration;
-		public static ColorBlock defaultColorBlock
-		{
-			get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1f, fadeDuration = 0.1f }; }
-		}
 	}
 
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler, IMoveHandler
 	{
 		protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
 
 		bool interactableValue = true;
 		bool isPointerInside;
@@ -105,8 +46,6 @@ namespace UnityEngine.UI
 			set { this.interactableValue = value; this.DoStateTransition(this.currentSelectionState, false); }
 		}
 		public Graphic targetGraphic { get; set; }
-		public Transition transition { get; set; } = Transition.ColorTint;
-		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 		public Image image { get { return this.targetGraphic as Image; } set { this.targetGraphic = value; } }
 		protected SelectionState currentSelectionState
 		{
@@ -129,7 +68,6 @@ namespace UnityEngine.UI
 			return true;
 		}
 		protected virtual void DoStateTransition(SelectionState state, bool instant) { }
-		public virtual void Select() { EventSystem.current?.SetSelectedGameObject(this.gameObject); }
 
 		public virtual void OnPointerDown(PointerEventData eventData)
 		{
@@ -150,7 +88,7 @@ namespace UnityEngine.UI
 		public virtual void OnMove(AxisEventData eventData) { }
 	}
 
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Button : Selectable, ISubmitHandler
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		ButtonClickedEvent clicked = new ButtonClickedEvent();
@@ -161,26 +99,15 @@ namespace UnityEngine.UI
 			if(!this.IsActive() || !this.IsInteractable()) { return; }
 			this.clicked.Invoke();
 		}
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if(eventData.button != PointerEventData.InputButton.Left) { return; }
-			this.Press();
-		}
 		public virtual void OnSubmit(BaseEventData eventData) { this.Press(); }
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Toggle : Selectable, ISubmitHandler
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		bool on;
 		ToggleGroup toggleGroup;
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-		public Graphic graphic { get; set; }
-		public ToggleGroup group
-		{
-			get { return this.toggleGroup; }
-			set { this.toggleGroup?.Unregister(this); this.toggleGroup = value; value?.Register(this); }
-		}
 		public bool isOn
 		{
 			get { return this.on; }
@@ -193,33 +120,23 @@ namespace UnityEngine.UI
 			}
 		}
 		void Flip() { if(this.IsActive() && this.IsInteractable()) { this.isOn = !this.isOn; } }
-		public virtual void OnPointerClick(PointerEventData eventData) { if(eventData.button == PointerEventData.InputButton.Left) { this.Flip(); } }
 		public virtual void OnSubmit(BaseEventData eventData) { this.Flip(); }
 	}
 
 	public class ToggleGroup : UIBehaviour
 	{
 		readonly System.Collections.Generic.List<Toggle> toggles = new System.Collections.Generic.List<Toggle>();
-		public bool allowSwitchOff { get; set; }
-		internal void Register(Toggle t) { if(!this.toggles.Contains(t)) { this.toggles.Add(t); } }
-		internal void Unregister(Toggle t) { this.toggles.Remove(t); }
 		internal void NotifyToggleOn(Toggle t) { foreach(Toggle other in this.toggles.ToArray()) { if(other != t) { other.isOn = false; } } }
-		public bool AnyTogglesOn() { return this.toggles.Exists(t => t.isOn); }
-		public void SetAllTogglesOff() { foreach(Toggle t in this.toggles.ToArray()) { t.isOn = false; } }
 	}
 
 	public class Slider : Selectable, IDragHandler
 	{
-		public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		float current;
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 		public float minValue { get; set; }
 		public float maxValue { get; set; } = 1f;
 		public bool wholeNumbers { get; set; }
-		public Direction direction { get; set; }
-		public RectTransform fillRect { get; set; }
-		public RectTransform handleRect { get; set; }
 		public float value
 		{
 			get { return this.current; }
@@ -232,25 +149,14 @@ namespace UnityEngine.UI
 				this.onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue
-		{
-			get { return Mathf.Approximately(this.minValue, this.maxValue) ? 0f : Mathf.InverseLerp(this.minValue, this.maxValue, this.value); }
-			set { this.value = Mathf.Lerp(this.minValue, this.maxValue, value); }
-		}
-		public void SetValueWithoutNotify(float input) { this.current = Mathf.Clamp(input, this.minValue, this.maxValue); }
 		public virtual void OnDrag(PointerEventData eventData) { }
 	}
 
 	public class Scrollbar : Selectable, IDragHandler
 	{
-		public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 		[Serializable] public class ScrollEvent : UnityEvent<float> { }
 		float current;
 		public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-		public float size { get; set; } = 0.2f;
-		public int numberOfSteps { get; set; }
-		public Direction direction { get; set; }
-		public RectTransform handleRect { get; set; }
 		public float value
 		{
 			get { return this.current; }
@@ -267,22 +173,10 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IEndDragHandler, IDragHandler, IScrollHandler
 	{
-		public enum MovementType { Unrestricted, Elastic, Clamped }
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		Vector2 normalized;
 
 		public RectTransform content { get; set; }
-		public RectTransform viewport { get; set; }
-		public bool horizontal { get; set; } = true;
-		public bool vertical { get; set; } = true;
-		public MovementType movementType { get; set; } = MovementType.Elastic;
-		public float elasticity { get; set; } = 0.1f;
-		public bool inertia { get; set; } = true;
-		public float decelerationRate { get; set; } = 0.135f;
-		public float scrollSensitivity { get; set; } = 1f;
-		public Vector2 velocity { get; set; }
-		public Scrollbar horizontalScrollbar { get; set; }
-		public Scrollbar verticalScrollbar { get; set; }
 		public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 		public Vector2 normalizedPosition
 		{
@@ -297,32 +191,20 @@ namespace UnityEngine.UI
 		}
 		public float horizontalNormalizedPosition { get { return this.normalized.x; } set { this.normalizedPosition = new Vector2(value, this.normalized.y); } }
 		public float verticalNormalizedPosition { get { return this.normalized.y; } set { this.normalizedPosition = new Vector2(this.normalized.x, value); } }
-		public void StopMovement() { this.velocity = Vector2.zero; }
-		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { this.velocity = Vector2.zero; }
+		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
 		public virtual void OnBeginDrag(PointerEventData eventData) { }
 		public virtual void OnEndDrag(PointerEventData eventData) { }
 		public virtual void OnDrag(PointerEventData eventData) { }
 		public virtual void OnScroll(PointerEventData data) { }
-		protected virtual void SetContentAnchoredPosition(Vector2 position) { if(this.content != null) { this.content.anchoredPosition = position; } }
-		protected virtual void LateUpdate() { }
 	}
 
 	public class InputField : Selectable
 	{
-		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-		public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 		string value = "";
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public Text textComponent { get; set; }
-		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
-		public ContentType contentType { get; set; }
-		public LineType lineType { get; set; }
-		public bool isFocused { get; private set; }
-		public bool readOnly { get; set; }
 		public string text
 		{
 			get { return this.value; }
@@ -336,8 +218,6 @@ namespace UnityEngine.UI
 				this.onValueChanged.Invoke(v);
 			}
 		}
-		public void ActivateInputField() { this.isFocused = true; }
-		public void DeactivateInputField() { if(this.isFocused) { this.isFocused = false; this.onEndEdit.Invoke(this.value); } }
 	}
 
 	public interface ILayoutElement
@@ -371,46 +251,10 @@ namespace UnityEngine.UI
 		protected void SetDirty() { }
 	}
 
-	public abstract class LayoutGroup : UIBehaviour
-	{
-		public RectOffset padding { get; set; } = new RectOffset();
-		public TextAnchor childAlignment { get; set; }
-	}
-
-	public class RectOffset
-	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal { get { return this.left + this.right; } }
-		public int vertical { get { return this.top + this.bottom; } }
-	}
+	public abstract class LayoutGroup : UIBehaviour { }
 
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-		public enum Axis { Horizontal, Vertical }
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
 		public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-		public Vector2 spacing { get; set; }
-		public Corner startCorner { get; set; }
-		public Axis startAxis { get; set; }
-		public Constraint constraint { get; set; }
-		public int constraintCount { get; set; } = 2;
-	}
-
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		public float spacing { get; set; }
-		public bool childForceExpandWidth { get; set; } = true;
-		public bool childForceExpandHeight { get; set; } = true;
-	}
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-	public static class LayoutRebuilder
-	{
-		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-		public static void MarkLayoutForRebuild(RectTransform rect) { }
 	}
 }

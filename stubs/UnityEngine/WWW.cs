@@ -1,10 +1,9 @@
-// Stand-in for the Unity engine's web requests: WWW, WWWForm and UnityWebRequest, as real HTTP through HttpClient, and local files.
+// Stand-in for the Unity engine's web requests: WWW as real HTTP through HttpClient, and local files.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Net.Security;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -14,18 +13,13 @@ namespace UnityEngine
 	{
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { this.fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { this.AddField(fieldName, i.ToString()); }
-		public Dictionary<string, string> headers
-		{
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-		}
 		public byte[] data
 		{
 			get
 			{
 				var parts = new List<string>();
 				foreach(var f in this.fields) { parts.Add(Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)); }
-				return Encoding.UTF8.GetBytes(string.Join("&", parts));
+				return System.Text.Encoding.UTF8.GetBytes(string.Join("&", parts));
 			}
 		}
 	}
@@ -40,7 +34,6 @@ namespace UnityEngine
 		});
 
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
-		readonly bool wantsBundle;
 		volatile bool done;
 		long received;
 		long expected = -1;
@@ -49,19 +42,14 @@ namespace UnityEngine
 		Dictionary<string, string> headersReceived = new Dictionary<string, string>();
 		AssetBundle bundle;
 
-		public WWW(string url) : this(url, null, null, false) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers, false) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null, false) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, false) { }
-		WWW(string url, byte[] postData, Dictionary<string, string> headers, bool wantsBundle)
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			this.wantsBundle = wantsBundle;
 			Task.Run(() => this.Fetch(postData, headers));
 		}
 
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, null, null, true); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, null, null, true); }
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
 		async Task Fetch(byte[] postData, Dictionary<string, string> headers)
 		{
@@ -128,8 +116,6 @@ namespace UnityEngine
 				return this.expected > 0 ? Math.Min(0.99f, (float)n / this.expected) : 0f;
 			}
 		}
-		public float uploadProgress { get { return this.done || this.received > 0 ? 1f : 0f; } }
-		public int bytesDownloaded { get { return (int)Interlocked.Read(ref this.received); } }
 		public string error { get { return this.done ? this.errorText : null; } }
 		public Dictionary<string, string> responseHeaders { get { return this.headersReceived; } }
 		public byte[] bytes { get { return this.done && this.body != null ? this.body : new byte[0]; } }
@@ -139,7 +125,7 @@ namespace UnityEngine
 			{
 				byte[] b = this.bytes;
 				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+				return System.Text.Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
 		public Texture2D texture
@@ -174,57 +160,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class DownloadHandler
-	{
-		internal WWW source;
-		public byte[] data { get { return this.source.bytes; } }
-		public string text { get { return this.source.text; } }
-	}
-
-	public class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-		internal UnityWebRequestAsyncOperation(WWW source) : base(() => source.isDone) { }
-	}
-
-	public class UnityWebRequest : IDisposable
-	{
-		readonly string method;
-		readonly byte[] body;
-		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-		WWW www;
-
-		public UnityWebRequest(string url, string method) : this(url, method, null) { }
-		UnityWebRequest(string url, string method, byte[] body) { this.url = url; this.method = method; this.body = body; }
-		public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET"); }
-		public static UnityWebRequest Post(string uri, WWWForm formData)
-		{
-			var r = new UnityWebRequest(uri, "POST", formData.data);
-			r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-			return r;
-		}
-
-		public string url { get; set; }
-		public DownloadHandler downloadHandler { get; private set; }
-		public bool isDone { get { return this.www != null && this.www.isDone; } }
-		public string error { get { return this.www?.error; } }
-		public bool isNetworkError { get { return this.error != null && this.responseCode == 0; } }
-		public bool isHttpError { get { return this.responseCode >= 400; } }
-		public long responseCode
-		{
-			get
-			{
-				if(this.www == null || !this.www.responseHeaders.TryGetValue("STATUS", out string status)) { return 0; }
-				string[] parts = status.Split(' ');
-				return parts.Length > 1 && long.TryParse(parts[1], out long code) ? code : 0;
-			}
-		}
-		public void SetRequestHeader(string name, string value) { this.headers[name] = value; }
-		public UnityWebRequestAsyncOperation SendWebRequest()
-		{
-			this.www = new WWW(this.url, this.method == "POST" ? this.body ?? new byte[0] : null, this.headers);
-			this.downloadHandler = new DownloadHandler { source = this.www };
-			return new UnityWebRequestAsyncOperation(this.www);
-		}
-		public void Dispose() { this.www?.Dispose(); }
-	}
+	// The game's scripts name this namespace in their using lines and call nothing in it.
+	public class UnityWebRequest { }
 }

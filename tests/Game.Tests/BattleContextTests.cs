@@ -8,33 +8,10 @@ using ZENVITEC.Unit;
 namespace Game.Tests
 {
 	// The battle contexts (src/ZENVITEC/Context: Collision, MagicCard) and the AI modules (src/ZENVITEC/AI) on the battle managers, with the smallest scaffolding:
-	// a BattleSceneManager holding only the managers a test needs and a master data holding only the tables it reads.
+	// GameFixture.BattleScene's managers and a master data holding only the tables the tests read.
 	[Collection("Engine")]
 	public class BattleContextTests
 	{
-		class TestBattleScene : BattleSceneManager
-		{
-			public void Build()
-			{
-				skillCollisionManager = new SkillCollisionManager(this);
-				magicCardManager = new MagicCardManager(this);
-				unitControllerManager = new UnitControllerManager(this);
-				battleGameDataManager = new BattleGameDataManager(this, 180, 3f);
-			}
-		}
-
-		class TestMaster : MasterDataManager
-		{
-			public TestMaster(MonoBehaviour owner, string skillChain, string collisionGroup, string collision, string magicCard, string magicCardLevel) : base(owner)
-			{
-				this.skillChain = new Data.SkillChainPack(skillChain);
-				this.collisionGroup = new Data.CollisionGroupPack(collisionGroup);
-				this.collision = new Data.CollisionPack(collision);
-				this.magicCard = new Data.MagicCardPack(magicCard);
-				this.magicCardLevel = new Data.MagicCardLevelPack(magicCardLevel);
-			}
-		}
-
 		// A unit without its asset: a bare GameObject for a model, and no skills.
 		class TestUnit : UnitModule
 		{
@@ -68,14 +45,8 @@ namespace Game.Tests
 				+ ",'MagicMinAttack':1,'MagicMaxAttack':2,'PhysicsDef':1,'MagicDef':1,'Critical':1,'MoveSpeed':4}").Replace('\'', '"');
 		}
 
-		// A pack: [{"Key":k,"Value":"<row as a JSON string, ' for \">"}, ...].
-		static string Pack(params (long key, string row)[] rows)
-		{
-			return "[" + string.Join(",", rows.Select(r => "{\"Key\":" + r.key + ",\"Value\":\"" + r.row.Replace("'", "\\\"") + "\"}")) + "]";
-		}
-
 		// Skill chain 500 has hit group 600: one still sphere of radius 1, two metres in front of its owner, hitting enemies.
-		static TestBattleScene Battle()
+		static GameFixture.BattleScene Battle()
 		{
 			EngineLoop.Reset();
 			string chain = "{'id':500,'skill_kind_type':1,'skill_derive_type':0,'derive_skill_id':0,'cost':0,'move_correct_type':0,'camera_correct_type':0"
@@ -91,11 +62,9 @@ namespace Game.Tests
 			string magic = "{'id':7,'name':'MAGIC_7','detail':'','rare':1,'sell_price':10,'icon':'','card_icon':'','script':''}";
 			string magicLevel = "{'id':7,'reload_duration':2,'available_num':3,'level':1,'NeedExp':0,'NeedGold':0,'PlayerExp':0,'script':'','param_desc_script':''}";
 
-			var system = SystemManager.instance;
-			system.masterDataManager = new TestMaster(system, Pack((500, chain)), Pack((600, group)), Pack((700, collision)), Pack((7, magic)), Pack((7, magicLevel)));
-			var battle = new GameObject("battle").AddComponent<TestBattleScene>();
-			battle.Build();
-			return battle;
+			SystemManager.instance.masterDataManager = GameFixture.Master(("skillChain", GameFixture.Pack((500, chain))), ("collisionGroup", GameFixture.Pack((600, group))),
+				("collision", GameFixture.Pack((700, collision))), ("magicCard", GameFixture.Pack((7, magic))), ("magicCardLevel", GameFixture.Pack((7, magicLevel))));
+			return GameFixture.BattleScene.Make();
 		}
 
 		[Fact]

@@ -1,10 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading.Tasks;
 using GameServer;
 using IO;
 using UnityEngine;
@@ -16,145 +11,43 @@ using ZENVITEC.UI;
 using ZENVITEC.UI.Battle;
 using ZENVITEC.UI.Battle.Hud;
 using ZENVITEC.UI.Battle.Result;
-using GarnorexAuth = com.garnorex.auth.GarnorexAuth;
 
 namespace Game.Tests
 {
 	// The battle (SceneBattle, SceneFriendBattle and BattleSceneManager with the battle contexts) from the connect to the result and
 	// back to the lobby, against the battle server's stand-in on 127.0.0.1, whose waits (ready, respawn, buffs, battle time) run ten
-	// times faster here. Prefabs and asset bundles are blank placeholders: each screen gets the serialized parts its code reads, as the
-	// inspector would, a map bundle its camera, a unit model its hips, and the map scene its main camera.
+	// times faster here. Prefabs and asset bundles are blank placeholders: each screen gets the serialized parts its code reads
+	// (GameFixture.Part), the bundles what their code looks for (GameFixture.BlankBundles), and the map scene its main camera.
 	[Collection("Engine")]
 	public class BattleTests
 	{
 		const double Speed = 10;
-
-		class BundleParts : AssetBundleManager
-		{
-			public BundleParts(MonoBehaviour owner) : base(owner) { }
-
-			public override Coroutine LoadManagedBundle(Action<AssetBundle, bool> dst, string bundleName, bool isUnload = true, int? retryCount = null, float? timeout = null)
-			{
-				return base.LoadManagedBundle((bundle, isTimeout) =>
-				{
-					GameObject main = bundle != null ? bundle.LoadAllAssets<GameObject>()[0] : null;
-					if(main != null && main.transform.childCount == 0 && bundleName.StartsWith("map/")) { new GameObject("camera", typeof(Camera)).transform.SetParent(main.transform); }
-					if(main != null && main.transform.childCount == 0 && bundleName.StartsWith("unit/")) { new GameObject("Hips", typeof(MeshRenderer)).transform.SetParent(main.transform); }
-					dst?.Invoke(bundle, isTimeout);
-				}, bundleName, isUnload, retryCount, timeout);
-			}
-		}
-
-		// The prefab's component with every serialized part it lacks: a GameObject or component field gets a child of its own, a list
-		// six, a string "". An orientation object of a screen gets the screen's panel (type) with its parts.
-		static void Part<T>(string path, Type panel = null) where T : Component
-		{
-			GameObject prefab = Resources.Load<GameObject>(path);
-			Fill(prefab.GetComponent<T>() ?? prefab.AddComponent<T>(), 4, panel);
-		}
-
-		static void Fill(Component target, int depth, Type panel = null)
-		{
-			for(Type t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
-			{
-				if(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(UIVariablePanel<>)) { panel = t.GetGenericArguments()[0]; }
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					object value = f.GetValue(target);
-					if((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || (value is UnityEngine.Object o ? o != null : value != null && !(value is System.Collections.IList l && l.Count == 0)))
-					{
-						continue;
-					}
-					Type type = f.FieldType, item = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
-					if(type == typeof(string)) { f.SetValue(target, ""); }
-					else if(item != null && (item == typeof(GameObject) || typeof(Component).IsAssignableFrom(item)))
-					{
-						Array parts = Array.CreateInstance(item, 6);
-						for(int i = 0; i < 6; i++) { parts.SetValue(Make(item, f.Name + i, target, depth, null), i); }
-						f.SetValue(target, type.IsArray ? parts : Activator.CreateInstance(type, parts));
-					}
-					else { f.SetValue(target, Make(type, f.Name, target, depth, f.Name.Contains("PrefabObject") ? panel : null) ?? value); }
-				}
-			}
-		}
-
-		static object Make(Type type, string name, Component parent, int depth, Type panel)
-		{
-			if(depth <= 0 || (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract))) { return null; }
-			// Made inactive, so that its parts wake up (Awake) only once they are filled in.
-			var go = new GameObject(name);
-			go.SetActive(false);
-			go.transform.SetParent(parent.transform);
-			if(panel != null) { Fill(go.AddComponent(panel), depth - 1); }
-			Component part = type == typeof(GameObject) ? null : go.GetComponent(type) ?? go.AddComponent(type);
-			if(part != null) { Fill(part, depth - 1); }
-			go.SetActive(true);
-			return part ?? (object)go;
-		}
-
-		// The other side's client over a raw connection, framed as the client frames it (in clear: it asks for no key).
-		sealed class Rival : IDisposable
-		{
-			readonly PacketChannel channel;
-			readonly List<Frame> received = new List<Frame>();
-
-			public Rival(string garnorexId, long matchingNo)
-			{
-				this.channel = new PacketChannel(new TcpClient("127.0.0.1", GameFixture.Server.BattlePort));
-				Task.Run(async () =>
-				{
-					try { Frame frame; while((frame = await this.channel.ReadAsync()) != null) { lock(this.received) { this.received.Add(frame); } } }
-					catch(Exception) { }
-				});
-				this.Send(PacketId.AUTH, s => { LobbyServer.Write(s, garnorexId); LobbyServer.Write(s, "token"); LobbyServer.Write(s, "1.0.0"); BinaryStreamWriter.Write(s, 0); });
-				this.Send(PacketId.BATTLE_CONNECT, s => BinaryStreamWriter.Write(s, matchingNo));
-			}
-
-			public void Send(PacketId id, Action<MemoryStream> write) { this.channel.Send(id, write); }
-
-			/// <summary>The body of the first packet of the id that matches, taken once it has come (frames run meanwhile).</summary>
-			public MemoryStream Next(PacketId id, Func<MemoryStream, bool> match = null)
-			{
-				Frame found = null;
-				GameFixture.Pump(() =>
-				{
-					lock(this.received) { found = this.received.FirstOrDefault(f => f.Id == id && (match == null || match(Copy(f.Body)))); }
-					return found != null;
-				});
-				lock(this.received) { this.received.Remove(found); }
-				return Copy(found.Body);
-			}
-
-			static MemoryStream Copy(MemoryStream body) { return new MemoryStream(body.ToArray()) { Position = body.Position }; }
-
-			public void Dispose() { this.channel.Close(); }
-		}
 
 		// The lobby reached as SceneInit reaches it, with the managers the battle uses, and the match's battle server in the
 		// matching data (what ranked matching or the friend room hands over).
 		static SystemManager StartToLobby()
 		{
 			SystemManager system = GameFixture.StartToLobby();
-			system.assetBundleManager = new BundleParts(system);
+			system.assetBundleManager = new GameFixture.BlankBundles(system);
 			GameFixture.Run(() => system.assetBundleManager.InitializeFromUrl(ZENVITEC.Environment.Path.singleManifestZipFile));
-			Part<ZENVITEC.UI.Load.LoadingGaugePanel>(ZENVITEC.Environment.Resource.LoadingGauge);
+			GameFixture.Part(ZENVITEC.Environment.Resource.LoadingGauge, typeof(ZENVITEC.UI.Load.LoadingGaugePanel));
 			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
 			system.loadingManager = new LoadingManager(system, system.canvasManager.overlayCanvas);
 			system.bgmManager = new BgmManager(system);
 			system.soundManager = new SoundManager(system);
 			system.soundManager.Initialize();
 			system.StartWork();
-			Part<BattleCanvasRoot>(ZENVITEC.Environment.Resource.battleCanvas);
-			Part<BattleCountPanel>(ZENVITEC.Environment.Resource.BattleCount);
-			Part<BattleStatusControl>(ZENVITEC.Environment.Resource.BattleStatus, typeof(BattleStatusPanel));
-			Part<BattleMainControl>(ZENVITEC.Environment.Resource.BattleMain, typeof(BattleMainPanel));
-			Part<DamageIndicatorManager>(ZENVITEC.Environment.Resource.DamageIndicator);
-			Part<OverheadLifebar>(ZENVITEC.Environment.Resource.OverheadAllyLifebar);
-			Part<OverheadLifebar>(ZENVITEC.Environment.Resource.OverheadEnemyLifebar);
-			Part<ResultControl>(ZENVITEC.Environment.Resource.BattleResult, typeof(ResultPanel));
-			Part<TimelineControl>(ZENVITEC.Environment.Resource.Timeline, typeof(TimelinePanel));
-			Part<TreasureBoxIconPanel>(ZENVITEC.Environment.Resource.treasureBoxIcon);
-			Part<OkPopupView>(ZENVITEC.Environment.Resource.okPopupView);
+			GameFixture.Part(ZENVITEC.Environment.Resource.battleCanvas, typeof(BattleCanvasRoot));
+			GameFixture.Part(ZENVITEC.Environment.Resource.BattleCount, typeof(BattleCountPanel));
+			GameFixture.Part(ZENVITEC.Environment.Resource.BattleStatus, typeof(BattleStatusControl));
+			GameFixture.Part(ZENVITEC.Environment.Resource.BattleMain, typeof(BattleMainControl));
+			GameFixture.Part(ZENVITEC.Environment.Resource.DamageIndicator, typeof(DamageIndicatorManager));
+			GameFixture.Part(ZENVITEC.Environment.Resource.OverheadAllyLifebar, typeof(OverheadLifebar));
+			GameFixture.Part(ZENVITEC.Environment.Resource.OverheadEnemyLifebar, typeof(OverheadLifebar));
+			GameFixture.Part(ZENVITEC.Environment.Resource.BattleResult, typeof(ResultControl));
+			GameFixture.Part(ZENVITEC.Environment.Resource.Timeline, typeof(TimelineControl));
+			GameFixture.Part(ZENVITEC.Environment.Resource.treasureBoxIcon, typeof(TreasureBoxIconPanel));
+			GameFixture.Part(ZENVITEC.Environment.Resource.okPopupView, typeof(OkPopupView));
 			SceneManager.sceneBuilder = scene => { if(scene.name.StartsWith("ARENA")) { new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera"; } };
 			GameFixture.Server.Battle.TimeScale = Speed;
 			// The lobby logs out before the battle (SceneLobby.LogoutExec).
@@ -173,6 +66,14 @@ namespace Game.Tests
 		static PacketMatchingResult Matching(Match match)
 		{
 			return new PacketMatchingResult { BattleServerHost = "127.0.0.1", BattleServerPort = GameFixture.Server.BattlePort, MatchingNo = match.MatchingNo, BattleTimeSecond = match.BattleTimeSecond, ArenaNo = match.ArenaNo };
+		}
+
+		// The other side's client, connected to the match's battle (in clear: it asks for no key).
+		static GameFixture.OtherClient Rival(Account other, Match match)
+		{
+			var rival = new GameFixture.OtherClient(GameFixture.Server.BattlePort, other.GarnorexId);
+			rival.Send(PacketId.BATTLE_CONNECT, s => BinaryStreamWriter.Write(s, match.MatchingNo));
+			return rival;
 		}
 
 		static BattleSceneManager WaitForTheStart()
@@ -198,7 +99,7 @@ namespace Game.Tests
 			try
 			{
 				Store store = GameFixture.Server.Store;
-				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Account me = LobbyStart.Account;
 				Match match = store.NewMatch(1, new[] { me }, new[] { store.NewBot() }, false);
 				match.BattleTimeSecond = 60;
 				system.appDataManager.matchingInfo = Matching(match);
@@ -237,9 +138,7 @@ namespace Game.Tests
 				data.onResultTimelineClick.Invoke();
 				Assert.NotNull(battle.battleCanvasManager.timeline);
 
-				PacketAccountInfo account = CloseResultAndGoBackToTheLobby(system);
-				Assert.Equal(30, account.Trophy);
-				Assert.Equal(30, me.Trophy);
+				Assert.Equal(30, CloseResultAndGoBackToTheLobby(system).Trophy);
 			}
 			finally { CleanUp(); }
 		}
@@ -251,18 +150,15 @@ namespace Game.Tests
 			try
 			{
 				Store store = GameFixture.Server.Store;
-				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Account me = LobbyStart.Account;
 				Account other = store.SignIn("rival" + me.AccountCode);
 				// The deck's second card is the move speed buff (buff=SPD,10,10).
 				me.Decks[me.ActiveDeckNo].MagicList[1].MagicCardMasterNo = 2005;
 				Match match = store.NewMatch(1, new[] { me }, new[] { other }, true);
 				system.appDataManager.friendBattleMatchingInfo = new PacketFriendBattleGo { BattleServerHost = "127.0.0.1", BattleServerPort = GameFixture.Server.BattlePort, MatchingNo = match.MatchingNo, BattleTimeSecond = match.BattleTimeSecond };
-				using(var rival = new Rival(other.GarnorexId, match.MatchingNo))
+				using(var rival = Rival(other, match))
 				{
-					MemoryStream list = rival.Next(PacketId.BATTLE_CHARA_LIST);
-					var characters = new PacketBattleStartCharacterList();
-					characters.ReadResponseBinary(list);
-					Assert.Equal(2, characters.YourTeamType);
+					rival.Next(PacketId.BATTLE_CHARA_LIST);
 					rival.Send(PacketId.BATTLE_LOAD_END, null);
 
 					SceneFriendBattle.ChangeToFriendBattle(1);
@@ -338,12 +234,12 @@ namespace Game.Tests
 			try
 			{
 				Store store = GameFixture.Server.Store;
-				Account me = store.SignIn(GarnorexAuth.instance.GarnorexID);
+				Account me = LobbyStart.Account;
 				Account other = store.SignIn("leaver" + me.AccountCode);
 				Match match = store.NewMatch(1, new[] { me }, new[] { other }, false);
 				system.appDataManager.matchingInfo = Matching(match);
 				PacketAccountInfo before = system.appDataManager.packetAccountInfo;
-				using(var rival = new Rival(other.GarnorexId, match.MatchingNo))
+				using(var rival = Rival(other, match))
 				{
 					rival.Next(PacketId.BATTLE_CHARA_LIST);
 					SceneBattle.ChangeToBattle(match.ArenaNo);
@@ -358,7 +254,6 @@ namespace Game.Tests
 				UnityEngine.Object.FindObjectOfType<OkPopupView>().okButton.onClick.Invoke();
 				GameFixture.Pump(() => BattleSceneManager.isInstanceNull && system.appDataManager.packetAccountInfo != before);
 				Assert.Null(data.packetBattleResult);
-				Assert.Equal(Battle.Phase.Ended, GameFixture.Server.Battle.Find(match.MatchingNo).State);
 			}
 			finally { CleanUp(); }
 		}

@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 using UnityEngine;
 using Xunit;
 using ZENVITEC;
@@ -9,47 +8,10 @@ using ZENVITEC.Unit;
 namespace Game.Tests
 {
 	// The battle's units (Context.UnitContext) built from a character list and driven by the server's relays.
-	// Asset bundles come back at once as blank placeholders; the master data holds one unit without skills.
+	// Asset bundles come back at once as blank placeholders (GameFixture.BlankBundles); the master data holds one unit without skills.
 	[Collection("Engine")]
 	public class BattleUnitTests
 	{
-		class BlankBundles : AssetBundleManager
-		{
-			public BlankBundles(MonoBehaviour owner) : base(owner) { }
-
-			public override Coroutine LoadManagedBundle(Action<AssetBundle, bool> dst, string bundleName, bool isUnload = true, int? retryCount = null, float? timeout = null)
-			{
-				var bundle = AssetBundle.LoadFromMemory(new byte[1]);
-				// A unit model has a body and hips; the map prefab brings its own camera, which MapManager removes.
-				var prefab = bundle.LoadAsset<GameObject>(bundle.name).transform;
-				new GameObject("Hips", typeof(MeshRenderer)).transform.SetParent(prefab);
-				new GameObject("camera", typeof(Camera)).transform.SetParent(prefab);
-				dst(bundle, false);
-				return null;
-			}
-		}
-
-		class TestMaster : MasterDataManager
-		{
-			static JsonData Pack(int key, string row)
-			{
-				return JsonMapper.ToObject("[{\"Key\":" + key + ",\"Value\":\"" + row.Replace('\'', '"').Replace("\"", "\\\"") + "\"}]");
-			}
-
-			public TestMaster(MonoBehaviour owner) : base(owner)
-			{
-				var empty = JsonMapper.ToObject("[]");
-				unit = new Data.UnitPack(Pack(10, "{'id':10,'name':'U','nickname':'U','rare':1,'ability_type':1,'icon':'','image':'','detail_image':'','model_path':'model/10'"
-					+ ",'sell_price':0,'description':'','active_skills':[],'passive_skills':[],'ai_base_type':0,'ai_leave_distance':2}"));
-				unitLevel = new Data.UnitLevelPack(Pack(10, "{'UnitMasterId':10,'level':1,'NeedExp':0,'NeedGold':0,'MaxHp':100,'MaxSp':50,'PhysicsMinAttack':1"
-					+ ",'PhysicsMaxAttack':2,'MagicMinAttack':1,'MagicMaxAttack':2,'PhysicsDef':1,'MagicDef':1,'Critical':1,'MoveSpeed':4}"));
-				arena = new Data.ArenaPack(Pack(1, "{'id':1,'name':'A','short_name':'A','battle_bgm':'','map':'arena01','background':'','need_trophy':0}"));
-				effect = new Data.EffectPack(empty);
-				skill = new Data.SkillPack(empty);
-				constData = new Data.Const();
-			}
-		}
-
 		class Match : SceneBattle.ImatchingData
 		{
 			public string host { get { return "127.0.0.1"; } }
@@ -71,11 +33,15 @@ namespace Game.Tests
 		// Player 1 and bench 2 on team 1, enemy 3 on team 2.
 		static UnitControllerManager StartBattle()
 		{
-			EngineLoop.Reset();
-			var system = SystemManager.instance;
-			system.coroutineManager = new CoroutineManager(system);
-			system.masterDataManager = new TestMaster(system);
-			system.assetBundleManager = new BlankBundles(system);
+			var system = GameFixture.Boot();
+			system.masterDataManager = GameFixture.Master(
+				("unit", GameFixture.Pack((10, "{'id':10,'name':'U','nickname':'U','rare':1,'ability_type':1,'icon':'','image':'','detail_image':'','model_path':'unit/10'"
+					+ ",'sell_price':0,'description':'','active_skills':[],'passive_skills':[],'ai_base_type':0,'ai_leave_distance':2}"))),
+				("unitLevel", GameFixture.Pack((10, "{'UnitMasterId':10,'level':1,'NeedExp':0,'NeedGold':0,'MaxHp':100,'MaxSp':50,'PhysicsMinAttack':1"
+					+ ",'PhysicsMaxAttack':2,'MagicMinAttack':1,'MagicMaxAttack':2,'PhysicsDef':1,'MagicDef':1,'Critical':1,'MoveSpeed':4}"))),
+				("arena", GameFixture.Pack((1, "{'id':1,'name':'A','short_name':'A','battle_bgm':'','map':'map/arena01.unity3d','background':'','need_trophy':0}"))),
+				("effect", "[]"), ("skill", "[]"), ("constData", new Data.Const()));
+			system.assetBundleManager = new GameFixture.BlankBundles(system);
 			var battle = BattleSceneManager.instance;
 			var init = battle.Initialize(new Match());
 			while (init.MoveNext()) { }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,26 +12,13 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class DebugSceneTests
 	{
-		// A view with each of its serialized parts (texts, buttons, toggles, panels, the cell template) made as a child and
-		// linked as the inspector would, then woken.
+		// A view with its serialized parts (texts, buttons, toggles, panels, the cell template) made as the scene holds them, then woken.
 		static T View<T>(string name) where T : Component
 		{
 			var go = new GameObject(name);
 			go.SetActive(false);
 			var view = go.AddComponent<T>();
-			for(var type = typeof(T); type != typeof(MonoBehaviour); type = type.BaseType)
-			{
-				foreach(FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					GameObject part = field.FieldType == typeof(GameObject) ? new GameObject(field.Name)
-						: field.FieldType == typeof(SceneDebugTableCell) ? View<SceneDebugTableCell>(field.Name).gameObject
-						: typeof(Component).IsAssignableFrom(field.FieldType) ? new GameObject(field.Name, field.FieldType)
-						: null;
-					if(part == null) { continue; }
-					part.transform.SetParent(go.transform, false);
-					field.SetValue(view, field.FieldType == typeof(GameObject) ? (object)part : part.GetComponent(field.FieldType));
-				}
-			}
+			GameFixture.Fill(view, go, 2);
 			go.SetActive(true);
 			return view;
 		}

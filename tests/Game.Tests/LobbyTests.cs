@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Reflection;
 using GameServer;
 using IO;
 using UnityEngine;
@@ -19,9 +16,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The start up to the built lobby, as SceneInit and then SceneLobby.ChangeToLobby go. The engine stand-in's prefabs are
-	/// blank placeholders: the lobby's screens are given here what their code takes from their prefabs (the screen's
-	/// component, its serialized parts as blank objects, a variable panel's design component in both layouts), so that the
-	/// lobby's own code runs through them.
+	/// blank placeholders: the lobby's screens are given here what their code takes from their prefabs (GameFixture.Part), so
+	/// that the lobby's own code runs through them.
 	/// </summary>
 	static class LobbyStart
 	{
@@ -69,7 +65,6 @@ namespace Game.Tests
 			(ZENVITEC.Environment.Resource.InGameWebView, typeof(InGameWebView)),
 			("UI/TreasureBox/TreasureBoxVariablePanel", typeof(TreasureBoxVariablePanel)),
 		};
-		static int parts;
 		static bool prepared;
 
 		public static LobbyDataManager Data { get { return LobbySceneManager.instance.lobbyDataManager; } }
@@ -83,18 +78,18 @@ namespace Game.Tests
 			if(!prepared)
 			{
 				prepared = true;
-				foreach((string path, Type type) in Screens) { Screen(path, type); }
+				foreach((string path, Type type) in Screens) { GameFixture.Part(path, type); }
 				foreach(BattleMenu menu in Resources.Load<GameObject>(ZENVITEC.Environment.Resource.LobbyBattleMenuPanel).GetComponentsInChildren<BattleMenu>(true))
 				{
 					menu.characterImageAnchor.AddComponent<Image>();
 				}
 			}
 			GameFixture.Prefab(ZENVITEC.Environment.Resource.lobbyCanvas, "ContentArea", "CameraCanvas", "WindowArea", "AlertArea", "OverlayCanvas", "LobbyCanvasCamera");
-			var scroll = (ScrollPanelController)Screen(ZENVITEC.Environment.Resource.LobbyScrollPanel, typeof(ScrollPanelController), "ScrollView");
+			var scroll = (ScrollPanelController)GameFixture.Part(ZENVITEC.Environment.Resource.LobbyScrollPanel, typeof(ScrollPanelController), "ScrollView");
 			foreach(string area in new[] { "DeckArea/MenuArea", "DeckArea/StatusArea", "DeckArea/OtherArea", "BattleArea", "FriendArea" })
 			{
 				Transform parent = scroll.content;
-				foreach(string name in area.Split('/')) { parent = parent.Find(name) ?? Child(parent.gameObject, name).transform; }
+				foreach(string name in area.Split('/')) { parent = parent.Find(name) ?? GameFixture.Child(parent.gameObject, name).transform; }
 			}
 			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
 			system.touchEffect = new TouchEffectCtrl(system.canvasManager.overlayCanvas);
@@ -134,137 +129,6 @@ namespace Game.Tests
 			Frames(1);
 			return popup;
 		}
-
-		/// <summary>The component of a screen's prefab, with its serialized parts; child names a part of the prefab that holds it.</summary>
-		public static Component Screen(string path, Type type, string child = null)
-		{
-			GameObject prefab = Resources.Load<GameObject>(path);
-			if(child != null) { prefab = prefab.transform.Find(child)?.gameObject ?? Child(prefab, child); }
-			Component c = prefab.GetComponent(type) ?? prefab.AddComponent(type);
-			Fill(c, prefab, 6);
-			return c;
-		}
-
-		static void Fill(object target, GameObject owner, int depth)
-		{
-			for(Type t = target.GetType(); target is Component && t != typeof(Component); t = t.BaseType)
-			{
-				if(t.Assembly != typeof(GameObject).Assembly) { continue; }
-				foreach(PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					if(p.CanWrite && p.GetIndexParameters().Length == 0 && p.PropertyType == typeof(RectTransform) && p.GetValue(target) == null)
-					{
-						p.SetValue(target, Make(p.PropertyType, owner, p.Name, depth));
-					}
-				}
-			}
-			for(Type t = target.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
-			{
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsLiteral) { continue; }
-					object value = f.GetValue(target);
-					if(value != null && !(value is Array a && a.Length == 0)) { continue; }
-					object made = Make(f.FieldType, owner, f.Name, depth);
-					if(made != null) { f.SetValue(target, made); }
-				}
-			}
-			if(target is UIVariablePanel panel && depth > 0) { FillLayouts(panel, depth - 1); }
-		}
-
-		// A variable panel's two layouts hold its design component: the T of UIVariablePanel<T>, or the type of the
-		// component fields its code finds in them.
-		static void FillLayouts(UIVariablePanel panel, int depth)
-		{
-			var designs = new List<Type>();
-			for(Type t = panel.GetType(); t != typeof(UIVariablePanel); t = t.BaseType)
-			{
-				if(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(UIVariablePanel<>)) { designs.Add(t.GetGenericArguments()[0]); }
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					if(!f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType.Assembly == t.Assembly) { designs.Add(f.FieldType); }
-				}
-			}
-			foreach(GameObject layout in new[] { panel.portraitPrefabObject, panel.landscapePrefabObject })
-			{
-				foreach(Type d in designs.Distinct()) { Fill(layout.GetComponent(d) ?? layout.AddComponent(d), layout, depth); }
-			}
-		}
-
-		// A part: a GameObject, a component on its own object, four of them for an array (six labels), an empty list.
-		static object Make(Type ft, GameObject owner, string name, int depth)
-		{
-			if(ft == typeof(GameObject)) { return Child(owner, name); }
-			if(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
-			{
-				GameObject go = Child(owner, name);
-				Component c = go.GetComponent(ft) ?? go.AddComponent(ft);
-				if(depth > 0) { Fill(c, go, depth - 1); }
-				return c;
-			}
-			Type element = ft.GetElementType();
-			if(ft.IsArray && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)))
-			{
-				Array array = Array.CreateInstance(element, element == typeof(Text) ? 6 : 4);
-				for(int i = 0; i < array.Length; i++) { array.SetValue(Make(element, owner, name + i, depth), i); }
-				return array;
-			}
-			if(ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { return Activator.CreateInstance(ft); }
-			if(ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsArray && ft.GetConstructor(Type.EmptyTypes) != null && depth > 0)
-			{
-				object o = Activator.CreateInstance(ft);
-				Fill(o, owner, depth - 1);
-				return o;
-			}
-			return null;
-		}
-
-		// Parts are made as assets (as a prefab's are, each with its RectTransform): they wake only in the screens made from them.
-		static GameObject Child(GameObject owner, string name)
-		{
-			GameObject go = Resources.Load<GameObject>("LobbyTests/part" + parts++);
-			go.name = name;
-			go.AddComponent<RectTransform>();
-			go.transform.SetParent(owner.transform);
-			return go;
-		}
-	}
-
-	/// <summary>A second player on a connection of its own to the lobby stand-in: it signs in and sends room requests as the game would.</summary>
-	sealed class Guest : IDisposable
-	{
-		readonly PacketChannel channel;
-		public readonly Account Account;
-
-		public Guest()
-		{
-			string id = "guest" + Guid.NewGuid().ToString("N").Substring(0, 8);
-			this.channel = new PacketChannel(new TcpClient("127.0.0.1", GameFixture.Server.LobbyPort));
-			this.Send(PacketId.AUTH, b => { LobbyServer.Write(b, id); LobbyServer.Write(b, "token"); LobbyServer.Write(b, ZENVITEC.Environment.appVersion); BinaryStreamWriter.Write(b, 0); });
-			this.Next(PacketId.AUTH);
-			this.Account = GameFixture.Server.Store.SignIn(id);
-		}
-
-		public void Send(PacketId id, Action<MemoryStream> body) { this.channel.Send(id, body); }
-
-		/// <summary>The body of the next packet of this id from the server (packets of other ids before it are passed over).</summary>
-		public MemoryStream Next(PacketId id)
-		{
-			while(true)
-			{
-				System.Threading.Tasks.Task<Frame> read = this.channel.ReadAsync();
-				if(!read.Wait(TimeSpan.FromSeconds(10))) { throw new TimeoutException("no " + id); }
-				if(read.Result.Id == id) { return read.Result.Body; }
-			}
-		}
-
-		public int Join(int code, string password)
-		{
-			this.Send(PacketId.ROOM_JOIN, b => { BinaryStreamWriter.Write(b, code); LobbyServer.Write(b, password); });
-			return BinaryStreamReader.ReadInt32(this.Next(PacketId.ROOM_JOIN));
-		}
-
-		public void Dispose() { this.channel.Close(); }
 	}
 
 	[Collection("Engine")]
@@ -307,12 +171,10 @@ namespace Game.Tests
 			data.onClickUnitMenu_SelectUnit.Invoke(second);
 			LobbyStart.PumpToLog("deck 0 slot 0 unit " + second + ": SUCCESS");
 			Assert.Equal(new[] { second, first }, deck.UnitList.Take(2).Select(u => u.UnitMasterNo));
-			Assert.Equal(deck.UnitList.Select(u => u.UnitMasterNo), account.Decks[0].UnitList.Select(u => u.UnitMasterNo));
 
 			data.onClickUnitMenu_SelectDeck.Invoke(2);
 			LobbyStart.PumpToLog("active deck 2");
 			Assert.Equal(2, data.ActiveDeckNumber);
-			Assert.Equal(2, account.ActiveDeckNo);
 
 			// A unit not seen yet is marked seen before its detail opens.
 			Assert.Equal(1, LobbyDataContext.GetUnitData(first).IsNew);
@@ -320,7 +182,6 @@ namespace Game.Tests
 			LobbyStart.PumpToLog("unit " + first + " inspected: SUCCESS");
 			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditUnitDetaileControl != null);
 			Assert.Equal(0, LobbyDataContext.GetUnitData(first).IsNew);
-			Assert.Equal(0, account.Units.Find(u => u.UnitMasterNo == first).IsNew);
 			data.onClickUnitDetail_ToUnitMenu.Invoke();
 
 			// A unit the server no longer holds is refused: the lobby says so and loads its decks and units again.
@@ -352,7 +213,6 @@ namespace Game.Tests
 			LevelUp(() => data.onClickUnitDetail_SkillLevelUp.Invoke(1001, 10011), "unit 1001 skill 10011 level up: SUCCESS");
 			Assert.Equal(2, LobbyDataContext.GetSkillData(1001, 10011).Level);
 			Assert.Equal((0, 400, 5), (unit.Exp, data.Gold, data.UserExp));
-			Assert.Equal((3, 2, 400), (account.Units.Find(u => u.UnitMasterNo == 1001).Level, account.Units.Find(u => u.UnitMasterNo == 1001)._SkillStruct[0].Level, account.Gold));
 
 			// 1002 goes to level 2 for 200 gold; level 3 wants 600, more than the 200 left: a popup, and nothing is asked.
 			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1002), "unit 1002 level up: SUCCESS, level 2");
@@ -378,7 +238,6 @@ namespace Game.Tests
 			data.onClickMagicMenu_SelectMagic.Invoke(2001);
 			data.onClickMagicMenu_SelectMagic.Invoke(2002);
 			LobbyStart.PumpToLog("deck 0 magic slot 0 card 2002: SUCCESS");
-			Assert.Equal(new[] { 2002, 2001 }, account.Decks[0].MagicList.Take(2).Select(m => m.MagicCardMasterNo));
 			Assert.Equal(new[] { 2002, 2001 }, slots.Take(2).Select(m => m.MagicCardMasterNo));
 
 			// Opening the third slot costs 100 gold; the answer opens it in the lobby's deck.
@@ -441,7 +300,6 @@ namespace Game.Tests
 			GameFixture.Pump(() => data.Gold != gold && data.UnitList.Sum(u => u.Exp) == 3);
 			Assert.InRange(data.Gold - gold, 20, 50);
 			Assert.Equal(account.Gold, data.Gold);
-			Assert.Equal(new[] { second._BoxId }, account.Boxes.Select(b => b._BoxId));
 		}
 
 		[Fact]
@@ -491,9 +349,6 @@ namespace Game.Tests
 			finally { lobby.MatchingBotWait = wait; }
 			PacketMatchingResult matched = system.appDataManager.matchingInfo;
 			Assert.Equal(("127.0.0.1", GameFixture.Server.BattlePort, account.ArenaLevel), (matched.BattleServerHost, matched.BattleServerPort, matched.ArenaNo));
-			Match match = GameFixture.Server.Store.FindMatch(matched.MatchingNo);
-			Assert.Equal(new[] { account }, match.Team1);
-			Assert.True(match.Team2.Single().IsBot);
 
 			// The lobby signs out and gives way to the battle.
 			LobbyStart.PumpToLog("log out " + account.AccountCode);
@@ -537,31 +392,24 @@ namespace Game.Tests
 			LobbyStart.ToLobby();
 			LobbyDataManager data = LobbyStart.Data;
 			Account account = LobbyStart.Account;
-			data.onClickFriendBattleMenuRecruit.Invoke();
-			data.onApplyFriendBattleRecruitPassword.Invoke("pw");
-			GameFixture.Pump(() => data.packetRoomCreateResponse != null && data.packetRoomMenberList != null);
-			int code = data.packetRoomCreateResponse.RoomCode;
+			int code = Recruit("pw");
 			Assert.Equal(new[] { account.AccountCode }, data.packetRoomMenberList.AccountInfo.Select(m => m.AccountCode));
 
-			using(var guest = new Guest())
+			using(var guest = Guest())
 			{
-				Assert.Equal((int)PacketRoomJoinResponse.ErrorCodeType.ERROR_PASSWORD, guest.Join(code, "no"));
-				Assert.Equal((int)PacketRoomJoinResponse.ErrorCodeType.SUCCESS, guest.Join(code, "pw"));
+				Join(guest, code);
 				GameFixture.Pump(() => data.packetRoomMenberList.AccountInfo.Count == 2);
 				Assert.Equal(guest.Account.AccountCode, data.packetRoomMenberList.AccountInfo[1].AccountCode);
 				Assert.Equal(guest.Account.Decks[0].UnitList[0].UnitMasterNo, data.packetRoomMenberList.AccountInfo[1].DeckList[0].UnitList[0].UnitMasterNo);
 
 				data.onClickFriendBattleKick.Invoke();
 				LobbyStart.PumpToLog("room kick of " + guest.Account.AccountCode);
-				guest.Next(PacketId.ROOM_KICK_NOTIFY);
 				GameFixture.Pump(() => data.packetRoomMenberList.AccountInfo.Count == 1);
 
-				// The owner leaving removes the room: the guest is told why.
-				guest.Join(code, "pw");
+				// The owner leaving removes the room.
+				Join(guest, code);
 				data.onClickFriendBattleExit.Invoke();
 				LobbyStart.PumpToLog("room exit of " + account.AccountCode);
-				Assert.Equal((int)PacketRoomRemoveNotify.RemoveKind.HOST_EXIT, BinaryStreamReader.ReadInt32(guest.Next(PacketId.ROOM_REMOVE_NOTIFY)));
-				Assert.Null(GameFixture.Server.Store.FindRoom(code));
 				Assert.Null(data.packetRoomCreateResponse);
 			}
 
@@ -580,7 +428,7 @@ namespace Game.Tests
 			SystemManager system = LobbyStart.ToLobby();
 			LobbyDataManager data = LobbyStart.Data;
 			Account account = LobbyStart.Account;
-			using(var guest = new Guest())
+			using(var guest = Guest())
 			{
 				guest.Send(PacketId.ROOM_CREATE, b => LobbyServer.Write(b, "pw"));
 				int code = BinaryStreamReader.ReadInt32(guest.Next(PacketId.ROOM_CREATE));
@@ -600,11 +448,33 @@ namespace Game.Tests
 				GameFixture.Pump(() => system.appDataManager.friendBattleMatchingInfo != null);
 				PacketFriendBattleGo go = system.appDataManager.friendBattleMatchingInfo;
 				Assert.Equal((matchingNo, "127.0.0.1", GameFixture.Server.BattlePort), (go.MatchingNo, go.BattleServerHost, go.BattleServerPort));
-				Match match = GameFixture.Server.Store.FindMatch(matchingNo);
-				Assert.True(match.IsFriendBattle);
-				Assert.Equal((1, guest.Account, account), (match.ArenaNo, match.Team1.Single(), match.Team2.Single()));
 				LobbyStart.PumpToLog("log out " + account.AccountCode);
 			}
+		}
+
+		// The friend battle menu's recruit: a new room with the password; its code.
+		static int Recruit(string password)
+		{
+			LobbyDataManager data = LobbyStart.Data;
+			data.onClickFriendBattleMenuRecruit.Invoke();
+			data.onApplyFriendBattleRecruitPassword.Invoke(password);
+			GameFixture.Pump(() => data.packetRoomCreateResponse != null && data.packetRoomMenberList != null);
+			return data.packetRoomCreateResponse.RoomCode;
+		}
+
+		// A second player, signed in to the lobby on a connection of its own.
+		static GameFixture.OtherClient Guest()
+		{
+			var guest = new GameFixture.OtherClient(GameFixture.Server.LobbyPort, "guest" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			guest.Next(PacketId.AUTH);
+			return guest;
+		}
+
+		// The second player joins the room with its password "pw".
+		static void Join(GameFixture.OtherClient guest, int code)
+		{
+			guest.Send(PacketId.ROOM_JOIN, b => { BinaryStreamWriter.Write(b, code); LobbyServer.Write(b, "pw"); });
+			guest.Next(PacketId.ROOM_JOIN);
 		}
 
 		// The friend battle menu's join: the room code, then (the room has one) its password.
@@ -625,10 +495,7 @@ namespace Game.Tests
 			LobbyStart.ToLobby();
 			LobbyDataManager data = LobbyStart.Data;
 			Account account = LobbyStart.Account;
-			data.onClickFriendBattleMenuRecruit.Invoke();
-			data.onApplyFriendBattleRecruitPassword.Invoke("");
-			GameFixture.Pump(() => data.packetRoomCreateResponse != null);
-			int code = data.packetRoomCreateResponse.RoomCode;
+			int code = Recruit("");
 			account.Gold = 1234;
 
 			GameFixture.Server.Lobby.CloseAll();

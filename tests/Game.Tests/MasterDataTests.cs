@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -12,12 +11,6 @@ namespace Game.Tests
 		static string Q(string json)
 		{
 			return json.Replace('\'', '"');
-		}
-
-		// A pack: [{"Key":k,"Value":"<row as a JSON string>"}, ...].
-		static string Pack(params (int key, string row)[] rows)
-		{
-			return "[" + string.Join(",", rows.Select(r => "{\"Key\":" + r.key + ",\"Value\":\"" + Q(r.row).Replace("\"", "\\\"") + "\"}")) + "]";
 		}
 
 		static string MasterPack()
@@ -42,16 +35,16 @@ namespace Game.Tests
 				+ ",'MagicMinAttack':#2,'MagicMaxAttack':#8,'PhysicsDef':#3,'MagicDef':#4,'Critical':#,'MoveSpeed':MOVE}";
 			string magicLevel = "{'id':7,'reload_duration':RELOAD,'available_num':3,'level':#,'NeedExp':#0,'NeedGold':#00,'PlayerExp':#,'script':'','param_desc_script':''}";
 
-			return Q("{'Effect':[],'Motion':" + Pack((1, "{'id':1,'motion_file':'m1','move_motion':[2],'start_time':1,'is_ignore_gravity':false,'fall_speed':0.5,'fall_duration':2}"))
+			return Q("{'Effect':[],'Motion':" + GameFixture.Pack((1, "{'id':1,'motion_file':'m1','move_motion':[2],'start_time':1,'is_ignore_gravity':false,'fall_speed':0.5,'fall_duration':2}"))
 				+ ",'MoveMotion':[],'CollisionGroup':[],'Collision':[],'Skill':[],'SkillChain':[],'SkillMotion':[]"
-				+ ",'UnitRare':" + Pack((1, "{'id':1,'name':'RARE_1'}"), (2, "{'id':2,'name':'RARE_2'}"))
-				+ ",'AbilityType':" + Pack((1, "{'id':1,'name':'ABILITY_1','icon':'ability/1'}"))
-				+ ",'Unit':" + Pack((10, unit))
-				+ ",'UnitLevel':" + Pack((10, level.Replace("#", "1").Replace("MOVE", "4")), (10, level.Replace("#", "2").Replace("MOVE", "4.5")))
+				+ ",'UnitRare':" + GameFixture.Pack((1, "{'id':1,'name':'RARE_1'}"), (2, "{'id':2,'name':'RARE_2'}"))
+				+ ",'AbilityType':" + GameFixture.Pack((1, "{'id':1,'name':'ABILITY_1','icon':'ability/1'}"))
+				+ ",'Unit':" + GameFixture.Pack((10, unit))
+				+ ",'UnitLevel':" + GameFixture.Pack((10, level.Replace("#", "1").Replace("MOVE", "4")), (10, level.Replace("#", "2").Replace("MOVE", "4.5")))
 				+ ",'SkillLevelCap':[]"
-				+ ",'MagicCard':" + Pack((7, "{'id':7,'name':'MAGIC_7','detail':'','rare':1,'sell_price':10,'icon':'','card_icon':'','script':''}"))
-				+ ",'MagicCardLevel':" + Pack((7, magicLevel.Replace("#", "1").Replace("RELOAD", "3")), (7, magicLevel.Replace("#", "2").Replace("RELOAD", "2.5")))
-				+ ",'TreasureBoxType':" + Pack((3, "{'id':3,'name':'BOX_3','unlock_sec':3600,'gold_min':10,'gold_max':20,'unit_count':2,'rare1_count':1"
+				+ ",'MagicCard':" + GameFixture.Pack((7, "{'id':7,'name':'MAGIC_7','detail':'','rare':1,'sell_price':10,'icon':'','card_icon':'','script':''}"))
+				+ ",'MagicCardLevel':" + GameFixture.Pack((7, magicLevel.Replace("#", "1").Replace("RELOAD", "3")), (7, magicLevel.Replace("#", "2").Replace("RELOAD", "2.5")))
+				+ ",'TreasureBoxType':" + GameFixture.Pack((3, "{'id':3,'name':'BOX_3','unlock_sec':3600,'gold_min':10,'gold_max':20,'unit_count':2,'rare1_count':1"
 					+ ",'rare2_count':1,'rare3_count':0,'image':'box3','icon_shake':'s','icon_wait':'w','icon_open':'o'}"))
 				+ ",'TreasureBoxOrder':[],'ChatStanp':[],'BuffIcon':[],'ConstData':" + constData + ",'MaterialSkill':[],'Arena':[]"
 				+ ",'InitializeSetting':{'unit_list':[{'id':10,'lv':1,'provisional_id':1}],'deck1':[1],'deck2':[],'deck3':[],'mskill_list':[]}"

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Text;
+using GameServer;
 using IO;
 using Packet;
-using Packet.Utility;
 using Xunit;
 using ZENVITEC;
 
@@ -98,24 +98,11 @@ namespace Game.Tests
 			Assert.Equal(2, packet.AccountList[1].TeamType);
 		}
 
-		// The framing of ConnectionManager.CreateSendBytes (six u16 header fields, the body, encryption, then the
-		// size), carrying a BATTLE_MAGIC_USE reply whose body is TeamType and MasterNo.
+		// A BATTLE_MAGIC_USE reply (TeamType, MasterNo) framed by ConnectionManager.CreateSendBytes: six u16 header fields, the
+		// body, encryption, then the size.
 		static byte[] Frame(CryptInfo info, int teamType, int masterNo)
 		{
-			var stream = new MemoryStream();
-			short zero = 0;
-			BinaryStreamWriter.Write(stream, zero);
-			BinaryStreamWriter.Write(stream, zero);
-			BinaryStreamWriter.Write(stream, zero);
-			BinaryStreamWriter.Write(stream, (ushort)PacketId.BATTLE_MAGIC_USE);
-			BinaryStreamWriter.Write(stream, zero);
-			BinaryStreamWriter.Write(stream, zero);
-			BinaryStreamWriter.Write(stream, teamType);
-			BinaryStreamWriter.Write(stream, masterNo);
-			byte[] buffer = stream.ToArray();
-			CryptService.EncryptPacket(ref buffer, buffer.Length, info.crypt_level, info);
-			BinUtil.SetShortBe(buffer, 0, buffer.Length);
-			return buffer;
+			return Framing.Bytes(PacketId.BATTLE_MAGIC_USE, s => { BinaryStreamWriter.Write(s, teamType); BinaryStreamWriter.Write(s, masterNo); }, info);
 		}
 
 		[Fact]

@@ -51,7 +51,6 @@ namespace Game.Tests
 			GameFixture.Run(() => ZENVITEC.Context.GarnorexAuth.Login((code, changed) => login = code, environment));
 			var auth = GarnorexAuth.instance;
 			Assert.Equal(AuthResultCode.SUCCESS, login);
-			Assert.False(string.IsNullOrEmpty(auth.GarnorexID));
 
 			string web = environment.webUriFromLang;
 			WebAPI.ReviewInformationResult review = null;

@@ -18,29 +18,6 @@ namespace Game.Tests
 	{
 		class CoroutineHost : MonoBehaviour { }
 
-		// Stands in for the battle's scene manager with only the managers these UI parts read.
-		class BattleScene : BattleSceneManager
-		{
-			public void Setup(MasterDataManager master)
-			{
-				SystemManager.instance.masterDataManager = master;
-				SystemManager.instance.coroutineManager = new CoroutineManager(SystemManager.instance);
-				SystemManager.instance.downloadManager = new DownloadManager(SystemManager.instance);
-				unitControllerManager = new UnitControllerManager(this);
-				battleCanvasManager = new BattleCanvasManager(this);
-				battleGameDataManager = new BattleGameDataManager(this, 180, 3f);
-			}
-		}
-
-		// Master data with the stamp table only.
-		class StampMaster : MasterDataManager
-		{
-			public StampMaster(MonoBehaviour owner, string stamps) : base(owner)
-			{
-				chatStanp = new Data.ChatStanpPack(stamps);
-			}
-		}
-
 		static void Serialize(object target, string field, object value)
 		{
 			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
@@ -52,14 +29,13 @@ namespace Game.Tests
 			return prefab.GetComponent<T>() ?? prefab.AddComponent<T>();
 		}
 
-		static BattleScene StartBattle(string stamps = "[]")
+		// The battle's managers (GameFixture.BattleScene), with the stamps as the master data's only table.
+		static GameFixture.BattleScene StartBattle(params (long key, string row)[] stamps)
 		{
-			EngineLoop.Reset();
-			BattleSceneManager.Release();
-			var battle = new GameObject("battle").AddComponent<BattleScene>();
+			GameFixture.Boot();
 			Serialize(PrefabPart<BattleCanvasRoot>(ZENVITEC.Environment.Resource.battleCanvas), "_worldArea", new GameObject("world").AddComponent<RectTransform>());
-			battle.Setup(new StampMaster(battle, stamps));
-			return battle;
+			SystemManager.instance.masterDataManager = GameFixture.Master(("chatStanp", GameFixture.Pack(stamps)));
+			return GameFixture.BattleScene.Make();
 		}
 
 		[Fact]
@@ -126,7 +102,7 @@ namespace Game.Tests
 		[Fact]
 		public void StampMenuAsksToSendTheTappedStampAndTheViewerShowsItUntilItsTimeRunsOut()
 		{
-			var battle = StartBattle("[{\"Key\":5,\"Value\":\"{\\\"id\\\":5,\\\"stanp_path\\\":\\\"stamp/5\\\"}\"},{\"Key\":8,\"Value\":\"{\\\"id\\\":8,\\\"stanp_path\\\":\\\"stamp/8\\\"}\"}]");
+			var battle = StartBattle((5, "{'id':5,'stanp_path':'stamp/5'}"), (8, "{'id':8,'stanp_path':'stamp/8'}"));
 			var buttons = new List<Button>();
 			for (int i = 0; i < 3; i++)
 			{

@@ -161,6 +161,19 @@ namespace ZENVITEC.AI
 		}
 
 		/// <summary>
+		/// モジュール群の中心(空でないこと)
+		/// </summary>
+		protected static Vector3 CenterOf(Unit.UnitModule[] modules)
+		{
+			var sum = Vector3.zero;
+			foreach (var module in modules)
+			{
+				sum += module.forecastPosition;
+			}
+			return sum / modules.Length;
+		}
+
+		/// <summary>
 		/// 評価の高い順に、対象が射程内に入っている使用可能なスキルを探す(ジャンプ中のスキルは地上では使わない)
 		/// </summary>
 		protected virtual int FindSkillInRange(Evaluator.Info[] infos, Unit.UnitModule target)

@@ -38,16 +38,7 @@ namespace ZENVITEC.AI
 				}
 
 				var allies = FindAllies();
-				if (allies.Length <= 0)
-				{
-					return (Vector3)homePosition;
-				}
-				var sum = Vector3.zero;
-				foreach (var ally in allies)
-				{
-					sum += ally.forecastPosition;
-				}
-				return sum / allies.Length;
+				return allies.Length <= 0 ? (Vector3)homePosition : CenterOf(allies);
 			}
 		}
 
@@ -66,14 +57,17 @@ namespace ZENVITEC.AI
 			return distance.magnitude <= guardRadius ? enemy : null;
 		}
 
+		/// <summary>
+		/// 迎撃のみ: the nearest enemy is attacked only while it is an intruder.
+		/// </summary>
 		protected override int SelectSkill(out Unit.UnitModule skillTarget)
 		{
-			skillTarget = FindIntruder();
-			if (skillTarget.IsNull())
+			if (FindIntruder().IsNull())
 			{
+				skillTarget = null;
 				return -1;
 			}
-			return FindSkillInRange(actionEvaluator.FindAttackInfoByUnit(skillTarget.unitNo), skillTarget);
+			return base.SelectSkill(out skillTarget);
 		}
 
 		/// <summary>

@@ -74,12 +74,7 @@ namespace ZENVITEC.AI
 				return nearLength < keepDistance ? ToMoveAxis(leave) : Vector2.zero;
 			}
 
-			var centre = Vector3.zero;
-			foreach (var ally in allies)
-			{
-				centre += ally.forecastPosition;
-			}
-			centre /= allies.Length;
+			var centre = CenterOf(allies);
 			if (enemy.IsNull())
 			{
 				return MoveAxisTo(centre, approachDistance);

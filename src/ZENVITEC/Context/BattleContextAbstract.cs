@@ -1,3 +1,5 @@
+using Solnemex.Extension.Standard;
+
 namespace ZENVITEC.Context
 {
     /// <summary>
@@ -18,5 +20,14 @@ namespace ZENVITEC.Context
         protected static MapManager mapManager => battleSceneManager.mapManager;
         protected static BattleCanvasManager battleCanvasManager => battleSceneManager.battleCanvasManager;
         protected static BattleGameDataManager battleGameDataManager => battleSceneManager.battleGameDataManager;
+
+        /// <summary>
+        /// A physical or magical hit; heals and unset kinds are not attacks.
+        /// </summary>
+        protected static bool IsAttackHit(HitTestResult hit)
+        {
+            return !hit.collision.IsNull()
+                && (hit.collision.damage_kind == Definition.DamageKindType.Physical || hit.collision.damage_kind == Definition.DamageKindType.Magic);
+        }
     }
 }

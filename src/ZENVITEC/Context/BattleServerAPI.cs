@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Solnemex;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.Context

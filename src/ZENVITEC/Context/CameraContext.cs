@@ -21,9 +21,7 @@ namespace ZENVITEC.Context
                 return;
             }
 
-            var isAttacked = Array.Exists(hitResults, hit => !hit.collision.IsNull()
-                && (hit.collision.damage_kind == Definition.DamageKindType.Physical || hit.collision.damage_kind == Definition.DamageKindType.Magic));
-            if (!isAttacked)
+            if (!Array.Exists(hitResults, IsAttackHit))
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Solnemex;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.Context
@@ -58,7 +57,7 @@ namespace ZENVITEC.Context
         /// <summary>
         /// Every row of every hit group of the chain, in the chain's order.
         /// </summary>
-        protected static Data.CollisionGroup[] FindCollisionGroups(Data.SkillChain skillChain)
+        public static Data.CollisionGroup[] FindCollisionGroups(Data.SkillChain skillChain)
         {
             var result = new List<Data.CollisionGroup>();
             if (skillChain.IsNull() || skillChain.hit_groups.IsNull())
@@ -75,7 +74,7 @@ namespace ZENVITEC.Context
         /// <summary>
         /// The collision rows the group rows name, each once.
         /// </summary>
-        protected static Data.Collision[] FindCollisions(Data.CollisionGroup[] collisionGroupElements)
+        public static Data.Collision[] FindCollisions(Data.CollisionGroup[] collisionGroupElements)
         {
             var result = new List<Data.Collision>();
             foreach (var element in collisionGroupElements)
@@ -83,9 +82,9 @@ namespace ZENVITEC.Context
                 foreach (var collisionId in element.collisions)
                 {
                     var collision = masterDataManager.collision.Find(collisionId);
-                    if (!collision.IsNull() && !result.Contains(collision))
+                    if (!collision.IsNull())
                     {
-                        result.Add(collision);
+                        result.AddUnique(collision);
                     }
                 }
             }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Solnemex;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.Context
@@ -61,20 +60,24 @@ namespace ZENVITEC.Context
         //開戦前のカウントダウン開始
         public static void StartBattleTimeCountDown()
         {
-            var timeData = battleTimeData;
-            timeData.remainingTime = timeData.battleCountDownTime;
-            timeData.prevRemainingTimeSec = timeData.remainingTimeSec;
-            timeData.state = BattleTimeData.TimerState.BeforeCount;
-            timeData.onTimeUpdateSec.Invoke(timeData.remainingTimeSec);
+            StartTimer(battleTimeData.battleCountDownTime, BattleTimeData.TimerState.BeforeCount);
         }
 
         //バトル時間のカウント開始
         public static void StartBattleTimeCount()
         {
+            StartTimer(battleTimeData.battleTime, BattleTimeData.TimerState.Working);
+        }
+
+        /// <summary>
+        /// Sets the clock to time and tells the listeners its whole second.
+        /// </summary>
+        protected static void StartTimer(float time, BattleTimeData.TimerState state)
+        {
             var timeData = battleTimeData;
-            timeData.remainingTime = timeData.battleTime;
+            timeData.remainingTime = time;
             timeData.prevRemainingTimeSec = timeData.remainingTimeSec;
-            timeData.state = BattleTimeData.TimerState.Working;
+            timeData.state = state;
             timeData.onTimeUpdateSec.Invoke(timeData.remainingTimeSec);
         }
 
@@ -98,10 +101,7 @@ namespace ZENVITEC.Context
             var masterNos = new List<int>();
             foreach (var chara in battleGameDataManager.packetBattleStartCharacterList.CharacterList)
             {
-                if (!masterNos.Contains(chara.MasterNo))
-                {
-                    masterNos.Add(chara.MasterNo);
-                }
+                masterNos.AddUnique(chara.MasterNo);
             }
 
             var loads = new List<Coroutine>();

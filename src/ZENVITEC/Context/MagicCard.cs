@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Solnemex;
 using Solnemex.Extension.Standard;
 
 namespace ZENVITEC.Context

@@ -173,9 +173,9 @@ namespace ZENVITEC.Context
             var ids = new List<int>();
             Action<int> add = id =>
             {
-                if (id > 0 && !ids.Contains(id))
+                if (id > 0)
                 {
-                    ids.Add(id);
+                    ids.AddUnique(id);
                 }
             };
 
@@ -193,18 +193,10 @@ namespace ZENVITEC.Context
                     add(skillMotion.spown_motion.effect_id);
                 }
 
-                foreach (var group in FindCollisionGroups(chain))
+                foreach (var collision in Collision.FindCollisions(Collision.FindCollisionGroups(chain)))
                 {
-                    foreach (var collisionId in group.collisions)
-                    {
-                        var collision = masterDataManager.collision.Find(collisionId);
-                        if (collision.IsNull())
-                        {
-                            continue;
-                        }
-                        add(collision.effect_id);
-                        add(collision.hit_effect_id);
-                    }
+                    add(collision.effect_id);
+                    add(collision.hit_effect_id);
                 }
             }
             return ids;
@@ -372,11 +364,7 @@ namespace ZENVITEC.Context
             {
                 module.unitModelShaker.RevertShake(module.hipsTransform);
                 module.unitModelShaker.StopShake();
-                module.skillController.CancelAllCharge();
-                if (module.state != UnitGameData.UnitState.Dead && SkillController.SkillState.Using.CheckFlag(module.skillState))
-                {
-                    module.StartSkillReady();
-                }
+                CancelSkill(module);
             }
 
             var timer = 0f;
@@ -519,7 +507,7 @@ namespace ZENVITEC.Context
             {
                 return null;
             }
-            var collisionGroups = FindCollisionGroups(skillChain);
+            var collisionGroups = Collision.FindCollisionGroups(skillChain);
             if (collisionGroups.Length <= 0)
             {
                 return null;
@@ -528,23 +516,6 @@ namespace ZENVITEC.Context
             var controller = new SkillCollisionController(skillChain, collisionGroups, ownerUnitNo, owner.teamType, position, angle);
             skillCollisionManager.Regist(controller);
             return controller;
-        }
-
-        /// <summary>
-        /// Every row of every hit group of the chain, in the chain's order.
-        /// </summary>
-        protected static Data.CollisionGroup[] FindCollisionGroups(Data.SkillChain skillChain)
-        {
-            var result = new List<Data.CollisionGroup>();
-            if (skillChain.hit_groups.IsNull())
-            {
-                return result.ToArray();
-            }
-            foreach (var groupId in skillChain.hit_groups)
-            {
-                result.AddRange(masterDataManager.collisionGroup.Finds(groupId));
-            }
-            return result.ToArray();
         }
 
         /// <summary> ふっとばしの受信. A dead unit stays where it fell. </summary>
@@ -751,11 +722,7 @@ namespace ZENVITEC.Context
             var isFromBench = coming.isSystemHide;
             var rotation = leaving.transform.eulerAngles;
 
-            leaving.skillController.CancelAllCharge();
-            if (leaving.state != UnitGameData.UnitState.Dead && SkillController.SkillState.Using.CheckFlag(leaving.skillState))
-            {
-                leaving.StartSkillReady();
-            }
+            CancelSkill(leaving);
 
             fieldUnit.BindModule(coming);
             benchUnit.BindModule(leaving);
@@ -763,6 +730,18 @@ namespace ZENVITEC.Context
             if (isFromBench)
             {
                 coming.unitModel.MoveImmediate(position, rotation);
+            }
+        }
+
+        /// <summary>
+        /// Drops the unit's charges and, for a living unit, the skill it is using.
+        /// </summary>
+        protected static void CancelSkill(UnitModule module)
+        {
+            module.skillController.CancelAllCharge();
+            if (module.state != UnitGameData.UnitState.Dead && SkillController.SkillState.Using.CheckFlag(module.skillState))
+            {
+                module.StartSkillReady();
             }
         }
 
@@ -827,15 +806,6 @@ namespace ZENVITEC.Context
                 Environment.Unit.Shake.DefaultAmpH,
                 Environment.Unit.Shake.DefaultIntervalH
             );
-        }
-
-        /// <summary>
-        /// A physical or magical hit; heals and unset kinds are not attacks.
-        /// </summary>
-        protected static bool IsAttackHit(HitTestResult hit)
-        {
-            return !hit.collision.IsNull()
-                && (hit.collision.damage_kind == Definition.DamageKindType.Physical || hit.collision.damage_kind == Definition.DamageKindType.Magic);
         }
 
         #endregion

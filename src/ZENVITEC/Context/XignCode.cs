@@ -1,5 +1,4 @@
 using Solnemex.Extension.Standard;
-using Data;
 using ZENVITEC.UI;
 
 namespace ZENVITEC.Context

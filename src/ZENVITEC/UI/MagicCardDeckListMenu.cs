@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Solnemex;
-using Data;
 using ZENVITEC.Context;
 using Solnemex.Extension.Standard;
 

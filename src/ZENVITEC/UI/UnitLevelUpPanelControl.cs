@@ -5,7 +5,6 @@ using Solnemex;
 using Solnemex.Extension.Standard;
 using static ZENVITEC.Environment;
 using ZENVITEC.Context;
-using Data;
 
 using Object = UnityEngine.Object;
 

@@ -9,7 +9,7 @@ namespace Solnemex.Extension.Standard {
 		public static bool Contains<T>(this T[] instance, Predicate<T> match) { return ArrayExtension.Contains(instance, match); }
 		public static bool Contains<T>(this T[] instance, T target) { return ArrayExtension.Contains(instance, target); }
 		public static T LastObject<T>(this T[] instance) { return ArrayExtension.LastObject(instance); }
-		public static int IndexOf<T>(this T[] instance, Predicate<T> match) { return ArrayExtension.IndexOf(instance, match); }
+		public static int IndexOf<T>(T[] instance, Predicate<T> match) { return ArrayExtension.IndexOf(instance, match); }
 		public static int ClampIndex<T>(this T[] instance, int index, bool isLoop = false) { return ArrayExtension.ClampIndex(instance, index, isLoop); }
 	}
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Solnemex;
 using Solnemex.Extension.Standard;
 using ZENVITEC.Context;
-using Data;
 using ZENVITEC.UI;
 
 namespace ZENVITEC.UI.LobbyMenu
