@@ -62,9 +62,6 @@ namespace Data
 				{
 					var query = new MagicCard(packValue[i].Value);
 					packMemberNameCache.Add(new KeyValuePair<int, MagicCard>(key, query));
-					// Only the first row for the key is built; any other rows with the same id are
-					// removed with it and never parsed.
-					packValue = System.Array.FindAll(packValue, item => item.Key != key);
 
 					return query;
 				}

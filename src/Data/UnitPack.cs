@@ -28,7 +28,7 @@ namespace Data {
 				// Cached keys come first and still-raw keys after, so a key looked up once appears
 				// once, taken from the cache, and the order changes as lookups happen.
 				var ret = packMemberNameCache.ConvertAll(item => item.Key);
-				var packIds = Array.ConvertAll(packValue, item => item.Key);
+				var packIds = Array.ConvertAll(Array.FindAll(packValue, item => !ret.Contains(item.Key)), item => item.Key);
 				ret.AddRange(packIds);
 
 				return ret.ToArray();
