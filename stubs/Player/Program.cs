@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Player
+public static class Player
 {
 	static int Main(string[] args)
 	{
@@ -44,14 +44,16 @@ static class Player
 		return 0;
 	}
 
-	// What each scene holds. Map scenes (in the asset bundles) hold nothing the code looks for.
-	static void BuildScene(Scene scene)
+	// What each scene holds, as blank scene objects (UnityEngine.Blank): the scene's script with its serialized parts blank; an arena
+	// map scene (in the asset bundles) holds the main camera.
+	public static void BuildScene(Scene scene)
 	{
 		switch(scene.name)
 		{
-			case "SceneAppStart": new GameObject("SceneAppStart").AddComponent<ZENVITEC.SceneAppStart>(); break;
-			case "SceneInit": new GameObject("SceneInit").AddComponent<ZENVITEC.SceneInit>(); break;
-			case "SceneDebug": new GameObject("SceneDebug").AddComponent<ZENVITEC.DebugScene.SceneDebug>(); break;
+			case "SceneAppStart": Blank.SceneObject("SceneAppStart", typeof(ZENVITEC.SceneAppStart)); break;
+			case "SceneInit": Blank.SceneObject("SceneInit", typeof(ZENVITEC.SceneInit)); break;
+			case "SceneDebug": Blank.SceneObject("SceneDebug", typeof(ZENVITEC.DebugScene.SceneDebug)); break;
+			default: if(scene.name.StartsWith("ARENA")) { Blank.SceneObject("Main Camera", typeof(Camera)).tag = "MainCamera"; } break;
 		}
 	}
 }

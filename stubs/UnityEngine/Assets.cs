@@ -9,14 +9,11 @@ namespace UnityEngine
 	internal static class Placeholder
 	{
 		// A blank object of the asked type: engine assets (prefabs, art, sound) are not part of this project.
-		internal static Object Create(Type type, string name)
+		// A prefab is a blank one (UnityEngine.Blank), holding what the code asks of it.
+		internal static Object Create(Type type, string name, string path)
 		{
-			if(type == typeof(Object) || type == typeof(GameObject)) { return new GameObject(name, true); }
-			if(typeof(Component).IsAssignableFrom(type))
-			{
-				var go = new GameObject(name, true);
-				return go.AddComponent(type);
-			}
+			if(type == typeof(Object) || type == typeof(GameObject)) { return Blank.Prefab(path, name); }
+			if(typeof(Component).IsAssignableFrom(type)) { return Blank.Prefab(path, name).GetComponent(type); }
 			var o = (Object)Activator.CreateInstance(type, true);
 			o.name = name;
 			return o;
@@ -33,7 +30,7 @@ namespace UnityEngine
 			string key = systemTypeInstance.FullName + ":" + path;
 			if(!loaded.TryGetValue(key, out Object asset) || asset == null)
 			{
-				asset = Placeholder.Create(systemTypeInstance, Path.GetFileName(path));
+				asset = Placeholder.Create(systemTypeInstance, Path.GetFileName(path), path);
 				loaded[key] = asset;
 			}
 			return asset;
@@ -48,6 +45,8 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		// Where the bundle was loaded from (its URL's path), which says what its blank assets hold.
+		internal string source = "";
 		static readonly List<AssetBundle> loadedBundles = new List<AssetBundle>();
 
 		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0); }
@@ -66,7 +65,7 @@ namespace UnityEngine
 			string key = type.FullName + ":" + name;
 			if(!this.assets.TryGetValue(key, out Object asset))
 			{
-				asset = Placeholder.Create(type, Path.GetFileNameWithoutExtension(name));
+				asset = Placeholder.Create(type, Path.GetFileNameWithoutExtension(name), this.source);
 				this.assets[key] = asset;
 			}
 			return asset;

@@ -13,6 +13,8 @@ namespace UnityEngine
 		internal Transform transformComponent;
 		internal bool activeFlag = true;
 		internal bool isAsset;
+		// Part of a blank prefab or scene object (UnityEngine.Blank): it holds what the code asks of it.
+		internal bool blank;
 		internal bool dontDestroyOnLoad;
 		internal string sceneName;
 
@@ -101,7 +103,8 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)this.AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		public Component AddComponent(Type type) { return this.AddComponent(type, true); }
+		internal Component AddComponent(Type type, bool wake)
 		{
 			if(typeof(Transform).IsAssignableFrom(type))
 			{
@@ -113,12 +116,12 @@ namespace UnityEngine
 			{
 				foreach(Type need in new[] { req.m_Type0, req.m_Type1 })
 				{
-					if(need != null && this.GetComponent(need) == null) { this.AddComponent(need); }
+					if(need != null && this.GetComponent(need, false) == null) { this.AddComponent(need, wake); }
 				}
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			this.Attach(c);
-			if(!this.isAsset && this.activeInHierarchy) { EngineLoop.AwakeAndEnable(c); }
+			if(wake && !this.isAsset && this.activeInHierarchy) { EngineLoop.AwakeAndEnable(c); }
 			return c;
 		}
 
@@ -140,15 +143,13 @@ namespace UnityEngine
 			old.destroyed = true;
 		}
 
-		public T GetComponent<T>()
-		{
-			foreach(Component c in this.components) { if(!c.destroyed && c is T t) { return t; } }
-			return default(T);
-		}
-		public Component GetComponent(Type type)
+		// A blank object that lacks the component asked for holds it from now on.
+		public T GetComponent<T>() { return (T)(object)this.GetComponent(typeof(T), this.blank); }
+		public Component GetComponent(Type type) { return this.GetComponent(type, this.blank); }
+		internal Component GetComponent(Type type, bool hold)
 		{
 			foreach(Component c in this.components) { if(!c.destroyed && type.IsInstanceOfType(c)) { return c; } }
-			return null;
+			return hold ? Blank.Hold(this, type) : null;
 		}
 		public T[] GetComponents<T>()
 		{
@@ -163,16 +164,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 		public T GetComponentInChildren<T>() { return this.GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] all = this.GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
+		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)this.GetComponentInChildren(typeof(T), includeInactive); }
 		public Component GetComponentInChildren(Type type) { return this.GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component[] all = this.GetComponentsInChildren(type, includeInactive);
-			return all.Length > 0 ? all[0] : null;
+			return all.Length > 0 ? all[0] : this.blank ? Blank.HoldInChild(this, type) : null;
 		}
 		public T[] GetComponentsInChildren<T>() { return this.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -194,23 +191,15 @@ namespace UnityEngine
 			list.AddRange(this.GetComponents(type));
 			foreach(Transform child in this.transformComponent.children) { child.gameObject.CollectInChildren(type, includeInactive, list); }
 		}
-		public T GetComponentInParent<T>()
-		{
-			for(Transform t = this.transformComponent; t != null; t = t.parentTransform)
-			{
-				T found = t.gameObject.GetComponent<T>();
-				if(found != null) { return found; }
-			}
-			return default(T);
-		}
+		public T GetComponentInParent<T>() { return (T)(object)this.GetComponentInParent(typeof(T)); }
 		public Component GetComponentInParent(Type type)
 		{
 			for(Transform t = this.transformComponent; t != null; t = t.parentTransform)
 			{
-				Component found = t.gameObject.GetComponent(type);
+				Component found = t.gameObject.GetComponent(type, false);
 				if(found != null) { return found; }
 			}
-			return null;
+			return this.blank ? Blank.HoldInParent(this, type) : null;
 		}
 		public T[] GetComponentsInParent<T>(bool includeInactive = false)
 		{
@@ -282,6 +271,7 @@ namespace UnityEngine
 		{
 			var go = new GameObject(source.name, true);
 			go.activeFlag = source.activeFlag;
+			go.blank = source.blank;
 			go.layer = source.layer;
 			go.tag = source.tag;
 			map[source] = go;

@@ -82,6 +82,7 @@ namespace UnityEngine
 
 		public Transform Find(string n)
 		{
+			if(this.gameObject.blank) { return Blank.Find(this, n); }
 			Transform current = this;
 			foreach(string part in n.Split('/'))
 			{

@@ -145,7 +145,8 @@ namespace UnityEngine
 				if(this.bundle == null)
 				{
 					this.bundle = AssetBundle.LoadFromMemory(this.body);
-					this.bundle.name = Path.GetFileName(new Uri(this.url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(this.url).LocalPath : this.url);
+					this.bundle.source = new Uri(this.url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(this.url).LocalPath : this.url;
+					this.bundle.name = Path.GetFileName(this.bundle.source);
 				}
 				return this.bundle;
 			}

@@ -16,8 +16,7 @@ namespace Game.Tests
 {
 	// The battle (SceneBattle, SceneFriendBattle and BattleSceneManager with the battle contexts) from the connect to the result and
 	// back to the lobby, against the battle server's stand-in on 127.0.0.1, whose waits (ready, respawn, buffs, battle time) run ten
-	// times faster here. Prefabs and asset bundles are blank placeholders: each screen gets the serialized parts its code reads
-	// (GameFixture.Part), the bundles what their code looks for (GameFixture.BlankBundles), and the map scene its main camera.
+	// times faster here. Prefabs and asset bundles are the engine stand-in's blank ones, and the scenes are built as the Player builds them.
 	[Collection("Engine")]
 	public class BattleTests
 	{
@@ -28,27 +27,13 @@ namespace Game.Tests
 		static SystemManager StartToLobby()
 		{
 			SystemManager system = GameFixture.StartToLobby();
-			system.assetBundleManager = new GameFixture.BlankBundles(system);
-			GameFixture.Run(() => system.assetBundleManager.InitializeFromUrl(ZENVITEC.Environment.Path.singleManifestZipFile));
-			GameFixture.Part(ZENVITEC.Environment.Resource.LoadingGauge, typeof(ZENVITEC.UI.Load.LoadingGaugePanel));
 			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
 			system.loadingManager = new LoadingManager(system, system.canvasManager.overlayCanvas);
 			system.bgmManager = new BgmManager(system);
 			system.soundManager = new SoundManager(system);
 			system.soundManager.Initialize();
 			system.StartWork();
-			GameFixture.Part(ZENVITEC.Environment.Resource.battleCanvas, typeof(BattleCanvasRoot));
-			GameFixture.Part(ZENVITEC.Environment.Resource.BattleCount, typeof(BattleCountPanel));
-			GameFixture.Part(ZENVITEC.Environment.Resource.BattleStatus, typeof(BattleStatusControl));
-			GameFixture.Part(ZENVITEC.Environment.Resource.BattleMain, typeof(BattleMainControl));
-			GameFixture.Part(ZENVITEC.Environment.Resource.DamageIndicator, typeof(DamageIndicatorManager));
-			GameFixture.Part(ZENVITEC.Environment.Resource.OverheadAllyLifebar, typeof(OverheadLifebar));
-			GameFixture.Part(ZENVITEC.Environment.Resource.OverheadEnemyLifebar, typeof(OverheadLifebar));
-			GameFixture.Part(ZENVITEC.Environment.Resource.BattleResult, typeof(ResultControl));
-			GameFixture.Part(ZENVITEC.Environment.Resource.Timeline, typeof(TimelineControl));
-			GameFixture.Part(ZENVITEC.Environment.Resource.treasureBoxIcon, typeof(TreasureBoxIconPanel));
-			GameFixture.Part(ZENVITEC.Environment.Resource.okPopupView, typeof(OkPopupView));
-			SceneManager.sceneBuilder = scene => { if(scene.name.StartsWith("ARENA")) { new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera"; } };
+			SceneManager.sceneBuilder = Player.BuildScene;
 			GameFixture.Server.Battle.TimeScale = Speed;
 			// The lobby logs out before the battle (SceneLobby.LogoutExec).
 			GameFixture.Run(() => LobbyServerAPI.ServerLogOutStart(r => { }));

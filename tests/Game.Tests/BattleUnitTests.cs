@@ -8,7 +8,7 @@ using ZENVITEC.Unit;
 namespace Game.Tests
 {
 	// The battle's units (Context.UnitContext) built from a character list and driven by the server's relays.
-	// Asset bundles come back at once as blank placeholders (GameFixture.BlankBundles); the master data holds one unit without skills.
+	// Asset bundles come from the servers' stand-in; the master data holds one unit without skills.
 	[Collection("Engine")]
 	public class BattleUnitTests
 	{
@@ -35,13 +35,14 @@ namespace Game.Tests
 		{
 			var system = GameFixture.Boot();
 			system.masterDataManager = GameFixture.Master(
-				("unit", GameFixture.Pack((10, "{'id':10,'name':'U','nickname':'U','rare':1,'ability_type':1,'icon':'','image':'','detail_image':'','model_path':'unit/10'"
+				("unit", GameFixture.Pack((10, "{'id':10,'name':'U','nickname':'U','rare':1,'ability_type':1,'icon':'','image':'','detail_image':'','model_path':'unit/u1001'"
 					+ ",'sell_price':0,'description':'','active_skills':[],'passive_skills':[],'ai_base_type':0,'ai_leave_distance':2}"))),
 				("unitLevel", GameFixture.Pack((10, "{'UnitMasterId':10,'level':1,'NeedExp':0,'NeedGold':0,'MaxHp':100,'MaxSp':50,'PhysicsMinAttack':1"
 					+ ",'PhysicsMaxAttack':2,'MagicMinAttack':1,'MagicMaxAttack':2,'PhysicsDef':1,'MagicDef':1,'Critical':1,'MoveSpeed':4}"))),
 				("arena", GameFixture.Pack((1, "{'id':1,'name':'A','short_name':'A','battle_bgm':'','map':'map/arena01.unity3d','background':'','need_trophy':0}"))),
 				("effect", "[]"), ("skill", "[]"), ("constData", new Data.Const()));
-			system.assetBundleManager = new GameFixture.BlankBundles(system);
+			system.assetBundleManager = new AssetBundleManager(system);
+			GameFixture.Run(() => system.assetBundleManager.InitializeFromUrl(ZENVITEC.Environment.Path.singleManifestZipFile));
 			var battle = BattleSceneManager.instance;
 			var init = battle.Initialize(new Match());
 			while (init.MoveNext()) { }
@@ -50,11 +51,7 @@ namespace Game.Tests
 			packet.CharacterList.AddRange(new[] { Chara(1, 1), Chara(2, 1), Chara(3, 2) });
 			var done = false;
 			system.coroutineManager.StartCoroutine(Run(UnitContext.Initialize(packet, new GameObject("camera", typeof(Camera)).GetComponent<Camera>(), null), () => done = true));
-			for (var i = 0; i < 20 && !done; i++)
-			{
-				EngineLoop.RunFrame(0.05f);
-			}
-			Assert.True(done);
+			GameFixture.Pump(() => done);
 			return battle.unitControllerManager;
 		}
 

@@ -4,25 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 using ZENVITEC.DebugScene;
 using Env = ZENVITEC.Environment;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-	// The debug scene (src/ZENVITEC/DebugScene): its views are made here as the scene asset holds them, since the scene
-	// is an engine asset.
+	// The debug scene (src/ZENVITEC/DebugScene) as the Player builds it: its views and its settings asset are blank scene parts.
 	[Collection("Engine")]
 	public class DebugSceneTests
 	{
-		// A view with its serialized parts (texts, buttons, toggles, panels, the cell template) made as the scene holds them, then woken.
-		static T View<T>(string name) where T : Component
-		{
-			var go = new GameObject(name);
-			go.SetActive(false);
-			var view = go.AddComponent<T>();
-			GameFixture.Fill(view, go, 2);
-			go.SetActive(true);
-			return view;
-		}
-
 		[Fact]
 		public void ChosenSettingsGoToEnvironmentAndTheSceneLeavesForInit()
 		{
@@ -32,21 +21,13 @@ namespace Game.Tests
 			string lobbyIp = Env.lobbyIp, resourceServer = Env.Path.resourceServerAddress;
 			try
 			{
-				var setting = ScriptableObject.CreateInstance<DebugSettingScriptableObject>();
-				setting.gameServerAddressList = new[] { new GameServerAddress("dev", "10.0.0.1", 31001), new GameServerAddress("qa", "10.0.0.2", 31002) };
-				setting.resServerAddressList = new[] { new ResServerAddress("local", "127.0.0.1:8080/assets") };
-				var scene = new GameObject("SceneDebug").AddComponent<SceneDebug>();
-				scene.debugSetting = setting;
-				scene.appVersionInfo = View<SceneDebugInfo>("version");
-				scene.gameSeverTable = View<SceneDebugTable>("gameServer");
-				scene.resourceServerTable = View<SceneDebugTable>("resourceServer");
-				scene.cacheClearButton = View<SceneDebugButton>("cacheClear");
-				scene.enableAIToggle = View<SceneDebugToggle>("enableAI");
-				scene.playerAIToggle = View<SceneDebugToggle>("playerAI");
-				scene.hitShapeVisibleToggle = View<SceneDebugToggle>("hitShape");
-				scene.deviceLogWindowToggle = View<SceneDebugToggle>("logWindow");
-				scene.debugMapNo = View<SceneDebugCount>("mapNo");
-				scene.battleUnitCount = View<SceneDebugCount>("unitCount");
+				SceneManager.sceneBuilder = Player.BuildScene;
+				SceneManager.LoadScene("SceneDebug");
+				EngineLoop.RunFrame(0f);
+				var scene = Object.FindObjectOfType<SceneDebug>();
+				// The servers that the settings asset lists (its content, which Start reads).
+				scene.debugSetting.gameServerAddressList = new[] { new GameServerAddress("dev", "10.0.0.1", 31001), new GameServerAddress("qa", "10.0.0.2", 31002) };
+				scene.debugSetting.resServerAddressList = new[] { new ResServerAddress("local", "127.0.0.1:8080/assets") };
 				scene.battleUnitCount.value = 2;
 				EngineLoop.RunFrame(0f);
 
@@ -76,6 +57,7 @@ namespace Game.Tests
 				Env.Debug.isEnableAI = enableAI; Env.Debug.isPlayerAI = playerAI; Env.Debug.isShowHitCollision = showHit; Env.Debug.isDeviceLogWindow = logWindow;
 				Env.Debug.forceLoadMapNo = mapNo; Env.battleUnitCount = unitCount; Env.lobbyPort = lobbyPort;
 				Env.lobbyIp = lobbyIp; Env.Path.resourceServerAddress = resourceServer;
+				SceneManager.sceneBuilder = null;
 			}
 		}
 	}

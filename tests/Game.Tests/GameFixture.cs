@@ -17,8 +17,8 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
 	// The servers' stand-in (stubs/Server) on free ports of 127.0.0.1, and the game's SystemManager started against it as
-	// SceneInit starts it; and the scaffolding the tests share: prefabs' serialized parts (Part, Fill), master data of a
-	// few tables (Pack, Master), blank asset bundles, a battle scene manager with its managers, another player's client.
+	// SceneInit starts it; and the scaffolding the tests share: master data of a few tables (Pack, Master), a battle scene
+	// manager with its managers, another player's client.
 	static class GameFixture
 	{
 		static ServerHost server;
@@ -52,26 +52,6 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>
-		/// Gives the blank placeholder of a prefab the named children that the code looks up ("A/B" makes B under A), as the
-		/// prefab would hold them.
-		/// </summary>
-		public static GameObject Prefab(string path, params string[] children)
-		{
-			GameObject prefab = Resources.Load<GameObject>(path);
-			foreach(string child in children)
-			{
-				Transform parent = prefab.transform;
-				foreach(string name in child.Split('/'))
-				{
-					Transform next = parent.Find(name);
-					if(next == null) { next = new GameObject(name).transform; next.SetParent(parent); }
-					parent = next;
-				}
-			}
-			return prefab;
-		}
-
 		/// <summary>Runs frames until the coroutine that start() begins has finished.</summary>
 		public static void Run(Func<Coroutine> start, double seconds = 20)
 		{
@@ -91,7 +71,6 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			_ = Server;
-			Prefab(ZENVITEC.Environment.Resource.appCanvas, "PopupCanvas", "OverlayCanvas", "PreOverlayCanvas", "UICamera");
 			SystemManager system = SystemManager.instance;
 			system.coroutineManager = new CoroutineManager(system);
 			system.canvasManager = new CanvasManager(system);
@@ -138,25 +117,6 @@ namespace Game.Tests
 				p.SetValue(master, value is string json ? Activator.CreateInstance(p.PropertyType, LitJson.JsonMapper.ToObject(json)) : value);
 			}
 			return master;
-		}
-
-		/// <summary>
-		/// Asset bundles as blank placeholders, given at once; the main object of a unit model ("unit/...") holds its hips and
-		/// that of a map ("map/...") its camera (which MapManager removes), as the code looks for them.
-		/// </summary>
-		public class BlankBundles : AssetBundleManager
-		{
-			public BlankBundles(MonoBehaviour owner) : base(owner) { }
-
-			public override Coroutine LoadManagedBundle(Action<AssetBundle, bool> dst, string bundleName, bool isUnload = true, int? retryCount = null, float? timeout = null)
-			{
-				var bundle = AssetBundle.LoadFromMemory(new byte[1]);
-				Transform main = bundle.LoadAsset<GameObject>(bundle.name).transform;
-				if(bundleName.StartsWith("unit/")) { new GameObject("Hips", typeof(MeshRenderer)).transform.SetParent(main); }
-				if(bundleName.StartsWith("map/")) { new GameObject("camera", typeof(Camera)).transform.SetParent(main); }
-				dst?.Invoke(bundle, false);
-				return null;
-			}
 		}
 
 		/// <summary>Another player's client on a connection of its own to a server stand-in: signed in, it sends requests framed as the game frames them.</summary>
@@ -214,109 +174,6 @@ namespace Game.Tests
 				battle.battleGameDataManager = new BattleGameDataManager(battle, 180, 3f);
 				return battle;
 			}
-		}
-
-		static int parts;
-
-		/// <summary>
-		/// The component of a prefab (or of its child of that name) with the serialized parts its code takes from the prefab, made
-		/// as the inspector would hold them; parts already there are kept.
-		/// </summary>
-		public static Component Part(string path, Type type, string child = null)
-		{
-			GameObject prefab = Resources.Load<GameObject>(path);
-			if(child != null) { prefab = prefab.transform.Find(child)?.gameObject ?? Child(prefab, child); }
-			Component c = prefab.GetComponent(type) ?? prefab.AddComponent(type);
-			Fill(c, prefab, 6);
-			return c;
-		}
-
-		/// <summary>
-		/// Gives a component (or a serializable object of one) the serialized parts it lacks: a GameObject, a component on its own
-		/// object, six of them for an array or a list of them, an empty list of anything else; a variable panel's two layouts get
-		/// its design component.
-		/// </summary>
-		public static void Fill(object target, GameObject owner, int depth)
-		{
-			for(Type t = target.GetType(); target is Component && t != typeof(Component); t = t.BaseType)
-			{
-				if(t.Assembly != typeof(GameObject).Assembly) { continue; }
-				foreach(PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					if(p.CanWrite && p.GetIndexParameters().Length == 0 && p.PropertyType == typeof(RectTransform) && (Object)p.GetValue(target) == null)
-					{
-						p.SetValue(target, Make(p.PropertyType, owner, p.Name, depth));
-					}
-				}
-			}
-			for(Type t = target.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
-			{
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsLiteral) { continue; }
-					object value = f.GetValue(target);
-					if(value is Object o ? o != null : value != null && !(value is Array a && a.Length == 0)) { continue; }
-					object made = Make(f.FieldType, owner, f.Name, depth);
-					if(made != null) { f.SetValue(target, made); }
-				}
-			}
-			if(target is UIVariablePanel panel && depth > 0) { FillLayouts(panel, depth - 1); }
-		}
-
-		// A variable panel's two layouts hold its design component: the T of UIVariablePanel<T>, or the type of the
-		// component fields its code finds in them.
-		static void FillLayouts(UIVariablePanel panel, int depth)
-		{
-			var designs = new List<Type>();
-			for(Type t = panel.GetType(); t != typeof(UIVariablePanel); t = t.BaseType)
-			{
-				if(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(UIVariablePanel<>)) { designs.Add(t.GetGenericArguments()[0]); }
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					if(!f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType.Assembly == t.Assembly) { designs.Add(f.FieldType); }
-				}
-			}
-			foreach(GameObject layout in new[] { panel.portraitPrefabObject, panel.landscapePrefabObject })
-			{
-				foreach(Type d in designs.Distinct()) { Fill(layout.GetComponent(d) ?? layout.AddComponent(d), layout, depth); }
-			}
-		}
-
-		static object Make(Type ft, GameObject owner, string name, int depth)
-		{
-			if(ft == typeof(GameObject)) { return Child(owner, name); }
-			if(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
-			{
-				GameObject go = Child(owner, name);
-				Component c = go.GetComponent(ft) ?? go.AddComponent(ft);
-				if(depth > 0) { Fill(c, go, depth - 1); }
-				return c;
-			}
-			Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-			if(element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)))
-			{
-				Array array = Array.CreateInstance(element, 6);
-				for(int i = 0; i < array.Length; i++) { array.SetValue(Make(element, owner, name + i, depth), i); }
-				return ft.IsArray ? array : Activator.CreateInstance(ft, array);
-			}
-			if(element != null && !ft.IsArray) { return Activator.CreateInstance(ft); }
-			if(ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsArray && ft.GetConstructor(Type.EmptyTypes) != null && depth > 0)
-			{
-				object o = Activator.CreateInstance(ft);
-				Fill(o, owner, depth - 1);
-				return o;
-			}
-			return null;
-		}
-
-		// Parts are made as assets (as a prefab's are, each with its RectTransform): they wake only in the objects made from them.
-		public static GameObject Child(GameObject owner, string name)
-		{
-			GameObject go = Resources.Load<GameObject>("GameFixture/part" + parts++);
-			go.name = name;
-			go.AddComponent<RectTransform>();
-			go.transform.SetParent(owner.transform);
-			return go;
 		}
 	}
 }

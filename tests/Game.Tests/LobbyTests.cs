@@ -15,58 +15,11 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The start up to the built lobby, as SceneInit and then SceneLobby.ChangeToLobby go. The engine stand-in's prefabs are
-	/// blank placeholders: the lobby's screens are given here what their code takes from their prefabs (GameFixture.Part), so
-	/// that the lobby's own code runs through them.
+	/// The start up to the built lobby, as SceneInit and then SceneLobby.ChangeToLobby go; the lobby's screens are the engine
+	/// stand-in's blank prefabs.
 	/// </summary>
 	static class LobbyStart
 	{
-		static readonly (string path, Type type)[] Screens =
-		{
-			(ZENVITEC.Environment.Resource.LoadingGauge, typeof(ZENVITEC.UI.Load.LoadingGaugePanel)),
-			(ZENVITEC.Environment.Resource.MenuListControl, typeof(ZENVITEC.UI.LobbyMenu.MenuListControl)),
-			(ZENVITEC.Environment.Resource.LobbyBattleMenuPanel, typeof(ZENVITEC.UI.LobbyMenu.BattleMenuControl)),
-			(ZENVITEC.Environment.Resource.UnitMenuControl, typeof(ZENVITEC.UI.LobbyMenu.UnitPanelControl)),
-			(ZENVITEC.Environment.Resource.LobbyUnLockUnit, typeof(UnLockCollection)),
-			(ZENVITEC.Environment.Resource.LobbyUnitInfoControl, typeof(DeckMenuUnitInfo)),
-			(ZENVITEC.Environment.Resource.LobbyUnitInfoControl, typeof(DeckMenuUnitInfoControl)),
-			(ZENVITEC.Environment.Resource.LobbyMagicCardInfoMenu, typeof(MagicCardInfoMenu)),
-			(ZENVITEC.Environment.Resource.LobbyMagicCardInfoMenu, typeof(DeckMagicCardInfoControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleBackground, typeof(ZENVITEC.UI.Lobby.FriendBattle.BackControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleHome, typeof(ZENVITEC.UI.Lobby.FriendBattle.HomeControl)),
-			(ZENVITEC.Environment.Resource.okPopupView, typeof(OkPopupView)),
-			(ZENVITEC.Environment.Resource.okCancelPopupView, typeof(OkCancelPopupView)),
-			(ZENVITEC.Environment.Resource.treasureBoxIcon, typeof(TreasureBoxIconPanel)),
-			(ZENVITEC.Environment.Resource.BannerButton, typeof(Image)),
-			(ZENVITEC.Environment.Resource.BannerButton, typeof(BannerButton)),
-			(ZENVITEC.Environment.Resource.UnitStatus, typeof(ZENVITEC.UI.LobbyMenu.UnitDetailPanelControl)),
-			(ZENVITEC.Environment.Resource.UnitDetailSkillInfo, typeof(SkillInfoMenu)),
-			(ZENVITEC.Environment.Resource.UnitDetailSkillInfo, typeof(SkillInfoMenuControl)),
-			(ZENVITEC.Environment.Resource.LobbySkillStatusValue, typeof(SkillStatusIncreaseValue)),
-			(ZENVITEC.Environment.Resource.LobbyLevelUpSkillStatusValue, typeof(SkillStatusIncreaseValue)),
-			(ZENVITEC.Environment.Resource.LobbyUnitStatusValue, typeof(UnitStatusDetail)),
-			(ZENVITEC.Environment.Resource.LobbyUnitLevelUpPanel, typeof(UnitLevelUpPanelControl)),
-			(ZENVITEC.Environment.Resource.LobbySkillLevelUpPanel, typeof(SkillLevelUpPanelControl)),
-			(ZENVITEC.Environment.Resource.LobbyMagicCardPanel, typeof(ZENVITEC.UI.LobbyMenu.MagicCardPanelControl)),
-			(ZENVITEC.Environment.Resource.MagicStatusControl, typeof(ZENVITEC.UI.LobbyMenu.MagicCardDetailPanelControl)),
-			(ZENVITEC.Environment.Resource.LobbyUnLockMagicPanel, typeof(UnLockMagicCardPanelControl)),
-			(ZENVITEC.Environment.Resource.LobbyMagicLevelUpPanel, typeof(MagicLevelUpPanelControl)),
-			(ZENVITEC.Environment.Resource.SellSelect, typeof(ZENVITEC.UI.Lobby.Sell.SellSelectControl)),
-			(ZENVITEC.Environment.Resource.SellConfirm, typeof(ZENVITEC.UI.Lobby.Sell.SellConfirmControl)),
-			(ZENVITEC.Environment.Resource.SellResult, typeof(ZENVITEC.UI.Lobby.Sell.SellResultControl)),
-			(ZENVITEC.Environment.Resource.MatchingBackPanel, typeof(ZENVITEC.UI.Load.MatchingBackControl)),
-			(ZENVITEC.Environment.Resource.MatchingPanel, typeof(ZENVITEC.UI.Lobby.Matching.MatchingControl)),
-			(ZENVITEC.Environment.Resource.MatchingRoomPanel, typeof(ZENVITEC.UI.Lobby.Matching.RoomMatchingControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleRecruit, typeof(ZENVITEC.UI.Lobby.FriendBattle.RecruitControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleJoinId, typeof(ZENVITEC.UI.Lobby.FriendBattle.JoinRoomIdControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleJoinPass, typeof(ZENVITEC.UI.Lobby.FriendBattle.JoinPasswordControl)),
-			(ZENVITEC.Environment.Resource.FriendBattleStandby, typeof(ZENVITEC.UI.Lobby.FriendBattle.StandbyControl)),
-			(ZENVITEC.Environment.Resource.gameConfigView, typeof(GameOptionVariableView)),
-			(ZENVITEC.Environment.Resource.InGameWebView, typeof(InGameWebView)),
-			("UI/TreasureBox/TreasureBoxVariablePanel", typeof(TreasureBoxVariablePanel)),
-		};
-		static bool prepared;
-
 		public static LobbyDataManager Data { get { return LobbySceneManager.instance.lobbyDataManager; } }
 		public static LobbyCanvasManager Canvas { get { return LobbySceneManager.instance.lobbyCanvasManager; } }
 		/// <summary>The signed-in player's account on the server stand-in.</summary>
@@ -75,22 +28,6 @@ namespace Game.Tests
 		public static SystemManager ToLobby()
 		{
 			SystemManager system = GameFixture.StartToLobby();
-			if(!prepared)
-			{
-				prepared = true;
-				foreach((string path, Type type) in Screens) { GameFixture.Part(path, type); }
-				foreach(BattleMenu menu in Resources.Load<GameObject>(ZENVITEC.Environment.Resource.LobbyBattleMenuPanel).GetComponentsInChildren<BattleMenu>(true))
-				{
-					menu.characterImageAnchor.AddComponent<Image>();
-				}
-			}
-			GameFixture.Prefab(ZENVITEC.Environment.Resource.lobbyCanvas, "ContentArea", "CameraCanvas", "WindowArea", "AlertArea", "OverlayCanvas", "LobbyCanvasCamera");
-			var scroll = (ScrollPanelController)GameFixture.Part(ZENVITEC.Environment.Resource.LobbyScrollPanel, typeof(ScrollPanelController), "ScrollView");
-			foreach(string area in new[] { "DeckArea/MenuArea", "DeckArea/StatusArea", "DeckArea/OtherArea", "BattleArea", "FriendArea" })
-			{
-				Transform parent = scroll.content;
-				foreach(string name in area.Split('/')) { parent = parent.Find(name) ?? GameFixture.Child(parent.gameObject, name).transform; }
-			}
 			system.screenFade = new ScreenFade(system, system.canvasManager.overlayCanvas);
 			system.touchEffect = new TouchEffectCtrl(system.canvasManager.overlayCanvas);
 			system.loadingManager = new LoadingManager(system, system.canvasManager.overlayCanvas);
