@@ -13,10 +13,10 @@ namespace GameServer
 		readonly List<BattleSession> sessions = new List<BattleSession>();
 		readonly Dictionary<long, Battle> battles = new Dictionary<long, Battle>();
 
-		/// <summary>How much faster than real time the battles' waits run (ready, respawn, buffs, reloads, battle time).</summary>
-		public double TimeScale = 1;
+		/// <summary>How much faster than real time the servers' waits run: a battle's (ready, respawn, buffs, reloads, battle time) and a box's unlocking.</summary>
+		public double TimeScale;
 
-		public BattleServer(ServerHost host) { this.host = host; }
+		public BattleServer(ServerHost host) { this.host = host; this.TimeScale = host.Options.TimeScale; }
 
 		public ServerHost Host { get { return this.host; } }
 

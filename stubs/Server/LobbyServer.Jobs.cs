@@ -211,7 +211,7 @@ namespace GameServer
 					else
 					{
 						box._Status = (int)TreasureBoxStruct.Status.STATUS_UNLOCK_PROCESSING;
-						a.UnlockEnds[boxId] = DateTime.UtcNow.AddSeconds(box._NeedSec);
+						a.UnlockEnds[boxId] = DateTime.UtcNow.AddSeconds(box._NeedSec / this.host.Battle.TimeScale);
 					}
 					this.host.Log("[Lobby] unlock treasure box " + boxId + ": " + result);
 					channel.Send(PacketId.TREASURE_BOX_UNLOCK, s => { BinaryStreamWriter.Write(s, (int)result); (box ?? new TreasureBoxStruct { _BoxId = boxId }).WriteRequestBody(s); });

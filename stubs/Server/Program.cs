@@ -19,7 +19,8 @@ namespace GameServer
 					case "--https-port": options.HttpsPort = int.Parse(args[i + 1]); break;
 					case "--lobby-port": options.LobbyPort = int.Parse(args[i + 1]); break;
 					case "--battle-port": options.BattlePort = int.Parse(args[i + 1]); break;
-					default: Console.Error.WriteLine("usage: Server [--data DIR] [--http-port N] [--https-port N] [--lobby-port N] [--battle-port N]"); return 2;
+					case "--time-scale": options.TimeScale = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+					default: Console.Error.WriteLine("usage: Server [--data DIR] [--http-port N] [--https-port N] [--lobby-port N] [--battle-port N] [--time-scale N]"); return 2;
 				}
 			}
 			using(ServerHost.Start(options))

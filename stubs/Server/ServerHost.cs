@@ -15,6 +15,8 @@ namespace GameServer
 		public int BattlePort = 31002;
 		/// <summary>Answer the web API's maintenance check with "in maintenance".</summary>
 		public bool WebMaintenance;
+		/// <summary>How much faster than real time the servers' waits run (BattleServer.TimeScale).</summary>
+		public double TimeScale = 1;
 		public Action<string> Log = Console.WriteLine;
 	}
 

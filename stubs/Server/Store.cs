@@ -82,7 +82,10 @@ namespace GameServer
 			this.Environment = new Data.Environment(File.ReadAllText(Path.Combine(dataDir, "environment.pack")), false);
 		}
 
-		/// <summary>The account of a Garnorex id; a new id gets a new account with the master data's first units, decks and cards.</summary>
+		/// <summary>
+		/// The account of a Garnorex id; a new id gets a new account with the master data's first units, decks and cards, each
+		/// unit with the cards of it that its next level takes, so that a new player can level each one up once.
+		/// </summary>
 		public Account SignIn(string garnorexId)
 		{
 			lock(this.accounts)
@@ -192,7 +195,12 @@ namespace GameServer
 			Data.InitializeSetting init = this.Master.initializeSetting;
 			Data.Const constData = this.Master.constData;
 			var account = new Account { AccountCode = this.nextAccountCode++, GarnorexId = garnorexId, Gold = 1000 };
-			foreach(Data.InitUnitItem item in init.unit_list) { account.Units.Add(this.NewUnit(item.id, item.lv)); }
+			foreach(Data.InitUnitItem item in init.unit_list)
+			{
+				UnitStruct unit = this.NewUnit(item.id, item.lv);
+				unit.Exp = this.Master.unitLevel.Find(item.id, item.lv)?.NeedExp ?? 0;
+				account.Units.Add(unit);
+			}
 			foreach(Data.InitMSkillItem item in init.mskill_list)
 			{
 				account.Magics.Add(new MagicStruct { MagicMasterNo = item.id, Level = item.lv });

@@ -231,10 +231,10 @@ namespace Game.Tests
 			account.UnlockEnds[first._BoxId] = DateTime.UtcNow;
 			LobbyServerAPI.TreasureBoxListRequest();
 			GameFixture.Pump(() => data.TreasureBox.Find(b => b._Index == 0)._NeedSec == 0);
-			int gold = data.Gold;
+			int gold = data.Gold, cards = data.UnitList.Sum(u => u.Exp);
 			Box(0).onBoxClickEvent.Invoke(0);
 			LobbyStart.PumpToLog("open treasure box " + first._BoxId + ": SUCCESS");
-			GameFixture.Pump(() => data.Gold != gold && data.UnitList.Sum(u => u.Exp) == 3);
+			GameFixture.Pump(() => data.Gold != gold && data.UnitList.Sum(u => u.Exp) == cards + 3);
 			Assert.InRange(data.Gold - gold, 20, 50);
 			Assert.Equal(account.Gold, data.Gold);
 		}
@@ -246,6 +246,7 @@ namespace Game.Tests
 			LobbyDataManager data = LobbyStart.Data;
 			Account account = LobbyStart.Account;
 			account.Units.Find(u => u.UnitMasterNo == 1001).Exp = 5;
+			account.Units.Find(u => u.UnitMasterNo == 1002).Exp = 0;
 			LobbyServerAPI.UnitListRequest();
 			GameFixture.Pump(() => LobbyDataContext.GetUnitData(1001).Exp == 5);
 
