@@ -17,6 +17,7 @@ static class TouchScreen
 	static string[] command;
 	static readonly Stopwatch waiting = new Stopwatch();
 	static Drag drag;
+	static Action release;
 
 	/// <summary>Reads the console's lines on a thread of their own, so that the frames go on meanwhile.</summary>
 	public static void Listen()
@@ -24,9 +25,10 @@ static class TouchScreen
 		new Thread(() => { string line; while((line = Console.ReadLine()) != null) { lines.Enqueue(line); } }) { IsBackground = true }.Start();
 	}
 
-	/// <summary>Between two frames: goes on with a drag, or with a command that waits for its object, or takes the next line.</summary>
+	/// <summary>Between two frames: lets go of a tap, goes on with a drag, or with a command that waits for its object, or takes the next line.</summary>
 	public static void Step()
 	{
+		if(release != null) { release(); release = null; return; }
 		if(drag != null) { drag = drag.Step() ? drag : null; return; }
 		if(command == null)
 		{
@@ -95,16 +97,20 @@ static class TouchScreen
 		return new PointerEventData { position = position, pressPosition = position, button = PointerEventData.InputButton.Left };
 	}
 
-	// Pointer down and up on the object, as a touch gives them; a button is clicked, a toggle flipped.
+	// Pointer down on the object, and up a frame later, as a touch gives them; then a button is clicked, a toggle flipped.
 	static void Tap(GameObject go)
 	{
 		PointerEventData data = Press(go);
 		foreach(IPointerDownHandler h in Handlers<IPointerDownHandler>(go).ToArray()) { h.OnPointerDown(data); }
-		foreach(IPointerUpHandler h in Handlers<IPointerUpHandler>(go).ToArray()) { h.OnPointerUp(data); }
-		Selectable selectable = Handlers<Button>(go).FirstOrDefault() ?? (Selectable)Handlers<Toggle>(go).FirstOrDefault();
-		string state = selectable != null && !selectable.IsInteractable() ? " (not interactable)" : "";
-		(selectable as ISubmitHandler)?.OnSubmit(data);
-		Console.WriteLine("[Player] tapped " + go.name + state + (Handlers<Toggle>(go).FirstOrDefault() is Toggle t ? ": " + (t.isOn ? "on" : "off") : ""));
+		release = () =>
+		{
+			if(go == null) { return; }
+			foreach(IPointerUpHandler h in Handlers<IPointerUpHandler>(go).ToArray()) { h.OnPointerUp(data); }
+			Selectable selectable = Handlers<Button>(go).FirstOrDefault() ?? (Selectable)Handlers<Toggle>(go).FirstOrDefault();
+			string state = selectable != null && !selectable.IsInteractable() ? " (not interactable)" : "";
+			(selectable as ISubmitHandler)?.OnSubmit(data);
+			Console.WriteLine("[Player] tapped " + go.name + state + (Handlers<Toggle>(go).FirstOrDefault() is Toggle t ? ": " + (t.isOn ? "on" : "off") : ""));
+		};
 	}
 
 	// A press on the object that moves by the given pixels over the given seconds, then lets go.
@@ -169,7 +175,7 @@ static class TouchScreen
 					case InputField input: shown.Add("input " + go.name + ": \"" + input.text + "\""); break;
 					case Slider slider: shown.Add("slider " + go.name + ": " + slider.value); break;
 					case Text text when !string.IsNullOrWhiteSpace(text.text): shown.Add("text \"" + Line(text.text) + "\""); break;
-					case Selectable _: break;
+					case Selectable other when !(other is IDragHandler): shown.Add("button " + Label(go) + (other.IsInteractable() ? "" : " (not interactable)")); break;
 					case IDragHandler _: case IBeginDragHandler _: shown.Add("drag " + go.name); break;
 					case IPointerDownHandler _: case IPointerUpHandler _: shown.Add("touch " + Label(go)); break;
 				}

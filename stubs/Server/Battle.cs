@@ -333,6 +333,7 @@ namespace GameServer
 			leaving.OnField = false;
 			coming.OnField = true;
 			coming.Position = position;
+			this.server.Host.Log("[Battle] " + this.Match.MatchingNo + " unit " + from + " switched for unit " + to);
 			this.Relay(session, PacketId.BATTLE_CHARACTER_SWITCH, body);
 		}
 
@@ -519,6 +520,7 @@ namespace GameServer
 			if(this.State != Phase.Running || card == null || card.Left <= 0 || now < card.ReadyAt) { return; }
 			card.Left--;
 			card.ReadyAt = now + this.server.Scaled(card.Level.reload_duration);
+			this.server.Host.Log("[Battle] " + this.Match.MatchingNo + " magic card " + masterNo + " used by team " + card.Team + ", " + card.Left + " left");
 			this.SendAll(PacketId.BATTLE_MAGIC_USE, s => { BinaryStreamWriter.Write(s, card.Team); BinaryStreamWriter.Write(s, masterNo); });
 			List<BattleUnit> team = this.Units.Where(u => u.Team == card.Team && u.OnField && !u.Dead).ToList();
 			if(team.Count > 0) { this.ApplyScript(team[0], card.Level.script, team); }

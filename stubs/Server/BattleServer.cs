@@ -144,7 +144,10 @@ namespace GameServer
 				case PacketId.ROLLING:
 				case PacketId.SKILL_ADJUST_MOVE:
 				case PacketId.CAST_SPELL:
+					battle.Relay(session, frame.Id, rest);
+					return;
 				case PacketId.STAMP:
+					this.host.Log("[Battle] " + battle.Match.MatchingNo + " stamp " + BinaryStreamReader.ReadInt32(body) + " from account " + session.Account.AccountCode);
 					battle.Relay(session, frame.Id, rest);
 					return;
 				case PacketId.INVOKE_SKILL:

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -24,6 +25,17 @@ namespace UnityEngine
 
 		// Arrays whose length the code ties to the data, by the type and field that hold them: a deck's four magic slots.
 		static readonly Dictionary<string, int> arrayLengths = new Dictionary<string, int> { { "UnitBattleDeckMenu._magicButtonImage", 4 } };
+
+		// The calls that a prefab's serialized events hold, set in the inspector, which no code names: by the type and field of
+		// the event (or of the button, slider or toggle that holds it), the method that it calls, of the component above it.
+		static readonly Dictionary<string, string> persistentCalls = new Dictionary<string, string>
+		{
+			{ "GameOptionView._bgmVolumeSlider", "OnChangeBgmVolume" }, { "GameOptionView._seVolumeSlider", "OnChangeSeVolume" },
+			{ "GameOptionView._cameraDragSlider", "OnChangeCameraDragSensitivity" }, { "GameOptionView._cameraPinchSlider", "OnChangeCameraPinchSensitivity" },
+			{ "GameOptionView._isAutoAjastButton", "OnClickAutoAjastButton" }, { "GameOptionView._onClickAutoAjast", "OnChangeIsUseAutoAdjust" },
+			{ "GameOptionView._cacheClearButton", "OnClearCache" }, { "GameOptionView._resetToDefaultButton", "OnClickDefault" },
+			{ "GameOptionView._cancelButton", "OnClickCancel" }, { "GameOptionView._applyButton", "OnClickApply" },
+		};
 
 		/// <summary>A scene object as a scene asset holds it: holding the component, whose serialized fields hold blank parts, then woken.</summary>
 		public static GameObject SceneObject(string name, Type component)
@@ -157,11 +169,20 @@ namespace UnityEngine
 				{
 					if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) { continue; }
 					object value = f.GetValue(target);
-					if(value is Object o ? o != null : value != null && !(value is Array a && a.Length == 0)) { continue; }
-					object made = Make(f.FieldType, owner, f.Name, depth, woken, t.Name + "." + f.Name);
-					if(made != null) { f.SetValue(target, made); }
+					if(!(value is Object o ? o != null : value != null && !(value is Array a && a.Length == 0)))
+					{
+						value = Make(f.FieldType, owner, f.Name, depth, woken, t.Name + "." + f.Name);
+						if(value != null) { f.SetValue(target, value); }
+					}
+					if(persistentCalls.TryGetValue(t.Name + "." + f.Name, out string method)) { Listen(value, method, owner); }
 				}
 			}
+		}
+
+		static void Listen(object value, string method, GameObject owner)
+		{
+			UnityEventBase e = value as UnityEventBase ?? (value as UI.Button)?.onClick ?? (UnityEventBase)(value as UI.Slider)?.onValueChanged ?? (value as UI.Toggle)?.onValueChanged;
+			e?.persistentCalls.Add(new KeyValuePair<GameObject, string>(value is Component c ? c.gameObject : owner, method));
 		}
 
 		static object Make(Type ft, GameObject owner, string name, int depth, List<object> woken, string field = "")

@@ -143,7 +143,7 @@ namespace UnityEngine
 		}
 
 		// After a hierarchy is cloned: engine objects of the source hierarchy that the copy's fields point at
-		// become their clones, lists and arrays are copied, and events start without runtime listeners.
+		// become their clones, lists and arrays are copied, and events keep their inspector's calls but no runtime listeners.
 		internal void RemapReferences(Dictionary<Object, Object> map)
 		{
 			for(Type t = this.GetType(); t != null && t != typeof(Component); t = t.BaseType)
@@ -162,7 +162,12 @@ namespace UnityEngine
 		static object RemapValue(object value, Dictionary<Object, Object> map)
 		{
 			if(value is Object uo) { return map.TryGetValue(uo, out Object clone) ? clone : value; }
-			if(value is Events.UnityEventBase) { return Activator.CreateInstance(value.GetType()); }
+			if(value is Events.UnityEventBase e)
+			{
+				var copy = (Events.UnityEventBase)Activator.CreateInstance(value.GetType());
+				foreach(KeyValuePair<GameObject, string> p in e.persistentCalls) { copy.persistentCalls.Add(new KeyValuePair<GameObject, string>((GameObject)RemapValue(p.Key, map), p.Value)); }
+				return copy;
+			}
 			if(value is Array array)
 			{
 				var copy = (Array)array.Clone();
