@@ -11,8 +11,6 @@ using GameServer;
 using IO;
 using UnityEngine;
 using ZENVITEC;
-using ZENVITEC.UI;
-using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
