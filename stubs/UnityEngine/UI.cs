@@ -133,6 +133,7 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		float current;
+		float pressed;
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 		public float minValue { get; set; }
 		public float maxValue { get; set; } = 1f;
@@ -149,7 +150,19 @@ namespace UnityEngine.UI
 				this.onValueChanged.Invoke(v);
 			}
 		}
-		public virtual void OnDrag(PointerEventData eventData) { }
+		// A press holds the slider's handle; a drag moves the value by the pointer's move along the slider's width.
+		public override void OnPointerDown(PointerEventData eventData)
+		{
+			base.OnPointerDown(eventData);
+			this.pressed = this.current;
+		}
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if(!this.IsActive() || !this.IsInteractable() || eventData.button != PointerEventData.InputButton.Left) { return; }
+			float width = this.transform is RectTransform rect ? rect.rect.width : 0f;
+			if(width <= 0f) { return; }
+			this.value = this.pressed + (eventData.position.x - eventData.pressPosition.x) / width * (this.maxValue - this.minValue);
+		}
 	}
 
 	public class Scrollbar : Selectable, IDragHandler
