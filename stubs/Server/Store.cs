@@ -84,7 +84,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The account of a Garnorex id; a new id gets a new account with the master data's first units, decks and cards, each
-		/// unit with the cards of it that its next level takes, so that a new player can level each one up once.
+		/// unit with the cards of it that its next level and its first skill's next level take, each magic card with those of
+		/// its next level, so that a new player can level each one up once.
 		/// </summary>
 		public Account SignIn(string garnorexId)
 		{
@@ -198,12 +199,14 @@ namespace GameServer
 			foreach(Data.InitUnitItem item in init.unit_list)
 			{
 				UnitStruct unit = this.NewUnit(item.id, item.lv);
-				unit.Exp = this.Master.unitLevel.Find(item.id, item.lv)?.NeedExp ?? 0;
+				Data.Skill skill = unit._SkillStruct.Count > 0 ? this.Master.skill.Find(unit._SkillStruct[0].SkillMasterNo, 1) : null;
+				unit.Exp = (this.Master.unitLevel.Find(item.id, item.lv)?.NeedExp ?? 0) + (skill?.need_exp ?? 0);
 				account.Units.Add(unit);
 			}
 			foreach(Data.InitMSkillItem item in init.mskill_list)
 			{
-				account.Magics.Add(new MagicStruct { MagicMasterNo = item.id, Level = item.lv });
+				int cards = this.Master.magicCardLevel.Find(item.id, item.lv)?.NeedExp ?? 0;
+				account.Magics.Add(new MagicStruct { MagicMasterNo = item.id, Level = item.lv, Exp = cards });
 			}
 			int[][] decks = { init.deck1, init.deck2, init.deck3 };
 			for(int d = 0; d < decks.Length; d++)

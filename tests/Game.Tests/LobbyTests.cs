@@ -132,33 +132,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UnitAndSkillLevelUpsTakeGoldAndCardsAndTooLittleGoldIsRefused()
+		public void UnitAndSkillLevelUpsTakeGoldAndCardsAndWhatCannotBeIsRefused()
 		{
 			LobbyStart.ToLobby();
 			LobbyDataManager data = LobbyStart.Data;
-			Account account = LobbyStart.Account;
-			account.Units.Find(u => u.UnitMasterNo == 1001).Exp = 60;
-			account.Units.Find(u => u.UnitMasterNo == 1002).Exp = 80;
-			LobbyServerAPI.UnitListRequest();
-			GameFixture.Pump(() => LobbyDataContext.GetUnitData(1002).Exp == 80);
 
-			// Levels 1 to 3 take 100 + 300 gold and 10 + 30 cards; the skill's level 1 to 2 then 200 gold and 20 cards.
+			// A new account's unit holds the cards of its level 1 to 2 (10 cards, 100 gold) and of its first skill's (20, 200).
 			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1001), "unit 1001 level up: SUCCESS, level 2");
-			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1001), "unit 1001 level up: SUCCESS, level 3");
-			UnitStruct unit = LobbyDataContext.GetUnitData(1001);
-			Assert.Equal((3, 20, 600), (unit.Level, unit.Exp, data.Gold));
 			LevelUp(() => data.onClickUnitDetail_SkillLevelUp.Invoke(1001, 10011), "unit 1001 skill 10011 level up: SUCCESS");
+			UnitStruct unit = LobbyDataContext.GetUnitData(1001);
 			Assert.Equal(2, LobbyDataContext.GetSkillData(1001, 10011).Level);
-			Assert.Equal((0, 400, 5), (unit.Exp, data.Gold, data.UserExp));
-
-			// 1002 goes to level 2 for 200 gold; level 3 wants 600, more than the 200 left: a popup, and nothing is asked.
+			Assert.Equal((2, 0, 700, 5), (unit.Level, unit.Exp, data.Gold, data.UserExp));
 			LevelUp(() => data.onClickUnitDetail_LevelUp.Invoke(1002), "unit 1002 level up: SUCCESS, level 2");
+
+			// Refused with a popup, and nothing asked: the skill past the unit's level, the unit without cards, and 1002's
+			// level 3 for 600 gold, more than the 500 left.
 			int asked = GameFixture.ServerLog.Count(l => l.Contains("level up"));
-			data.onClickUnitDetail_LevelUp.Invoke(1002);
-			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
-			GameFixture.Pump(() => !data.IsDeckTask);
+			Assert.Equal("A skill cannot exceed the unit's level.", Refused(() => data.onClickUnitDetail_SkillLevelUp.Invoke(1001, 10011)));
+			Assert.Equal("Not enough cards.", Refused(() => data.onClickUnitDetail_LevelUp.Invoke(1001)));
+			Assert.Equal("Not enough gold.", Refused(() => data.onClickUnitDetail_LevelUp.Invoke(1002)));
 			Assert.Equal(asked, GameFixture.ServerLog.Count(l => l.Contains("level up")));
-			Assert.Equal((2, 200), (LobbyDataContext.GetUnitData(1002).Level, data.Gold));
+			Assert.Equal((2, 2, 500), (LobbyDataContext.GetUnitData(1002).Level, LobbyDataContext.GetSkillData(1001, 10011).Level, data.Gold));
 		}
 
 		[Fact]
@@ -166,7 +160,6 @@ namespace Game.Tests
 		{
 			LobbyStart.ToLobby();
 			LobbyDataManager data = LobbyStart.Data;
-			Account account = LobbyStart.Account;
 			data.onClickUnitMenu_ToMagicMenu.Invoke();
 			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditMagicCardControl != null);
 			List<DeckMagicSingleStruct> slots = data.GetDeckData(0).MagicList;
@@ -184,22 +177,18 @@ namespace Game.Tests
 			GameFixture.Pump(() => data.GetDeckData(0).MagicList[2].OpenedFlg == 1);
 			data.onClickOpenedMagicSlot_ToMagicMenu.Invoke();
 
-			// Level 1 to 2 wants 2 cards and 100 gold; without cards the popup says so and nothing is asked.
+			// A new account's card holds the 2 cards of its level 1 to 2, which also takes 100 gold; level 3 is past rank 1's
+			// cap: the popup says so and nothing is asked.
 			data.onClickMagicMenu_ToMagicDetail.Invoke(2001);
 			GameFixture.Pump(() => !data.IsDeckTask && LobbyStart.Canvas.deckEditMagicCradDetailControl != null);
-			int asked = GameFixture.ServerLog.Count(l => l.Contains("level up"));
-			data.onClickMagicDetail_LevelUpMagic.Invoke(2001);
-			LobbyStart.Popup<OkPopupView>().okButton.onClick.Invoke();
-			GameFixture.Pump(() => !data.IsDeckTask);
-			Assert.Equal(asked, GameFixture.ServerLog.Count(l => l.Contains("level up")));
-
-			account.Magics.Find(m => m.MagicMasterNo == 2001).Exp = 2;
-			GameFixture.Run(() => LobbyServerAPI.MagicListRequest(list => LobbyUpdateContext.UpdateMagicCardList(list)));
 			data.onClickMagicDetail_LevelUpMagic.Invoke(2001);
 			LobbyStart.PumpToLog("magic 2001 level up: SUCCESS, level 2, gold 800");
 			GameFixture.Pump(() => !data.IsDeckTask);
 			Assert.Equal((2, 0, 800), (LobbyDataContext.GetMagicData(2001).Level, LobbyDataContext.GetMagicData(2001).Exp, data.Gold));
 			Assert.Equal(5, data.UserExp);
+			int asked = GameFixture.ServerLog.Count(l => l.Contains("level up"));
+			Refused(() => data.onClickMagicDetail_LevelUpMagic.Invoke(2001));
+			Assert.Equal(asked, GameFixture.ServerLog.Count(l => l.Contains("level up")));
 		}
 
 		[Fact]
@@ -483,6 +472,17 @@ namespace Game.Tests
 		static TreasureBoxIconPanel Box(int index)
 		{
 			return Object.FindObjectsOfType<TreasureBoxIconPanel>().First(icon => icon.boxIndex == index);
+		}
+
+		// A level-up refused on the client: the popup's text, once it is tapped away.
+		static string Refused(Action click)
+		{
+			click();
+			OkPopupView popup = LobbyStart.Popup<OkPopupView>();
+			string text = popup.contentText.text;
+			popup.okButton.onClick.Invoke();
+			GameFixture.Pump(() => !LobbyStart.Data.IsDeckTask);
+			return text;
 		}
 
 		// Runs a level-up job to its end: the server's answer, then the level-up screen's steps until it can be tapped away.
