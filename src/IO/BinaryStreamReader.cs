@@ -254,7 +254,7 @@ namespace IO
         {
             int len = Read(stream, buffer, 0, size, count, isChangeByteOrder);
             // With count 0 nothing is read, len is 0, and an empty array comes back.
-            if (len < size)
+            if (len < size * count)
             {
                 return new T[0];
             }
@@ -598,9 +598,9 @@ namespace IO
             // Characters are decoded with this reader's encoding, 2 bytes per unit, after the
             // length prefix is read.
             var length = ReadInt16();
-            // ignoreByteOrder true keeps the text bytes in stream order unless the reader swaps
-            // everything. The length prefix itself is always swapped.
-            return Read(buf => encoding.GetString(buf, 0, length), length, true);
+            // The text bytes are kept in stream order and never swapped. The length prefix itself
+            // is always swapped.
+            return Read(buf => encoding.GetString(buf, 0, length), stream, length, false);
         }
 
         public virtual Vector3 ReadVector3()
