@@ -16,13 +16,13 @@ namespace IO
 		/// <returns>バイナリ配列</returns>
 		public static byte[] ChangeByteOrder(byte[] buffer, int offset, int blockSize, int arraySize = 1)
 		{
-			// Reverses each block in place. Block i covers indexes blockSize*i to
-			// blockSize*i+blockSize-1, so blockSize 4 with arraySize 2 reverses bytes 0..3 and
+			// Reverses each block in place. Block i covers indexes offset+blockSize*i to
+			// offset+blockSize*i+blockSize-1, so offset 0 with blockSize 4 and arraySize 2 reverses bytes 0..3 and
 			// 4..7.
 			for (int i = 0; i < arraySize; i++) {
 				// j and k meet in the middle, so a blockSize of 0 or 1 leaves the buffer
 				// unchanged.
-				for (int j = blockSize * i, k = blockSize * i + blockSize - 1; j < k; j++, k--) {
+				for (int j = offset + blockSize * i, k = offset + blockSize * i + blockSize - 1; j < k; j++, k--) {
 
 					byte work = buffer[j];
 					buffer[j] = buffer[k];
