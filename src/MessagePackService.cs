@@ -89,9 +89,21 @@ public class MessagePackService
 		{
 			return obj.AsString();
 		}
+		else if( returnType == typeof( bool ) )
+		{
+			return obj.AsBoolean();
+		}
+		else if( returnType == typeof( float ) )
+		{
+			return obj.AsSingle();
+		}
+		else if( returnType == typeof( double ) )
+		{
+			return obj.AsDouble();
+		}
 		else
 		{
-			return true;
+			return obj.ToObject();
 		}
 	}
 
