@@ -8,7 +8,7 @@ namespace Solnemex.Extension.Standard {
 		public static void Copy(string from, string to, bool force) { Copy(from, to, force, null); }
 
 		/// <summary>
-		/// With force, files are rewritten by reading them as text instead of by File.Copy.
+		/// With force, files are rewritten by reading them through a stream instead of by File.Copy.
 		/// </summary>
 		public static void Copy(string from, string to, bool force, params string[] ignoreFiles) {
 			if(force) {
@@ -72,12 +72,14 @@ namespace Solnemex.Extension.Standard {
 				var fromFullPath = Path.Combine(from, filename);
 				var toFullPath = Path.Combine(to, filename);
 
-				// The text read and rewrite re-encodes the contents, so binary files can be
-				// altered.
+				// The contents are copied byte for byte, so binary files are kept as they are.
 				using(var fileStream = new FileStream(fromFullPath, FileMode.Open, FileAccess.Read, FileShare.Inheritable))
-					using(var r = new StreamReader(fileStream)) {
-					var raw = r.ReadToEnd();
-					File.WriteAllText(toFullPath, raw);
+					using(var w = new FileStream(toFullPath, FileMode.Create, FileAccess.Write)) {
+					var buffer = new byte[81920];
+					int read;
+					while((read = fileStream.Read(buffer, 0, buffer.Length)) > 0) {
+						w.Write(buffer, 0, read);
+					}
 				}
 			}
 		}
