@@ -178,6 +178,11 @@ namespace Solnemex.Task
                     // Example: timerSecond 1.0, progressTime 2.3. Carry-forward leaves 1.3 and
                     // fires again this frame; without it, the value resets to 0.
                     progressTime = isCarryForward ? progressTime - timerSecond : 0.0f;
+
+                    if (!isCarryForward)
+                    {
+                        break;
+                    }
                 }
                 else
                 {
