@@ -126,6 +126,8 @@ namespace Solnemex.Tween.Value
 
 		protected virtual void SetStartValueToCurrent()
 		{
+			startValue = currentValue;
+
 			// Skips the push when no event object exists.
 			if(ObjectExtension_Standard.IsNull (onTweenUpdate))
 				return;
