@@ -31,8 +31,8 @@ namespace Solnemex.UI
 		/// </summary>
 		public virtual RectTransform targetTransform
 		{
-			// When no target is set, ratios are taken from this element's own rect.
-			get { return _targetTransform.IsNull() ? transform as RectTransform : _targetTransform; }
+			// When no target is set, ratios are taken from the parent's rect, or from this element's own rect when it has no parent.
+			get { return _targetTransform.IsNull() ? (transform.parent as RectTransform) ?? transform as RectTransform : _targetTransform; }
 			set { _targetTransform = value; }
 		}
 		/// <summary>
