@@ -379,7 +379,7 @@ namespace Solnemex
 		public virtual Component[] GetComponentsInParent   ( Type type, Component com, string name = null, bool includeNonActive = true ){ return this.GetComponentsInParent( type, ( com.IsNull() == false ? com.gameObject : null ), name, includeNonActive ); }
 		public virtual Component[] GetComponentsInParent   ( Type type, GameObject obj, string name = null, bool includeNonActive = true )
 		{
-			Component[] parents = this.GetComponentsInParentTry( type, obj, name );
+			Component[] parents = this.GetComponentsInParentTry( type, obj, name, includeNonActive );
 
 			if( parents.Length <= 0 )
 			{
@@ -401,7 +401,7 @@ namespace Solnemex
 		public virtual Component[] GetComponentsInParentIgnoreSelf   ( Type type, Component com, string name = null, bool includeNonActive = true ){ return this.GetComponentsInParentIgnoreSelf( type, ( com.IsNull() == false ? com.gameObject : null ), name, includeNonActive ); }
 		public virtual Component[] GetComponentsInParentIgnoreSelf   ( Type type, GameObject obj, string name = null, bool includeNonActive = true )
 		{
-			Component[] parents = this.GetComponentsInParentIgnoreSelfTry( type, obj, name );
+			Component[] parents = this.GetComponentsInParentIgnoreSelfTry( type, obj, name, includeNonActive );
 
 			if( parents.Length <= 0 )
 			{
@@ -473,7 +473,7 @@ namespace Solnemex
 		public virtual Component[] GetComponentsInChildren   ( Type type, Component com, string name = null, bool includeNonActive = true ){ return this.GetComponentsInChildren( type, ( com.IsNull() == false ? com.gameObject : null ), name, includeNonActive ); }
 		public virtual Component[] GetComponentsInChildren   ( Type type, GameObject obj, string name = null, bool includeNonActive = true )
 		{
-			Component[] children = this.GetComponentsInChildrenTry( type, obj, name );
+			Component[] children = this.GetComponentsInChildrenTry( type, obj, name, includeNonActive );
 
 			if( children.Length <= 0 )
 			{
@@ -495,7 +495,7 @@ namespace Solnemex
 		public virtual Component[] GetComponentsInChildrenIgnoreSelf   ( Type type, Component com, string name = null, bool includeNonActive = true ){ return this.GetComponentsInChildrenIgnoreSelf( type, ( com.IsNull() == false ? com.gameObject : null ), name, includeNonActive ); }
 		public virtual Component[] GetComponentsInChildrenIgnoreSelf   ( Type type, GameObject obj, string name = null, bool includeNonActive = true )
 		{
-			Component[] children = this.GetComponentsInChildrenIgnoreSelfTry( type, obj, name );
+			Component[] children = this.GetComponentsInChildrenIgnoreSelfTry( type, obj, name, includeNonActive );
 
 			if( children.Length <= 0 )
 			{
@@ -627,7 +627,7 @@ namespace Solnemex
 			{
 				// Each copy is made through the single-object abstract Instantiate, once per loop
 				// pass.
-				UnityEngine.Object o = this.Instantiate( obj, null );
+				UnityEngine.Object o = this.Instantiate( obj, name );
 
 				if( o.IsNull() == true ) return new UnityEngine.Object[ 0 ];
 				objs[ i ] = o;
@@ -835,7 +835,7 @@ namespace Solnemex
 
 			for( int i = 0; i < count; i++ )
 			{
-				GameObject go = this.InstantiateGameObject( obj, parent, name, isFit );
+				GameObject go = this.InstantiateUI( obj, parent, name, isFit );
 
 				if( go.IsNull() == true ) return new GameObject[ 0 ];
 
@@ -860,7 +860,7 @@ namespace Solnemex
 
 			for( int i = 0; i < count; i++ )
 			{
-				GameObject go = this.InstantiateGameObject( obj, parent, name, isFit );
+				GameObject go = this.InstantiateUI( obj, parent, name, isFit );
 
 				if( go.IsNull() == true ) return new T[ 0 ];
 
