@@ -47,10 +47,17 @@ namespace  Solnemex{
                 bool isEqual = true;
                 // Walks the path segments from last to first while climbing from the candidate
                 // toward obj. With "A/B", a child named "B" matches only when its parent is named
-                // "A". Each step reads transform.parent, so a path with more segments than the
-                // child's depth above the scene root would climb past it.
+                // "A". Each step reads transform.parent, and a path with more segments than the
+                // child's depth above the scene root does not match.
                 for (int j = findNames.Length - 1; j >= 0; j--) {
                     if (findChild.name != findNames[j]) {
+                        isEqual = false;
+                        break;
+                    }
+                    if (j == 0) {
+                        break;
+                    }
+                    if (findChild.transform.parent == null) {
                         isEqual = false;
                         break;
                     }
@@ -160,6 +167,13 @@ namespace  Solnemex{
                 bool isEqual = true;
                 for (int j = findNames.Length - 1; j >= 0; j--) {
                     if (findChild.name != findNames[j]) {
+                        isEqual = false;
+                        break;
+                    }
+                    if (j == 0) {
+                        break;
+                    }
+                    if (findChild.transform.parent == null) {
                         isEqual = false;
                         break;
                     }
