@@ -93,9 +93,13 @@ namespace UnityEngine.UI
         /// <param name="eventData">上下左右やタッチの状態</param>
 		public override void OnPointerUp(PointerEventData eventData)
 		{
-			// Releases are dropped while not interactable, so a press that began before disabling
-			// keeps its id stored and blocks later single-touch presses.
-			if (!this.interactable)return;
+			// Releases raise no event while not interactable, but the stored id of the releasing
+			// pointer is still cleared so later single-touch presses are accepted.
+			if (!this.interactable)
+			{
+				if (enableTouchId.HasValue && enableTouchId.Value == eventData.pointerId) enableTouchId = null;
+				return;
+			}
 
 			// With multi-touch on, every pointer raises an up event; otherwise only the pointer
 			// that started the press does, and the stored id is then cleared.
