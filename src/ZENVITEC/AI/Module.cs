@@ -93,13 +93,12 @@ namespace ZENVITEC.AI
 			var minDistance = float.MaxValue;
 			foreach (var module in unitModules)
 			{
-				// Vector3.Angle measures between the two position vectors as seen from the world
-				// origin and is never negative, so only the 45 degree bound can trip; a single
-				// enemy outside it aborts the whole search with null, even if others were closer.
-				var rot = Vector3.Angle(origin.transform.position, module.transform.position);
+				// Vector3.Angle measures from the origin's facing to the enemy and is never
+				// negative, so only the 45 degree bound can trip; an enemy outside it is skipped.
+				var rot = Vector3.Angle(origin.transform.forward, module.transform.position - origin.transform.position);
 				if (rot < -45f || 45f < rot)
 				{
-					return null;
+					continue;
 				}
 
 				var distance = Vector3.Distance(origin.transform.position, module.transform.position);
@@ -334,9 +333,8 @@ namespace ZENVITEC.AI
 
 				// Weight falls linearly with squared distance to 0 at the farthest point. Example:
 				// moust 100, sqr 25 gives weight 0.75. A point at the origin has a zero vector and
-				// adds nothing; if every point sits on the origin, moust is 0 and the division is
-				// NaN.
-				var power = 1f - (sqrMagnitude / moust);
+				// adds nothing; if every point is at the same distance, each gets full weight.
+				var power = moust > moustNearSqr ? 1f - (sqrMagnitude / moust) : 1f;
 				result += vector.normalized * power;
 			}
 
