@@ -177,11 +177,11 @@ namespace ZENVITEC.Algorithm
 			// 普通に平面による当たり判定
 			// コーンと球の頂点が対面するようにする
 			var lp2v = sphere.center - cone.vertex;
-			var CANormalVector = Vector3.Dot(cone.axis, lp2v.normalized);
+			var CANormalVector = Mathf.Acos(Mathf.Clamp(Vector3.Dot(cone.axis, lp2v.normalized), -1f, 1f));
 			var halfAngle = cone.angle / 2f;
 			var cr_vec = new Vector2(Mathf.Cos(halfAngle) * cone.height, Mathf.Sin(halfAngle) * cone.height);
 			var absm_sphpos = lp2v.magnitude;
-			var trMatVec = new Vector2(Mathf.Sin(CANormalVector) * absm_sphpos, Mathf.Cos(CANormalVector) * absm_sphpos);
+			var trMatVec = new Vector2(Mathf.Cos(CANormalVector) * absm_sphpos, Mathf.Sin(CANormalVector) * absm_sphpos);
 
 			var distance = Distance_Point_Line2(Vector2.zero, cr_vec, trMatVec);
 			if (distance < sphere.radius) {
