@@ -381,9 +381,8 @@ namespace ZENVITEC
             // カウント
             if (!this.countPanel.IsNull())
             {
-                // The component itself is passed here, not its gameObject, unlike the other
-                // Destroy methods.
-                Util.DestroyUnityObject(this.countPanel);
+                // The panel's gameObject is passed here, like the other Destroy methods.
+                Util.DestroyUnityObject(this.countPanel.gameObject);
             }
 
             return;
