@@ -97,12 +97,16 @@ namespace ZENVITEC
 
 		protected virtual void AllDependencies(string bundleName, List<string> dependencieNameList)
 		{
-			// Depth-first walk. Names are added before recursing, but the recursion itself is not
-			// guarded, so a cycle in the manifest never ends. Each name appears once, in
+			// Depth-first walk. Names are added before recursing, and names already listed are
+			// not walked again, so a cycle in the manifest ends. Each name appears once, in
 			// first-visit order.
 			var dependencies = Dependencies(bundleName);
 			foreach (var item in dependencies)
 			{
+				if (dependencieNameList.Contains(item))
+				{
+					continue;
+				}
 				dependencieNameList.AddUnique(item);
 
 				AllDependencies(item, dependencieNameList);
