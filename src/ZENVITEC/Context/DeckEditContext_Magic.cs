@@ -380,10 +380,10 @@ namespace ZENVITEC.Context
             prevMagicInfo.IsNew = magicinfo.IsNew;
             prevMagicInfo.Exp = magicinfo.Exp;
 
-            // Unlike unit and skill levelups, local data is updated before the animation, and the
-            // animation gets magicinfo instead of the copy prevMagicInfo.
+            // Unlike unit and skill levelups, local data is updated before the animation, so the
+            // animation gets the copy prevMagicInfo.
             LobbyUpdateContext.UpdateMagicLevelUp(result);
-            yield return StartCoroutine(lobbyCanvasManager.CreateMagicLevelUp(magicinfo, result._Magic));
+            yield return StartCoroutine(lobbyCanvasManager.CreateMagicLevelUp(prevMagicInfo, result._Magic));
             // ν - ω - ν //.
             yield return lobbyCanvasManager.MagicLevelUpExec();
 
