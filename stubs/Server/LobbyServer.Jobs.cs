@@ -406,7 +406,7 @@ namespace GameServer
 			return PacketUnitLevelupResult.Result.SUCCESS;
 		}
 
-		/// <summary>A skill of a unit goes one level up for its level's need_gold and need_exp (the unit's cards), once the unit's level is past need_unit_level.</summary>
+		/// <summary>A skill of a unit goes one level up for its level's need_gold and need_exp (the unit's cards), once the unit's level reaches need_unit_level.</summary>
 		PacketSkillLevelupResult.Result LevelUpSkill(Account a, UnitStruct unit, int skillNo)
 		{
 			if(unit == null) { return PacketSkillLevelupResult.Result.NOT_HAVE_UNIT; }
@@ -414,7 +414,7 @@ namespace GameServer
 			Data.Skill level = skill != null ? this.store.Master.skill.Find(skillNo, skill.Level) : null;
 			if(level == null) { return PacketSkillLevelupResult.Result.INVALID_LEVELUP_PARAMETER; }
 			if(level.need_exp <= 0 || this.store.Master.skill.Find(skillNo, skill.Level + 1) == null) { return PacketSkillLevelupResult.Result.ALREADY_MAX_SKILL_LEVEL; }
-			if(level.need_unit_level >= unit.Level) { return PacketSkillLevelupResult.Result.CONNOT_OVER_UNIT_LEVEL; }
+			if(level.need_unit_level > unit.Level) { return PacketSkillLevelupResult.Result.CONNOT_OVER_UNIT_LEVEL; }
 			if(unit.Exp < level.need_exp) { return PacketSkillLevelupResult.Result.NOT_ENOUGH_SKILL_LEVELUP_EXP; }
 			if(a.Gold < level.need_gold) { return PacketSkillLevelupResult.Result.NOT_ENOUGH_SKILL_LEVELUP_MONEY; }
 			a.Gold -= level.need_gold;

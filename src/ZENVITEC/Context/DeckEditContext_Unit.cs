@@ -383,7 +383,7 @@ namespace ZENVITEC.Context
                 yield break;
             }
             // ユニットレベルが足りなくてレベルアップが出来ない.
-            if (skillLevel.need_unit_level >= unitInfo.Level) {
+            if (skillLevel.need_unit_level > unitInfo.Level) {
                 yield return Popup.DeckSkillLevelupNotEnoughLevel();
                 lobbyDataManager.IsDeckTask = false;
                 yield break;
