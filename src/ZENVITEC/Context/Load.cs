@@ -288,7 +288,7 @@ namespace ZENVITEC.Context
 
         public static Coroutine LoadSpriteFromLocal(Action<Sprite> dst, DownloadManager downloadManager,
                                                     string resPath)
-            => LoadFromLocal(dst, downloadManager, resPath, res => Sprite.Create(res.texture, new Rect(0f, 0f, res.texture.width, res.texture.height), Vector2.zero));
+            => LoadFromLocal(dst, downloadManager, resPath, res => { var texture = res.texture; return Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero); });
 
         public static Coroutine LoadSpriteFromLocal(Action<Sprite> dst, string resPath)
             => LoadSpriteFromLocal(dst, downloadManager, resPath);
@@ -317,11 +317,12 @@ namespace ZENVITEC.Context
 
             byte[] zipBytes = null;
 
-            // This goes through the static download manager, not the downloadManager parameter.
+            // This goes through the downloadManager parameter.
             yield return LoadBytesFromRemote((res) =>
                                              {
                                                  zipBytes = res;
                                              },
+                                             downloadManager,
                                              zipPath);
 
             if (zipBytes.IsNullOrEmpty()) { yield break; }
