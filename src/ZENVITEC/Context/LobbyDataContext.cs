@@ -57,6 +57,9 @@ namespace ZENVITEC.Context
         public static List<SkillStruct> GetSkillDatas(int unitNumber) {
             List<UnitStruct> unitLists = lobbyDataManager.UnitList;
             UnitStruct unitStruct = unitLists.Find((data) => { return data.UnitMasterNo == unitNumber; });
+            if (unitStruct.IsNull()) {
+                return null;
+            }
             return unitStruct._SkillStruct;
         }
 
