@@ -115,14 +115,14 @@ namespace ZENVITEC.Context
 			//https://dev.twitter.com/oauth/overview/creating-signatures
 			StringBuilder baseString = new StringBuilder();
 			// The keys were added in ascending order, so the base string lists them sorted as
-			// "key=value" joined by "&".
+			// escaped "key=value" joined by "&".
 			foreach (var param in tweetParam)
 			{
 				if (baseString.Length > 0)
 				{
 					baseString.Append("&");
 				}
-				baseString.AppendFormat("{0}={1}", param.Key, param.Value);
+				baseString.AppendFormat("{0}={1}", EscapeURL(param.Key), EscapeURL(param.Value));
 			}
 			#endregion
 
@@ -148,11 +148,7 @@ namespace ZENVITEC.Context
 			#region Authrization ヘッダー
 
 			//ヘッダーの作成
-			//署名鍵の作成に使用するパラメーターは署名に URL encodingされたヘッダーキーとということで、tweetParamにこのタイミングでAdd
-			foreach (var param in keyParam)
-			{
-				tweetParam.Add(param.Key, param.Value);
-			}
+			//署名鍵の作成に使用するパラメーターは署名鍵のみに使い、ヘッダーには含めない
 
 			//ソート
 			List<KeyValuePair<string, string>> sortParam = new List<KeyValuePair<string, string>>(tweetParam);
@@ -165,7 +161,7 @@ namespace ZENVITEC.Context
 			sortParam.Add(new KeyValuePair<string, string>("oauth_signature", signature));
 
 
-			// Builds "OAuth " followed by comma-separated key=value pairs.
+			// Builds "OAuth " followed by comma-separated key="value" pairs.
 			baseString = new StringBuilder();
 			foreach (var param in sortParam)
 			{
@@ -177,7 +173,7 @@ namespace ZENVITEC.Context
 				{
 					baseString.Append("OAuth ");//Oauth Headerの識別子
 				}
-				baseString.AppendFormat("{0}={1}", param.Key, param.Value);
+				baseString.AppendFormat("{0}=\"{1}\"", EscapeURL(param.Key), EscapeURL(param.Value));
 			}
 
 			#endregion
@@ -227,7 +223,7 @@ namespace ZENVITEC.Context
 			//.NETのEscapeURLは、括弧()、感嘆符!、シングルクォート('), ドル($), アスタリスク(*)
 			//もの４種類をエスケープ対象外になる・・．
 
-			string str = rawStr;
+			string str = Uri.EscapeDataString(rawStr);
 
 			//対応が必要なので、ヘッダーに詰める前に調整（キーの方には適用不要、というかしたらあかんやつや・・）
             string pattern = "(%[0-9a-f][0-9a-f])";
