@@ -111,9 +111,8 @@ namespace ZENVITEC.Context
         /// <returns>カード枚数テキスト</returns>
         public static string GetConfirmCardText(int rare1Count, int rare2Count, int rare3Count)
         {
-            // The branches only add a later count when every earlier one is nonzero, so a zero in
-            // the first count hides the other two and a zero in the second hides the third. Counts
-            // of 0, 2, 1 give an empty string.
+            // Every nonzero count is shown; the branches below cover the common layouts and the
+            // final part joins whichever counts remain nonzero.
             if (rare1Count != 0 && rare2Count != 0 && rare3Count != 0)
             {
                 // The line break before the third entry keeps the three-entry text on two lines.
@@ -139,7 +138,7 @@ namespace ZENVITEC.Context
                     .ToString();
             }
 
-            if (rare1Count != 0)
+            if (rare1Count != 0 && rare3Count == 0)
             {
                 return new StringBuilder()
                     .Append("(レア確定枠: ")
@@ -148,8 +147,17 @@ namespace ZENVITEC.Context
                     .ToString();
             }
 
-            // All counts zero, or a zero first count, gives an empty string rather than null.
-            return string.Empty;
+            var parts = new List<string>();
+            if (rare1Count != 0) parts.Add("レア確定枠: " + rare1Count);
+            if (rare2Count != 0) parts.Add("Sレア確定枠: " + rare2Count);
+            if (rare3Count != 0) parts.Add("Uレア確定枠: " + rare3Count);
+
+            // All counts zero gives an empty string rather than null.
+            if (parts.Count == 0)
+            {
+                return string.Empty;
+            }
+            return "(" + string.Join(", ", parts.ToArray()) + ")";
         }
 
         /// <summary>
