@@ -184,7 +184,9 @@ namespace ZENVITEC.DebugScene
             // per page gives 2, for pages 0-2. pageEelementCount must be above zero.
             this.maxPageIndex = this.countElements / this.countInPage;
 
-            // currentPageIndex is not reset, so a new list opens on the page last shown.
+            // currentPageIndex is not reset, so a new list opens on the page last shown,
+            // clamped to the new last page.
+            if (this.currentPageIndex > this.maxPageIndex) { this.currentPageIndex = this.maxPageIndex; this.UpdateStateText(); }
             this.SetListElementsInternal(dst, 0, selectedIndex);
         }
 
