@@ -64,7 +64,7 @@ namespace ZENVITEC
         }
 
 
-        protected virtual void AddText(string condition, string stackTrace, LogType type)
+        public virtual void AddText(string condition, string stackTrace, LogType type)
         {
             // The stack trace is not shown, only the type label and the message.
             AddText("[{0}] {1}", GetLogTypeName(type), condition);
