@@ -183,6 +183,10 @@ namespace ZENVITEC
             //既にエフェクトはロード済み
             if (!FindCache(name).IsNull())
             {
+                if (!dst.IsNull())
+                {
+                    dst(FindCache(name));
+                }
                 yield break;
             }
 
@@ -208,8 +212,8 @@ namespace ZENVITEC
                 yield break;
             }
 
-            // On the cache-hit early return dst is never called, so CreateEffectInternal relies on
-            // its own FindCache check before this.
+            // The cache-hit early return above also calls dst, so CreateEffectInternal receives the
+            // prefab either way.
             RegistCache(name, prefab);
 
             if (!dst.IsNull())
