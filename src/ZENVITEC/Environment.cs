@@ -1284,7 +1284,7 @@ namespace ZENVITEC
 			{
 				// Mute is worked out from the volume, so any volume at or below 0 counts as muted.
 				get { return bgmVolume <= 0f; }
-				set { bgmVolume = 0f; }
+				set { if (value) bgmVolume = 0f; else if (bgmVolume <= 0f) bgmVolume = defaultBgmVolume; }
 			}
 
 			/// <summary>
@@ -1322,7 +1322,7 @@ namespace ZENVITEC
 			{
 				// As with BGM, there is no separate mute key. Mute is inferred from seVolume.
 				get { return seVolume <= 0f; }
-				set { seVolume = 0f; }
+				set { if (value) seVolume = 0f; else if (seVolume <= 0f) seVolume = defaultSeVolume; }
 			}
 
 			/// <summary>
@@ -1429,6 +1429,7 @@ namespace ZENVITEC
 					PlayerPrefsExtension.Set(isRotateEasyLockKey, value);
 					// Keeps DeviceRotateProvider in step on every set.
 					DeviceRotateProvider.isLockRotate = isRotateEasyLock;
+					if (m_onChangeScreenEasyLock != null) m_onChangeScreenEasyLock(isRotateEasyLock);
 				}
 			}
 
