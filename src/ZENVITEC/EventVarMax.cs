@@ -70,9 +70,9 @@ namespace ZENVITEC
                         base.value = value;
                     }
                 }
-                // Passes the requested value, not the clamped one. Example: with max 10, setting
-                // 15 stores 10 but reports 15.
-                onValueChangedWithMax.Invoke(value, maxValue);
+                // Passes the stored value, which may be clamped. Example: with max 10, setting
+                // 15 stores 10 and reports 10.
+                onValueChangedWithMax.Invoke(base.value, maxValue);
             }
         }
     }
