@@ -234,10 +234,8 @@ namespace ZENVITEC
         
         public IEnumerator CreateAreaPanels()
         {
-            // Uses the field rather than the CameraCanvas property, so this receives null unless
-            // the property has been read earlier; reading CameraCanvas here would force the
-            // lookup.
-            menuListControl = ZENVITEC.UI.LobbyMenu.MenuListControl.Create(cameraCanvas);
+            // Reads the CameraCanvas property, so the lookup runs here if it has not run before.
+            menuListControl = ZENVITEC.UI.LobbyMenu.MenuListControl.Create(CameraCanvas);
             battleMenuCtrl = ZENVITEC.UI.LobbyMenu.BattleMenuControl.Create(BattleArea);
             // Waits for the unit menu to finish initialising before the friend battle panels are
             // built and the content resized.
