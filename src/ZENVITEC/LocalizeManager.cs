@@ -244,7 +244,9 @@ namespace ZENVITEC {
 		public void BindUIText() {
 			L10NString l10nString = SolnemexSingletonBehaviour<SystemManager>.instance.localizeManager.LocalizeString(string.Empty);
 			l10nString.onStringChanged += () => {
-				uiText.text = l10nString;
+				if (uiText != null) {
+					uiText.text = l10nString;
+				}
 			};
 		}
 	}
