@@ -42,7 +42,7 @@ namespace ZENVITEC
         /// </summary>
         public MagicInstance GetMagic(int id)
         {
-            return instanceList.Find(inst => inst.masterData.id == id);
+            return instanceList.Find(inst => inst.masterData != null && inst.masterData.id == id);
         }
         public MagicCardManager(MonoBehaviour ownerBehaviour) : base(ownerBehaviour)
         {
