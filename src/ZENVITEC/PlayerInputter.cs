@@ -67,7 +67,7 @@ namespace ZENVITEC
             {
                 if (input.GetMoveAxis().sqrMagnitude > 0f)
                 {
-                    if (input.isUseCameraConvert)
+                    if (input.isUseCameraConvert && !converter.IsNull())
                         return converter(input.GetMoveAxis());
                     else
                         return input.GetMoveAxis();
@@ -86,7 +86,7 @@ namespace ZENVITEC
                     continue;
 
                 if (input.GetMoveAxis().sqrMagnitude > 0f)
-                    return converter(input.GetMoveAxis());
+                    return !converter.IsNull() ? converter(input.GetMoveAxis()) : input.GetMoveAxis();
             }
 
             return Vector2.zero;
