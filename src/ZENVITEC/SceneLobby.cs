@@ -402,7 +402,7 @@ namespace ZENVITEC
             {
                 yield return StartCoroutine(FriendBattleMatchingCancelExec());
                 isFriendBattleMatchingCancel = false;
-                lobbyCanvasManager.SetLobbyScrollLock(true);
+                lobbyCanvasManager.SetLobbyScrollLock(false);
             }
             else if (!SystemManager.instance.appDataManager.friendBattleMatchingInfo.IsNull())
             {
