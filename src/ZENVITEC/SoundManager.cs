@@ -238,6 +238,7 @@ namespace ZENVITEC {
             List<string> removeKeys = new List<string>();
             foreach (var cache in audioCache) {
                 if (cache.Value.NotNull()) continue;
+                if (object.ReferenceEquals(cache.Value, null)) continue;
                 removeKeys.Add(cache.Key);
             }
             foreach (string key in removeKeys) {
