@@ -268,10 +268,10 @@ namespace ZENVITEC { namespace UI {
                 }
 
                 shakeBoxObject = res.MainAsset().InstantiateGameObject();
-                // Box models are spaced by allIndex, not boxIndex like the ring. allIndex is only
-                // assigned after Create has already started this load, so it can still be 0 when a
-                // callback runs.
-                shakeBoxObject.transform.position = new Vector3(0, (allIndex+1)*1000, 0);
+                // Box models are spaced by boxIndex like the ring, so they sit in front of its
+                // camera. allIndex is only assigned after Create has already started this load, so
+                // it can still be 0 when a callback runs.
+                shakeBoxObject.transform.position = new Vector3(0, (boxIndex+1)*1000, 0);
                 // All box models load hidden; ChangeStateInternal decides which one is shown.
                 shakeBoxObject.SetActive(false);
                 shakeBoxObject.transform.SetParent(rootObj.transform, true);
@@ -284,7 +284,7 @@ namespace ZENVITEC { namespace UI {
                 }
 
                 waitBoxObject = res.MainAsset().InstantiateGameObject();
-                waitBoxObject.transform.position = new Vector3(0, (allIndex+1)*1000, 0);
+                waitBoxObject.transform.position = new Vector3(0, (boxIndex+1)*1000, 0);
                 waitBoxObject.SetActive(false);
                 waitBoxObject.transform.SetParent(rootObj.transform, true);
             }, treasureBox.icon_wait, true);
@@ -296,12 +296,24 @@ namespace ZENVITEC { namespace UI {
                 }
 
                 openBoxObject = res.MainAsset().InstantiateGameObject();
-                openBoxObject.transform.position = new Vector3(0, (allIndex+1)*1000, 0);
+                openBoxObject.transform.position = new Vector3(0, (boxIndex+1)*1000, 0);
                 openBoxObject.SetActive(false);
                 openBoxObject.transform.SetParent(rootObj.transform, true);
             }, treasureBox.icon_open, true);
         }
 
+        private void DestroyModels()
+        {
+            if(!IsNull(baseRingObject)) { baseRingObject.DestroyGameObject(); }
+            if(!IsNull(shakeBoxObject)) { shakeBoxObject.DestroyGameObject(); }
+            if(!IsNull(waitBoxObject)) { waitBoxObject.DestroyGameObject(); }
+            if(!IsNull(openBoxObject)) { openBoxObject.DestroyGameObject(); }
+            baseRingObject = null;
+            shakeBoxObject = null;
+            waitBoxObject = null;
+            openBoxObject = null;
+            renderCamera = null;
+        }
         protected virtual Coroutine ReloadAssets()
         {
             return SystemManager.instance.coroutineManager.StartCoroutine(ReloadAssetsInternal());
@@ -314,16 +326,17 @@ namespace ZENVITEC { namespace UI {
         {
             if(!changeStateCoroutine.IsNull())
             {
-                // These coroutines were started on the coroutine manager, but StopCoroutine is
-                // called on this component.
-                StopCoroutine(changeStateCoroutine);
+                // These coroutines were started on the coroutine manager, so they are stopped
+                // there.
+                SystemManager.instance.coroutineManager.StopCoroutine(changeStateCoroutine);
                 changeStateCoroutine = null;
             }
             if(!assetLoadCoroutine.IsNull())
             {
-                StopCoroutine(assetLoadCoroutine);
+                SystemManager.instance.coroutineManager.StopCoroutine(assetLoadCoroutine);
                 assetLoadCoroutine = null;
             }
+            DestroyModels();
 
             yield return AssetCaching();
         }
@@ -334,6 +347,16 @@ namespace ZENVITEC { namespace UI {
         /// </summary>
         protected override void OnDestroy()
         {
+            if(!changeStateCoroutine.IsNull())
+            {
+                SystemManager.instance.coroutineManager.StopCoroutine(changeStateCoroutine);
+                changeStateCoroutine = null;
+            }
+            if(!assetLoadCoroutine.IsNull())
+            {
+                SystemManager.instance.coroutineManager.StopCoroutine(assetLoadCoroutine);
+                assetLoadCoroutine = null;
+            }
             if(!IsNull(renderTexture))
             {
                 if(!IsNull(renderCamera))
@@ -359,7 +382,7 @@ namespace ZENVITEC { namespace UI {
             boxType = null;
             if(!changeStateCoroutine.IsNull())
             {
-                StopCoroutine(changeStateCoroutine);
+                SystemManager.instance.coroutineManager.StopCoroutine(changeStateCoroutine);
                 changeStateCoroutine = null;
             }
             changeStateCoroutine = SystemManager.instance.coroutineManager.StartCoroutine(ChangeStateInternal(null));
@@ -377,7 +400,7 @@ namespace ZENVITEC { namespace UI {
 
             if(!changeStateCoroutine.IsNull())
             {
-                StopCoroutine(changeStateCoroutine);
+                SystemManager.instance.coroutineManager.StopCoroutine(changeStateCoroutine);
                 changeStateCoroutine = null;
             }
             changeStateCoroutine = SystemManager.instance.coroutineManager.StartCoroutine(ChangeStateInternal(state));

@@ -52,7 +52,8 @@ namespace UnityEngine
 		/// <summary>Destroys every object and forgets all state, for a fresh start (tests).</summary>
 		public static void Reset()
 		{
-			foreach(GameObject go in objects.ToArray()) { if(go.transform.parent == null) { go.DestroyNow(); } }
+			// An OnDestroy may make a new object (a singleton's instance), so this runs until none is left.
+			while(objects.Exists(go => go.transform.parent == null)) { foreach(GameObject go in objects.FindAll(go => go.transform.parent == null)) { go.DestroyNow(); } }
 			objects.Clear();
 			behaviours.Clear();
 			awoken.Clear();
