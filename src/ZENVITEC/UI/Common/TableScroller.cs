@@ -87,7 +87,7 @@ namespace ZENVITEC.UI.Common
         protected virtual void CreateChildList()
         {
             // Scrollable distance is content height minus viewport height; it is zero when the
-            // content fits, which makes the divisions below undefined.
+            // content fits, in which case every child maps to the top of the scrollbar.
             var height = this.contentRectTra.rect.height - this.contentRectTra.parent.GetComponent<RectTransform>().rect.height;
 
             for (var i = 0; i < this.contentRectTra.childCount; i++)
@@ -100,11 +100,11 @@ namespace ZENVITEC.UI.Common
                 childInfo.obj = child;
                 // Maps a child's top edge to a scrollbar value where 1 is the top; with height
                 // 1000 and offsetMax.y -250 the value is 0.75.
-                childInfo.scrollValue = Mathf.Clamp01((height + rectTra.offsetMax.y) / height);
+                childInfo.scrollValue = height > 0f ? Mathf.Clamp01((height + rectTra.offsetMax.y) / height) : 1f;
 
                 // A dispOffset fraction of the child's height, as scrollbar units, is added so a
                 // child counts as shown slightly before its top reaches the viewport.
-                var offset = rectTra.rect.height / height * this.dispOffset;
+                var offset = height > 0f ? rectTra.rect.height / height * this.dispOffset : 0f;
 
                 childInfo.dispValue = Mathf.Clamp01(childInfo.scrollValue + offset);
                 this.childList.Add(childInfo);
