@@ -45,9 +45,9 @@ namespace ZENVITEC.UI.Load
                     }
                     portraitSprite = res.LoadAsset<Sprite>(portraitAssetName);
                 }, portraitPath, true);
-                // Assigned even when null, so a failed load clears the image; this also assumes
-                // the portrait panel still exists.
-                instance.portraiuUi.charaImage.sprite = portraitSprite;
+                // Assigned even when null, so a failed load clears the image; skipped when
+                // the portrait panel no longer exists.
+                if (!instance.portraiuUi.IsNull()) instance.portraiuUi.charaImage.sprite = portraitSprite;
 
                 var landscapeAssetName = $"{bundleName}-landscape";
                 var landscapePath = PathExtension.CombineUri("chara_image_standup", landscapeAssetName);
@@ -62,7 +62,7 @@ namespace ZENVITEC.UI.Load
                 }, landscapePath, true);
                 // The landscape load starts only after the portrait one finishes, so the two never
                 // overlap.
-                instance.landscapeUi.charaImage.sprite = landscapeSprite;
+                if (!instance.landscapeUi.IsNull()) instance.landscapeUi.charaImage.sprite = landscapeSprite;
             }
         }
     }
