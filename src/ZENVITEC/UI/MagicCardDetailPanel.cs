@@ -301,6 +301,12 @@ namespace ZENVITEC.UI
                     Data.StatusDefine statusDefine = masterDataManager.statusDefine.Find(param[i][0]);
                     // When no status definition is found, the raw key is shown instead.
                     panel.paramList[i].SetText(statusDefine.IsNull() ? param[i][0] : statusDefine.name, param[i][1]);
+                    panel.paramList[i].gameObject.SetActive(true);
+                }
+
+                for (int i = param.Count; i < panel.paramList.Count; i++)
+                {
+                    panel.paramList[i].gameObject.SetActive(false);
                 }
             }
         }
