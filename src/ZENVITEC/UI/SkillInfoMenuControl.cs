@@ -136,9 +136,8 @@ namespace ZENVITEC.UI
             /// <param name="skillNo">スキル図鑑番号.</param>
             public static IEnumerator SetSkillData(SkillInfoMenuControl control, UnitStruct unitData, Data.Skill skillData, int skillNo)
             {
-                // Name, description and icon are reloaded only when the unit changes; showing
-                // another skill of the same unit keeps the previous name, description and icon.
-                if (control.unitNo != unitData.UnitMasterNo)
+                // Name, description and icon are reloaded only when the unit or the skill changes.
+                if (control.unitNo != unitData.UnitMasterNo || control.skillNo != skillNo)
                 {
                     control.nameLocalize = systemManager.localizeManager.LocalizeString(skillData.skill_name);
                     // Each reload creates a new localized string with its own handler, so the
@@ -167,6 +166,8 @@ namespace ZENVITEC.UI
                 {
                     // Only active skills have an experience gauge and an upgrade button; passive
                     // skills hide both further down.
+                    control.viewMenu.levelUpButtonArea.SetActive(true);
+                    control.viewMenu.levelGageArea.SetActive(true);
                     SetExp(control.viewMenu, unitData.Exp, skillData.need_exp);
 
                     SetButtonState(control.viewMenu, unitData, skillData, skillNo);
@@ -195,8 +196,7 @@ namespace ZENVITEC.UI
                 }
                 else if (skillData.use_type == Data.SkillUseType.Passive)
                 {
-                    // These areas are hidden and are not turned back on in this class, so a view
-                    // that once showed a passive skill keeps them hidden for later active skills.
+                    // These areas are hidden here and turned back on when an active skill is shown.
                     control.viewMenu.levelUpButtonArea.SetActive(false);
                     control.viewMenu.levelGageArea.SetActive(false);
                     control.viewMenu.newIcon.SetActive(false);
@@ -253,7 +253,7 @@ namespace ZENVITEC.UI
                     return;
                 }
                 //解放レベルに満たしていない
-                if (skillData.need_unit_level >= unitInfo.Level)
+                if (skillData.need_unit_level > unitInfo.Level)
                 {
                     menu.buttonUnLevelUp.SetActive(true);
                     menu.unlevelUp.SetActive(true);
@@ -334,6 +334,11 @@ namespace ZENVITEC.UI
                     // An unknown status key is shown as the raw key instead of a master-data name.
                     Data.StatusDefine data = masterDataManager.statusDefine.Find(paramInfo[i][0]);
                     control.skillStatusList[i].SetText(!data.IsNull() ? data.name : paramInfo[i][0], paramInfo[i][1]);
+                }
+
+                for (int i = 0; i < control.skillStatusList.Count; i++)
+                {
+                    control.skillStatusList[i].gameObject.SetActive(i < paramInfo.Count);
                 }
             }
 
