@@ -71,7 +71,7 @@ namespace ZENVITEC.UI
 		{
 			base.Awake();
 
-            // The listener is not removed in OnDestroy, so the provider keeps a reference to this
+            // The listener is removed in OnDestroy, so the provider does not keep a reference to this
             // panel after it is destroyed.
             DeviceRotateProvider.onRotateDevice.AddListener(OnChangeOrientation);
             // Applied once at start, because rotation events only arrive on later changes.
@@ -82,6 +82,7 @@ namespace ZENVITEC.UI
 		/// </summary>
 		protected override void OnDestroy()
 		{
+			DeviceRotateProvider.onRotateDevice.RemoveListener(OnChangeOrientation);
 			// Both orientation objects are destroyed together with this panel.
 			if (_portraitPrefabObject.IsNotNull())
 			{
