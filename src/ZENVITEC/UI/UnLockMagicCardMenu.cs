@@ -50,6 +50,13 @@ namespace ZENVITEC.UI
 						// Trims from the tail: with 5 tiles and a target of 3, entries 3 and 4
 						// leave the list.
 						int removeUnitNum = unLockMagicCardList.Count - unLockUnitNum;
+						for( int i = unLockUnitNum; i < unLockMagicCardList.Count ; ++i )
+						{
+							if( unLockMagicCardList[i] != null )
+							{
+								GameObject.Destroy( unLockMagicCardList[i].gameObject );
+							}
+						}
 						unLockMagicCardList.RemoveRange( unLockUnitNum , removeUnitNum );
 					}
 					else if( unLockMagicCardList.Count < unLockUnitNum )
