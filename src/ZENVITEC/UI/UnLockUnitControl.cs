@@ -51,6 +51,13 @@ namespace ZENVITEC.UI
 						// Keeps the first unLockUnitNum tiles: with 4 tiles and a target of 1, the
 						// last 3 leave the list.
 						int removeUnitNum = unLockUnitList.Count - unLockUnitNum;
+						for( int i = unLockUnitNum; i < unLockUnitList.Count ; ++i )
+						{
+							if( unLockUnitList[i] != null )
+							{
+								UnityEngine.Object.Destroy( unLockUnitList[i].gameObject );
+							}
+						}
 						unLockUnitList.RemoveRange( unLockUnitNum , removeUnitNum );
 					}
 					else if( unLockUnitList.Count < unLockUnitNum )
