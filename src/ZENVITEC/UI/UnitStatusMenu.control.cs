@@ -152,9 +152,9 @@ namespace ZENVITEC.UI
 				menu.levelUpButtonObject.SetActive(isLevelUpVisible && !isLockVisible );
 				menu.unLevelUpButtonObject.SetActive(isLevelUpVisible ? isLockVisible : true );
 				menu.soulObject.SetActive(!isLockVisible );
-				// Runs after the earlier SetActive on this object, so the lock state alone decides
-				// its final visibility.
-				menu.unLevelUpTextImage.SetActive(!isLockVisible );
+				// Runs after the earlier SetActive on this object, so it must repeat the same
+				// condition.
+				menu.unLevelUpTextImage.SetActive( !isLevelUpVisible && !isLockVisible );
 			}
 			public static void SetLevelUpButton(UnitStatusMenuControl control, bool visible)
 			{
