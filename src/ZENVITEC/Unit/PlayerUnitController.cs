@@ -178,6 +178,12 @@ namespace ZENVITEC.Unit
         /// <summary> 端末方向切り替わりイベント </summary>
         protected virtual void OnChangeOrientation(DeviceRotateType type)
         {
+            // BindModule applies the current orientation, so nothing is set up before a module is bound.
+            if (this.unitModule == null)
+            {
+                return;
+            }
+
             this.SetupAI(type);
         }
 
