@@ -294,7 +294,7 @@ namespace ZENVITEC.Unit
         /// <returns>スキル使用条件</returns>
         public Data.SkillItem GetNowSkillItem()
         {
-            return element.skill_chains[currentChargeLv];
+            return element.skill_chains[Mathf.Max(currentChargeLv, 0)];
         }
 
         /// <summary>
@@ -378,10 +378,10 @@ namespace ZENVITEC.Unit
         public virtual void StartChargeTimer()
         {
             // 使用可能状態でないかスキルを使用するリソースが足りないなら実行しない
-            if (this.state != InstanceState.Ready || !this.isEnoughCost)
+            if (this.state != InstanceState.Ready || !this.isEnoughCost || this.isSealed)
             {
-                // Sealing and lack of SP prevent charging only through the state and cost checks
-                // here.
+                // Sealing and lack of SP prevent charging through the sealed, state and cost
+                // checks here.
                 return;
             }
 
