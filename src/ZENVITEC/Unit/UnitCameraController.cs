@@ -487,11 +487,16 @@ namespace ZENVITEC.Unit
 				eulerAngles.x -= 360f;
 			}
 
-			// Ratios are taken with the old orientation's limits, since those properties still
-			// report the old state here, and reapplied with the new limits. This keeps zoom and
-			// pitch at the same place in their range.
-			var distanceRatio = (distance - DistanceMin) / (DistanceMax - DistanceMin);
-			var eulerRatio = (eulerAngles.x - RotateMinV) / (RotateMaxV - RotateMinV);
+			// The limit properties already report the new orientation here, so the ratios are taken
+			// with the old orientation's limits and reapplied with the new limits. This keeps zoom
+			// and pitch at the same place in their range.
+			bool toLandscape = type == DeviceRotateType.Landscape;
+			float oldDistMin = toLandscape ? 4f : 3f;
+			float oldDistMax = toLandscape ? 11f : 10f;
+			float oldRotMin = toLandscape ? 1.5f : -10f;
+			float oldRotMax = toLandscape ? 65f : 45f;
+			var distanceRatio = (distance - oldDistMin) / (oldDistMax - oldDistMin);
+			var eulerRatio = (eulerAngles.x - oldRotMin) / (oldRotMax - oldRotMin);
 
 			targetCamera.fieldOfView = type == DeviceRotateType.Landscape ? 45f : 70f;
 
