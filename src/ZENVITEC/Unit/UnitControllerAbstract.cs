@@ -290,6 +290,10 @@ namespace ZENVITEC.Unit
                             StartSkillReady();
                         }
                         break;
+
+                    default:
+                        isForceUpdate = false;
+                        break;
                 }
             }
 
