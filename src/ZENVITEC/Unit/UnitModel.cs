@@ -183,6 +183,8 @@ namespace ZENVITEC.Unit
 			for (int i = 0; i < renderers.Length; i++) {
 				colors[i] = renderers[i].material.color;
 				renderers[i].material.shader = transparentShader;
+				if (isRendering)
+					renderers[i].enabled = true;
 			}
 
 			float time = 0f;
@@ -207,9 +209,10 @@ namespace ZENVITEC.Unit
 			}
 
 			// Default shaders come back after the fade, whatever the final alpha. A fade-out
-			// therefore ends with the original shader and alpha 0 rather than disabled renderers.
+			// therefore ends with the original shader, alpha 0 and disabled renderers.
 			for (int i = 0; i < renderers.Length; i++) {
 				renderers[i].material.shader = defaultShaders[i];
+				renderers[i].enabled = isRendering;
 			}
 		}
 
