@@ -356,6 +356,7 @@ namespace ZENVITEC.Unit
         public void UpdateCountTimer()
         {
             CountInvincibleTimer();
+            CountSuperArmor();
             CountHitStopTimer();
             CountRespawnTimer();
         }
@@ -1171,7 +1172,7 @@ namespace ZENVITEC.Unit
 
             if(!softFallInfo.IsNull())
             {
-                if(softFallInfo.duration <= moveMotionTimer)
+                if(softFallInfo.duration > moveMotionTimer)
                 {
                     // Example: fallValue 2 at 60 fps lowers the unit about 0.033 per frame.
                     softFallOffset = new Vector3(0, -softFallInfo.fallValue * Time.deltaTime, 0);
