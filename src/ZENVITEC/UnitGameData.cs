@@ -367,9 +367,9 @@ namespace ZENVITEC
             }
 
             /// <summary>
-            /// Clears the caches first so that update listeners reading the ratios see values based
-            /// on the new buffs. A value of 0 removes the buff, and setting 0 on a buff that is not
-            /// present changes nothing.
+            /// Clears the caches before and after the change, so a ratio that an update listener
+            /// reads from the old buffs is not kept. A value of 0 removes the buff, and setting 0 on
+            /// a buff that is not present changes nothing.
             /// </summary>
             public void SetBuffStatus(BuffDefine.STATUS_TYPE type, float value)
             {
@@ -383,11 +383,13 @@ namespace ZENVITEC
                     if (value != 0)
                     {
                         buffs[type] = value;
+                        ResetCache();
                     }
                     else
                     {
                         onBuffStatusRemoved.Invoke(type, value);
                         buffs.Remove(type);
+                        ResetCache();
                     }
                     
                     return;
@@ -398,6 +400,7 @@ namespace ZENVITEC
                     // The added event fires before the entry goes into the dictionary.
                     onBuffStatusAdded.Invoke(type, value);
                     buffs.Add(type, value);
+                    ResetCache();
                 }
             }
 
