@@ -50,6 +50,7 @@ namespace UnityEngine
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
+		public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
 
 		async Task Fetch(byte[] postData, Dictionary<string, string> headers)
 		{

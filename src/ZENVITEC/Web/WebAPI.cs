@@ -56,14 +56,14 @@ namespace ZENVITEC.Web {
         }
 
         /// <summary>
-        /// Joins pairs as "key=value&amp;key=value" in dictionary order; keys and values are not
-        /// URL-escaped, so a value holding '&amp;' or '=' splits the pair. Example: {a:1, b:"x"}
+        /// Joins pairs as "key=value&amp;key=value" in dictionary order; keys and values are
+        /// URL-escaped, and a null value is sent as empty. Example: {a:1, b:"x"}
         /// gives "a=1&amp;b=x". An empty dictionary gives "".
         /// </summary>
         public static string CreatePostData(Dictionary<string, object> postParam) {
             var postList = new List<string>();
             foreach(var data in postParam) {
-                postList.Add(string.Format("{0}={1}", data.Key, data.Value));
+                postList.Add(string.Format("{0}={1}", WWW.EscapeURL(data.Key), WWW.EscapeURL(Convert.ToString(data.Value))));
             }
 
             return string.Join("&", postList.ToArray());
