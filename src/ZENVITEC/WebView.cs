@@ -119,7 +119,7 @@ namespace ZENVITEC
             // Canvas or runs out of parents.
             while(!isEnd)
             {
-                currentTransform = Util.GetComponentTry<RectTransform>(transform.parent);
+                currentTransform = Util.GetComponentTry<RectTransform>(currentTransform.parent);
                 viewPos += currentTransform.anchoredPosition;
 
                 Vector2 aP = currentTransform.anchorMin;
@@ -128,9 +128,9 @@ namespace ZENVITEC
                 Vector2 aMp = currentTransform.anchorMax;
                 anchorMax = new Vector2(aMp.x * anchorMax.x, currentTransform.anchorMax.y * anchorMax.y);
 
-                currentTransform = currentTransform.parent as RectTransform;
+                RectTransform parentTransform = currentTransform.parent as RectTransform;
                 // 親を読んで、親ＣＡＮＶＡＳ以下まで読む処理を行う.
-                isEnd = Util.HasComponent<Canvas>(currentTransform) || currentTransform.IsNull();
+                isEnd = Util.HasComponent<Canvas>(parentTransform) || parentTransform.IsNull();
             }
 
             var anchorSize = anchorMax - anchor;
