@@ -80,6 +80,12 @@ namespace ZENVITEC
             ChangeContentSize(DeviceRotateProvider.activeRotateType);
             DeviceRotateProvider.onRotateDevice.AddListener(ChangeContentSize);
         }
+
+        protected override void OnDestroy()
+        {
+            DeviceRotateProvider.onRotateDevice.RemoveListener(ChangeContentSize);
+            base.OnDestroy();
+        }
         #endregion
 
         #region Size

@@ -51,6 +51,7 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnEnable() { }
 		protected virtual void Start() { }
 		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() { return this.isActiveAndEnabled; }
 	}
 
