@@ -505,5 +505,10 @@ namespace ZENVITEC.Unit
 
 			distance = DistanceMin + (DistanceMax - DistanceMin) * distanceRatio;
 		}
+
+		protected virtual void OnDestroy()
+		{
+			DeviceRotateProvider.onRotateDevice.RemoveListener(OnChangeOrientation);
+		}
 	}
 }
