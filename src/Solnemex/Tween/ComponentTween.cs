@@ -129,11 +129,11 @@ namespace Solnemex.Tween
         }
 
         /// <summary>
-        /// Despite its name, this method writes startValue to the target and does not read the
-        /// target's current value.
+        /// Takes the current value as the new start and writes it to the target.
         /// </summary>
         protected virtual void SetStartValueToCurrent()
         {
+            startValue = currentValue;
             UpdateValue(startValue);
         }
 
