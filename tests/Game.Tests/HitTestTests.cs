@@ -34,6 +34,8 @@ namespace Game.Tests
 			Assert.Null(HitTest.Sphere_Cone(new Sphere3(new Vector3(0f, 0f, 5.2f), 0.1f), cone));
 			Assert.Null(HitTest.Sphere_Cone(new Sphere3(new Vector3(0f, 0f, -3f), 0.1f), cone));
 			Assert.Null(HitTest.Sphere_Cone(new Sphere3(new Vector3(3f, 0f, 1f), 0.1f), cone));
+			// 40 degrees off the axis, 3 from the vertex: 0.52 from the cone's side, so a sphere of 0.6 reaches into it.
+			Assert.NotNull(HitTest.Sphere_Cone(new Sphere3(new Vector3(3f * Mathf.Sin(40f * Mathf.Deg2Rad), 0f, 3f * Mathf.Cos(40f * Mathf.Deg2Rad)), 0.6f), cone));
 		}
 	}
 }
