@@ -249,7 +249,7 @@ namespace ZENVITEC
         /// <summary>
         /// True allows lobby scrolling; MainScrollLock and UnLockScroll go through this.
         /// </summary>
-        public void SetLobbyScrollLock( bool enable )
+        public void SetLobbyScrollEnable( bool enable )
         {
             scrollController.scrollEnable = enable;
         }
@@ -262,7 +262,7 @@ namespace ZENVITEC
             if( _isSubScrollLock && !_isMainScrollLock ) return;
 
             _isMainScrollLock = true;
-            SetLobbyScrollLock( false );
+            SetLobbyScrollEnable( false );
         }
 
         public void SubScrollLock()
@@ -284,7 +284,7 @@ namespace ZENVITEC
         /// </summary>
         public void UnLockScroll()
         {
-            SetLobbyScrollLock( true );
+            SetLobbyScrollEnable( true );
             if( !deckEditMagicCardControl.IsNull() )
                 deckEditMagicCardControl.SetScrollEnable( true );
             if( !deckEditUnitMenuControl.IsNull() )

@@ -297,7 +297,7 @@ namespace ZENVITEC
             isMatchingStart = true;
             isMatchingCancel = false;
 
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
 
             // The fade-out starts and runs while the average-time request is in flight. It is
             // awaited afterwards.
@@ -352,9 +352,9 @@ namespace ZENVITEC
 
             lobbyCanvasManager.DestroyMatchingPanel(true);
             yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
-            // Scroll lock is passed false while a matching or room panel is shown and true again
+            // Lobby scrolling is turned off while a matching or room panel is shown and on again
             // when it closes.
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
         }
         protected virtual IEnumerator ChangeToBattle()
         {
@@ -381,7 +381,7 @@ namespace ZENVITEC
             isFriendBattleMatchingStart = true;
             isFriendBattleMatchingCancel = false;
 
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
 
             yield return SystemManager.instance.screenFade.FadeOut(false, 1f);
 
@@ -402,7 +402,7 @@ namespace ZENVITEC
             {
                 yield return StartCoroutine(FriendBattleMatchingCancelExec());
                 isFriendBattleMatchingCancel = false;
-                lobbyCanvasManager.SetLobbyScrollLock(false);
+                lobbyCanvasManager.SetLobbyScrollEnable(false);
             }
             else if (!SystemManager.instance.appDataManager.friendBattleMatchingInfo.IsNull())
             {
@@ -557,7 +557,7 @@ namespace ZENVITEC
             lobbyDataManager.packetRoomCreateResponse = response;
 
             lobbyCanvasManager.CreateFriendBattleStandby();
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
         }
         public virtual IEnumerator TweetExec()
         {
@@ -650,14 +650,14 @@ namespace ZENVITEC
             lobbyDataManager.packetRoomJoinResponse = response;
 
             lobbyCanvasManager.CreateFriendBattleStandby();
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
         }
         public virtual void FriendBattleRoomResume(PacketRoomResumeNotify packet)
         {
             lobbyCanvasManager.DestroyAllFriendBattleWindow();
             lobbyDataManager.packetRoomResumeNotify = packet;
             lobbyCanvasManager.CreateFriendBattleStandby();
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
         }
         public virtual void FriendBattleKickRequest()
         {
@@ -677,7 +677,7 @@ namespace ZENVITEC
             lobbyCanvasManager.DestroyAllFriendBattleWindow();
             ClearFriendBattleData();
             lobbyCanvasManager.CreateFriendBattleMenu();
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
         }
         public virtual void FriendBattleRoomMemberUpdate(PacketRoomMemberList packet)
         {

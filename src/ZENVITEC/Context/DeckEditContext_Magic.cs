@@ -126,7 +126,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.IsDeckTask = true;
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(false);
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
             lobbyCanvasManager.CreateOpenMagicSlot(slotIdx);
 
             lobbyDataManager.IsDeckTask = false;
@@ -233,7 +233,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(false);
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
 
             lobbyCanvasManager.CreateMagicDetail(magicNo);
 
@@ -295,7 +295,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.IsDeckTask = true;
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(true);
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
             lobbyCanvasManager.DeleteOpenMagicSlot();
 
             lobbyDataManager.IsDeckTask = false;
@@ -310,7 +310,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.IsDeckTask = true;
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(true);
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
             lobbyCanvasManager.DeleteOpenedMagicSlot();
 
             lobbyDataManager.IsDeckTask = false;
@@ -408,7 +408,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.IsDeckTask = true;
 
             lobbyCanvasManager.menuListControl.gameObject.SetActive(true);
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
             lobbyCanvasManager.DeleteMagicDetail();
 
             lobbyDataManager.IsDeckTask = false;
@@ -442,7 +442,7 @@ namespace ZENVITEC.Context
             lobbyDataManager.SelectMagicNo = 0;
             lobbyDataManager.OnSetSelectMagic.Invoke(lobbyDataManager.SelectMagicNo);
 
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
 
             yield return Popup.ErrorConnection();
             // ν - ω - ν //.
@@ -477,7 +477,7 @@ namespace ZENVITEC.Context
             // ν - ω - ν //.
             yield return systemManager.screenFade.FadeIn(false, 1.0f);
 
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
 
             lobbyDataManager.IsDeckTask = false;
 

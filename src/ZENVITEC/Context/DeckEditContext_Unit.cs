@@ -155,7 +155,7 @@ namespace ZENVITEC.Context
             // The menu list is hidden and scrolling locked while the detail screen is shown;
             // UnitDetailToUnitMenu reverses both.
             lobbyCanvasManager.menuListControl.gameObject.SetActive(false);
-            lobbyCanvasManager.SetLobbyScrollLock(false);
+            lobbyCanvasManager.SetLobbyScrollEnable(false);
 
             // 選択キャラ情報をクリアする.
             lobbyDataManager.SelectUnitNo = 0;
@@ -453,7 +453,7 @@ namespace ZENVITEC.Context
             // Restores the menu list and scroll lock that UnitMenuToUnitDetail turned off.
             lobbyCanvasManager.DeleteUnitDetail();
             lobbyCanvasManager.menuListControl.gameObject.SetActive(true);
-            lobbyCanvasManager.SetLobbyScrollLock(true);
+            lobbyCanvasManager.SetLobbyScrollEnable(true);
 
             lobbyDataManager.IsDeckTask = false;
         }
