@@ -21,27 +21,27 @@ public class BinaryNullStream
     public void WriteBool(bool b)
     {
         // A bool is counted as 4 bytes, the same as an int, not as 1 byte.
-        write_size += 4;
+        write_size += IO.TypeSize.INT_SIZE;
     }
 
     public void WriteByte(int c)
     {
-        write_size += 1;
+        write_size += IO.TypeSize.BYTE_SIZE;
     }
 
     public void WriteShort(int s)
     {
-        write_size += 2;
+        write_size += IO.TypeSize.SHORT_SIZE;
     }
 
     public void WriteInt(int i)
     {
-        write_size += 4;
+        write_size += IO.TypeSize.INT_SIZE;
     }
 
     public void WriteUInt(uint i)
     {
-        write_size += 4;
+        write_size += IO.TypeSize.INT_SIZE;
     }
 
     /// <summary>
@@ -49,17 +49,17 @@ public class BinaryNullStream
     /// </summary>
     public void WriteJavaFloat(float f)
     {
-        write_size += 4;
+        write_size += IO.TypeSize.FLOAT_SIZE;
     }
 
     public void WriteLongLong(long l)
     {
-        write_size += 8;
+        write_size += IO.TypeSize.LONG_SIZE;
     }
 
     public void WriteDouble(double d)
     {
-        write_size += 8;
+        write_size += IO.TypeSize.DOUBLE_SIZE;
     }
 
     public void WriteBytes(byte[] buffer)
@@ -80,13 +80,13 @@ public class BinaryNullStream
         // The cost depends on the UTF-8 byte count, not the character count. For example, "abc"
         // adds 2 + 3 = 5 bytes, and a 3-byte UTF-8 character alone also adds 5.
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str);
-        write_size += 2 + bytes.Length;
+        write_size += IO.TypeSize.SHORT_SIZE + bytes.Length;
     }
 
     public void WriteVector3(UnityEngine.Vector3 v)
     {
         // Three 4-byte floats (x, y, z) make 12 bytes.
-        write_size += 12;
+        write_size += 3 * IO.TypeSize.FLOAT_SIZE;
     }
 
     public void WriteStdString(string str, bool lengthUseTwoBytes)
@@ -94,6 +94,6 @@ public class BinaryNullStream
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str);
         // Always counted as a 2-byte length prefix plus the UTF-8 bytes, whatever
         // lengthUseTwoBytes is.
-        write_size += 2 + bytes.Length;
+        write_size += IO.TypeSize.SHORT_SIZE + bytes.Length;
     }
 }

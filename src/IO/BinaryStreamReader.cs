@@ -55,7 +55,7 @@ namespace IO
         /// <summary>
         /// Starts at 8 bytes, enough for the widest single value read here (long or double).
         /// </summary>
-        private byte[] _sharedReadBuffer = new byte[8];
+        private byte[] _sharedReadBuffer = new byte[TypeSize.LONG_SIZE];
 
         /// <summary>
         /// keepStream true leaves the stream open on Close or Dispose. The byte[] overloads wrap

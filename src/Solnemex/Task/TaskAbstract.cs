@@ -55,7 +55,7 @@ namespace Solnemex.Task
             get
             {
                 // Every state whose numeric value is zero or below counts as an error.
-                return (int)state <= 0;
+                return state <= TaskState.Unknown;
             }
         }
 
@@ -283,7 +283,7 @@ namespace Solnemex.Task
 
             // Abort accepts only states numbered -98 or lower; any other value makes this call do
             // nothing.
-            if ((int)abortState > -98)
+            if (abortState > TaskState.Error)
             {
                 return;
             }
