@@ -67,12 +67,12 @@ public sealed class AccountInfoStruct : PacketObject
 		Name = BinaryStreamReader.ReadString(Encoding.UTF8, body_stream);
 		Trophy = BinaryStreamReader.ReadInt32(body_stream);
 
-		int num = BinaryStreamReader.ReadInt32(body_stream);
-		if (num > body_stream.Length - body_stream.Position)
+		int deckCount = BinaryStreamReader.ReadInt32(body_stream);
+		if (deckCount > body_stream.Length - body_stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < deckCount; i++)
 		{
 			DeckStruct temp_receive = new DeckStruct();
 			temp_receive.ReadResponseBinary(body_stream);

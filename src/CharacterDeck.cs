@@ -99,20 +99,20 @@ public sealed class CharacterInfoStruct : PacketObject
 
 		//Statusクラスデータ取得
 		Status.ReadResponseBinary(body_stream);
-		int num3 = BinaryStreamReader.ReadInt32(body_stream);
+		int skillLevelCount = BinaryStreamReader.ReadInt32(body_stream);
 		// Every entry needs at least its 2-byte header, so a count larger than the bytes left
 		// cannot be valid. A negative count runs the loop zero times.
-		if (num3 > body_stream.Length - body_stream.Position)
+		if (skillLevelCount > body_stream.Length - body_stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < num3; i++)
+		for(int i = 0; i < skillLevelCount; i++)
 		{
-			CharacterSkillLevelStruct temp_knownewSkillLevel = new CharacterSkillLevelStruct();
-			temp_knownewSkillLevel.ReadResponseBinary(body_stream);
+			CharacterSkillLevelStruct skillLevel = new CharacterSkillLevelStruct();
+			skillLevel.ReadResponseBinary(body_stream);
 			// Entries are appended to the existing list. Reading twice into one object keeps the
 			// entries from both reads.
-			SkillLevel.Add(temp_knownewSkillLevel);
+			SkillLevel.Add(skillLevel);
 		}
 
 		return true;

@@ -77,13 +77,13 @@ public sealed class DeckStruct : PacketObject
 
 		// データを取得する
 
-		int num = BinaryStreamReader.ReadInt32(body_stream);
+		int unitCount = BinaryStreamReader.ReadInt32(body_stream);
 		// This rejects a unit count that cannot fit in the remaining bytes, before any loop runs.
-		if (num > body_stream.Length - body_stream.Position)
+		if (unitCount > body_stream.Length - body_stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < unitCount; i++)
 		{
 			DeckSingleStruct temp_receive = new DeckSingleStruct();
 			
@@ -93,12 +93,12 @@ public sealed class DeckStruct : PacketObject
 		
 		// The magic count is read only after every unit entry has been consumed, so the two lists
 		// must not change places.
-		int num2 = BinaryStreamReader.ReadInt32(body_stream);
-		if (num2 > body_stream.Length - body_stream.Position)
+		int magicCount = BinaryStreamReader.ReadInt32(body_stream);
+		if (magicCount > body_stream.Length - body_stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < num2; i++)
+		for(int i = 0; i < magicCount; i++)
 		{
 			DeckMagicSingleStruct temp_receive = new DeckMagicSingleStruct();
 			
@@ -242,14 +242,14 @@ public sealed class DeckMagicStruct : PacketObject
 
 		// データを取得する
 
-		int num = BinaryStreamReader.ReadInt32(body_stream);
+		int magicCount = BinaryStreamReader.ReadInt32(body_stream);
 		// A count larger than the remaining bytes throws before the loop. The loop appends to
 		// MagicList without clearing it.
-		if (num > body_stream.Length - body_stream.Position)
+		if (magicCount > body_stream.Length - body_stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < magicCount; i++)
 		{
 			DeckMagicSingleStruct temp_receive = new DeckMagicSingleStruct();
 			

@@ -38,8 +38,8 @@ public class MessagePackService
 	protected static byte[] seriarizeByMessagePack( List<MessagePackObject> objList )
 	{
 		MemoryStream mp_stream = new MemoryStream();
-		MessagePackSerializer<List<MessagePackObject>> myPont1 = MessagePackSerializer.Get< List<MessagePackObject> >();
-		myPont1.Pack( mp_stream, objList );
+		MessagePackSerializer<List<MessagePackObject>> serializer = MessagePackSerializer.Get< List<MessagePackObject> >();
+		serializer.Pack( mp_stream, objList );
 
 		return mp_stream.ToArray();		
 	}

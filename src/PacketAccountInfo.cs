@@ -42,38 +42,38 @@ public sealed class PacketAccountInfo : ResponsePacket
 	{
 		Name = BinaryStreamReader.ReadString(Encoding.UTF8, stream);
 
-		int sendCount = BinaryStreamReader.ReadInt32(stream);
+		int deckCount = BinaryStreamReader.ReadInt32(stream);
 		// A count larger than the remaining bytes throws InvalidDataException. Each list is
 		// appended to, not cleared.
-		if (sendCount > stream.Length - stream.Position)
+		if (deckCount > stream.Length - stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < sendCount; i++)
+		for(int i = 0; i < deckCount; i++)
 		{
 			DeckStruct temp_receive = new DeckStruct();
 			temp_receive.ReadResponseBinary(stream);
 			DeckList.Add(temp_receive);
 		}
 
-		int sendCount2 = BinaryStreamReader.ReadInt32(stream);
-		if (sendCount2 > stream.Length - stream.Position)
+		int unitCount = BinaryStreamReader.ReadInt32(stream);
+		if (unitCount > stream.Length - stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < sendCount2; i++)
+		for(int i = 0; i < unitCount; i++)
 		{
 			UnitStruct temp_receive = new UnitStruct();
 			temp_receive.ReadResponseBinary(stream);
 			UnitList.Add(temp_receive);
 		}
 
-		int sendCount3 = BinaryStreamReader.ReadInt32(stream);
-		if (sendCount3 > stream.Length - stream.Position)
+		int magicCount = BinaryStreamReader.ReadInt32(stream);
+		if (magicCount > stream.Length - stream.Position)
 		{
 			throw new InvalidDataException();
 		}
-		for(int i = 0; i < sendCount3; i++)
+		for(int i = 0; i < magicCount; i++)
 		{
 			MagicStruct temp_receive = new MagicStruct();
 			temp_receive.ReadResponseBinary(stream);

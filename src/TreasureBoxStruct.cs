@@ -98,20 +98,20 @@ public sealed class TreasureBoxStruct : PacketObject
 		byte[] buffer = new byte[ length ];
 		input_stream.Read( buffer, 0, length );
 		
-		System.IO.MemoryStream dis = new System.IO.MemoryStream( buffer );
+		System.IO.MemoryStream body_stream = new System.IO.MemoryStream( buffer );
 		
-		_BoxId = IO.BinaryStreamReader.ReadInt64( dis );
-		_Index = IO.BinaryStreamReader.ReadInt32( dis );
-		_BoxType = IO.BinaryStreamReader.ReadInt32( dis );
-		_Status = IO.BinaryStreamReader.ReadInt32( dis );
-		_NeedSec = IO.BinaryStreamReader.ReadInt32( dis );
-		_ArenaLevel = IO.BinaryStreamReader.ReadInt32( dis );
-		_GoldMin = IO.BinaryStreamReader.ReadInt32( dis );
-		_GoldMax = IO.BinaryStreamReader.ReadInt32( dis );
-		_UnitCount = IO.BinaryStreamReader.ReadInt32( dis );
-		_Rare1Count = IO.BinaryStreamReader.ReadInt32( dis );
-		_Rare2Count = IO.BinaryStreamReader.ReadInt32( dis );
-		_Rare3Count = IO.BinaryStreamReader.ReadInt32( dis );
+		_BoxId = IO.BinaryStreamReader.ReadInt64( body_stream );
+		_Index = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_BoxType = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_Status = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_NeedSec = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_ArenaLevel = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_GoldMin = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_GoldMax = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_UnitCount = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_Rare1Count = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_Rare2Count = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_Rare3Count = IO.BinaryStreamReader.ReadInt32( body_stream );
 
 		return true;
 	}
@@ -166,13 +166,13 @@ public sealed class TreasureRewardStruct : PacketObject
 		byte[] buffer = new byte[ length ];
 		input_stream.Read( buffer, 0, length );
 		
-		System.IO.MemoryStream dis = new System.IO.MemoryStream( buffer );
+		System.IO.MemoryStream body_stream = new System.IO.MemoryStream( buffer );
 		
-		_Type = IO.BinaryStreamReader.ReadInt32( dis );
-		_MasterId = IO.BinaryStreamReader.ReadInt32( dis );
-		_AddValue = IO.BinaryStreamReader.ReadInt32( dis );
-		_ResultValue = IO.BinaryStreamReader.ReadInt32( dis );
-		_IsNew = IO.BinaryStreamReader.ReadInt32( dis );
+		_Type = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_MasterId = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_AddValue = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_ResultValue = IO.BinaryStreamReader.ReadInt32( body_stream );
+		_IsNew = IO.BinaryStreamReader.ReadInt32( body_stream );
 
 		return true;
 	}
@@ -226,13 +226,13 @@ public sealed class UnitStruct : PacketObject
 		}
 		byte[] buffer = new byte[ length ];
 		input_stream.Read( buffer, 0, length );
-		System.IO.MemoryStream dis = new System.IO.MemoryStream( buffer );
-		this.UnitMasterNo = IO.BinaryStreamReader.ReadInt32( dis );
-		this.Level = IO.BinaryStreamReader.ReadInt32( dis );
-		this.Exp = IO.BinaryStreamReader.ReadInt32( dis );
-		int count = IO.BinaryStreamReader.ReadInt32( dis );
+		System.IO.MemoryStream body_stream = new System.IO.MemoryStream( buffer );
+		this.UnitMasterNo = IO.BinaryStreamReader.ReadInt32( body_stream );
+		this.Level = IO.BinaryStreamReader.ReadInt32( body_stream );
+		this.Exp = IO.BinaryStreamReader.ReadInt32( body_stream );
+		int count = IO.BinaryStreamReader.ReadInt32( body_stream );
 		// A count that is negative or larger than the remaining body bytes rejects the whole unit.
-		if( count < 0 || count > dis.Length - dis.Position )
+		if( count < 0 || count > body_stream.Length - body_stream.Position )
 		{
 			return false;
 		}
@@ -241,10 +241,10 @@ public sealed class UnitStruct : PacketObject
 		for( int i = 0 ; i < count ; ++i )
 		{
 			SkillStruct obj = new SkillStruct();
-			obj.ReadResponseBinary( dis );
+			obj.ReadResponseBinary( body_stream );
 			_SkillStruct.Add( obj );
 		}
-		this.IsNew = IO.BinaryStreamReader.ReadInt16( dis );
+		this.IsNew = IO.BinaryStreamReader.ReadInt16( body_stream );
 
 		return true;
 	}

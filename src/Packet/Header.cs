@@ -60,11 +60,11 @@ namespace Packet
 
 		public ushort crypt_hash_verify;	// 暗号ベリファイ
 
-		static public CryptedHeader CreateFromStream( MemoryStream dis )
+		static public CryptedHeader CreateFromStream( MemoryStream stream )
 		{
 			CryptedHeader ret = new CryptedHeader();
 			
-			ret.crypt_hash_verify = IO.BinaryStreamReader.ReadUInt16( dis );
+			ret.crypt_hash_verify = IO.BinaryStreamReader.ReadUInt16( stream );
 			
 			return ret;
 		}

@@ -129,11 +129,11 @@ namespace  Solnemex{
             T t = !name.IsNullOrEmpty () && !name.StartsWith (Config.pathSeparator) ? FindComponentTry<T> (obj, name) : GetComponentTry<T> (obj, name);
             if (t.IsNull ()) {
                 if (isAutoAdd) {
-                    var tAutoAdd = !name.IsNullOrEmpty () && !name.StartsWith (Config.pathSeparator) ? FindChildTry (obj, name) : GetChildTry (obj, name);
-                    if (tAutoAdd.IsNull ()) {
+                    var hostObject = !name.IsNullOrEmpty () && !name.StartsWith (Config.pathSeparator) ? FindChildTry (obj, name) : GetChildTry (obj, name);
+                    if (hostObject.IsNull ()) {
                         return null;
                     }
-                    t = AddComponent<T> (tAutoAdd);
+                    t = AddComponent<T> (hostObject);
                 }
             }
             return t;
@@ -471,8 +471,7 @@ namespace  Solnemex{
         }
 
         public override ScriptableObject CreateScriptableObject (Type type) {
-            ScriptableObject target = ScriptableObject.CreateInstance (type);
-            return target;
+            return ScriptableObject.CreateInstance (type);
         }
 
         public override T FindResourceWithName<T> (string path, string[] matchNames = null, string[] ignoreNames = null) {

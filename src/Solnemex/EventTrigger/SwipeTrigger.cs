@@ -98,17 +98,17 @@ namespace Solnemex.EventTrigger {
 
 		/// ドラッグ判定
 		bool CheckTrriger() {
-			var duration = moveDuration;
+			var minDistance = moveDuration;
 			if( !_isMoveActual ) {		// サイズで判定する場合
 				var rect = gameObject.GetComponent<RectTransform>();
 				// When _isMoveActual is false, moveDuration is a fraction of the element width.
 				// Example: 0.5 on a 400-unit-wide rect needs a 200-unit swipe.
-				duration *= rect.rect.size.x;
+				minDistance *= rect.rect.size.x;
 			}
 
 			// 指定時間内であり、指定距離以上移動している
 			return	dragDeltaTime <= timeDuration &&
-					Vector2.Distance( endVector, beginVector ) >= duration;
+					Vector2.Distance( endVector, beginVector ) >= minDistance;
 		}
 
 

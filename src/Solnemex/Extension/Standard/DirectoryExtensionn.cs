@@ -12,7 +12,7 @@ namespace Solnemex.Extension.Standard {
 		/// </summary>
 		public static void Copy(string from, string to, bool force, params string[] ignoreFiles) {
 			if(force) {
-				CopyForceForce(from, to, ignoreFiles);
+				CopyForce(from, to, ignoreFiles);
 				return;
 			}
 
@@ -42,14 +42,13 @@ namespace Solnemex.Extension.Standard {
 					continue;
 				}
 
-				var fromFullPath = Path.Combine(from, filename);
 				var toFullPath = Path.Combine(to, filename);
 
-				File.Copy(fromFullPath, toFullPath, true);
+				File.Copy(fromFilePath, toFullPath, true);
 			}
 		}
 
-		private static void CopyForceForce(string from, string to, params string[] ignoreFiles) {
+		private static void CopyForce(string from, string to, params string[] ignoreFiles) {
 			if(!Directory.Exists(from)) {
 				return;
 			}
@@ -85,18 +84,18 @@ namespace Solnemex.Extension.Standard {
 		}
 
 		/// <summary>
-		/// reiteration=false requires an empty directory; forceDelete applies only when recursing.
+		/// recursive=false requires an empty directory; forceDelete applies only when recursing.
 		/// </summary>
-		public static void Delete(string path, bool reiteration = false, bool forceDelete = false) {
+		public static void Delete(string path, bool recursive = false, bool forceDelete = false) {
 			// フラグが外れている場合、中のファイルが空でないとエラーになる
-			if(!reiteration) {
+			if(!recursive) {
 				Directory.Delete(path);
 				return;
 			}
 
 			// フラグがはずれていても再帰的に削除する場合
 			if(!forceDelete) {
-				Directory.Delete(path, reiteration);
+				Directory.Delete(path, recursive);
 				return;
 			}
 
