@@ -10,9 +10,7 @@ public class AppUtil_Android {
 		var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		var context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getApplicationContext");
 		var packageManager = context.Call<AndroidJavaObject>("getPackageManager");
-		var packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo", context.Call<string>("getPackageName"), packageManager.GetStatic<int>("GET_ACTIVITIES"));
-	
-		return packageInfo;
+		return packageManager.Call<AndroidJavaObject>("getPackageInfo", context.Call<string>("getPackageName"), packageManager.GetStatic<int>("GET_ACTIVITIES"));
 	}
 
 	/// <summary>
@@ -21,8 +19,6 @@ public class AppUtil_Android {
 	/// <returns>version string</returns>
 	public static string GetVersionString() {
 		var packageInfo = GetPackageInfo();
-		var versionName = packageInfo.Get<string>("versionName");
-	
-		return versionName;
+		return packageInfo.Get<string>("versionName");
 	}
 }

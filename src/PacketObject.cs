@@ -14,7 +14,7 @@ public abstract class PacketObject
 	/// </summary>
 	public bool ReadResponse( MemoryStream stream )
 	{
-		short result = IO.BinaryStreamReader.ReadInt16( stream );
+		IO.BinaryStreamReader.ReadInt16( stream );
 
 		return ReadResponseBinary( stream );
 	}

@@ -230,7 +230,7 @@ public static class PlayerPrefsExtension
 	public static string GetStringTry(string key)
 	{
 		// The key exists here, so the null passed as the default is never stored.
-		return HasKey(key) ? (string)Get(key, null) : null;
+		return HasKey(key) ? Get(key, null) : null;
 	}
 
 	/// <summary>

@@ -15,7 +15,7 @@ public abstract class ResponsePacket
 	public bool ReadResponse( MemoryStream stream )
 	{
 		// Consumes the short result code so that the body reader starts at the payload.
-		int result = IO.BinaryStreamReader.ReadInt16( stream );
+		IO.BinaryStreamReader.ReadInt16( stream );
 
 		return ReadResponseBinary( stream );
 	}

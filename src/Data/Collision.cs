@@ -549,11 +549,9 @@ namespace Data
 
             direction.Normalize();
 
-            Vector3 startPoint = position;
             Vector3 endPoint = position + direction * shape_length;
-            float radius = shape_radius;
 
-            return new Capsule3(startPoint, endPoint, radius);
+            return new Capsule3(position, endPoint, shape_radius);
         }
     }
 }

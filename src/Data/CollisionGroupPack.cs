@@ -75,7 +75,7 @@ namespace Data{
         public void Parse(LitJson.JsonData json){
             this.packValue = new System.Collections.Generic.KeyValuePair<int, string>[json.Count];
             for(int i = 0; i < json.Count; i++){
-                LitJson.JsonData member = json[(int)i];
+                LitJson.JsonData member = json[i];
                 int resourceKey = (int)member["Key"];
                 string resourceValue = (string)member["Value"];
                 this.packValue[i] = new System.Collections.Generic.KeyValuePair<int, string>(resourceKey, resourceValue);

@@ -969,13 +969,13 @@ namespace Data{
                 LitJson.JsonData TrophyBonusPoint_json = json["TrophyBonusPoint"];
                 this.TrophyBonusPoint = new double[TrophyBonusPoint_json.Count];
                 for(int i = 0; i < TrophyBonusPoint_json.Count; i++){
-                    this.TrophyBonusPoint[i] = (double)JsonNumber.ToDouble(TrophyBonusPoint_json[i]);
+                    this.TrophyBonusPoint[i] = JsonNumber.ToDouble(TrophyBonusPoint_json[i]);
                 }
             }
             
             this.TrophyBonusBorderScore = (int)json["TrophyBonusBorderScore"];
             this.TrophyBonusBorderScorePoint = (int)json["TrophyBonusBorderScorePoint"];
-            this.MatchingBaseRate = (double)JsonNumber.ToDouble(json["MatchingBaseRate"]);
+            this.MatchingBaseRate = JsonNumber.ToDouble(json["MatchingBaseRate"]);
             
             {
                 // MatchingRangeTime and MatchingRangeRate are separate arrays. Parse does not
@@ -983,7 +983,7 @@ namespace Data{
                 LitJson.JsonData MatchingRangeTime_json = json["MatchingRangeTime"];
                 this.MatchingRangeTime = new double[MatchingRangeTime_json.Count];
                 for(int i = 0; i < MatchingRangeTime_json.Count; i++){
-                    this.MatchingRangeTime[i] = (double)JsonNumber.ToDouble(MatchingRangeTime_json[i]);
+                    this.MatchingRangeTime[i] = JsonNumber.ToDouble(MatchingRangeTime_json[i]);
                 }
             }
             
@@ -991,7 +991,7 @@ namespace Data{
                 LitJson.JsonData MatchingRangeRate_json = json["MatchingRangeRate"];
                 this.MatchingRangeRate = new double[MatchingRangeRate_json.Count];
                 for(int i = 0; i < MatchingRangeRate_json.Count; i++){
-                    this.MatchingRangeRate[i] = (double)JsonNumber.ToDouble(MatchingRangeRate_json[i]);
+                    this.MatchingRangeRate[i] = JsonNumber.ToDouble(MatchingRangeRate_json[i]);
                 }
             }
             
@@ -1001,7 +1001,7 @@ namespace Data{
             this.MatchingLowRankA = (int)json["MatchingLowRankA"];
             this.MatchingLowRankB = (int)json["MatchingLowRankB"];
             this.MatchingLowRankC = (int)json["MatchingLowRankC"];
-            this.MatchingLowRankBRange = (double)JsonNumber.ToDouble(json["MatchingLowRankBRange"]);
+            this.MatchingLowRankBRange = JsonNumber.ToDouble(json["MatchingLowRankBRange"]);
             
             {
                 // Border and point arrays are paired only by index in the source. No length check
@@ -1009,7 +1009,7 @@ namespace Data{
                 LitJson.JsonData UpperTrophyDiffBonusBorder_json = json["UpperTrophyDiffBonusBorder"];
                 this.UpperTrophyDiffBonusBorder = new double[UpperTrophyDiffBonusBorder_json.Count];
                 for(int i = 0; i < UpperTrophyDiffBonusBorder_json.Count; i++){
-                    this.UpperTrophyDiffBonusBorder[i] = (double)JsonNumber.ToDouble(UpperTrophyDiffBonusBorder_json[i]);
+                    this.UpperTrophyDiffBonusBorder[i] = JsonNumber.ToDouble(UpperTrophyDiffBonusBorder_json[i]);
                 }
             }
             
@@ -1025,7 +1025,7 @@ namespace Data{
                 LitJson.JsonData LowerTrophyDiffBonusBorder_json = json["LowerTrophyDiffBonusBorder"];
                 this.LowerTrophyDiffBonusBorder = new double[LowerTrophyDiffBonusBorder_json.Count];
                 for(int i = 0; i < LowerTrophyDiffBonusBorder_json.Count; i++){
-                    this.LowerTrophyDiffBonusBorder[i] = (double)JsonNumber.ToDouble(LowerTrophyDiffBonusBorder_json[i]);
+                    this.LowerTrophyDiffBonusBorder[i] = JsonNumber.ToDouble(LowerTrophyDiffBonusBorder_json[i]);
                 }
             }
             
@@ -1046,7 +1046,7 @@ namespace Data{
                     // The vector is filled as a local struct and then stored, so the array slot
                     // receives the finished value.
                     Vector3 element = new Vector3();
-                    LitJson.JsonData elementJson = UnitSpawnPos_json[(int)index];
+                    LitJson.JsonData elementJson = UnitSpawnPos_json[index];
                     element.x = (float)JsonNumber.ToDouble(elementJson["x"]);
                     element.y = (float)JsonNumber.ToDouble(elementJson["y"]);
                     element.z = (float)JsonNumber.ToDouble(elementJson["z"]);

@@ -139,10 +139,9 @@ namespace Data
 			//2.mapのkey値を探す。
 			foreach(var item in packValue)
 			{
-				int currentMapKey = item.Key;
 				// A linear scan, so a lookup that misses the cache costs O(n) in the number of
 				// entries.
-				if(currentMapKey == key)
+				if(item.Key == key)
 				{
 					//近いものをキャッシュする。
 					Effect member = new Effect(item.Value);

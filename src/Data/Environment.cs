@@ -648,10 +648,8 @@ namespace Data
 		/// <param name="lang">Lang.</param>
 		public virtual WebAddress GetForceUpdateJumpAddress(string lang)
 		{
-			WebAddress[] arr = null;
-			
 			// 現在の言語に対応した"言語とストアのマップ" に更新をかける.
-			arr = android_force_update_web_links;
+			WebAddress[] arr = android_force_update_web_links;
 			
 			// This uses the same lookup as the web address: exact code first, then "en", then
 			// null.

@@ -139,8 +139,7 @@ namespace Data
 			//2.mapのkey値を探す。
 			foreach(var item in packValue)
 			{
-				int currentMapKey = item.Key;
-				if(currentMapKey == key)
+				if(item.Key == key)
 				{
 					//近いものをキャッシュする。
 					GachaProduct member = new GachaProduct(item.Value);

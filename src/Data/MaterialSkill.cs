@@ -91,8 +91,7 @@ namespace Data{
 				var jsonFileReader = new StreamReader(json);
 				json = jsonFileReader.ReadToEnd ();
 			}
-			var myObject = JsonMapper.ToObject (json);
-			Parse (myObject);
+			Parse (JsonMapper.ToObject (json));
 		}
 
 		/// <summary>

@@ -113,8 +113,7 @@ namespace Data{
 				var jsonFileReader = new StreamReader(json);
 				json = jsonFileReader.ReadToEnd ();
 			}
-			var myObject = JsonMapper.ToObject (json);
-			Parse (myObject);
+			Parse (JsonMapper.ToObject (json));
 		}
 
 		/// <summary>
@@ -135,7 +134,7 @@ namespace Data{
 			}
 			// start_time is read as double, and fall_speed and fall_duration as float; each may be
 			// a whole or a fractional JSON number.
-			start_time = (double)JsonNumber.ToDouble(json["start_time"]);
+			start_time = JsonNumber.ToDouble(json["start_time"]);
 			// is_ignore_gravity must be a JSON boolean, not 0 or 1.
 			is_ignore_gravity = (bool)json["is_ignore_gravity"];
 			fall_speed = (float)JsonNumber.ToDouble(json["fall_speed"]);

@@ -102,8 +102,7 @@ namespace Data{
 				var jsonFileReader = new StreamReader(json);
 				json = jsonFileReader.ReadToEnd ();
 			}
-			var myObject = JsonMapper.ToObject (json);
-			Parse (myObject);
+			Parse (JsonMapper.ToObject (json));
 		}
 
 		/// <summary>
@@ -113,11 +112,11 @@ namespace Data{
 		public void Parse(JsonData json){
 			id = (int)json["id"];
 			// All five numbers are read as double; each may be a whole or a fractional JSON number.
-			start = (double)JsonNumber.ToDouble(json["start"]);
-			duration = (double)JsonNumber.ToDouble(json["duration"]);
-			rotate_v = (double)JsonNumber.ToDouble(json["rotate_v"]);
-			rotate_h = (double)JsonNumber.ToDouble(json["rotate_h"]);
-			speed = (double)JsonNumber.ToDouble(json["speed"]);
+			start = JsonNumber.ToDouble(json["start"]);
+			duration = JsonNumber.ToDouble(json["duration"]);
+			rotate_v = JsonNumber.ToDouble(json["rotate_v"]);
+			rotate_h = JsonNumber.ToDouble(json["rotate_h"]);
+			speed = JsonNumber.ToDouble(json["speed"]);
 		}
 	}
 }

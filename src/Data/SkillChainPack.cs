@@ -58,7 +58,7 @@ namespace Data
 		{
 			packValue = new KeyValuePair<int, string>[json.Count];
 			for (int i = 0; i < json.Count; i++) {
-				JsonData dic = (JsonData)json[i];
+				JsonData dic = json[i];
 				int key = (int)dic["Key"];
 				string val = (string)dic["Value"];
 				packValue[i]= new KeyValuePair<int, string>(key, val);
@@ -79,9 +79,9 @@ namespace Data
 			foreach (KeyValuePair<int, string> item  in packValue) {
 				if (item.Key == key) {
 					// The record's JSON is parsed only here, on the first lookup of its key.
-					SkillChain compoundkey= new SkillChain (item.Value);
-					packMemberNameCache.Add (new KeyValuePair<int, SkillChain> (key, compoundkey));
-					return compoundkey;
+					SkillChain parsedItem= new SkillChain (item.Value);
+					packMemberNameCache.Add (new KeyValuePair<int, SkillChain> (key, parsedItem));
+					return parsedItem;
 				}
 			}
 			packValue= System.Array.FindAll(packValue, item => item.Key != key);

@@ -58,7 +58,7 @@ namespace Data
 		{
 			packValue = new KeyValuePair<int, string>[json.Count];
 			for (int i = 0; i < json.Count; i++) {
-				JsonData dic = (JsonData)json[i];
+				JsonData dic = json[i];
 				int key = (int)dic["Key"];
 				string val = (string)dic["Value"];
 				packValue[i]= new KeyValuePair<int, string>(key, val);
@@ -78,9 +78,9 @@ namespace Data
 				return cache.Value;
 			foreach (KeyValuePair<int, string> item  in packValue) {
 				if (item.Key == key) {
-					SkillLevelCap compoundkey= new SkillLevelCap (item.Value);
-					packMemberNameCache.Add (new KeyValuePair<int, SkillLevelCap> (key, compoundkey));
-					return compoundkey;
+					SkillLevelCap parsedItem= new SkillLevelCap (item.Value);
+					packMemberNameCache.Add (new KeyValuePair<int, SkillLevelCap> (key, parsedItem));
+					return parsedItem;
 				}
 			}
 			packValue= System.Array.FindAll(packValue, item => item.Key != key);

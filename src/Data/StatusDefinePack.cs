@@ -58,7 +58,7 @@ namespace Data
 		{
 			packValue = new KeyValuePair<string, string>[json.Count];
 			for (int i = 0; i < json.Count; i++) {
-				JsonData dic = (JsonData)json[i];
+				JsonData dic = json[i];
 				string key = (string)dic["Key"];
 				string val = (string)dic["Value"];
 				packValue[i]= new KeyValuePair<string, string>(key, val);
@@ -77,9 +77,9 @@ namespace Data
 				return cache.Value;
 			foreach (KeyValuePair<string, string> item  in packValue) {
 				if (item.Key == key) {
-					StatusDefine compoundkey= new StatusDefine (item.Value);
-					packMemberNameCache.Add (new KeyValuePair<string, StatusDefine> (key, compoundkey));
-					return compoundkey;
+					StatusDefine parsedItem= new StatusDefine (item.Value);
+					packMemberNameCache.Add (new KeyValuePair<string, StatusDefine> (key, parsedItem));
+					return parsedItem;
 				}
 			}
 			packValue= System.Array.FindAll(packValue, item => item.Key != key);

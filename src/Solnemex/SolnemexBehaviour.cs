@@ -35,7 +35,7 @@ namespace Solnemex {
 				// DestroyImmediate runs at once instead of at the end of the frame, so the object
 				// is gone before the reference is cleared.
 				DestroyImmediate(_instance.gameObject);
-				_instance = (T)null;
+				_instance = null;
 			}
 		}
 
