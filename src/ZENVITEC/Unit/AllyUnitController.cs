@@ -12,7 +12,7 @@ namespace ZENVITEC.Unit
 			prevSendPos = Vector3.zero;
 			// Starts at the 0.25 s send interval, so the first idle frame can send a move straight
 			// away.
-			moveSendTimer = .25f;
+			moveSendTimer = Environment.Unit.MoveSendIntervel;
 		}
 
 		public AI.Module aiController
@@ -189,7 +189,7 @@ namespace ZENVITEC.Unit
 			var forward = transform.forward;
 			// A stick tilt beyond 0.25 picks the roll direction; below that, the unit rolls the
 			// way it faces.
-			if (moveInput.sqrMagnitude > .25f * .25f)
+			if (moveInput.sqrMagnitude > Environment.Unit.MoveInputMinSqrMagnitude)
 			{
 				forward = new Vector3(moveInput.x, 0, moveInput.y);
 			}
@@ -279,12 +279,12 @@ namespace ZENVITEC.Unit
 			{
 				return;
 			}
-			if (moveSendTimer < .25f)
+			if (moveSendTimer < Environment.Unit.MoveSendIntervel)
 			{
 				return;
 			}
 			var pos = transform.position;
-			if (moveInput.sqrMagnitude > .25f * .25f)
+			if (moveInput.sqrMagnitude > Environment.Unit.MoveInputMinSqrMagnitude)
 			{
 				var forward = new Vector3(moveInput.x, 0, moveInput.y);
 				pos += forward.normalized;

@@ -163,7 +163,7 @@ namespace ZENVITEC.Unit
             // example, an offset of (4, 0, 3) has a squared length of exactly 25, so it still
             // moves smoothly. The very first update always snaps, because the model may start
             // anywhere.
-            if (( position - ( unitModule.transform.position) ).sqrMagnitude > 25f     // 5以上のずれがあった場合は補正.
+            if (( position - ( unitModule.transform.position) ).sqrMagnitude > Environment.Unit.MovePosWarpMinSqrMagnitude     // 5以上のずれがあった場合は補正.
                     || ( isInitializePos == false )
                 ) 
             {

@@ -65,7 +65,7 @@ namespace ZENVITEC.Unit
             // 0.0625 is a stick magnitude of 0.25, used as the deadzone. Above it the roll follows
             // the stick; within it the roll goes away from the camera, flattened onto the ground
             // plane.
-            if( moveInput.sqrMagnitude > 0.0625f )
+            if( moveInput.sqrMagnitude > Environment.Unit.MoveInputMinSqrMagnitude )
             {
                 rotation = new Vector3(moveInput.x, 0, moveInput.y);
             }
@@ -95,20 +95,20 @@ namespace ZENVITEC.Unit
             {
                 // カメラ判定の無視チェーン. / 操作がニュートラル状態.
                 bool isUseCameraDirection
-                    = ObjectExtension_Standard.IsNull(aiController) && ( this.moveInput.sqrMagnitude <= 0.0625f);
+                    = ObjectExtension_Standard.IsNull(aiController) && ( this.moveInput.sqrMagnitude <= Environment.Unit.MoveInputMinSqrMagnitude);
 
                 // 使用時点でのスキルチェーンでの判定.
                 isUseCameraDirection |= !ObjectExtension_Standard.IsNull(aiController) && !this.ignoreCamDirInvokeSkillChains.Contains(currentSkillChain.id);
 
                 // Without AI the camera direction is used only while the stick is neutral. With AI
                 // it is used for every chain except the dash chains.
-                Vector3 stickMoveDiff = !isUseCameraDirection
+                Vector3 lookTarget = !isUseCameraDirection
                     ? this.transform.position + this.moveInputVec3          // 入力方向へ向かせる.
                     : this.transform.position + ucManager.unitCameraTra.forward;    // カメラの方向へ移動.
                 
                 // LookAt needs a world point, so the chosen direction is added to the current
                 // position.
-                unitModule.unitModel.LookAt(stickMoveDiff, false);
+                unitModule.unitModel.LookAt(lookTarget, false);
             }
 
             // オートロックオン処理等.
@@ -198,7 +198,7 @@ namespace ZENVITEC.Unit
         {
             // Manual stick input above the 0.25 deadzone overrides the AI for this frame, and the
             // AI's pending virtual input is cleared.
-            if (inputGetter.GetCameraConvertingMoveAxis().sqrMagnitude < 0.0625f) 
+            if (inputGetter.GetCameraConvertingMoveAxis().sqrMagnitude < Environment.Unit.MoveInputMinSqrMagnitude) 
             {
                 base.UpdateAI();
             }

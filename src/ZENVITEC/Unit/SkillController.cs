@@ -529,14 +529,14 @@ namespace ZENVITEC.Unit
                 return false;
             }
 
-            bool isPotent = false;
+            bool hasMoveMotion = false;
             for (int i = 0; baseMotion.move_motion.Length > i; i++)
             {
                 moveMotions.Add(master.moveMotion.Find(baseMotion.move_motion[i]));
-                isPotent = true;
+                hasMoveMotion = true;
             }
 
-            return isPotent;
+            return hasMoveMotion;
         }
 
         /// <summary>

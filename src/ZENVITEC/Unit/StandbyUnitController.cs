@@ -16,7 +16,7 @@ namespace ZENVITEC.Unit
             this.prevSendPos = Vector3.zero;
             // Starting at the interval makes the first idle frame send straight away, because the
             // timer already passes the threshold.
-            this.moveSendTimer = 0.25f;
+            this.moveSendTimer = Environment.Unit.MoveSendIntervel;
         }
 
         #region 位置情報送信.
@@ -64,7 +64,7 @@ namespace ZENVITEC.Unit
                 // Sends at most one report roughly every 0.25 s, and only when the position has
                 // changed. Starting from prevSendPos = zero, a unit that sits exactly at the
                 // origin is never reported.
-                if (moveSendTimer > 0.25f)
+                if (moveSendTimer > Environment.Unit.MoveSendIntervel)
                 {
                     this.moveSendTimer = 0;
 

@@ -102,12 +102,12 @@ namespace ZENVITEC.Unit
 		/// </summary>
 		protected float DistanceMin
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? 3f : 4f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.DistanceMinLandscape : Environment.Camera.DistanceMinPortrait; }
 		}
 
 		protected float DistanceMax
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? 10f : 11f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.DistanceMaxLandscape : Environment.Camera.DistanceMaxPortrait; }
 		}
 
 		/// <summary>
@@ -116,22 +116,22 @@ namespace ZENVITEC.Unit
 		/// </summary>
 		protected float RotateMinV
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? -10f : 1.5f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.RotateMinVLandscape : Environment.Camera.RotateMinVPortrait; }
 		}
 
 		protected float RotateMaxV
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? 45f : 65f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.RotateMaxVLandscape : Environment.Camera.RotateMaxVPortrait; }
 		}
 
 		protected float lookAtOffsetV
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? 1.8f : 1f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.LookAtOffsetVLandscape : Environment.Camera.LookAtOffsetVPortrait; }
 		}
 
 		protected float lookAtOffsetH
 		{
-			get { return DeviceRotateProvider.isActiveLandscape ? 0.3f : 0.3f; }
+			get { return DeviceRotateProvider.isActiveLandscape ? Environment.Camera.LookAtOffsetHLandscape : Environment.Camera.LookAtOffsetHPortrait; }
 		}
 
 		protected float distance
@@ -182,7 +182,7 @@ namespace ZENVITEC.Unit
 			// setup below assumes it is not null.
 			var controller = Util.FindReference<UnitCameraController>(obj);
 			controller.targetCamera = camera;
-			controller.targetCamera.fieldOfView = DeviceRotateProvider.isActiveLandscape ? 45f : 70f;
+			controller.targetCamera.fieldOfView = DeviceRotateProvider.isActiveLandscape ? Environment.Camera.CameraFOVLandscape : Environment.Camera.CameraFOVPortrait;
 			controller.cameraShaker = new UnitCameraShaker();
 
 			controller.inputGetter = getter;
@@ -191,12 +191,12 @@ namespace ZENVITEC.Unit
 			// Starting pitch is 30% of the way up the range: landscape gives -10 + 55 * 0.3 = 6.5
 			// degrees.
 			controller.cameraTransform.localEulerAngles = new Vector3(
-				controller.RotateMinV + (controller.RotateMaxV - controller.RotateMinV) * 0.3f,
+				controller.RotateMinV + (controller.RotateMaxV - controller.RotateMinV) * Environment.Camera.RotateDefaultV01,
 				0f,
 				0f);
 			// Starting distance is 75% of the way up the range: landscape gives 3 + 7 * 0.75 =
 			// 8.25.
-			controller.distance = controller.DistanceMin + (controller.DistanceMax - controller.DistanceMin) * 0.75f;
+			controller.distance = controller.DistanceMin + (controller.DistanceMax - controller.DistanceMin) * Environment.Camera.DistanceDefault01;
 
 			controller.unitController = unitController;
 
@@ -335,7 +335,7 @@ namespace ZENVITEC.Unit
 
 			// Turns by 8 times the remaining angle per second, so the swing eases out as the gap
 			// closes.
-			return moveH * 8f * Time.unscaledDeltaTime;
+			return moveH * Environment.Camera.ResetSpeed * Time.unscaledDeltaTime;
 		}
 
 		public virtual void SetLockonCamera(UnitModule target)
@@ -408,12 +408,12 @@ namespace ZENVITEC.Unit
 
 			// Only the larger of the two drag axes is kept, so one drag never turns and tilts the
 			// camera at once; each axis also has its own dead zone.
-			if (absX <= 0.01f || absX < absY)
+			if (absX <= Environment.Camera.InputLooseH || absX < absY)
 			{
 				dragInput.x = 0f;
 			}
 
-			if (absY <= 0.05f || absX >= absY)
+			if (absY <= Environment.Camera.InputLooseV || absX >= absY)
 			{
 				dragInput.y = 0f;
 			}
@@ -421,21 +421,20 @@ namespace ZENVITEC.Unit
 
 		protected virtual float InputCameraLateUpdateH(float speedH)
 		{
-			speedH = speedH > 0.2f ? 0.2f : speedH;
-			speedH = speedH < -0.2f ? -0.2f : speedH;
+			speedH = speedH > Environment.Camera.InputMaxDist ? Environment.Camera.InputMaxDist : speedH;
+			speedH = speedH < -Environment.Camera.InputMaxDist ? -Environment.Camera.InputMaxDist : speedH;
 
 			float pow = 0.2f + Environment.GameConfig.cameraDragSensitivity * 0.8f;
 
 			// Drag input is capped at ±0.2 of the screen. A full 0.2 at sensitivity 1 turns 200
 			// degrees per second; sensitivity 0 still gives 20% of that.
-			float val = speedH / 0.2f * 200f * pow * Time.unscaledDeltaTime;
-			return val;
+			return speedH / Environment.Camera.InputMaxDist * Environment.Camera.RotateMaxSpeedH * pow * Time.unscaledDeltaTime;
 		}
 
 		protected virtual float InputCameraLateUpdateV(float speedV)
 		{
-			speedV = speedV > 0.2f ? 0.2f : speedV;
-			speedV = speedV < -0.2f ? -0.2f : speedV;
+			speedV = speedV > Environment.Camera.InputMaxDist ? Environment.Camera.InputMaxDist : speedV;
+			speedV = speedV < -Environment.Camera.InputMaxDist ? -Environment.Camera.InputMaxDist : speedV;
 
 			float euler = cameraTransform.localEulerAngles.x;
 			if (euler > 180f)
@@ -445,7 +444,7 @@ namespace ZENVITEC.Unit
 
 			float pow = 0.2f + Environment.GameConfig.cameraDragSensitivity * 0.8f;
 
-			float val = -(speedV / 0.2f) * 200f * pow * Time.unscaledDeltaTime;
+			float val = -(speedV / Environment.Camera.InputMaxDist) * Environment.Camera.RotateMaxSpeedV * pow * Time.unscaledDeltaTime;
 			// Trims the step so the wrapped pitch ends exactly on the orientation limit.
 			if (euler + val > RotateMaxV)
 			{
@@ -491,14 +490,14 @@ namespace ZENVITEC.Unit
 			// with the old orientation's limits and reapplied with the new limits. This keeps zoom
 			// and pitch at the same place in their range.
 			bool toLandscape = type == DeviceRotateType.Landscape;
-			float oldDistMin = toLandscape ? 4f : 3f;
-			float oldDistMax = toLandscape ? 11f : 10f;
-			float oldRotMin = toLandscape ? 1.5f : -10f;
-			float oldRotMax = toLandscape ? 65f : 45f;
+			float oldDistMin = toLandscape ? Environment.Camera.DistanceMinPortrait : Environment.Camera.DistanceMinLandscape;
+			float oldDistMax = toLandscape ? Environment.Camera.DistanceMaxPortrait : Environment.Camera.DistanceMaxLandscape;
+			float oldRotMin = toLandscape ? Environment.Camera.RotateMinVPortrait : Environment.Camera.RotateMinVLandscape;
+			float oldRotMax = toLandscape ? Environment.Camera.RotateMaxVPortrait : Environment.Camera.RotateMaxVLandscape;
 			var distanceRatio = (distance - oldDistMin) / (oldDistMax - oldDistMin);
 			var eulerRatio = (eulerAngles.x - oldRotMin) / (oldRotMax - oldRotMin);
 
-			targetCamera.fieldOfView = type == DeviceRotateType.Landscape ? 45f : 70f;
+			targetCamera.fieldOfView = type == DeviceRotateType.Landscape ? Environment.Camera.CameraFOVLandscape : Environment.Camera.CameraFOVPortrait;
 
 			eulerAngles.x = RotateMinV + (RotateMaxV - RotateMinV) * eulerRatio;
 			cameraTransform.eulerAngles = eulerAngles;

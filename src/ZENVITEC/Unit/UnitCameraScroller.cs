@@ -184,7 +184,7 @@ namespace ZENVITEC.Unit
 			}
 
 			doubleTapTimer = doubleTapTimer + Time.unscaledDeltaTime;
-			if (doubleTapTimer > .3f)
+			if (doubleTapTimer > Environment.Input.DoubleTapInterval)
 			{
 				doubleTapTimer = null;
 			}
@@ -198,7 +198,7 @@ namespace ZENVITEC.Unit
 				return;
 			if (doubleTapTimer.HasValue)
 			{
-				if (doubleTapTimer <= .3f)
+				if (doubleTapTimer <= Environment.Input.DoubleTapInterval)
 				{
 					isNowDoubleTap = true;
 				}
@@ -218,7 +218,7 @@ namespace ZENVITEC.Unit
 			{
 				// The 0.12 factor scales the pixel distance between fingers; the first frame of a
 				// pinch only records it and reports 0.
-				float distance = (touchStack[0].position - touchStack[1].position).magnitude * 0.12f;
+				float distance = (touchStack[0].position - touchStack[1].position).magnitude * Environment.Input.PinchAdjustValue;
 
 				if (prevPinchDistance > 0)
 				{

@@ -117,22 +117,22 @@ namespace ZENVITEC.Unit
 				animation = unitGameObject.AddComponent<Animation>();
 
 			charCtrl = unitGameObject.AddComponent<CharacterController>();
-			hipsTransform = Util.FindReference<Transform>(unitGameObject, "Hips");
+			hipsTransform = Util.FindReference<Transform>(unitGameObject, Environment.Unit.HipsName);
 
 			// The shadow is parented only if the effect was created; MoveShadow and
 			// SetActiveShadow both tolerate a null shadowObject.
-			yield return Effect.CreateEffect(333534, (effect) => shadowObject = effect);
+			yield return Effect.CreateEffect(Environment.Unit.ShadowEffectId, (effect) => shadowObject = effect);
 			if (!shadowObject.IsNull())
 				shadowTra.parent = transform;
 
 			// A separate Animation on a child carries a lone dummy bone, so motion clips can move
 			// that bone without displacing the visible model; GetBoneAnimMove reads the bone's
 			// offset as root motion.
-			GameObject masterAnim = new GameObject("masterAnim", new System.Type[] { typeof(Animation) });
+			GameObject masterAnim = new GameObject(Environment.Unit.MasterAnimName, new System.Type[] { typeof(Animation) });
 			masterAnim.transform.SetParent(transform);
 			masterAnimation = masterAnim.GetComponent<Animation>();
 
-			GameObject master = new GameObject("master");
+			GameObject master = new GameObject(Environment.Unit.MasterRootName);
 			masterBone = master.transform;
 			masterBone.SetParent(masterAnim.transform);
 
@@ -518,7 +518,7 @@ namespace ZENVITEC.Unit
 			// Bone displacement over one frame divided by deltaTime gives a velocity in the bone's
 			// local space. For example, 0.1 over 0.02s gives 5 units/s. A zero deltaTime would
 			// divide by zero.
-			var diff = (masterBone.localPosition - previousMasterPosition) / (float)Time.deltaTime;
+			var diff = (masterBone.localPosition - previousMasterPosition) / Time.deltaTime;
 			var matrix = Matrix4x4.identity;
 			// Rotating by the stored base yaw turns the local velocity into world space,
 			// independent of later turning.
@@ -684,7 +684,7 @@ namespace ZENVITEC.Unit
 
 			Vector3 shadowPos = shadowTra.position;
 			// The shadow is lifted 0.01 above the ground to avoid depth fighting with the floor.
-			shadowPos.y = groundY + 0.01f;
+			shadowPos.y = groundY + Environment.Unit.ShadowHeightOffset;
 			shadowTra.position = shadowPos;
 		}
 
@@ -807,7 +807,7 @@ namespace ZENVITEC.Unit
 		#region Jump
 		protected virtual float jumpRiseTime {
 			get {
-				return 9.5f / 21f;
+				return Environment.Unit.JumpSpeed / Environment.Unit.Gravity;
 			}
 		}
 
@@ -884,10 +884,10 @@ namespace ZENVITEC.Unit
 		/// 移動コンポーネントのセットアップ
 		/// </summary>
 		protected virtual void SetUpCharCtrl() {
-			charCtrl.height = 1.8f;
-			charCtrl.radius = 0.5f;
-			charCtrl.slopeLimit = 90f;
-			charCtrl.stepOffset = 0.3f;
+			charCtrl.height = Environment.Unit.CharCtrl.Height;
+			charCtrl.radius = Environment.Unit.CharCtrl.Radius;
+			charCtrl.slopeLimit = Environment.Unit.CharCtrl.SlopeLimit;
+			charCtrl.stepOffset = Environment.Unit.CharCtrl.StepOffset;
 			charCtrl.center = Environment.Unit.CharCtrl.Center;
 		}
 
@@ -912,7 +912,7 @@ namespace ZENVITEC.Unit
 			// 重力計算.
 			if (isCalcGravity) {
 				// Gravity is 21 units/s², the same g used in JumpUp's height curve.
-				moveDirection.y -= (float)21f * Time.deltaTime;
+				moveDirection.y -= Environment.Unit.Gravity * Time.deltaTime;
 			}
 
 			Vector3 moveVelocity = (moveDirection + forceVelocity) * Time.deltaTime;
@@ -1126,7 +1126,7 @@ namespace ZENVITEC.Unit
 			//上昇中
 			if (currentTime < jumpRiseTime) {
 				//y = vt-(1/2)gt^2
-				newHeight = 9.5f * currentTime - 21f * currentTime * currentTime / 2f;
+				newHeight = Environment.Unit.JumpSpeed * currentTime - Environment.Unit.Gravity * currentTime * currentTime / 2f;
 			} else {
 				//ジャンプ滞留
 				newHeight = 2.1488094f;
@@ -1185,8 +1185,8 @@ namespace ZENVITEC.Unit
 			// 移動準備.移動は汎用処理に任せる.
 			moveDirection = transform.rotation * Vector3.forward;
 			//僅かに浮かせないと床のテクスチャ深度判定で居座るときが、稀にあるため調整
-			moveDirection.y += 0.02f;
-			moveDirection *= 6.5f;
+			moveDirection.y += Environment.Unit.RollJumpSpeed;
+			moveDirection *= Environment.Unit.RollMoveSpeed;
 		}
 
 		/// <summary>
@@ -1205,25 +1205,25 @@ namespace ZENVITEC.Unit
 		/// <param name="direction">移動方向.</param>
 		public virtual float StartBlowOff(Vector3 direction, float distance) {
 			//上方に数mだけ上昇してふっとぶ、２mを上限.
-			float riseOffDistance = Mathf.Min(distance, 2f);
+			float riseOffDistance = Mathf.Min(distance, Environment.Unit.BlowOffMaxDistance);
 
 			distance -= riseOffDistance;
-			float speed = distance / 15f;
-			blowOffVelocity = direction * 15f;
+			float speed = distance / Environment.Unit.BlowOffSpeed;
+			blowOffVelocity = direction * Environment.Unit.BlowOffSpeed;
 
-			return speed + (float)Math.Sqrt (2 * riseOffDistance / 16f); 
+			return speed + (float)Math.Sqrt (2 * riseOffDistance / Environment.Unit.BlowOffBreakSpeed); 
 		}
 
 		/// <summary>
 		/// 吹き飛ばされへの遷移を行います.
 		/// </summary>
 		public virtual void BlowOff(float currentTime) {
-			if (currentTime > 0.5f) {
+			if (currentTime > Environment.Unit.BlowOffBreakTime) {
 				// For the first 0.5s force grows linearly to 8 along the direction, then the full
 				// blowOffVelocity applies.
 				forceVelocity += blowOffVelocity;
 			} else {
-				forceVelocity += blowOffVelocity.normalized * (currentTime * 16f);
+				forceVelocity += blowOffVelocity.normalized * (currentTime * Environment.Unit.BlowOffBreakSpeed);
 			}
 		}
 		#endregion

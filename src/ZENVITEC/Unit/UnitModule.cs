@@ -176,7 +176,7 @@ namespace ZENVITEC.Unit
 
             state = UnitState.Dead;
             jumpState = JumpState.Ready;
-            unitModel.PlayAnimation(SystemMotion.Dead, 0.3f);
+            unitModel.PlayAnimation(SystemMotion.Dead, DefaultCrossFade);
             unitModel.Stop();
             // ポジションは空で。
             finishPos = null;
@@ -196,8 +196,8 @@ namespace ZENVITEC.Unit
             MoveImmediate(respawnPos);
             respawnInvincibleTimer = respawnInvincibleDuration;
             state = UnitState.Standby;
-            unitModel.PlayAnimation(SystemMotion.Revival, 0.3f);
-            unitModel.PlayAnimationNext(SystemMotion.Standby, 0.3f);
+            unitModel.PlayAnimation(SystemMotion.Revival, DefaultCrossFade);
+            unitModel.PlayAnimationNext(SystemMotion.Standby, DefaultCrossFade);
             // タイマのリセット。
             respawnDuration = 0.0f;
 
@@ -285,7 +285,7 @@ namespace ZENVITEC.Unit
             hitStopTimer += Time.deltaTime;
 
             // After the 0.1 s pause, movement and animation resume together.
-            if(hitStopTimer != null && hitStopTimer > 0.1f)
+            if(hitStopTimer != null && hitStopTimer > HitStopDuration)
             {
                 unitModel.PauseMovementEnd();
                 unitModel.PauseAnimationEnd();
@@ -405,7 +405,7 @@ namespace ZENVITEC.Unit
                 // yields infinity, which also teleports.
                 finishPosAdjustRatio = Mathf.Max(vecCurrent.magnitude / vecPosDelta.magnitude, 1.0f);
                 // 増加幅が一定以上の時は瞬間移動させる。
-                if(finishPosAdjustRatio >= 1.5f)
+                if(finishPosAdjustRatio >= MoveAdjustWarpRatio)
                 {
                     // The jump goes to the previous finish position, not the new one. The unit
                     // still runs the last stretch toward the new spot, which is stored below.
@@ -434,7 +434,7 @@ namespace ZENVITEC.Unit
         public virtual void DoStandby()
         {
             // Input under 0.25 in magnitude (0.0625 squared) is treated as none.
-            if(moveInput.sqrMagnitude >= 0.0625f)
+            if(moveInput.sqrMagnitude >= MoveInputMinSqrMagnitude)
             {
                 state = UnitState.Run;
                 unitModel.PlayAnimation(SystemMotion.Run, 0.2f);
@@ -471,7 +471,7 @@ namespace ZENVITEC.Unit
         protected virtual void DoRunningFromInput()
         {
             // Stopping uses the same 0.25 dead zone as starting in DoStandby.
-            if(moveInput.sqrMagnitude < Mathf.Pow(0.25f, 2.0f))
+            if(moveInput.sqrMagnitude < MoveInputMinSqrMagnitude)
             {
                 StartStandby();
                 return;
@@ -818,7 +818,7 @@ namespace ZENVITEC.Unit
                 approachTimer = 0.0f;
                 // Timeout is the travel time at the approach speed plus 50 %. Example: 6 m / 12
                 // m/s × 1.5 = 0.75 s.
-                autoApproachTimeout = (transform.position - skillController.targetPos.Value).magnitude / autoApproachSpeed * 1.5f;
+                autoApproachTimeout = (transform.position - skillController.targetPos.Value).magnitude / autoApproachSpeed * Environment.Skill.AutoAdjustTimeoutRatio;
             }
         }
         /// <summary>スキル接近をコントロールします。</summary>
@@ -839,7 +839,7 @@ namespace ZENVITEC.Unit
                         unitModel.Move(transform.forward * autoApproachSpeed);
                         // 移動をキャンセルされたか、
                         // ターゲットに近づいた時点でスキル補正を終了する。
-                        if(unitModel.moveCancelTime >= 0.2f ||
+                        if(unitModel.moveCancelTime >= Environment.Skill.AutoAdjustCollidedTime ||
                             (transform.position - new Vector3(targetPos.x, transform.position.y, targetPos.z)).magnitude < 1.0f + skillController.targetRadius
                         ) {
                             unitModel.Stop();
@@ -1028,14 +1028,14 @@ namespace ZENVITEC.Unit
         /// <summary>スキル発動をコントロールします。</summary>
         public virtual bool DoSkillAppears()
         {
-            bool is_landed = false;
+            bool isFinished = false;
             // A ground attack ends as soon as the unit touches ground, whatever the invoke timer
             // says.
             if(currentSkillChain.skill_kind_type == Data.SkillKindType.GroundAttack &&
                 unitModel.isGrounded)
             {
                 jumpState = JumpState.Ready;
-                is_landed = true;
+                isFinished = true;
             }
 
             DoSkillMotionMove();
@@ -1043,10 +1043,10 @@ namespace ZENVITEC.Unit
             // スキルの発動時間が終了した場合は発動冷却に移る。
             if(invokeTimer * skillController.invokeSpeedWhenSkillStart > currentSkillChain.spown_duration + invokeAnimTime)
             {
-                is_landed = true;
+                isFinished = true;
             }
             invokeTimer += Time.deltaTime;
-            if(is_landed)
+            if(isFinished)
             {
                 return true;
             }
@@ -1211,8 +1211,8 @@ namespace ZENVITEC.Unit
                 if(
                     skillTargetUnit.state == UnitState.Dead ||
                     state == UnitState.Dead ||
-                    (skillTargetUnit.transform.position - transform.position).sqrMagnitude > Mathf.Pow(10.0f, 2.0f) ||
-                    releaseTimer >= 10.0f
+                    (skillTargetUnit.transform.position - transform.position).sqrMagnitude > Mathf.Pow(TargetReleaseDistance, 2.0f) ||
+                    releaseTimer >= TargetReleaseTime
                 )
                 {
                     skillTargetUnit = null;
@@ -1335,9 +1335,8 @@ namespace ZENVITEC.Unit
             {
                 var pos = transform.position;
                 // A 0.9 radius centred 0.9 above the feet spans from the feet to 1.8 up.
-                var center = new Vector3(pos.x, transform.position.y + 0.9f, transform.position.z);
-                var ret = new Sphere3(center, 0.9f);
-                return ret;
+                var center = new Vector3(pos.x, transform.position.y + Environment.Skill.SkillHitCenterOffset, transform.position.z);
+                return new Sphere3(center, Environment.Skill.SkillHitRadius);
             }
         }
 
@@ -1347,35 +1346,34 @@ namespace ZENVITEC.Unit
             get
             {
                 var pos = transform.position;
-                var center = new Vector3(pos.x, transform.position.y + 0.9f, transform.position.z);
-                var ret = new Cylinder3(center, 0.5f, 1.0f);
-                return ret;
+                var center = new Vector3(pos.x, transform.position.y + CollisionCenterOffset, transform.position.z);
+                return new Cylinder3(center, CollisionRadius, CollisionHeight);
             }
         }
         
         /// <summary>走る速さ(m/s)。</summary>
-        public float runSpeed => unitLevelMasterData.MoveSpeed * buffStatus.moveSpeedRatio * (!isSkillCharging ? 1 : 0.75f);
+        public float runSpeed => unitLevelMasterData.MoveSpeed * buffStatus.moveSpeedRatio * (!isSkillCharging ? 1 : MoveChargingRatio);
 
         /// <summary>歩きの速さ(m/s)。</summary>
-        public float walkSpeed => runSpeed * 0.4f;
+        public float walkSpeed => runSpeed * MoveWalkRatio;
 
         /// <summary>着地後の硬直時間(sec)。</summary>
-        public float landingWaitTime => 0.2f;
+        public float landingWaitTime => LandingWaitTime;
 
         /// <summary>ローリングの時間(sec)。</summary>
-        public float rollingTime => 0.58f;
+        public float rollingTime => RollingTime;
 
         /// <summary>回避ローリングの無敵時間(sec)。</summary>
-        public float rollInvincibleTime => 0.68f + rollInvincibleAdd;
+        public float rollInvincibleTime => RollInvincibleTime + rollInvincibleAdd;
 
         /// <summary>回避ローリングの再使用時間(sec)。</summary>
-        public float rollingCoolTime => 1.0f + rollCoolAdd;
+        public float rollingCoolTime => RollCoolTimeBase + rollCoolAdd;
 
         /// <summary>リスポーンした時の無敵時間(sec)。</summary>
-        public float respawnInvincibleDuration => 3.0f;
+        public float respawnInvincibleDuration => RespawnInvincibleTime;
         
         /// <summary>自動接近の補正速度(m/s)。</summary>
-        public float autoApproachSpeed => 12.0f;
+        public float autoApproachSpeed => Environment.Skill.AutApproachSpeed;
         
         
         /// <summary>ノックバックの総継続時間。</summary>
