@@ -97,9 +97,7 @@ namespace ZENVITEC.AI
 		/// <returns></returns>
 		public virtual Info[] FindAttackInfoBySort()
 		{
-			// Shares the descending sort helper with the other lists despite its name; it does not
-			// filter to heal entries.
-			return FindHealInfoBySort(attackInfos);
+			return SortByEvaluation(attackInfos);
 		}
 
 
@@ -147,7 +145,7 @@ namespace ZENVITEC.AI
 		/// <returns></returns>
 		public virtual Info[] FindHealInfoBySort()
 		{
-			return FindHealInfoBySort(healInfos);
+			return SortByEvaluation(healInfos);
 		}
 
 
@@ -195,7 +193,7 @@ namespace ZENVITEC.AI
 		/// <returns></returns>
 		public virtual Info[] FindDebuffInfoBySort()
 		{
-			return FindHealInfoBySort(debuffInfos);
+			return SortByEvaluation(debuffInfos);
 		}
 
 
@@ -243,7 +241,7 @@ namespace ZENVITEC.AI
 		/// <returns></returns>
 		public virtual Info[] FindBuffInfoBySort()
 		{
-			return FindHealInfoBySort(buffInfos);
+			return SortByEvaluation(buffInfos);
 		}
 
 
@@ -276,15 +274,14 @@ namespace ZENVITEC.AI
 			// Sorts a copy descending by evaluationValue, so the first entry whose skillNo is not
 			// ignored is the best remaining; null if all are ignored or the list is empty.
 			System.Array.Sort(array, (item1, item2) => item2.evaluationValue.CompareTo(item1.evaluationValue));
-			var result = System.Array.Find(array, item => !ignoreIds.Contains(item.skillNo));
-			return (result);
+			return System.Array.Find(array, item => !ignoreIds.Contains(item.skillNo));
 		}
 
 		/// <summary>
 		/// 評価値で情報探索(内部ライブラリ用)
 		/// </summary>
 		/// <returns></returns>
-		public virtual Info[] FindHealInfoBySort(System.Collections.Generic.List<Info> list)
+		public virtual Info[] SortByEvaluation(System.Collections.Generic.List<Info> list)
 		{
 			var array = list.ToArray();
 			System.Array.Sort(array, (item1, item2) => item2.evaluationValue.CompareTo(item1.evaluationValue));
@@ -317,9 +314,9 @@ namespace ZENVITEC.AI
 			foreach (var instance in instances)
 			{
 				var skill = instance.element;
-				var chargeSkill = skill.skill_chains;
+				var skillChains = skill.skill_chains;
 				// A skill with more than one chain entry counts as a charge skill.
-				var isChargeSkill = chargeSkill.Length > 1;
+				var isChargeSkill = skillChains.Length > 1;
 				var currentSkill = instance.GetNowSkillItem();
 
 				var allModules = unitControllerManager.allModulesNotSystemHide;
@@ -520,7 +517,6 @@ namespace ZENVITEC.AI
 
 			// Heal priority is only the missing-health share; distance is not considered.
 			var hpPower = 1f - ((float)targetModule.hp / (float)targetModule.unitLevelMasterData.MaxHp);
-			var evaluationValue = hpPower;
 
 			return new Info()
 			{
@@ -528,7 +524,7 @@ namespace ZENVITEC.AI
 				skillNo = skill.id,
 				junpSkill = isJunpSkill,
 				chargeSkill = isChargeSkill,
-				evaluationValue = evaluationValue,
+				evaluationValue = hpPower,
 			};
 		}
 

@@ -117,7 +117,7 @@ namespace ZENVITEC.AI
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
 		/// <param name="nearLength">最も近い敵との距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
 		public static Vector3 LeaveVectorToEnemy(Unit.UnitModule origin, float ignoreLength, out float nearLength, out Vector3 nearVector)
 		{
@@ -136,15 +136,15 @@ namespace ZENVITEC.AI
 		/// </summary>
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
-		public static Vector3 LeaveVectorToEnemy(Unit.UnitModule origin, float ignoreLength, out Vector3 moustNear)
+		public static Vector3 LeaveVectorToEnemy(Unit.UnitModule origin, float ignoreLength, out Vector3 nearest)
 		{
 			var unitModules = System.Array.FindAll(BattleSceneManager.instance.unitControllerManager.enemyModuleNotSystemHide, item => item.unitNo != origin.unitNo);
 			// Units already heading to a finishPos are judged at that destination rather than
 			// where they stand now.
 			var positions = System.Array.ConvertAll(unitModules, item => item.finishPos == null ? item.transform.position : (Vector3)item.finishPos);
-			return LeaveVector(origin, positions, ignoreLength, out moustNear);
+			return LeaveVector(origin, positions, ignoreLength, out nearest);
 		}
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace ZENVITEC.AI
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
 		/// <param name="nearLength">最も近い敵との距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
 		public static Vector3 LeaveVectorToAll(Unit.UnitModule origin, float ignoreLength, out float nearLength, out Vector3 nearVector)
 		{
@@ -169,9 +169,9 @@ namespace ZENVITEC.AI
 		/// </summary>
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
-		public static Vector3 LeaveVectorToAll(Unit.UnitModule origin, float ignoreLength, out Vector3 moustNear)
+		public static Vector3 LeaveVectorToAll(Unit.UnitModule origin, float ignoreLength, out Vector3 nearest)
 		{
 			var unitModules = System.Array.FindAll(BattleSceneManager.instance.unitControllerManager.allModulesNotSystemHide, item => item.unitNo != origin.unitNo);
 			var positions = System.Array.ConvertAll(unitModules, item => item.finishPos == null ? item.transform.position : (Vector3)item.finishPos);
@@ -194,7 +194,7 @@ namespace ZENVITEC.AI
 				positions = tmp.ToArray();
 			}
 
-			return LeaveVector(origin, positions, ignoreLength, out moustNear);
+			return LeaveVector(origin, positions, ignoreLength, out nearest);
 		}
 
 
@@ -204,7 +204,7 @@ namespace ZENVITEC.AI
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
 		/// <param name="nearLength">最も近い敵との距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
 		public static Vector3 LeaveVectorToPiggybacking(Unit.UnitModule origin, float ignoreLength, out float nearLength, out Vector3 nearVector)
 		{
@@ -220,9 +220,9 @@ namespace ZENVITEC.AI
 		/// </summary>
 		/// <param name="origin">コントローラー</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
-		/// <param name="moustNear">一番近くに居る敵の位置</param>
+		/// <param name="nearest">一番近くに居る敵の位置</param>
 		/// <returns></returns>
-		public static Vector3 LeaveVectorToPiggybacking(Unit.UnitModule origin, float ignoreLength, out Vector3 moustNear)
+		public static Vector3 LeaveVectorToPiggybacking(Unit.UnitModule origin, float ignoreLength, out Vector3 nearest)
 		{
 			// Picks the closest ally by squared forecast distance; i == 0 seeds the minimum so the
 			// first ally always starts as the candidate.
@@ -255,7 +255,7 @@ namespace ZENVITEC.AI
 
 			var vectors = list.ConvertAll(item => item.finishPos == null ? item.transform.position : (Vector3)item.finishPos);
 
-			return LeaveVector(origin, vectors.ToArray(), ignoreLength, out moustNear);
+			return LeaveVector(origin, vectors.ToArray(), ignoreLength, out nearest);
 		}
 
 		/// <summary>
@@ -264,13 +264,13 @@ namespace ZENVITEC.AI
 		/// <param name="origin">コントローラー</param>
 		/// <param name="others">比較する座標群</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
-		/// <param name="moustNear">一番近くに居る座標</param>
+		/// <param name="nearest">一番近くに居る座標</param>
 		/// <returns></returns>
-		public static Vector3 LeaveVector(Unit.UnitModule origin, Vector3[] others, float ignoreLength, out Vector3 moustNear)
+		public static Vector3 LeaveVector(Unit.UnitModule origin, Vector3[] others, float ignoreLength, out Vector3 nearest)
 		{
 			// The leave distance from unit master data is passed through but not read by the
 			// overload below.
-			return (LeaveVector(origin.forecastPosition, origin.unitMasterData.ai_leave_distance, others, ignoreLength, out moustNear));
+			return (LeaveVector(origin.forecastPosition, origin.unitMasterData.ai_leave_distance, others, ignoreLength, out nearest));
 		}
 
 		/// <summary>
@@ -279,11 +279,11 @@ namespace ZENVITEC.AI
 		/// <param name="origin">コントローラー</param>
 		/// <param name="others">比較する座標群</param>
 		/// <param name="ignoreLength">無視する敵の距離</param>
-		/// <param name="moustNear">一番近くに居る座標</param>
+		/// <param name="nearest">一番近くに居る座標</param>
 		/// <returns></returns>
-		public static Vector3 LeaveVector(Vector3 origin, float leaveLength, Vector3[] others, float ignoreLength, out Vector3 moustNear)
+		public static Vector3 LeaveVector(Vector3 origin, float leaveLength, Vector3[] others, float ignoreLength, out Vector3 nearest)
 		{
-			moustNear = origin;
+			nearest = origin;
 
 			if (Solnemex.Extension.Standard.ObjectExtension_Standard.IsNull(others) || others.Length <= 0)
 			{
@@ -292,33 +292,33 @@ namespace ZENVITEC.AI
 				return origin;
 			}
 
-			var moust = 0f;
-			var moustNearSqr = 0f;
-			var moustNearV = origin;
+			var farthestSqr = 0f;
+			var nearestSqr = 0f;
+			var nearestPos = origin;
 			for (var i = 0; i < others.Length; ++i)
 			{
 				var item = others[i];
 				var power = (origin - item).sqrMagnitude;
 				// Tracks the farthest squared distance to normalise weights, and the nearest point
-				// for moustNear, in one pass.
-				if (i == 0 || power > moust)
+				// for nearest, in one pass.
+				if (i == 0 || power > farthestSqr)
 				{
-					moust = power;
+					farthestSqr = power;
 				}
-				if (i == 0 || power < moustNearSqr)
+				if (i == 0 || power < nearestSqr)
 				{
-					moustNearSqr = power;
-					moustNearV = item;
+					nearestSqr = power;
+					nearestPos = item;
 				}
 			}
-			moustNear = moustNearV;
+			nearest = nearestPos;
 
 			// ignoreLength acts as a squared-distance cut-off and is raised to at least the
 			// nearest squared distance, so the nearest point always contributes. Example: nearest
 			// at distance 4 (sqr 16) with ignoreLength 9 raises the cut-off to 16.
-			if (ignoreLength < moustNearSqr)
+			if (ignoreLength < nearestSqr)
 			{
-				ignoreLength = moustNearSqr;
+				ignoreLength = nearestSqr;
 			}
 
 			var result = Vector3.zero;
@@ -332,9 +332,9 @@ namespace ZENVITEC.AI
 				}
 
 				// Weight falls linearly with squared distance to 0 at the farthest point. Example:
-				// moust 100, sqr 25 gives weight 0.75. A point at the origin has a zero vector and
+				// farthestSqr 100, sqr 25 gives weight 0.75. A point at the origin has a zero vector and
 				// adds nothing; if every point is at the same distance, each gets full weight.
-				var power = moust > moustNearSqr ? 1f - (sqrMagnitude / moust) : 1f;
+				var power = farthestSqr > nearestSqr ? 1f - (sqrMagnitude / farthestSqr) : 1f;
 				result += vector.normalized * power;
 			}
 

@@ -148,42 +148,42 @@ namespace ZENVITEC.Algorithm
 		public static Vector3? Sphere_Cone(Sphere3 sphere, Cone3 cone)
 		{
 			var cPos2S = sphere.center - cone.vertex;
-			var m_squar = cPos2S.sqrMagnitude;
+			var distSqr = cPos2S.sqrMagnitude;
 			var c_pos = (cone.vertex + sphere.center) / 2f;
 
 			// 頂点のめり込みチェック
-			if (m_squar <= sphere.radius * sphere.radius) {
+			if (distSqr <= sphere.radius * sphere.radius) {
 				return c_pos;
 			}
 
-			var comSR = sphere.radius + cone.height;
+			var reach = sphere.radius + cone.height;
 			// If the sphere is farther than height plus radius from the vertex, it cannot reach
 			// the cone, so the angle tests are skipped.
-			if (m_squar >= comSR * comSR) {
+			if (distSqr >= reach * reach) {
 				return null;
 			}
 
 			// リゾンベース
 			var coneDot = Vector3.Dot(cPos2S, cone.axis);
 			var coneDot2 = coneDot * coneDot;
-			var cosTheta1 = Mathf.Cos(cone.angle / 2f) * Mathf.Cos(cone.angle / 2f);
+			var cosHalfAngleSqr = Mathf.Cos(cone.angle / 2f) * Mathf.Cos(cone.angle / 2f);
 			// Comparing squared cos(angle/2) with squared magnitudes avoids a square root. coneDot
 			// > 0 rejects the mirrored cone behind the vertex, which the squaring would otherwise
 			// accept. This assumes the axis has unit length.
-			if ((coneDot2 >= m_squar * cosTheta1) && (coneDot > 0f)) {
+			if ((coneDot2 >= distSqr * cosHalfAngleSqr) && (coneDot > 0f)) {
 				return c_pos;
 			}
 
 			// 普通に平面による当たり判定
 			// コーンと球の頂点が対面するようにする
 			var lp2v = sphere.center - cone.vertex;
-			var CANormalVector = Mathf.Acos(Mathf.Clamp(Vector3.Dot(cone.axis, lp2v.normalized), -1f, 1f));
+			var axisAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(cone.axis, lp2v.normalized), -1f, 1f));
 			var halfAngle = cone.angle / 2f;
-			var cr_vec = new Vector2(Mathf.Cos(halfAngle) * cone.height, Mathf.Sin(halfAngle) * cone.height);
-			var absm_sphpos = lp2v.magnitude;
-			var trMatVec = new Vector2(Mathf.Cos(CANormalVector) * absm_sphpos, Mathf.Sin(CANormalVector) * absm_sphpos);
+			var coneEdge = new Vector2(Mathf.Cos(halfAngle) * cone.height, Mathf.Sin(halfAngle) * cone.height);
+			var dist = lp2v.magnitude;
+			var pointIn2D = new Vector2(Mathf.Cos(axisAngle) * dist, Mathf.Sin(axisAngle) * dist);
 
-			var distance = Distance_Point_Line2(Vector2.zero, cr_vec, trMatVec);
+			var distance = Distance_Point_Line2(Vector2.zero, coneEdge, pointIn2D);
 			if (distance < sphere.radius) {
 				return c_pos;
 			}
