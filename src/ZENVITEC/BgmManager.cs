@@ -88,7 +88,7 @@ namespace ZENVITEC
         /// <param name="audioClip"></param>
         /// <param name="fadeDuration"></param>
         /// <returns></returns>
-        public virtual Coroutine FadeInBGM(AudioClip audioClip, float fadeDuration = 1.0f)
+        public virtual Coroutine FadeInBGM(AudioClip audioClip, float fadeDuration = Environment.Sound.defaultBgmFadeTime)
         {
             // The coroutine runs on the owner behaviour. The caller can yield the returned
             // Coroutine to wait for the fade to finish.
@@ -170,7 +170,7 @@ namespace ZENVITEC
         /// </summary>
         /// <param name="fadeDuration"></param>
         /// <returns></returns>
-        public virtual Coroutine FadeOutBGM(float fadeDuration = 1.0f)
+        public virtual Coroutine FadeOutBGM(float fadeDuration = Environment.Sound.defaultBgmFadeTime)
         {
             return StartCoroutine(FadeOutBGM(audioSource, fadeDuration));
         }
@@ -223,7 +223,7 @@ namespace ZENVITEC
         /// <param name="newBgmClip"></param>
         /// <param name="fadeDuration"></param>
         /// <returns></returns>
-        public virtual Coroutine CrossFadeBGM(AudioClip newBgmClip, float fadeDuration = 1.0f)
+        public virtual Coroutine CrossFadeBGM(AudioClip newBgmClip, float fadeDuration = Environment.Sound.defaultBgmFadeTime)
         {
             return StartCoroutine(CrossFadeBGMInternal(newBgmClip, fadeDuration));
         }

@@ -448,7 +448,7 @@ namespace ZENVITEC
         {
             // Setting the timer to the 30-second threshold makes the next Update send a ping
             // straight away.
-            progressTimeFromLastSend = 30f;
+            progressTimeFromLastSend = Environment.pingSendInterval;
         }
 
         public override void Update()
@@ -477,7 +477,7 @@ namespace ZENVITEC
             //定期Ping送信
             progressTimeFromLastSend += Time.unscaledDeltaTime;
             // The ping interval is 30 seconds of unscaled time since the last send.
-            if (progressTimeFromLastSend >= 30f)
+            if (progressTimeFromLastSend >= Environment.pingSendInterval)
             {
                 SendPacket(new PacketPingRequest());
                 progressTimeFromLastSend = 0.0f;

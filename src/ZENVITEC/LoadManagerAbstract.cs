@@ -17,7 +17,7 @@ namespace ZENVITEC {
 
 		public virtual int defaultRetryCount {
 			get {
-				return 5;
+				return Environment.defaultRetryCount;
 			}
 		}
 

@@ -172,7 +172,7 @@ namespace ZENVITEC
             SystemManager.instance.loadingManager.SetLabel(SystemManager.instance.localizeManager.LocalizeConstString("UI_beginning_014"));
             yield return coroutineManager.StartCoroutine(LoadMap(arenaId));
 
-            SolnemexBehaviour.Util.InstantiateGameObject("EventSystem", null, false);
+            SolnemexBehaviour.Util.InstantiateGameObject(Environment.Resource.eventSystem, null, false);
             // バトル開始
             var sceneScript = SolnemexBehaviour.Util.CreateGameObject<SceneBattle>("SceneBattle");
             sceneScript.currentProgress = 0;
@@ -216,7 +216,7 @@ namespace ZENVITEC
         protected virtual PacketBattleStartCharacterList startCharaListResponse { get; set; }
         protected virtual PacketBattleReady readyResponse { get; set; }
         protected virtual PacketBattleStart startResponse { get; set; }
-        protected virtual PacketBattleConnectResponse battleStartResponse { get; set; }
+        protected virtual PacketBattleConnectResponse battleConnectResponse { get; set; }
         protected virtual PacketBattleEnd battleEndResponse { get; set; }
 
         protected virtual Coroutine initPhaseCoroutine { get; set; }

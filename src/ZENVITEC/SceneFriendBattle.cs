@@ -35,7 +35,7 @@ namespace ZENVITEC{
             SystemManager.instance.loadingManager.SetLabel(SystemManager.instance.localizeManager.LocalizeConstString("UI_beginning_014"));
             yield return coroutineManager.StartCoroutine(LoadMap(arenaId));
 
-            SolnemexBehaviour.Util.InstantiateGameObject("EventSystem", null, false);
+            SolnemexBehaviour.Util.InstantiateGameObject(Environment.Resource.eventSystem, null, false);
             // バトル開始
             var sceneScript = SolnemexBehaviour.Util.CreateGameObject<SceneFriendBattle>("SceneFriendBattle");
             sceneScript.currentProgress = 0;

@@ -118,7 +118,7 @@ namespace ZENVITEC
 
             SystemManager.instance.assetBundleManager.EndUnloadBlock();
 
-            Util.InstantiateGameObject("EventSystem", null, false);
+            Util.InstantiateGameObject(Environment.Resource.eventSystem, null, false);
 
             // A fresh SceneLobby object is created in the new scene. Progress is reset to 0 and
             // then moved to step 1.
@@ -251,7 +251,7 @@ namespace ZENVITEC
 
             // The title logo is destroyed only after the loading screen is hidden.
             Util.DestroyUnityObject(SystemManager.instance.titleLogo);
-            yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
 
             // Keep a handle to the loop so ChangeToBattle and ChangeToFriendBattle can stop it
             // before leaving the scene.
@@ -301,7 +301,7 @@ namespace ZENVITEC
 
             // The fade-out starts and runs while the average-time request is in flight. It is
             // awaited afterwards.
-            Coroutine fade = SystemManager.instance.screenFade.FadeOut(false, 1f);
+            Coroutine fade = SystemManager.instance.screenFade.FadeOut(false, Environment.Fade.DefaultFadeTime);
 
             yield return LobbyServerAPI.MatchingAverageTime(delegate (PacketMatchingAverageTimeResponse res)
             {
@@ -314,7 +314,7 @@ namespace ZENVITEC
             yield return fade;
 
             lobbyCanvasManager.CreateMatchingPanel();
-            yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
 
             // The result handler is registered before the start request is sent, so a quick match
             // result is not missed.
@@ -342,7 +342,7 @@ namespace ZENVITEC
         }
         protected virtual IEnumerator MatchingCancelExec()
         {
-            Coroutine fade = SystemManager.instance.screenFade.FadeOut(false, 1f);
+            Coroutine fade = SystemManager.instance.screenFade.FadeOut(false, Environment.Fade.DefaultFadeTime);
 
             yield return LobbyServerAPI.MatchingCancelStart(delegate (PacketMatchingCancelResult response)
             {
@@ -351,7 +351,7 @@ namespace ZENVITEC
             yield return fade;
 
             lobbyCanvasManager.DestroyMatchingPanel(true);
-            yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
             // Lobby scrolling is turned off while a matching or room panel is shown and on again
             // when it closes.
             lobbyCanvasManager.SetLobbyScrollEnable(true);
@@ -383,12 +383,12 @@ namespace ZENVITEC
 
             lobbyCanvasManager.SetLobbyScrollEnable(false);
 
-            yield return SystemManager.instance.screenFade.FadeOut(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeOut(false, Environment.Fade.DefaultFadeTime);
 
             lobbyCanvasManager.DestroyFriendBattleStandby();
             lobbyCanvasManager.CreateFriendBattleMatchingPanel();
 
-            yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
 
             LobbyServerAPI.WaitReceivePacket<PacketFriendBattleGo>(delegate (PacketFriendBattleGo res)
             {
@@ -416,10 +416,10 @@ namespace ZENVITEC
             // Tell the server this player is no longer ready before updating the UI.
             LobbyServerAPI.SendFriendBattleReady(false);
 
-            yield return SystemManager.instance.screenFade.FadeOut(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeOut(false, Environment.Fade.DefaultFadeTime);
 
             lobbyCanvasManager.DestroyFriendBattleReady(true);
-            yield return SystemManager.instance.screenFade.FadeIn(false, 1f);
+            yield return SystemManager.instance.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
             lobbyCanvasManager.CreateFriendBattleStandby();
         }
         protected virtual IEnumerator ChangeToFriendBattle()
@@ -445,7 +445,7 @@ namespace ZENVITEC
                 // attempt with only a one-frame wait. After 5 failures the player gets a retry
                 // popup and a new round starts. The outer loop has no upper bound, so this only
                 // returns after a successful auth.
-                for (int retryIndex = 0; retryIndex < 5; ++retryIndex)
+                for (int retryIndex = 0; retryIndex < Environment.authRetryCount; ++retryIndex)
                 {
                     // Drop any previous socket first, so every attempt starts from a fresh
                     // connection.

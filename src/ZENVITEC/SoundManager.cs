@@ -144,26 +144,25 @@ namespace ZENVITEC {
                 return null;
             }
 
-            audioSource = PlaySound(audioSource, playPosition, listenerPosition, delay);
-            return audioSource;
+            return PlaySound(audioSource, playPosition, listenerPosition, delay);
         }
         protected virtual AudioSource PlaySound(AudioSource audioSource, Vector3 playPosition, Vector3 listenerPosition, float delay) {
             // Sounds play only while fewer than 10 copies are tracked, fewer than 3 of them use a
             // clip with this name, and the listener is within 25 units.
-            bool isSourceMax = playAudios.Count < 10;
-            bool isClipPlayMax = PlayCount(audioSource.clip) < 3;
+            bool isUnderSourceLimit = playAudios.Count < Environment.Sound.maxAllSoundPlay;
+            bool isUnderClipLimit = PlayCount(audioSource.clip) < Environment.Sound.maxSameSoundPlay;
             // Squared distances are compared to skip a square root. A listener 20 units away gives
             // 400, which is at most 625 (25 × 25), so the sound plays; 26 units gives 676, so it
             // is skipped.
-            bool isPlayPositionInRange = Vector3.SqrMagnitude(listenerPosition - playPosition) <= 25f * 25f;
-            if (isSourceMax && isClipPlayMax && isPlayPositionInRange) {
+            bool isPlayPositionInRange = Vector3.SqrMagnitude(listenerPosition - playPosition) <= Environment.Sound.maxSoundDistanceSqr;
+            if (isUnderSourceLimit && isUnderClipLimit && isPlayPositionInRange) {
                 // A copy is played so the cached template stays untouched and several instances of
                 // one clip can overlap.
                 audioSource = Util.InstantiateGameObject<AudioSource>(audioSource.gameObject, null, false);
                 if (audioSource.IsNull()) return null;
                 audioSource.transform.SetParent(spownRootObject.transform);
-                audioSource.maxDistance = 25f;
-                audioSource.priority = 125;
+                audioSource.maxDistance = Environment.Sound.maxSoundDistance;
+                audioSource.priority = Environment.Sound.soundPlayPriority;
                 audioSource.volume = Environment.GameConfig.seVolume;
                 audioSource.mute = Environment.GameConfig.isMuteSe;
                 audioSource.transform.position = playPosition;

@@ -84,12 +84,12 @@ namespace ZENVITEC
                     {
                         // Flick speed is 500 units per second; at 60 frames per second a frame
                         // must move about 8.3 units to start or keep a flick.
-                        if ((input.position - this.prevInput.position).sqrMagnitude >= Mathf.Pow(500f * Time.unscaledDeltaTime, 2f))
+                        if ((input.position - this.prevInput.position).sqrMagnitude >= Mathf.Pow(Environment.Input.FlickEnableSpeed * Time.unscaledDeltaTime, 2f))
                         {
                             this.flickStartInput = input;
                         }
                     }
-                    else if ((input.position - this.prevInput.position).sqrMagnitude < Mathf.Pow(500f * Time.unscaledDeltaTime, 2f))
+                    else if ((input.position - this.prevInput.position).sqrMagnitude < Mathf.Pow(Environment.Input.FlickEnableSpeed * Time.unscaledDeltaTime, 2f))
                     {
                         this.flickStartInput = null;
                     }
@@ -110,7 +110,7 @@ namespace ZENVITEC
                     {
                         // A flick is reported only if the release lies over 200 units from where
                         // fast movement began; its speed comes from the last frame alone.
-                        if ((input.position - this.flickStartInput.position).sqrMagnitude > Mathf.Pow(200f, 2f))
+                        if ((input.position - this.flickStartInput.position).sqrMagnitude > Mathf.Pow(Environment.Input.FlickEnableDistance, 2f))
                         {
                             this.onFlick.Invoke(new FlickInfo(this.touchStartInput.position, this.prevInput.position, input.position, this.touchStartInput.passedTime, input.touchId, this.flickStartInput.position, (input.position - this.prevInput.position).magnitude / Time.unscaledDeltaTime, this.flickStartInput.passedTime));
                         }
@@ -128,8 +128,7 @@ namespace ZENVITEC
 
         protected virtual TouchDetector.InputInfo CheckInput()
         {
-            TouchDetector.InputInfo inputInfo = this.CheckTouchInput();
-            return inputInfo;
+            return this.CheckTouchInput();
         }
 
         protected virtual TouchDetector.InputInfo CheckTouchInput()

@@ -279,7 +279,7 @@ namespace ZENVITEC
             // 経過時間とフェードの割合を計算
 			timer += Time.unscaledDeltaTime;
 			// Unscaled time keeps the 0.3 second fade running while Time.timeScale is zero.
-			if (0.3f <= timer)
+			if (Environment.TouchEffect.Duration <= timer)
 			{
 				effectImage.enabled = false;
 				return;
@@ -287,7 +287,7 @@ namespace ZENVITEC
 
             // Example at timer 0.15: timeRate is 0.5, alpha is 0.575 and scale is 1.15. The ring
             // grows from 0.55 to 1.75 while alpha drops from 1.0 to 0.15 before it hides.
-            float timeRate = timer / 0.3f;
+            float timeRate = timer / Environment.TouchEffect.Duration;
             float fadeRate = (-0.85f * timeRate + 1.0f);
 
             // 色反映

@@ -446,7 +446,7 @@ namespace ZENVITEC.Context
 
             yield return Popup.ErrorConnection();
             // ν - ω - ν //.
-            yield return systemManager.screenFade.FadeOut(false, 1.0f);
+            yield return systemManager.screenFade.FadeOut(false, Environment.Fade.DefaultFadeTime);
 
             PacketDeckListResult deckres = null;
             yield return LobbyServerAPI.DeckListRequest((dst) => {
@@ -475,7 +475,7 @@ namespace ZENVITEC.Context
 
 
             // ν - ω - ν //.
-            yield return systemManager.screenFade.FadeIn(false, 1.0f);
+            yield return systemManager.screenFade.FadeIn(false, Environment.Fade.DefaultFadeTime);
 
             lobbyCanvasManager.SetLobbyScrollEnable(true);
 

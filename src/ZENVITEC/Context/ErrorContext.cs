@@ -24,7 +24,7 @@ namespace ZENVITEC.Context
 			
 			Sound.FadeOutBGM( 1.0f );
 			
-			yield return systemManager.screenFade.FadeOut( false, 1.0f );
+			yield return systemManager.screenFade.FadeOut( false, Environment.Fade.DefaultFadeTime );
 			
 			// This runs while the screen is fully faded out.
 			Util.DestroyAllChildren( canvasManager.popupCanvas );

@@ -26,8 +26,8 @@ namespace ZENVITEC.Context
         {
             using (var www = wwwCreater())
             {
-                retryCount = retryCount ?? 5;
-                timeout = timeout ?? 5f;
+                retryCount = retryCount ?? Environment.defaultRetryCount;
+                timeout = timeout ?? Environment.defaultTimeout;
 
                 int currentRetryCount = (int)retryCount;
                 float progressTime = 0f;
@@ -456,8 +456,7 @@ namespace ZENVITEC.Context
 
             // Parsing happens only after text arrives, so the Environment is never built from an
             // empty string.
-            var result = new Data.Environment(jsonText, false);
-            dest(result);
+            dest(new Data.Environment(jsonText, false));
             yield break;
         }
 

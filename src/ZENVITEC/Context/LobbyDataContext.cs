@@ -157,7 +157,7 @@ namespace ZENVITEC.Context
             {
                 // Only boxes with status 1 and time left tick down, and each one is reported to
                 // the listener on every tick.
-                if (treasure[i]._Status == 1 && treasure[i]._NeedSec > 0) {
+                if (treasure[i]._Status == (int)TreasureBoxStruct.Status.STATUS_UNLOCK_PROCESSING && treasure[i]._NeedSec > 0) {
                     treasure[i]._NeedSec--;
                     lobbyDataManager.onTreasureBoxRemainTimeSecUpdate.Invoke(treasure[i]._Index, treasure[i]._NeedSec);
                     if (treasure[i]._NeedSec <= 0) {

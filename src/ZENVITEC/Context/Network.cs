@@ -108,7 +108,7 @@ namespace ZENVITEC.Context
 			// Defaults: no retries and a 5-second wait per attempt. With retryCount 2 the request
 			// is sent up to 3 times, at most about 15 seconds in all.
 			if (retryCount == null) retryCount = 0;
-			if (timeout == null) timeout = 5f;
+			if (timeout == null) timeout = Environment.networkTimeout;
 			if (dst.IsNull()) dst = res => { /*Do nothing.*/};
 			// A null request ends the coroutine without calling dst.
 			if (request.IsNull()) yield break;
@@ -208,7 +208,7 @@ namespace ZENVITEC.Context
 		/// </summary>
 		public static IEnumerator ServerAuthStartInternal(ConnectionManager connectionManager, Action<PacketAuthResult> dst, string garnorexId, string garnorexToken, string appVersion, int? retryCount )
 		{
-			if (retryCount == null) retryCount = 5;
+			if (retryCount == null) retryCount = Environment.authRetryCount;
 			if (dst.IsNull()) dst = res => { /*Do nothing.*/};
 			var request = new PacketAuthRequest();
 			request.GarnorexId = garnorexId;
@@ -227,7 +227,7 @@ namespace ZENVITEC.Context
 					break;
 
 				// Retry
-				yield return new WaitForSecondsRealTime(1f);
+				yield return new WaitForSecondsRealTime(Environment.authRetryInterval);
 				connectionManager.ReConnect();
 				if (retryCount != null) --retryCount;
 				// If the reconnect fails, the loop stops at once and keeps the failed result.

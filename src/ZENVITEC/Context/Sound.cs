@@ -21,17 +21,17 @@ namespace ZENVITEC.Context
 			bgmManager.PlayBGM(bgmClip);
 		}
 
-		public static Coroutine FadeInBGM(AudioClip bgmClip, float fadeDuration = 1f)
+		public static Coroutine FadeInBGM(AudioClip bgmClip, float fadeDuration = Environment.Sound.defaultBgmFadeTime)
 		{
 
 			return bgmManager.FadeInBGM(bgmClip, fadeDuration );
 		}
-		public static Coroutine FadeOutBGM(float fadeDuration = 1f)
+		public static Coroutine FadeOutBGM(float fadeDuration = Environment.Sound.defaultBgmFadeTime)
 		{
 			return bgmManager.FadeOutBGM( fadeDuration );
 		}
 
-		public static Coroutine CrossFadeBGM(AudioClip newBgmClip, float fadeDuration = 1f)
+		public static Coroutine CrossFadeBGM(AudioClip newBgmClip, float fadeDuration = Environment.Sound.defaultBgmFadeTime)
 		{
 			return bgmManager.CrossFadeBGM(newBgmClip, fadeDuration);
 		}
@@ -48,7 +48,7 @@ namespace ZENVITEC.Context
 			},resourcePath);
 		}
 
-		public static Coroutine FadeInBGM(string resourcePath,float fadeDuration = 1f )
+		public static Coroutine FadeInBGM(string resourcePath,float fadeDuration = Environment.Sound.defaultBgmFadeTime )
 		{
 			return StartCoroutine(FadeInBGMInternal(resourcePath, fadeDuration));
 		}
@@ -65,7 +65,7 @@ namespace ZENVITEC.Context
 			yield return bgmManager.FadeInBGM(clip, fadeDuration);
 		}
 
-		public static Coroutine CrossFadeBGM(string resourcePath, float fadeDuration =1f)
+		public static Coroutine CrossFadeBGM(string resourcePath, float fadeDuration =Environment.Sound.defaultBgmFadeTime)
 		{
 			return StartCoroutine(CrossFadeBGMInternal(resourcePath, fadeDuration));
 		}

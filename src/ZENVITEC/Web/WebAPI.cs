@@ -132,7 +132,8 @@ namespace ZENVITEC.Web {
 
             var result = (T)null;
             // The factory lambda builds a fresh WWW per attempt, so each retry resends the same
-            // post data; 5 and 5f are passed as the retry and timeout arguments of LoadByWWW.
+            // post data; webApiRetryCount and webApiTimeout are passed as the retry and timeout
+            // arguments of LoadByWWW.
             yield return Load.LoadByWWW(
                 (WWW res, bool isTout) => {
                     // A timed-out response leaves result null instead of producing an error
@@ -146,8 +147,8 @@ namespace ZENVITEC.Web {
                 () => {
                     return CreateWebWWW(address, path, postData);
                 },
-                5,
-                5f
+                Environment.webApiRetryCount,
+                Environment.webApiTimeout
             );
 
             dest(result);
