@@ -314,9 +314,9 @@ namespace ZENVITEC
                 yield break;
             }
 
-            TextAsset rowBundle = loadRequest.asset as TextAsset;
+            TextAsset rawBundle = loadRequest.asset as TextAsset;
             // The bundle is stored as a TextAsset, so its raw bytes are loaded from memory.
-            AssetBundleCreateRequest bundleRequest = AssetBundle.LoadFromMemoryAsync(rowBundle.bytes);
+            AssetBundleCreateRequest bundleRequest = AssetBundle.LoadFromMemoryAsync(rawBundle.bytes);
 
             yield return bundleRequest;
 
@@ -379,10 +379,10 @@ namespace ZENVITEC
 
             yield return LoadByWWW((res, isTimeout) =>
             {
-                bool tempOk = isTimeout == false && res.IsError() == false;
+                bool isLoaded = isTimeout == false && res.IsError() == false;
                 // A timeout or error gives a null bundle. The timeout flag is passed on so callers
                 // can tell the two cases apart.
-                dst(tempOk == false ? null : res.assetBundle, isTimeout);
+                dst(isLoaded == false ? null : res.assetBundle, isTimeout);
             }, bundleUrl, crc, retryCount, timeout);
         }
         #endregion //アセットバンドル読み込み(サーバー上)
@@ -428,8 +428,8 @@ namespace ZENVITEC
 
             yield return LoadByWWW((res, isTimeout) =>
             {
-                bool tempOk = isTimeout == false && res.IsError() == false;
-                dst(tempOk == false ? null : res.assetBundle, isTimeout);
+                bool isLoaded = isTimeout == false && res.IsError() == false;
+                dst(isLoaded == false ? null : res.assetBundle, isTimeout);
             }, bundleUrl, crc, retryCount, timeout);
         }
 

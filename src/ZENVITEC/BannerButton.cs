@@ -24,8 +24,7 @@ namespace ZENVITEC
         /// </summary>
         public static BannerButton Create()
         {
-            var view = Util.InstantiateUI<BannerButton>(Environment.Resource.BannerButton);
-            return view;
+            return Util.InstantiateUI<BannerButton>(Environment.Resource.BannerButton);
         }
 
         /// <summary>
@@ -35,8 +34,7 @@ namespace ZENVITEC
         {
             // Copies banner_url, address and isOpenInApp from the link info; a null info throws
             // here.
-            var view = Create(info.banner_url, info.address, info.isOpenInApp);
-            return view;
+            return Create(info.banner_url, info.address, info.isOpenInApp);
         }
 
         /// <summary>
@@ -181,11 +179,11 @@ namespace ZENVITEC
             // Scale factor that fits the sprite inside the parent rect: the smaller of height
             // ratio and width ratio, so neither side overflows. Example: parent 600x200, sprite
             // 300x50 gives 4 and 2, so 2 is used and the size becomes 600x100.
-            var x =  rect.sizeDelta.y / size.y;
-            var y =  rect.sizeDelta.x / size.x;
-            var sx = Mathf.Min(x,y);
-            var spriteWidth = size.x * sx;
-            var spriteHeight = size.y * sx;
+            var heightScale =  rect.sizeDelta.y / size.y;
+            var widthScale =  rect.sizeDelta.x / size.x;
+            var scale = Mathf.Min(heightScale,widthScale);
+            var spriteWidth = size.x * scale;
+            var spriteHeight = size.y * scale;
             layoutElement.preferredWidth = spriteWidth;
             layoutElement.preferredHeight = spriteHeight;
         }

@@ -94,7 +94,7 @@ namespace ZENVITEC
             
             protected static System.Collections.IEnumerator DeathPopupExec(UnitControllerAbstract unit, UnitScoreData scoreData)
             {
-                UnitGameData killer = ZENVITEC.Context.BattleContextAbstract.battleGameDataManager.FindUnitData(scoreData.lastkilledUnitNo);
+                UnitGameData killer = ZENVITEC.Context.BattleContextAbstract.battleGameDataManager.FindUnitData(scoreData.lastKillerUnitNo);
 
                 // If the killer can't be found, the popup is skipped entirely.
                 if (killer.IsNull())

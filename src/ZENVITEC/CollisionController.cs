@@ -278,23 +278,23 @@ namespace ZENVITEC
 			var isTargetAlly = EnumExtension.CheckFlag(collisionElement.hit_target, Data.CollisionTargetType.Ally);
 			var isTargetSelf = EnumExtension.CheckFlag(collisionElement.hit_target, Data.CollisionTargetType.Self);
 
-			var isTar = false;
+			var isTarget = false;
 			if (isTargetSelf)
 			{
 				// 自分
-				if (ownerUnitId == targetUnitId) { isTar = true; }
+				if (ownerUnitId == targetUnitId) { isTarget = true; }
 			}
 			if (isTargetAlly)
 			{
 				// 味方
-				if ((ownerUnitId != targetUnitId) && (ownerTeamId == targetTeamId)) { isTar = true; }
+				if ((ownerUnitId != targetUnitId) && (ownerTeamId == targetTeamId)) { isTarget = true; }
 			}
 			if (isTargetEnemy)
 			{
 				// 敵
-				if (ownerTeamId != targetTeamId) { isTar = true; }
+				if (ownerTeamId != targetTeamId) { isTarget = true; }
 			}
-			if (!isTar) { return null; }
+			if (!isTarget) { return null; }
 
 			// 判定
 			Vector3? result = null;

@@ -11,7 +11,7 @@ namespace ZENVITEC
             }
         }
 
-        public static bool readyCaching
+        public static bool isCachingNotReady
         {
             // True only while caching is enabled but not yet ready.
             get { return Caching.enabled && !Caching.ready; }

@@ -342,11 +342,10 @@ namespace ZENVITEC
 			public static string CommonImagePath(string path)
 			{
 				// The image path is built against commonDir, not against a platform folder.
-				string test = PathExtension.Combine(new string[] { commonDir, path });
+				string imagePath = PathExtension.Combine(new string[] { commonDir, path });
 				// ChangeExtension replaces only the last extension or adds one, so "icon.jpg"
 				// becomes "icon.png" and "icon" becomes "icon.png".
-				test = System.IO.Path.ChangeExtension(test, "png");
-				return test;
+				return System.IO.Path.ChangeExtension(imagePath, "png");
 			}
 
 			/// <summary>

@@ -8,10 +8,10 @@ namespace ZENVITEC {
 	public class LoadingManager : AppManagerAbstract {
 
 		public LoadingManager(MonoBehaviour ownerBehaviour, Transform parent) : base(ownerBehaviour) {
-			instance = Util.InstantiateUI<UI.Load.LoadingGaugePanel>(Environment.Resource.LoadingGauge, parent, null, false);
+			gaugePanel = Util.InstantiateUI<UI.Load.LoadingGaugePanel>(Environment.Resource.LoadingGauge, parent, null, false);
 		}
 
-		protected UI.Load.LoadingGaugePanel instance { get; set; }
+		protected UI.Load.LoadingGaugePanel gaugePanel { get; set; }
 
 		public virtual void FullProgress() {
 			UpdateProgress(1, 1);
@@ -25,15 +25,15 @@ namespace ZENVITEC {
 		/// The ratio is clamped to 0..1, so a current above max shows a full gauge.
 		/// </summary>
 		public virtual void UpdateProgress(float current, float max) {
-			instance.UpdateProgress01(Mathf.Clamp01(current / max));
+			gaugePanel.UpdateProgress01(Mathf.Clamp01(current / max));
 		}
 
 		public virtual void SetLabel(string label) {
-			instance.SetLabel(label);
+			gaugePanel.SetLabel(label);
 		}
 
 		public void SetActive(bool value) {
-			instance.gameObject.SetActive(value);
+			gaugePanel.gameObject.SetActive(value);
 		}
 
 		/// <summary>
@@ -42,8 +42,8 @@ namespace ZENVITEC {
 		/// </summary>
 		public void Create() {
 			SetActive(true);
-			instance.UpdateProgress01(0);
-			instance.transform.SetSiblingIndex(instance.transform.parent.childCount - 1);
+			gaugePanel.UpdateProgress01(0);
+			gaugePanel.transform.SetSiblingIndex(gaugePanel.transform.parent.childCount - 1);
 		}
 
 	}

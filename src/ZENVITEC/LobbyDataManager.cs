@@ -303,7 +303,7 @@ namespace ZENVITEC {
 		 *
 		 */
 
-		private readonly int OwnerUnitData = 0;
+		private readonly int OwnerUnitIndex = 0;
 
 		/// <summary>
 		/// Created here so every wrapper property can read it without a null check on lobbyData
@@ -507,9 +507,9 @@ namespace ZENVITEC {
 				// itself is not checked, so the active deck must hold at least one unit.
 				if (lobbyData.DeckLists.IsInRangeIndex (lobbyData.ActiveDeckNumber))
 				{
-					// OwnerUnitData is 0, so the owner is always the first unit of the active
+					// OwnerUnitIndex is 0, so the owner is always the first unit of the active
 					// deck's UnitList.
-					return lobbyData.DeckLists [lobbyData.ActiveDeckNumber].UnitList [OwnerUnitData];
+					return lobbyData.DeckLists [lobbyData.ActiveDeckNumber].UnitList [OwnerUnitIndex];
 				}
 
 				return null;

@@ -113,14 +113,14 @@ namespace ZENVITEC
         /// <summary>
         /// Starts at 0 until the first death, so 0 also means "never killed".
         /// </summary>
-        public int lastkilledUnitNo { get; protected set; }
+        public int lastKillerUnitNo { get; protected set; }
 
         public UnitScoreData(int unitNumber)
         {
             this.unitNumber = unitNumber;
             this.deathCount = 0;
             this.killCount = 0;
-            this.lastkilledUnitNo = 0;
+            this.lastKillerUnitNo = 0;
         }
 
         public void KillCountUp()
@@ -128,10 +128,10 @@ namespace ZENVITEC
             killCount++;
         }
 
-        public void DeathCountUp(int killedUnitNo)
+        public void DeathCountUp(int killerUnitNo)
         {
             deathCount++;
-            lastkilledUnitNo = killedUnitNo;
+            lastKillerUnitNo = killerUnitNo;
         }
     }
 }

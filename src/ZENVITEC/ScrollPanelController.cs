@@ -195,7 +195,7 @@ namespace ZENVITEC
             var swipeRatio = !DeviceRotateProvider.isActivePortrait ? landScapeSwipeRatio : portritSwipeRatio;
 
             //Swipe의 경우 -1~1값 중 하나로 설정해준다.
-            SetScrollAnimCR((ActivePanelID)(int)Mathf.Clamp((int)ActivePanel - (int)(distance / (Screen.width * swipeRatio)),
+            SetScrollAnimCR((ActivePanelID)Mathf.Clamp((int)ActivePanel - (int)(distance / (Screen.width * swipeRatio)),
                             minPageIdx, maxPageIdx));
             #endregion
             #endregion
@@ -217,12 +217,12 @@ namespace ZENVITEC
         private int flickEnableDistance { get { return 100; } }
 
         private bool isEnableFlick;
-        private PointerEventData startPos;
+        private PointerEventData flickStartEvent;
 
         private void ResetFlick()
         {
             isEnableFlick = true;
-            startPos = null;
+            flickStartEvent = null;
         }
 
         /// <summary>
@@ -234,13 +234,13 @@ namespace ZENVITEC
             if (!isEnableFlick)
                 return;
 
-            if (startPos.IsNull())
+            if (flickStartEvent.IsNull())
             {
                 // Delta가 최소 단위 이상인지 계산해 주어야 한다(한 프레임에 이동한 값이 300의 절대값보다 크면)
                 if (Mathf.Abs(eventData.delta.x) >= flickEnableValue * Time.unscaledDeltaTime)
                 {
                     if (Mathf.Abs(eventData.delta.x) > Mathf.Abs(eventData.delta.y))
-                        startPos = eventData;
+                        flickStartEvent = eventData;
                 }
             }
 
@@ -248,10 +248,10 @@ namespace ZENVITEC
             {
                 //계산 중에 세로 방향 Swipe가 찍히거나 Delta가 최소 단위보다 작아지면 Flick을 끊는다
                 bool endDragState = Mathf.Abs(eventData.delta.x) <= Mathf.Abs(eventData.delta.y);
-                bool fliInterruption = Mathf.Abs(eventData.delta.x) < flickEnableValue * Time.unscaledDeltaTime;
+                bool isTooSlowForFlick = Mathf.Abs(eventData.delta.x) < flickEnableValue * Time.unscaledDeltaTime;
 
                 // 임계 값 계산 종료하는 조건
-                if (endDragState || fliInterruption)
+                if (endDragState || isTooSlowForFlick)
                     isEnableFlick = false;
             }
         }
@@ -262,11 +262,11 @@ namespace ZENVITEC
         /// </summary>
         private bool CheckFlick(PointerEventData eventData)
         {
-            if (!isEnableFlick || startPos.IsNull())
+            if (!isEnableFlick || flickStartEvent.IsNull())
                 return false;
 
             // 이동 거리 계산
-            var startEventDataPos = startPos.position;
+            var startEventDataPos = flickStartEvent.position;
             var calDistance = Mathf.Abs(startEventDataPos.x - eventData.position.x);
 
             // 범위 이상의 이동은 Flick 판정 하지 않음.
@@ -346,12 +346,12 @@ namespace ZENVITEC
         /// Adds a new FloatTweenTask component to this object on every call, and each one drives
         /// horizontalNormalizedPosition.
         /// </summary>
-        protected virtual TaskAbstract TweenTask(float start, float end, float factor)
+        protected virtual TaskAbstract TweenTask(float start, float end, float duration)
         {
             var valueTween = UtilAbstract.instance.AddComponent<FloatTweenTask>(this);
             valueTween.startValue = start;
             valueTween.endValue = end;
-            valueTween.duration = factor;
+            valueTween.duration = duration;
             valueTween.onTweenUpdate.AddListener((value) => this.horizontalNormalizedPosition = value);
 
             return valueTween;

@@ -35,8 +35,7 @@ namespace ZENVITEC { namespace UI {
         // ProtectedInternalFunctionDefinitions
         protected static TreasureBoxIconPanel CreateInternal()
         {
-            var panel = Util.InstantiateUI<TreasureBoxIconPanel>(Environment.Resource.treasureBoxIcon);
-            return panel;
+            return Util.InstantiateUI<TreasureBoxIconPanel>(Environment.Resource.treasureBoxIcon);
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace ZENVITEC
             RectTransform currentTransform = drawRect;
             Vector2 viewPos = currentTransform.anchoredPosition;
             bool isEnd = false;
-            Vector2 anchor = Vector2.one;
+            Vector2 anchorMin = Vector2.one;
             Vector2 anchorMax = Vector2.one;
             // Walks upward adding anchored positions and multiplying anchors until it reaches a
             // Canvas or runs out of parents.
@@ -122,26 +122,26 @@ namespace ZENVITEC
                 currentTransform = Util.GetComponentTry<RectTransform>(currentTransform.parent);
                 viewPos += currentTransform.anchoredPosition;
 
-                Vector2 aP = currentTransform.anchorMin;
-                anchor = new Vector2(aP.x * anchor.x, currentTransform.anchorMin.y * anchor.y);
+                Vector2 parentAnchorMin = currentTransform.anchorMin;
+                anchorMin = new Vector2(parentAnchorMin.x * anchorMin.x, currentTransform.anchorMin.y * anchorMin.y);
 
-                Vector2 aMp = currentTransform.anchorMax;
-                anchorMax = new Vector2(aMp.x * anchorMax.x, currentTransform.anchorMax.y * anchorMax.y);
+                Vector2 parentAnchorMax = currentTransform.anchorMax;
+                anchorMax = new Vector2(parentAnchorMax.x * anchorMax.x, currentTransform.anchorMax.y * anchorMax.y);
 
                 RectTransform parentTransform = currentTransform.parent as RectTransform;
                 // 親を読んで、親ＣＡＮＶＡＳ以下まで読む処理を行う.
                 isEnd = Util.HasComponent<Canvas>(parentTransform) || parentTransform.IsNull();
             }
 
-            var anchorSize = anchorMax - anchor;
+            var anchorSize = anchorMax - anchorMin;
             Canvas canvas = Util.FindCanvas();
 
             var canvasTransform = Util.GetComponentTry<RectTransform>(canvas);
-            Vector2 canvasSize = drawRect.rect.size;
+            Vector2 drawSize = drawRect.rect.size;
             // Margins are in screen pixels, so canvas units are multiplied by the canvas scale
             // factor.
             float scaleFactor = canvas.scaleFactor;
-            Vector2 canvasHalfSize = (canvasTransform.sizeDelta - canvasSize) / 2;
+            Vector2 canvasHalfSize = (canvasTransform.sizeDelta - drawSize) / 2;
             // Example: canvas height 1920, view height 1000, viewPos.y 100 and scale 0.5 give a
             // top margin of (460 - 100) * 0.5 = 180 and a bottom margin of 280.
             int top = (int)(((canvasHalfSize.y) - viewPos.y) * scaleFactor);

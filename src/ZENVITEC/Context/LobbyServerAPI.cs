@@ -364,11 +364,11 @@ namespace ZENVITEC.Context
         /* End:フレンド対戦関連 */
 
         // ユニット売却
-        public static Coroutine UnitSellRequest(Action<PacketUnitSellResult> dst, int unitMasterNo, int sum)
+        public static Coroutine UnitSellRequest(Action<PacketUnitSellResult> dst, int unitMasterNo, int sellCount)
         {
             PacketUnitSellRequest req = new PacketUnitSellRequest();
             req._UnitMasterId = unitMasterNo;
-            req._SellCount = sum;
+            req._SellCount = sellCount;
             return ExchangeTypePacket(dst, req);
         }
 

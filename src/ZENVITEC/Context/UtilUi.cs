@@ -308,13 +308,13 @@ namespace ZENVITEC.Context
 
             // The script is read as comma-separated key=value pairs; "a=1,b" keeps only ["a","1"].
             // An extra '=' yields more than two elements in the array.
-            var p = skill.param_desc_script.Split(',');
-            foreach (var t in p)
+            var pairs = skill.param_desc_script.Split(',');
+            foreach (var pair in pairs)
             {
-                var s = t.Split('=');
-                if (s.Length > 1)
+                var keyValue = pair.Split('=');
+                if (keyValue.Length > 1)
                 {
-                    list.Add(s);
+                    list.Add(keyValue);
                 }
             }
             return list;
@@ -347,13 +347,13 @@ namespace ZENVITEC.Context
             var list = new List<string[]>();
 
             // Parsed the same way as the skill script: pairs without '=' are dropped.
-            var p = magic.param_desc_script.Split(',');
-            foreach (var t in p)
+            var pairs = magic.param_desc_script.Split(',');
+            foreach (var pair in pairs)
             {
-                var s = t.Split('=');
-                if (s.Length > 1)
+                var keyValue = pair.Split('=');
+                if (keyValue.Length > 1)
                 {
-                    list.Add(s);
+                    list.Add(keyValue);
                 }
             }
             return list;
@@ -473,11 +473,11 @@ namespace ZENVITEC.Context
         /// ユニット画像読み込み
         /// </summary>
         /// <param name="dst">結果格納先</param>
-        /// <param name="iconPath">画像ファイル</param>
+        /// <param name="imagePath">画像ファイル</param>
         /// <returns>コルーチン</returns>
-        public static Coroutine LoadUnitImage(Action<Sprite> dst, string iconPath)
+        public static Coroutine LoadUnitImage(Action<Sprite> dst, string imagePath)
         {
-            return Load.LoadSpriteFromRemote(dst, Environment.Path.CommonImagePath(iconPath));
+            return Load.LoadSpriteFromRemote(dst, Environment.Path.CommonImagePath(imagePath));
         }
     }
 }
