@@ -140,7 +140,7 @@ namespace ZENVITEC.UI
         }
 
         /// <summary>
-        /// 経験値表示(features5599).
+        /// 経験値表示.
         /// </summary>
         public IEnumerator Phase1()
         {
@@ -168,7 +168,7 @@ namespace ZENVITEC.UI
         }
 
         /// <summary>
-        /// 演出/強化後の情報に合わせる(features5599).
+        /// 演出/強化後の情報に合わせる.
         /// </summary>
         public IEnumerator Phase2()
         {
@@ -192,7 +192,7 @@ namespace ZENVITEC.UI
         }
 
         /// <summary>
-        /// 演出/カウントアップ(features5599).
+        /// 演出/カウントアップ.
         /// </summary>
         public IEnumerator Phase3()
         {
@@ -215,7 +215,7 @@ namespace ZENVITEC.UI
         }
 
         /// <summary>
-        /// 演出/経験値表示terminateと同時に、画面遷移する(features5599).
+        /// 演出/経験値表示terminateと同時に、画面遷移する.
         /// </summary>
         public IEnumerator Phase4()
         {

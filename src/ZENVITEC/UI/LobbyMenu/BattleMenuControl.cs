@@ -49,8 +49,7 @@ namespace ZENVITEC.UI.LobbyMenu
     public static BattleMenuControl Create(Transform parent)
     {
       var obj = Util.InstantiateUI(Environment.Resource.LobbyBattleMenuPanel, parent);
-      var comp = obj.GetComponent<BattleMenuControl>();
-      return comp;
+      return obj.GetComponent<BattleMenuControl>();
     }
 
     void Start()
@@ -203,7 +202,7 @@ namespace ZENVITEC.UI.LobbyMenu
         control.arenaLocalize = systemManager.localizeManager.LocalizeString(data.name);
         control.arenaLocalize.onStringChanged += () =>
         {
-          instance.arenaText.text = (string)control.arenaLocalize;
+          instance.arenaText.text = control.arenaLocalize;
         };
       }
 
@@ -252,7 +251,7 @@ namespace ZENVITEC.UI.LobbyMenu
     {
       switch (activePanelID)
       {
-        case 2:
+        case (int)ScrollPanelController.ActivePanelID.Battle:
           StartCoroutine(SetIntegratedCharacterImage(LobbyDataContext.GetDeckDataOwner().UnitMasterNo));
           break;
         default:
