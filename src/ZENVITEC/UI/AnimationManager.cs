@@ -52,8 +52,7 @@ namespace ZENVITEC.UI
 						// The GameObject is named after the class, which makes the created manager
 						// easy to find in the hierarchy.
 						var gameObject = Util.CreateGameObject(typeof(AnimationManager).Name);
-						var manager = Util.AddComponent<AnimationManager>(gameObject);
-						_instance = manager;
+						_instance = Util.AddComponent<AnimationManager>(gameObject);
 					}
 					return _instance;
 				}
@@ -127,11 +126,11 @@ namespace ZENVITEC.UI
 			// have parents.
 			if (!inRectTransform.parent.IsNull())
 			{
-				rectTransform = inRectTransform.RectTransform();
+				rectTransform = inRectTransform;
 			}
 			if (!outRectTransform.parent.IsNull())
 			{
-				rectTransform = outRectTransform.RectTransform();
+				rectTransform = outRectTransform;
 			}
 			// Neither panel has a parent, so there is no host for the ParallelTask and the push is
 			// not started.
@@ -178,11 +177,11 @@ namespace ZENVITEC.UI
 			// parents.
 			if (!inRectTransform.parent.IsNull())
 			{
-				rectTransform = inRectTransform.RectTransform();
+				rectTransform = inRectTransform;
 			}
 			if (!outRectTransform.parent.IsNull())
 			{
-				rectTransform = outRectTransform.RectTransform();
+				rectTransform = outRectTransform;
 			}
 			if(rectTransform.IsNull())
 			{
@@ -224,11 +223,11 @@ namespace ZENVITEC.UI
 			// Same host selection as the left push, using the vertical slides below.
 			if (!inRectTransform.parent.IsNull())
 			{
-				rectTransform = inRectTransform.RectTransform();
+				rectTransform = inRectTransform;
 			}
 			if (!outRectTransform.parent.IsNull())
 			{
-				rectTransform = outRectTransform.RectTransform();
+				rectTransform = outRectTransform;
 			}
 			if(rectTransform.IsNull())
 			{
@@ -270,11 +269,11 @@ namespace ZENVITEC.UI
 			// Same host selection as the left push, using the vertical slides below.
 			if (!inRectTransform.parent.IsNull())
 			{
-				rectTransform = inRectTransform.RectTransform();
+				rectTransform = inRectTransform;
 			}
 			if (!outRectTransform.parent.IsNull())
 			{
-				rectTransform = outRectTransform.RectTransform();
+				rectTransform = outRectTransform;
 			}
 			if(rectTransform.IsNull())
 			{

@@ -71,7 +71,7 @@ namespace ZENVITEC.UI
         /// magicNo is set before the panel is filled because the select and status button handlers
         /// read it when clicked.
         /// </summary>
-        public void FirstSetUnitData(MagicStruct magicData)
+        public void FirstSetMagicData(MagicStruct magicData)
         {
             this.magicNo = magicData.MagicMasterNo;
             InternalContext.FirstSetData(this, this.magicCardInfo, magicData);
@@ -241,9 +241,9 @@ namespace ZENVITEC.UI
                 //magicCardLevelの次のレベルのマジックが存在しない
                 bool isLevelMax = CheckMaxLevel(magicNo, control.magicLevelData.level);
                 // Both comparisons use <=, so an exact match of gold or experience is enough.
-                bool isNeedGold = control.magicLevelData.NeedGold <= lobbyDataManager.Gold;
-                bool isNeedExp = control.magicLevelData.NeedExp <= exp;
-                control.isLevelUp = isNeedGold && isNeedExp && !isLevelMax && !isMaxMagicLevel ;
+                bool hasEnoughGold = control.magicLevelData.NeedGold <= lobbyDataManager.Gold;
+                bool hasEnoughExp = control.magicLevelData.NeedExp <= exp;
+                control.isLevelUp = hasEnoughGold && hasEnoughExp && !isLevelMax && !isMaxMagicLevel ;
             }
 
             /// <summary>

@@ -272,17 +272,17 @@ namespace ZENVITEC.UI
                 uiPanel.expGauge.fillAmount = UtilUI.GetExperienceScale(exp, needExp);
 
                 var playerRank = masterDataManager.playerRank.Find(lobbyDataManager.Rank);
-                var maxLevel = playerRank.UnitLevelCap <= uiControl.unitLevel.level;
+                var isAtRankCap = playerRank.UnitLevelCap <= uiControl.unitLevel.level;
                 // Level-up needs an exactly full gauge: fillAmount must equal 1.0. A scale that
                 // falls just short, such as 0.999, gives no level-up.
-                var full = uiPanel.expGauge.fillAmount == 1.0f;
+                var isExpFull = uiPanel.expGauge.fillAmount == 1.0f;
                 var enoughGold = uiControl.unitLevel.NeedGold <= lobbyDataManager.Gold;
                 // Level 100 and above never shows level-up, whatever the player rank allows.
-                var notLevelUp = uiControl.unitLevel.level >= 100;
+                var isAtLevelLimit = uiControl.unitLevel.level >= 100;
 
                 // Level-up needs a full gauge, enough gold, a level below 100 and a level below
                 // the player rank's unit cap. Example: cap 30 and level 30 gives no level-up.
-                uiControl.IsLevelUp = full && enoughGold && !notLevelUp && !maxLevel;
+                uiControl.IsLevelUp = isExpFull && enoughGold && !isAtLevelLimit && !isAtRankCap;
             }
 
             public static IEnumerator SetCharacterIcon(Dictionary<string, Sprite> iconDic, DeckMenuUnitInfoControl uiControl, DeckMenuUnitInfo uiPanel, string path)

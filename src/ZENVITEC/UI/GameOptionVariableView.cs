@@ -33,9 +33,9 @@ namespace ZENVITEC.UI
         private L10NString cameraPinchSliderMaxText;
 
         // 自動設定
-        private L10NString isAutoAjastTextOn;
-        private L10NString isAutoAjastTextOff;
-        private L10NString isAutoAjastButtonText;
+        private L10NString isAutoAjastButtonTextOn;
+        private L10NString isAutoAjastButtonTextOff;
+        private L10NString isAutoAjastText;
 
         // キャッシュクリア
         private L10NString cacheClearText;
@@ -89,9 +89,9 @@ namespace ZENVITEC.UI
             cameraPinchSliderMinText = localizeManager.LocalizeString("UI_game_config_012");
             cameraPinchSliderMaxText = localizeManager.LocalizeString("UI_game_config_013");
 
-            isAutoAjastButtonText = localizeManager.LocalizeString("UI_game_config_014");
-            isAutoAjastTextOn = localizeManager.LocalizeString("UI_game_config_015");
-            isAutoAjastTextOff = localizeManager.LocalizeString("UI_game_config_016");
+            isAutoAjastText = localizeManager.LocalizeString("UI_game_config_014");
+            isAutoAjastButtonTextOn = localizeManager.LocalizeString("UI_game_config_015");
+            isAutoAjastButtonTextOff = localizeManager.LocalizeString("UI_game_config_016");
 
             cacheClearText = localizeManager.LocalizeString("UI_game_config_017");
             cacheClearButtonText = localizeManager.LocalizeString("UI_game_config_018");
@@ -134,8 +134,8 @@ namespace ZENVITEC.UI
             currentPanel.cameraPinchSliderMinText.text = cameraPinchSliderMinText.localizedString;
             currentPanel.cameraPinchSliderMaxText.text = cameraPinchSliderMaxText.localizedString;
 
-            currentPanel.isAutoAjastText.text = isAutoAjastButtonText.localizedString;
-            currentPanel.isAutoAjastButtonText.text = isAutoAjast ? isAutoAjastTextOn.localizedString : isAutoAjastTextOff.localizedString;
+            currentPanel.isAutoAjastText.text = isAutoAjastText.localizedString;
+            currentPanel.isAutoAjastButtonText.text = isAutoAjast ? isAutoAjastButtonTextOn.localizedString : isAutoAjastButtonTextOff.localizedString;
 
             currentPanel.cacheClearText.text = cacheClearText.localizedString;
             currentPanel.cacheClearButtonText.text = cacheClearButtonText.localizedString;
@@ -226,7 +226,7 @@ namespace ZENVITEC.UI
         public virtual void OnChangeIsUseAutoAdjust(bool value)
         {
             isAutoAjast = value;
-            currentPanel.isAutoAjastButtonText.text = isAutoAjast ? isAutoAjastTextOn.localizedString : isAutoAjastTextOff.localizedString;
+            currentPanel.isAutoAjastButtonText.text = isAutoAjast ? isAutoAjastButtonTextOn.localizedString : isAutoAjastButtonTextOff.localizedString;
         }
 
         /// <summary>

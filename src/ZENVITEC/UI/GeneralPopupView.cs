@@ -103,9 +103,7 @@ namespace ZENVITEC.UI
         protected static T CreateInternal<T>(GameObject prefab)
                     where T : GeneralPopupView
         {
-            var popup = Util.InstantiateUI<T>(prefab);
-
-            return popup;
+            return Util.InstantiateUI<T>(prefab);
         }
 
         /// <summary>

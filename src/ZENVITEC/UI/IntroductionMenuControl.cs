@@ -29,7 +29,7 @@ namespace ZENVITEC.UI
         
         protected abstract class IntroductionMenuControlContext : LobbyContextAbstract
         {
-            public static void SetUnitData(IntroductionMenu viewMenu, UnitStruct unitData, L10NString local)
+            public static void SetUnitData(IntroductionMenu viewMenu, UnitStruct unitData, L10NString introLocalize)
             {
                 var unit = masterDataManager.unit.Find(unitData.UnitMasterNo);
 
@@ -39,12 +39,12 @@ namespace ZENVITEC.UI
                     return;
                 }
                 
-                local = systemManager.localizeManager.LocalizeString(unit.description);
+                introLocalize = systemManager.localizeManager.LocalizeString(unit.description);
                 // The text is set only when the string reports a change, not at once when this is
                 // assigned.
-                local.onStringChanged += () =>
+                introLocalize.onStringChanged += () =>
                 {
-                    viewMenu.introductionText.text = local;
+                    viewMenu.introductionText.text = introLocalize;
                 };
             }
         }

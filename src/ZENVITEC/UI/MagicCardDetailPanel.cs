@@ -30,8 +30,8 @@ namespace ZENVITEC.UI
         Data.MagicCard magicData;
         Data.MagicCardLevel magicLevel;
 
-        bool isNeedGold;
-        bool isNeedExp;
+        bool hasEnoughGold;
+        bool hasEnoughExp;
 
         private L10NString countstopLocalize;
         private L10NString nameLocalize;
@@ -198,22 +198,22 @@ namespace ZENVITEC.UI
                 // fill blocks level-up.
                 if(panel.magicCardInfoMenu.expGauge.fillAmount == 1.0f)
                 {
-                    panel.isNeedExp = true;
+                    panel.hasEnoughExp = true;
                 }
                 else
                 {
-                    panel.isNeedExp = false;
+                    panel.hasEnoughExp = false;
                 }
 
                 if(panel.magicLevel.NeedGold <= lobbyDataManager.Gold)
                 {
-                    panel.isNeedGold = true;
+                    panel.hasEnoughGold = true;
                 }
                 else
                 {
                     // The cost text turns red when the player's gold is below NeedGold.
                     panel.magicCardInfoMenu.soul.color = Color.red;
-                    panel.isNeedGold = false;
+                    panel.hasEnoughGold = false;
                 }
                 // The rank limit applies once the level reaches MagicLevelCap. For example, with a
                 // cap of 5, a card at level 5 is locked.
@@ -233,7 +233,7 @@ namespace ZENVITEC.UI
                 // Level-up is offered only when experience is complete, gold is enough, and
                 // neither limit is reached. For example: full gauge, 500 gold against NeedGold
                 // 300, level 4 with a cap of 5 shows levelUp.
-                canLevelUp = panel.isNeedExp == true && panel.isNeedGold == true ? true : false;
+                canLevelUp = panel.hasEnoughExp == true && panel.hasEnoughGold == true ? true : false;
                 panel.magicCardInfoMenu.levelUp.SetActive(canLevelUp == true && isMaxLevel == false&& isLevelCap == false);
                 panel.magicCardInfoMenu.unlevelUp.SetActive(canLevelUp == false || isMaxLevel == true ? true : isLevelCap);
 

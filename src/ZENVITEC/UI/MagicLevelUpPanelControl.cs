@@ -394,11 +394,11 @@ namespace ZENVITEC.UI
       {
         // Exp shown while draining; for example curExp 30, NeedExp 100 and ratio 0.25 give 30 + 75
         // = 105.
-        int valueBefore = (int)(control.curMagicData.Exp + (control.prevMagicLevel.NeedExp * (1f - ratio)));
+        int nowExp = (int)(control.curMagicData.Exp + (control.prevMagicLevel.NeedExp * (1f - ratio)));
 
         // Fill goes from 1 down toward 0 as ratio rises.
-        Phase1SetData(control.LandScapeMenu, (1f - ratio), valueBefore, control.prevMagicLevel.NeedExp);
-        Phase1SetData(control.PortraitMenu, (1f - ratio), valueBefore, control.prevMagicLevel.NeedExp);
+        Phase1SetData(control.LandScapeMenu, (1f - ratio), nowExp, control.prevMagicLevel.NeedExp);
+        Phase1SetData(control.PortraitMenu, (1f - ratio), nowExp, control.prevMagicLevel.NeedExp);
       }
 
       // フェーズ1のデータ設定
@@ -458,10 +458,10 @@ namespace ZENVITEC.UI
       {
         // Shown requirement moves from the old NeedExp to the new; for example 100 to 150 at ratio
         // 0.5 gives 125.
-        int valueBefore = (int)(control.prevMagicLevel.NeedExp + (control.curMagicLevel.NeedExp - control.prevMagicLevel.NeedExp) * (ratio));
+        int nowNeedExp = (int)(control.prevMagicLevel.NeedExp + (control.curMagicLevel.NeedExp - control.prevMagicLevel.NeedExp) * (ratio));
 
-        Phase3SetData(control.LandScapeMenu, ratio, control.curMagicData.Exp, valueBefore, control.curMagicLevel.NeedExp);
-        Phase3SetData(control.PortraitMenu, ratio, control.curMagicData.Exp, valueBefore, control.curMagicLevel.NeedExp);
+        Phase3SetData(control.LandScapeMenu, ratio, control.curMagicData.Exp, nowNeedExp, control.curMagicLevel.NeedExp);
+        Phase3SetData(control.PortraitMenu, ratio, control.curMagicData.Exp, nowNeedExp, control.curMagicLevel.NeedExp);
       }
 
       // フェーズ3のデータ設定

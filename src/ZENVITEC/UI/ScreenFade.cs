@@ -33,7 +33,7 @@ namespace ZENVITEC.UI
         {
             // The overlay is stretched to fill the parent by zero anchors-to-one and zero size
             // delta, and starts fully white and visible, so the initial state is Close.
-            this.fadeUi = new GameObject(string.Format("{0}", typeof(ScreenFade).Name));
+            this.fadeUi = new GameObject(nameof(ScreenFade));
             this.fadeUi.transform.parent = parent;
 
             var rectTransform = this.fadeUi.AddComponent<RectTransform>();
@@ -45,8 +45,7 @@ namespace ZENVITEC.UI
 
             this.imageComponent = this.fadeUi.AddComponent<UnityEngine.UI.Image>();
 
-            var color = Color.white;
-            this.imageComponent.color = color;
+            this.imageComponent.color = Color.white;
 
             this.state = FadeState.Close;
         }

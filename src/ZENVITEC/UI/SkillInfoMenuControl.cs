@@ -236,7 +236,7 @@ namespace ZENVITEC.UI
             {
                 bool isEnable = true;
                 //キャップを判定
-                if (CheckSkillLevel(skillData, skillNo))
+                if (IsMaxSkillLevel(skillData, skillNo))
                 {
                     menu.buttonUnLevelUp.SetActive(true);
                     menu.unlevelUp.SetActive(true);
@@ -348,7 +348,7 @@ namespace ZENVITEC.UI
             /// <returns>true:レベル最大、false:レベル最大未満.</returns>
             /// <param name="skillData">スキル情報.</param>
             /// <param name="skillNo">スキル図鑑番号.</param>
-            public static bool CheckSkillLevel(Data.Skill skillData, int skillNo)
+            public static bool IsMaxSkillLevel(Data.Skill skillData, int skillNo)
             {
                 // Looks up the next level of the same skill; a missing entry means the current
                 // level is the highest.

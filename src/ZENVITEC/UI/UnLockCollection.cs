@@ -37,8 +37,7 @@ namespace ZENVITEC.UI
         public static UnLockCollection Create(Transform parent)
         {
             // The new instance has no click listener until Innitialize is called.
-            var context = Util.InstantiateUI<UnLockCollection>(Environment.Resource.LobbyUnLockCollection, parent);
-            return context;
+            return Util.InstantiateUI<UnLockCollection>(Environment.Resource.LobbyUnLockCollection, parent);
         }
 
         /// <summary>

@@ -35,40 +35,40 @@ namespace ZENVITEC.UI
 		
 		protected abstract class UnLockMagicCardMenuContext : ContextAbstract
 		{
-			public static void UpdateUnLockMagicCardList( List<UnLockCollection> unLockMagicCardList , int unLockUnitNum , RectTransform parent )
+			public static void UpdateUnLockMagicCardList( List<UnLockCollection> unLockMagicCardList , int unLockMagicCardNum , RectTransform parent )
 			{
 				// Equal counts leave the existing tiles alone, so repeated calls with the same
 				// number create nothing new.
-				if( unLockMagicCardList.Count == unLockUnitNum )
+				if( unLockMagicCardList.Count == unLockMagicCardNum )
 				{
 					return;
 				}
 				else
 				{
-					if( unLockMagicCardList.Count > unLockUnitNum )
+					if( unLockMagicCardList.Count > unLockMagicCardNum )
 					{
 						// Trims from the tail: with 5 tiles and a target of 3, entries 3 and 4
 						// leave the list.
-						int removeUnitNum = unLockMagicCardList.Count - unLockUnitNum;
-						for( int i = unLockUnitNum; i < unLockMagicCardList.Count ; ++i )
+						int removeMagicCardNum = unLockMagicCardList.Count - unLockMagicCardNum;
+						for( int i = unLockMagicCardNum; i < unLockMagicCardList.Count ; ++i )
 						{
 							if( unLockMagicCardList[i] != null )
 							{
 								GameObject.Destroy( unLockMagicCardList[i].gameObject );
 							}
 						}
-						unLockMagicCardList.RemoveRange( unLockUnitNum , removeUnitNum );
+						unLockMagicCardList.RemoveRange( unLockMagicCardNum , removeMagicCardNum );
 					}
-					else if( unLockMagicCardList.Count < unLockUnitNum )
+					else if( unLockMagicCardList.Count < unLockMagicCardNum )
 					{
-						int addUnitNum = unLockUnitNum - unLockMagicCardList.Count;
-						for( int i = 0; i < addUnitNum ; ++i )
+						int addMagicCardNum = unLockMagicCardNum - unLockMagicCardList.Count;
+						for( int i = 0; i < addMagicCardNum ; ++i )
 						{
-							UnLockCollection newUnit = Util.InstantiateUI<UnLockCollection>( Environment.Resource.LobbyUnLockUnit , parent );
+							UnLockCollection newMagicCard = Util.InstantiateUI<UnLockCollection>( Environment.Resource.LobbyUnLockUnit , parent );
 							// Passes false, where the unit version passes true, so these tiles
 							// start in the other state.
-							newUnit.Innitialize( false );
-							unLockMagicCardList.Add( newUnit );
+							newMagicCard.Innitialize( false );
+							unLockMagicCardList.Add( newMagicCard );
 						}
 					}
 				}

@@ -74,8 +74,7 @@ namespace ZENVITEC.UI
         /// </summary>
         public static UnitIllustPanelControl Create(Transform parent)
         {
-            var control = Util.InstantiateUI<UnitIllustPanelControl>(Environment.Resource.LobbyUnitIllustPanel, parent);
-            return control;
+            return Util.InstantiateUI<UnitIllustPanelControl>(Environment.Resource.LobbyUnitIllustPanel, parent);
         }
 
         public void Initialize()

@@ -108,8 +108,8 @@ namespace ZENVITEC.UI
 				control.viewMenu.expGauge.fillAmount = UtilUI.GetExperienceScale( nowUnitData.Exp , needUnitLevel.NeedExp );	
 
 				// Ready only when the gauge is exactly full, e.g. 300 of 300 experience gives 1.
-				var isUnitShortage = control.viewMenu.expGauge.fillAmount == 1;
-				var isGold = (gold >= needUnitLevel.NeedGold);
+				var hasEnoughExp = control.viewMenu.expGauge.fillAmount == 1;
+				var hasEnoughGold = (gold >= needUnitLevel.NeedGold);
 
 				Data.PlayerRank rank = masterDataManager.playerRank.Find( lobbyDataManager.Rank );
 
@@ -118,16 +118,16 @@ namespace ZENVITEC.UI
 				var isMaxLevel = nowUnitData.Level >= rank.UnitLevelCap;					
 
 				// Level-up needs full experience, enough gold and a level below the rank cap.
-				control.IsLevelUp = (isUnitShortage && isGold && (isMaxLevel == false));
+				control.IsLevelUp = (hasEnoughExp && hasEnoughGold && (isMaxLevel == false));
 				//レベルアップボタンが押せるかどうかを確認
-				SetLevelUpButtonState(control.viewMenu,nowUnitData, isGold  , isUnitShortage );
+				SetLevelUpButtonState(control.viewMenu,nowUnitData, hasEnoughGold  , hasEnoughExp );
 				
 				SetLevelCounterStopButton(control,false);
 				SetLevelOther(control,false);
 
 				control.viewMenu.gold.text = needUnitLevel.NeedGold.ToString();
 			}
-			public static void SetLevelUpButtonState(UnitStatusMenu menu,UnitStruct unitData, bool isGold , bool isUnitShortage )
+			public static void SetLevelUpButtonState(UnitStatusMenu menu,UnitStruct unitData, bool hasEnoughGold , bool hasEnoughExp )
 			{
 				Data.PlayerRank rank = masterDataManager.playerRank.Find( lobbyDataManager.Rank );
 				var isOverUnitLevelCap = rank.UnitLevelCap <= unitData.Level;
@@ -138,10 +138,10 @@ namespace ZENVITEC.UI
 				bool isLockVisible = isOverUnitLevelCap ? true : isMaxLevel;
 				menu.lockImage.SetActive( isLockVisible  );
 
-				menu.gold.color = isGold ? Color.white : Color.red;
+				menu.gold.color = hasEnoughGold ? Color.white : Color.red;
 
 				// Level-up visuals need both enough gold and full experience.
-				var isLevelUpVisible = isGold ? isUnitShortage : false;
+				var isLevelUpVisible = hasEnoughGold ? hasEnoughExp : false;
 				menu.levelUpTextImage.gameObject.SetActive( isLevelUpVisible && !isLockVisible );
 				menu.unLevelUpTextImage.gameObject.SetActive( !isLevelUpVisible && !isLockVisible );
 				menu.levelUp.SetActive( isLevelUpVisible && !isLockVisible  );

@@ -39,7 +39,7 @@ namespace ZENVITEC.UI.Battle
 		public void Initialize()
 		{
 			var battleGameDataManager = BattleSceneManager.instance.battleGameDataManager;
-			var	bdsl = BattleSceneManager.instance.battleGameDataManager.packetBattleStartCharacterList;
+			var	startCharacterList = BattleSceneManager.instance.battleGameDataManager.packetBattleStartCharacterList;
 
 			leftTeamKillScore.text	= "0";
 			leftTeamText.text		= "Kill";
@@ -53,7 +53,7 @@ namespace ZENVITEC.UI.Battle
 
 			// Any account on my team goes to the left name and every other account to the right;
 			// with several accounts per side the last one listed wins.
-			foreach ( var item in bdsl.AccountList )
+			foreach ( var item in startCharacterList.AccountList )
 			{
 				if ( item.TeamType == BattleSceneManager.instance.unitControllerManager.myTeamType )
 				{

@@ -89,7 +89,7 @@ namespace ZENVITEC.UI.Battle
         {
             defaultPos = sticKRectTransform.localPosition;
             // Half the stick's width is the drag distance that gives an axis length of 1.
-            sticKRectSize = (float)sticKRectTransform.rect.size.x / 2;
+            sticKRectSize = sticKRectTransform.rect.size.x / 2;
         }
         protected override void Update()
         {

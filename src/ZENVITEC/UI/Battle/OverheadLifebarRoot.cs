@@ -49,11 +49,11 @@ namespace ZENVITEC.UI.Battle
         {
             if (!allyRootObj.IsNull())
             {
-                Solnemex.UtilAbstract.instance.DestroyUnityObject(allyRootObj.gameObject);
+                Solnemex.UtilAbstract.instance.DestroyUnityObject(allyRootObj);
             }
             if (!enemyRootObj.IsNull())
             {
-                Solnemex.UtilAbstract.instance.DestroyUnityObject(enemyRootObj.gameObject);
+                Solnemex.UtilAbstract.instance.DestroyUnityObject(enemyRootObj);
             }
         }
         protected void Add(OverheadLifebarCtrl item)

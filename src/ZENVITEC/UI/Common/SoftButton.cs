@@ -174,12 +174,12 @@ namespace ZENVITEC.UI.Common
                 yield return null;
         }
 
-        protected virtual TaskAbstract TweenTask(Vector2 start, Vector2 end, float factor)
+        protected virtual TaskAbstract TweenTask(Vector2 start, Vector2 end, float duration)
         {
             var tween = Util.AddComponent<Vector2Tween>(com: this);
             tween.startValue = start;
             tween.endValue = end;
-            tween.duration = factor;
+            tween.duration = duration;
             tween.onTweenUpdate.AddListener((value) => {
                 this.UpdateValue(value);
             });

@@ -138,12 +138,12 @@ namespace ZENVITEC.UI.Common
                 yield return null;
         }
 
-        protected virtual TaskAbstract TweenTask(float start, float end, float factor)
+        protected virtual TaskAbstract TweenTask(float start, float end, float duration)
         {
             var tween = Util.AddComponent<FloatTweenTask>(com: this);
             tween.startValue = start;
             tween.endValue = end;
-            tween.duration = factor;
+            tween.duration = duration;
             tween.onTweenUpdate.AddListener(value => scrollBar.value = value);
 
             return tween;

@@ -80,8 +80,8 @@ namespace ZENVITEC.UI.LobbyMenu
         /// <summary>
         /// This is keyed by the unit icon name and shared by both layouts' deck icon loads.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, Sprite> _magicIconSpiteDic = new Dictionary<string, Sprite>();
-        public Dictionary<string, Sprite> MagicIconSpriteDic { get { return _magicIconSpiteDic; } }
+        private System.Collections.Generic.Dictionary<string, Sprite> _unitIconSpriteDic = new Dictionary<string, Sprite>();
+        public Dictionary<string, Sprite> UnitIconSpriteDic { get { return _unitIconSpriteDic; } }
 
         /// <summary>
         ///  ユーザー情報メニュー（横）
@@ -185,8 +185,8 @@ namespace ZENVITEC.UI.LobbyMenu
             // 収集部分Magicのアイコンロード
             CheckIconLoad();
 
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, LandScapeMenu);
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, PortraitMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, LandScapeMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, PortraitMenu);
 
             yield break;
 
@@ -246,8 +246,8 @@ namespace ZENVITEC.UI.LobbyMenu
 
             // 交換用に収集もMagic配置
             InternalContext.PlacementCollectionMagic(curPanel.createMagiccardStandbyPos.transform, curCollectionControl, magiccardList);
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, LandScapeMenu);
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, PortraitMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, LandScapeMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, PortraitMenu);
         }
 
         /// <summary>
@@ -387,8 +387,8 @@ namespace ZENVITEC.UI.LobbyMenu
             // 交換用に収集もMagic配置
             InternalContext.PlacementCollectionMagic(curPanel.createMagiccardStandbyPos.transform, curCollectionControl, magiccardList);
 
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, LandScapeMenu);
-            InternalContext.SetDeckUnitIcon(MagicIconSpriteDic, PortraitMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, LandScapeMenu);
+            InternalContext.SetDeckUnitIcon(UnitIconSpriteDic, PortraitMenu);
         }
 
         /// <summary>
@@ -649,7 +649,7 @@ namespace ZENVITEC.UI.LobbyMenu
 
                     addData.isDeck = false;
                     addData.magicInfo = DeckMagicCardInfoControl.CreateControl(parent);
-                    addData.magicInfo.FirstSetUnitData(magicList[i]);
+                    addData.magicInfo.FirstSetMagicData(magicList[i]);
 
                     registList.Add(addData);
                 }
@@ -833,13 +833,13 @@ namespace ZENVITEC.UI.LobbyMenu
                 }
 
                 // アイテムを入れ替える
-                Transform work = dstMagic.magicInfo.transform.parent;
+                Transform dstParent = dstMagic.magicInfo.transform.parent;
 
                 dstMagic.magicInfo.transform.SetParent(srcMagic.magicInfo.transform.parent);
                 dstMagic.magicInfo.transform.localPosition = Vector3.zero;
                 dstMagic.magicInfo.transform.localScale = Vector3.one;
 
-                srcMagic.magicInfo.transform.SetParent(work);
+                srcMagic.magicInfo.transform.SetParent(dstParent);
                 srcMagic.magicInfo.transform.localPosition = Vector3.zero;
                 srcMagic.magicInfo.transform.localScale = Vector3.one;
 
@@ -938,7 +938,7 @@ namespace ZENVITEC.UI.LobbyMenu
 
                 addData.isDeck = false;
                 addData.magicInfo = DeckMagicCardInfoControl.CreateControl(parent);
-                addData.magicInfo.FirstSetUnitData(magic);
+                addData.magicInfo.FirstSetMagicData(magic);
 
                 registList.Add(addData);
             }
@@ -1017,23 +1017,23 @@ namespace ZENVITEC.UI.LobbyMenu
             }
 
             /// <summary>
-            /// デッキのMagicアイコンをセットする
+            /// デッキのユニットアイコンをセットする
             /// </summary>
             /// <returns></returns>
             public static Coroutine SetDeckUnitIcon(Dictionary<string, Sprite> iconDic, MagicCardMenu menu)
             {
                 // The icons come from the active deck's unit list, read when the coroutine starts.
-                return ContextAbstract.StartCoroutine(SetDeckMagicIcon(iconDic, menu, LobbyDataContext.GetDeckData(LobbyDataContext.GetActiveDeckNumber()).UnitList));
+                return ContextAbstract.StartCoroutine(SetDeckUnitIconInternal(iconDic, menu, LobbyDataContext.GetDeckData(LobbyDataContext.GetActiveDeckNumber()).UnitList));
             }
 
             /// <summary>
-            /// デッキのMagicアイコンを設置するコルーチン化メソッド
+            /// デッキのユニットアイコンを設置するコルーチン化メソッド
             /// </summary>
             /// <param name="iconDic"></param>
             /// <param name="menu"></param>
             /// <param name="unitList"></param>
             /// <returns></returns>
-            private static System.Collections.IEnumerator SetDeckMagicIcon(Dictionary<string, Sprite> iconDic, MagicCardMenu menu, List<DeckSingleStruct> unitList)
+            private static System.Collections.IEnumerator SetDeckUnitIconInternal(Dictionary<string, Sprite> iconDic, MagicCardMenu menu, List<DeckSingleStruct> unitList)
             {
                 int icon_idx = 0;
                 Data.Unit unitData;

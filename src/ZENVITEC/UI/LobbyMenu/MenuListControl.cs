@@ -56,9 +56,7 @@ namespace ZENVITEC.UI.LobbyMenu
 
         public static MenuListControl Create(UnityEngine.Transform parent)
         {
-            var menu = SolnemexBehaviour.Util.InstantiateUI<MenuListControl>(Environment.Resource.MenuListControl, parent);
-
-            return menu;
+            return SolnemexBehaviour.Util.InstantiateUI<MenuListControl>(Environment.Resource.MenuListControl, parent);
         }
 
         private void Start()

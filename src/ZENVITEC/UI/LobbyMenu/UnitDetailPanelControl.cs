@@ -199,16 +199,16 @@ namespace ZENVITEC.UI.LobbyMenu
                     var skillData = masterDataManager.skill.Find(unitData._SkillStruct[i].SkillMasterNo, unitData._SkillStruct[i].Level);
                     if (IsHiddenSkill(skillData)) continue;
 
-                    SkillInfoMenuControl Landdata = SkillInfoMenuControl.CreateControl(control.LandScapeMenu.skillContentArea.contentRect);
-                    SkillInfoMenuControl Portdata = SkillInfoMenuControl.CreateControl(control.PortraitMenu.skillContentArea.contentRect);
+                    SkillInfoMenuControl landscapeSkillInfo = SkillInfoMenuControl.CreateControl(control.LandScapeMenu.skillContentArea.contentRect);
+                    SkillInfoMenuControl portraitSkillInfo = SkillInfoMenuControl.CreateControl(control.PortraitMenu.skillContentArea.contentRect);
 
                     // Landscape is waited for before portrait, so rows are filled in the same
                     // order in both layouts.
-                    yield return Landdata.SetSkillData(unitData, skillData, unitData._SkillStruct[i].SkillMasterNo);
-                    yield return Portdata.SetSkillData(unitData, skillData, unitData._SkillStruct[i].SkillMasterNo);
+                    yield return landscapeSkillInfo.SetSkillData(unitData, skillData, unitData._SkillStruct[i].SkillMasterNo);
+                    yield return portraitSkillInfo.SetSkillData(unitData, skillData, unitData._SkillStruct[i].SkillMasterNo);
 
-                    control.skillInfoListLandScape.Add(Landdata);
-                    control.skillInfoListPortrait.Add(Portdata);
+                    control.skillInfoListLandScape.Add(landscapeSkillInfo);
+                    control.skillInfoListPortrait.Add(portraitSkillInfo);
                 }
 
                 var unit = masterDataManager.unit.Find(unitData.UnitMasterNo);
@@ -222,14 +222,14 @@ namespace ZENVITEC.UI.LobbyMenu
                     var skillData = masterDataManager.skill.Find(unit.passive_skills[i], 1);
                     if (IsHiddenSkill(skillData)) continue;
 
-                    SkillInfoMenuControl Landdata = SkillInfoMenuControl.CreateControl(control.LandScapeMenu.skillContentArea.contentRect);
-                    SkillInfoMenuControl Portdata = SkillInfoMenuControl.CreateControl(control.PortraitMenu.skillContentArea.contentRect);
+                    SkillInfoMenuControl landscapeSkillInfo = SkillInfoMenuControl.CreateControl(control.LandScapeMenu.skillContentArea.contentRect);
+                    SkillInfoMenuControl portraitSkillInfo = SkillInfoMenuControl.CreateControl(control.PortraitMenu.skillContentArea.contentRect);
 
-                    yield return Landdata.SetSkillData(unitData, skillData, unit.passive_skills[i]);
-                    yield return Portdata.SetSkillData(unitData, skillData, unit.passive_skills[i]);
+                    yield return landscapeSkillInfo.SetSkillData(unitData, skillData, unit.passive_skills[i]);
+                    yield return portraitSkillInfo.SetSkillData(unitData, skillData, unit.passive_skills[i]);
 
-                    control.skillInfoListLandScape.Add(Landdata);
-                    control.skillInfoListPortrait.Add(Portdata);
+                    control.skillInfoListLandScape.Add(landscapeSkillInfo);
+                    control.skillInfoListPortrait.Add(portraitSkillInfo);
                 }
             }
 

@@ -59,12 +59,12 @@ namespace ZENVITEC.UI.LobbyMenu
 
 
 		// 共有アイコンスプライト
-		Dictionary<string, Sprite> _unitIconSpite = new Dictionary<string, Sprite>();
-		public Dictionary<string, Sprite> UnitIconSprite
+		Dictionary<string, Sprite> _magicIconSprite = new Dictionary<string, Sprite>();
+		public Dictionary<string, Sprite> MagicIconSprite
 		{
 			get
 			{
-				return _unitIconSpite;
+				return _magicIconSprite;
 			}
 		}
 
@@ -100,9 +100,7 @@ namespace ZENVITEC.UI.LobbyMenu
 		/// </summary>
 		public static UnitPanelControl Create(Transform parent)
 		{
-			UnitPanelControl result = Util.InstantiateUI(Environment.Resource.UnitMenuControl, parent).GetComponent<UnitPanelControl>();
-
-			return result;
+			return Util.InstantiateUI(Environment.Resource.UnitMenuControl, parent).GetComponent<UnitPanelControl>();
 		}
 
 		/// <summary>
@@ -170,8 +168,8 @@ namespace ZENVITEC.UI.LobbyMenu
 			
 			// Landscape icons finish loading before portrait ones start, so icons the portrait
 			// panel shares are taken from the cache.
-			yield return InternalContext.SetDeckMagicIcon(UnitIconSprite, LandScapeMenu);
-			yield return InternalContext.SetDeckMagicIcon(UnitIconSprite, PortraitMenu);
+			yield return InternalContext.SetDeckMagicIcon(MagicIconSprite, LandScapeMenu);
+			yield return InternalContext.SetDeckMagicIcon(MagicIconSprite, PortraitMenu);
         }
 
         /// <summary>
@@ -201,8 +199,8 @@ namespace ZENVITEC.UI.LobbyMenu
 			InternalContext.SetUnLockUnitData(unLockUnitControlLandScape);
 			InternalContext.SetUnLockUnitData(unLockUnitControlPortrait);
 
-			yield return InternalContext.SetDeckMagicIcon(UnitIconSprite, LandScapeMenu);
-			yield return InternalContext.SetDeckMagicIcon(UnitIconSprite, PortraitMenu);
+			yield return InternalContext.SetDeckMagicIcon(MagicIconSprite, LandScapeMenu);
+			yield return InternalContext.SetDeckMagicIcon(MagicIconSprite, PortraitMenu);
 			
 		}
 
@@ -342,8 +340,8 @@ namespace ZENVITEC.UI.LobbyMenu
 			InternalContext.PlacementCollectionUnit(curPanel.createUnitStandbyPos.transform, curCollectionControl, unitCardList);
 			
 			// This is not yielded. Both coroutines are started and run alongside each other.
-			InternalContext.SetDeckMagicIcon(UnitIconSprite, LandScapeMenu);
-			InternalContext.SetDeckMagicIcon(UnitIconSprite, PortraitMenu);
+			InternalContext.SetDeckMagicIcon(MagicIconSprite, LandScapeMenu);
+			InternalContext.SetDeckMagicIcon(MagicIconSprite, PortraitMenu);
 		}
 
 		/// <summary>
@@ -367,8 +365,8 @@ namespace ZENVITEC.UI.LobbyMenu
 			
 			InternalContext.PlacementCollectionUnit(curPanel.createUnitStandbyPos.transform, curCollectionControl, unitCardList);
 			
-			InternalContext.SetDeckMagicIcon(UnitIconSprite, LandScapeMenu);
-			InternalContext.SetDeckMagicIcon(UnitIconSprite, PortraitMenu);
+			InternalContext.SetDeckMagicIcon(MagicIconSprite, LandScapeMenu);
+			InternalContext.SetDeckMagicIcon(MagicIconSprite, PortraitMenu);
 		}
 
 		/// <summary>
@@ -825,14 +823,14 @@ namespace ZENVITEC.UI.LobbyMenu
 
 					// posNo counts filled positions only. A missing position is skipped without
 					// using up an index, and that card stays where it was.
-					Transform tmpPos = collectionControl.GetCollectionPos(posNo).transform;
+					Transform collectionPos = collectionControl.GetCollectionPos(posNo).transform;
 
-					if (tmpPos.IsNull())
+					if (collectionPos.IsNull())
 					{
 						continue;
                     }
 
-                    unitList[x].unitInfo.transform.SetParent(tmpPos);
+                    unitList[x].unitInfo.transform.SetParent(collectionPos);
 
                     posNo++;
 

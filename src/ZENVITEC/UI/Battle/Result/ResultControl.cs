@@ -79,7 +79,7 @@ namespace ZENVITEC.UI.Battle.Result
 
 			public static void Initialize(ResultControl control, ResultPanel instance)
 			{
-				var bresult = battleGameDataManager.packetBattleResult;
+				var battleResult = battleGameDataManager.packetBattleResult;
 				var myTeamType = unitControllerManager.myTeamType;
 
 				control.okButtonLocalize.onStringChanged += () => {
@@ -98,39 +98,39 @@ namespace ZENVITEC.UI.Battle.Result
 
 				// Team numbers below 1 mean a draw, so a loss needs a positive winner that is not
 				// my team.
-				instance.winObj.SetActive(bresult.WinTeamNo == myTeamType);
-				instance.loseObj.SetActive(bresult.WinTeamNo != myTeamType && bresult.WinTeamNo > 0);
-				instance.drawObj.SetActive(bresult.WinTeamNo < 1);
+				instance.winObj.SetActive(battleResult.WinTeamNo == myTeamType);
+				instance.loseObj.SetActive(battleResult.WinTeamNo != myTeamType && battleResult.WinTeamNo > 0);
+				instance.drawObj.SetActive(battleResult.WinTeamNo < 1);
 				// A zero factor is taken to mean the battle ended on time.
-				instance.timeupObj.SetActive(bresult.Factor == 0);
+				instance.timeupObj.SetActive(battleResult.Factor == 0);
 
 				instance.okButton.onClick.AddListener(battleGameDataManager.onResultCloseClick.Invoke);
 
 				// GameContent.
 				{
-					var handicapDictAttack = new Dictionary<int, int>();
-					var handicapDictDeath = new Dictionary<int, int>();
+					var killCountByUnit = new Dictionary<int, int>();
+					var deathCountByUnit = new Dictionary<int, int>();
 
 					// Counts kills per attacker and deaths per victim by unit number; units
 					// missing from the log get zero through TryGetValue.
-					foreach (var item in bresult.KillLog)
+					foreach (var item in battleResult.KillLog)
 					{
-						if (!handicapDictAttack.ContainsKey(item.AttackUnitNo))
+						if (!killCountByUnit.ContainsKey(item.AttackUnitNo))
 						{
-							handicapDictAttack.Add(item.AttackUnitNo, 0);
+							killCountByUnit.Add(item.AttackUnitNo, 0);
 						}
 
-						if (!handicapDictDeath.ContainsKey(item.DestroyUnitNo))
+						if (!deathCountByUnit.ContainsKey(item.DestroyUnitNo))
 						{
-							handicapDictDeath.Add(item.DestroyUnitNo, 0);
+							deathCountByUnit.Add(item.DestroyUnitNo, 0);
 						}
-						handicapDictAttack[item.AttackUnitNo]++;
-						handicapDictDeath[item.DestroyUnitNo]++;
+						killCountByUnit[item.AttackUnitNo]++;
+						deathCountByUnit[item.DestroyUnitNo]++;
 					}
 					{
 						List<UnitInfo> infoList = null;
 						UnitInfo currentInfo = null;
-						int unitInterator = 0;
+						int slotIndex = 0;
 						int previousTeamType = -1;
 						int unit_idx = -1;
 						{
@@ -148,31 +148,31 @@ namespace ZENVITEC.UI.Battle.Result
 									unit_idx++;
 									infoList =
 										item.teamType != myTeamType ? instance.rightUnitInfoList : instance.leftUnitInfoList;
-									unitInterator = 0;
+									slotIndex = 0;
 								}
 
 								attackScore = 0;
 								deathScore = 0;
 
-								handicapDictDeath.TryGetValue(item.unitNo, out deathScore);
+								deathCountByUnit.TryGetValue(item.unitNo, out deathScore);
 
-								handicapDictAttack.TryGetValue(item.unitNo, out attackScore);
+								killCountByUnit.TryGetValue(item.unitNo, out attackScore);
 
 								// Extra units beyond the layout's slots are skipped.
 								// previousTeamType is not updated here, so the next unit does not
 								// start a new group.
-								if ( infoList.IsNull() || infoList.Count <= unitInterator )
+								if ( infoList.IsNull() || infoList.Count <= slotIndex )
 								{
 									continue;
 								}
 
-								currentInfo = infoList[unitInterator];
+								currentInfo = infoList[slotIndex];
 								currentInfo.killCount.text	= attackScore.ToString();
 								currentInfo.deathCount.text = deathScore.ToString();
 								currentInfo.characterIcon.sprite = battleGameDataManager.GetUnitIconSprite(item.masterNo);
 								currentInfo.gameObject.SetActive(true);
 
-								unitInterator++;
+								slotIndex++;
 								previousTeamType = item.teamType;
 							}
 

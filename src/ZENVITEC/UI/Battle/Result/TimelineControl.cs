@@ -43,7 +43,7 @@ namespace ZENVITEC.UI.Battle.Result
 			/// </summary>
 			public static void Initialize(TimelineControl control, TimelinePanel instance)
 			{
-				var bresult = battleGameDataManager.packetBattleResult;
+				var battleResult = battleGameDataManager.packetBattleResult;
 				var myTeamType = unitControllerManager.myTeamType;
 
 				control.titleLocalize = systemManager.localizeManager.LocalizeString("タイムライン");
@@ -61,27 +61,27 @@ namespace ZENVITEC.UI.Battle.Result
 				instance.closeButton.onClick.AddListener(battleGameDataManager.onResultTimelineCloseClick.Invoke);
 
 				// GameContent.
-				int handicapLeftTeam = 0;
+				int leftTeamPoints = 0;
 				// Running totals: each cell shows the sum of points up to and including its own
 				// kill. For example, ally kills worth 1 and 2 show 1 then 3 on the left.
-				int handicapRightTeam = 0;
+				int rightTeamPoints = 0;
 
 				TimelineCell cell = null;
-				foreach (var ki in bresult.KillLog)
+				foreach (var kill in battleResult.KillLog)
 				{
-					var attackUnitData = battleGameDataManager.FindUnitData(ki.AttackUnitNo);
-					var destroyUnitData = battleGameDataManager.FindUnitData(ki.DestroyUnitNo);
+					var attackUnitData = battleGameDataManager.FindUnitData(kill.AttackUnitNo);
+					var destroyUnitData = battleGameDataManager.FindUnitData(kill.DestroyUnitNo);
 					// A kill counts as an ally kill when the attacker is on my team; everything
 					// else, including a kill by a unit on neither side, counts on the enemy side.
 					var isAllyKill = myTeamType == attackUnitData.unitInfo.TeamType;
 					if (isAllyKill)
 					{
-						handicapLeftTeam += ki.Point;
+						leftTeamPoints += kill.Point;
 						cell = ContextAbstract.Util.InstantiateUI<TimelineCell>(instance.allyKillCellMaster.gameObject, instance.contentArea);
 					}
 					else
 					{
-						handicapRightTeam += ki.Point;
+						rightTeamPoints += kill.Point;
 						cell = ContextAbstract.Util.InstantiateUI<TimelineCell>(instance.enemyKillCellMaster.gameObject, instance.contentArea);
 					}
 					var attackName = $"Kill {attackUnitData.unitMasterData.nickname}";
@@ -89,8 +89,8 @@ namespace ZENVITEC.UI.Battle.Result
 					var attackSkillName = $"なんとかスキル {UtilUI.GetLevelText(1)}";
 
 					cell.timeText.text = "00:00";
-					cell.leftPoints.text = handicapLeftTeam.ToString();
-					cell.rightPoints.text = handicapRightTeam.ToString();
+					cell.leftPoints.text = leftTeamPoints.ToString();
+					cell.rightPoints.text = rightTeamPoints.ToString();
 					// The attacker is always placed on its own team's side, so the arrow points
 					// from attacker to victim.
 					cell.leftName.text = isAllyKill ? attackName : destroyName;

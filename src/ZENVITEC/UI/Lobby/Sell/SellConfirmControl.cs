@@ -46,19 +46,19 @@ namespace ZENVITEC.UI.Lobby.Sell
 
       unitName.onStringChanged += () =>
       {
-        panel.titleText.text = (string)unitName;
+        panel.titleText.text = unitName;
       };
       descriptionText.onStringChanged += () =>
       {
-        panel.descriptionText.text = (string)descriptionText;
+        panel.descriptionText.text = descriptionText;
       };
       okText.onStringChanged += () =>
       {
-        panel.okayButtonText.text = (string)okText;
+        panel.okayButtonText.text = okText;
       };
       cancelText.onStringChanged += () =>
       {
-        panel.backButtonText.text = (string)cancelText;
+        panel.backButtonText.text = cancelText;
       };
 
       // Total shown is unit price times count. Example: price 50 and count 3 shows "150". This

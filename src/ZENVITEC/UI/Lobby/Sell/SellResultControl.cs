@@ -37,11 +37,11 @@ namespace ZENVITEC.UI.Lobby.Sell
 
       titleText.onStringChanged += () =>
       {
-        panel.titleText.text = (string)titleText;
+        panel.titleText.text = titleText;
       };
       okText.onStringChanged += () =>
       {
-        panel.okayButtonText.text = (string)okText;
+        panel.okayButtonText.text = okText;
       };
 
       // Recomputed from the same fields as the confirm dialog. It matches only if the sell count
