@@ -2,6 +2,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace GameServer
@@ -32,6 +33,7 @@ namespace GameServer
 		public string ResourceServerAddress { get { return "127.0.0.1:" + this.HttpPort + "/assets"; } }
 
 		Http http;
+		readonly ManualResetEventSlim portsKnown = new ManualResetEventSlim();
 		TcpListener lobbyListener;
 		TcpListener battleListener;
 		public LobbyServer Lobby { get; private set; }
@@ -49,6 +51,7 @@ namespace GameServer
 			host.http = Http.Start(host, options.HttpPort, options.HttpsPort);
 			host.HttpPort = host.http.HttpPort;
 			host.HttpsPort = host.http.HttpsPort;
+			host.portsKnown.Set();
 			host.Lobby = new LobbyServer(host);
 			host.Battle = new BattleServer(host);
 			host.Accept(host.lobbyListener, host.Lobby.Serve);
@@ -92,6 +95,8 @@ namespace GameServer
 		/// </summary>
 		public string WithPorts(string text)
 		{
+			// A request may come in before Start has read the ports of the web server it started.
+			this.portsKnown.Wait();
 			return text.Replace("127.0.0.1:8080", "127.0.0.1:" + this.HttpPort)
 				.Replace("127.0.0.1:8443", "127.0.0.1:" + this.HttpsPort)
 				.Replace("\"port\":31001", "\"port\":" + this.LobbyPort)
