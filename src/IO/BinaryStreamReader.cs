@@ -450,20 +450,19 @@ namespace IO
         // メソッド
         public virtual int Read(byte[] buffer, int offset, int size, int count = 1, bool ignoreByteOrder = false)
         {
-            // Bytes are swapped whenever isChangeByteOrder is true or ignoreByteOrder is false.
-            // ignoreByteOrder only has an effect when the reader was made with changeByteOrder
-            // false.
-            return Read(stream, buffer, offset, size, count, isChangeByteOrder || !ignoreByteOrder);
+            // Bytes are swapped only when the reader was made with changeByteOrder true and
+            // ignoreByteOrder is false.
+            return Read(stream, buffer, offset, size, count, isChangeByteOrder && !ignoreByteOrder);
         }
 
         public virtual T Read<T>(Func<byte[], T> converter, int size, bool ignoreByteOrder = false)
         {
-            return Read(converter, stream, size, isChangeByteOrder || !ignoreByteOrder);
+            return Read(converter, stream, size, isChangeByteOrder && !ignoreByteOrder);
         }
 
         public virtual T[] Read<T>(Func<byte[], T> converter, int size, int count, bool ignoreByteOrder = false)
         {
-            return Read(converter, stream, size, count, isChangeByteOrder || !ignoreByteOrder);
+            return Read(converter, stream, size, count, isChangeByteOrder && !ignoreByteOrder);
         }
 
         // メソッド（Stream→バイナリ）
@@ -598,8 +597,8 @@ namespace IO
             // Characters are decoded with this reader's encoding, 2 bytes per unit, after the
             // length prefix is read.
             var length = ReadInt16();
-            // The text bytes are kept in stream order and never swapped. The length prefix itself
-            // is always swapped.
+            // The text bytes are kept in stream order and never swapped. The length prefix follows
+            // the reader's byte order.
             return Read(buf => encoding.GetString(buf, 0, length), stream, length, false);
         }
 

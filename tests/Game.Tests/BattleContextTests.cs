@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,36 @@ namespace Game.Tests
 			SystemManager.instance.masterDataManager = GameFixture.Master(("skillChain", GameFixture.Pack((500, chain))), ("collisionGroup", GameFixture.Pack((600, group))),
 				("collision", GameFixture.Pack((700, collision))), ("magicCard", GameFixture.Pack((7, magic))), ("magicCardLevel", GameFixture.Pack((7, magicLevel))));
 			return GameFixture.BattleScene.Make();
+		}
+
+		// Skill 1: ground chain 501, and air chain 502 that waits for the landing; skill 2: chain 503.
+		[Fact]
+		public void SkillReservedInTheAirStartsItsGroundChainOnLandingAndTheSequencesNextSkillApproaches()
+		{
+			EngineLoop.Reset();
+			string Chain(int id, string fallWait) => "{'id':" + id + ",'skill_kind_type':1,'skill_derive_type':0,'derive_skill_id':0,'cost':0,'move_correct_type':0"
+				+ ",'camera_correct_type':0,'range':3,'pray_duration':0,'spown_duration':0,'recoil_duration':0,'reload_duration':1,'hit_groups':[],'skill_motions':[0]"
+				+ ",'is_ignore_collision':false,'is_fall_wait':" + fallWait + ",'script':'','ideal_range_min':0,'ideal_range_max':3,'skill_feature_type':0}";
+			string Skill(int id, int chain, int jumpChain) => "{'id':" + id + ",'skill_name':'','icon':'','level':1,'player_exp':0,'skill_detail':'','param_desc_script':''"
+				+ ",'use_type':1,'need_exp':0,'need_gold':0,'need_unit_level':1,'script':'','mod_script':'','skill_chains':[{'charge_time':0,'skill_id':" + chain
+				+ ",'jump_skill_id':" + jumpChain + "}]}";
+			SystemManager.instance.masterDataManager = GameFixture.Master(("skill", GameFixture.Pack((1, Skill(1, 501, 502)), (2, Skill(2, 503, 503)))),
+				("skillChain", GameFixture.Pack((501, Chain(501, "false")), (502, Chain(502, "true")), (503, Chain(503, "false")))), ("skillMotion", "[]"));
+			var skills = new SkillController(new[] { 1, 2 }, new List<CharacterSkillLevelStruct>());
+			Assert.Equal(SkillController.SkillState.Forbid, skills.CheckStartReserveSkill(true, 10, 1f, 1f));
+
+			skills.skillInstances[0].StartChargeTimer();
+			Assert.True(skills.ReserveSkill(0, false));
+			Assert.Equal(SkillController.SkillState.Forbid, skills.CheckStartReserveSkill(false, 10, 1f, 1f));
+			Assert.Equal(SkillController.SkillState.Cast, skills.CheckStartReserveSkill(true, 10, 1f, 1f));
+			Assert.Equal(501, skills.currentSkillChain.id);
+
+			// Chained while the first stiffens: not the sequence's first skill, so it goes through Approach.
+			skills.state = SkillController.SkillState.Rigid;
+			skills.skillInstances[1].StartChargeTimer();
+			Assert.True(skills.ReserveSkill(1, true));
+			Assert.Equal(SkillController.SkillState.Approach, skills.CheckStartReserveSkill(true, 10, 1f, 1f));
+			Assert.Equal(503, skills.currentSkillChain.id);
 		}
 
 		[Fact]

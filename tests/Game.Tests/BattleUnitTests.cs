@@ -104,10 +104,18 @@ namespace Game.Tests
 			UnitContext.TakeDamage(new PacketDamage { TargetUnitNo = 3, AttackUnitNo = 1, Damage = 30, LostHp = 70 });
 			Assert.Equal(70, enemy.hp);
 			Assert.Equal(UnitGameData.UnitState.KnockBack, enemy.state);
+			// A hit's shake moves the model's hips each frame, and is taken off again after a kill between frames.
+			units.isMovable = true;
+			var hips = enemy.hipsTransform.localPosition;
+			enemy.SetShake(1f, 0.2f, 0.1f, 0.2f, 0.1f);
+			RunUnits(2);
+			Assert.NotEqual(hips, enemy.hipsTransform.localPosition);
 
 			UnitContext.TakeDamage(new PacketDamage { TargetUnitNo = 3, AttackUnitNo = 1, Damage = 70, LostHp = 0 });
 			Assert.Equal(0, enemy.hp);
 			Assert.Equal(UnitGameData.UnitState.Dead, enemy.state);
+			RunUnits(1);
+			Assert.Equal(hips, enemy.hipsTransform.localPosition);
 			// A dead unit takes no more hits.
 			UnitContext.TakeDamage(new PacketDamage { TargetUnitNo = 3, AttackUnitNo = 1, Damage = 10, LostHp = 40 });
 			Assert.Equal(0, enemy.hp);

@@ -98,6 +98,15 @@ namespace Game.Tests
 			Assert.Equal(2, packet.AccountList[1].TeamType);
 		}
 
+		[Fact]
+		public void ReaderSwapsTheByteOrderOnlyWhenMadeTo()
+		{
+			byte[] bytes = { 1, 2, 3, 4 };
+
+			Assert.Equal(0x01020304, new BinaryStreamReader(bytes).ReadInt32());
+			Assert.Equal(0x04030201, new BinaryStreamReader(bytes, Encoding.UTF8, false).ReadInt32());
+		}
+
 		// A BATTLE_MAGIC_USE reply (TeamType, MasterNo) framed by ConnectionManager.CreateSendBytes: six u16 header fields, the
 		// body, encryption, then the size.
 		static byte[] Frame(CryptInfo info, int teamType, int masterNo)

@@ -77,6 +77,33 @@ namespace Game.Tests
 			Assert.True(finished);
 			Assert.Equal(Vector2.zero, inPanel.anchoredPosition);
 			Assert.Equal(new Vector2(-800f, 0f), outPanel.anchoredPosition);
+
+			// Pushed back up, both move up: the shown panel leaves through the top, the other comes in from below.
+			AnimationManager.instance.PushAnimation(inPanel, outPanel, AnimationDirection.Top);
+			EngineLoop.RunFrame(0.05f);
+			EngineLoop.RunFrame(0.05f);
+			Assert.Equal(new Vector2(0f, -300f), outPanel.anchoredPosition);
+			Assert.Equal(new Vector2(0f, 300f), inPanel.anchoredPosition);
+		}
+
+		[Fact]
+		public void OffsetTweenAddsItsOffsetsToThePositionItFindsAtAwake()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("offset");
+			go.SetActive(false);
+			var rect = go.AddComponent<RectTransform>();
+			rect.anchoredPosition = new Vector2(100f, 0f);
+			var tween = go.AddComponent<Solnemex.Tween.RectTransform.OffsetVector2>();
+			tween.targetComponent = rect;
+			tween.startValue = new Vector2(10f, 0f);
+			tween.endValue = new Vector2(30f, 0f);
+			tween.duration = 1f;
+
+			go.SetActive(true);
+			Assert.Equal(new Vector2(110f, 0f), rect.anchoredPosition);
+			EngineLoop.RunFrame(0.5f);
+			Assert.Equal(new Vector2(120f, 0f), rect.anchoredPosition);
 		}
 
 		[Fact]

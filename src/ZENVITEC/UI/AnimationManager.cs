@@ -427,9 +427,9 @@ namespace ZENVITEC.UI
 
 			// 初期位置を計算する
 			var tween = Util.AddComponent<Vector2Tween>(slideRectTransform);
-			// With a parent 600 high the panel moves from y=600 to 0. Positive y is up in UI
-			// space, so the panel enters from above.
-			tween.startValue = new Vector2(0f, rectTransform.rect.height);
+			// With a parent 600 high the panel moves from y=-600 to 0. Positive y is up in UI
+			// space, so the panel enters from below, moving up like the top slide-out.
+			tween.startValue = new Vector2(0f, -rectTransform.rect.height);
 			tween.endValue = new Vector2(0f, 0f);
 			tween.duration = Constant.pushAnimationDuration;
 			tween.onTweenUpdate.AddListener(value =>
@@ -454,8 +454,8 @@ namespace ZENVITEC.UI
 
 			// 初期位置を計算する
 			var tween = Util.AddComponent<Vector2Tween>(slideRectTransform);
-			// With a parent 600 high the panel moves from y=-600 to 0, entering from below.
-			tween.startValue = new Vector2(0f, -rectTransform.rect.height);
+			// With a parent 600 high the panel moves from y=600 to 0, entering from above.
+			tween.startValue = new Vector2(0f, rectTransform.rect.height);
 			tween.endValue = new Vector2(0f, 0f);
 			tween.duration = Constant.pushAnimationDuration;
 			tween.onTweenUpdate.AddListener(value =>

@@ -295,13 +295,17 @@ namespace ZENVITEC.Unit
             // Forbid is the result of every early return, meaning no skill was started.
             SkillState result = SkillState.Forbid;
 
+            // Nothing reserved: nothing to start.
+            if (reserveSkill.IsNull())
+                return result;
+
             Data.SkillChain skillData = null;
             // An after-landing reservation waits while airborne and keeps the reservation, so a
             // later call can start it on landing. It always uses the grounded chain.
             if (!reserveSkill.IsNull() && reserveSkill.type == SkillInvokeInfo.InvokeType.AfterLand)
             {
                 if (isGrounded)
-                    skillData = skillInstances[this.reserveSkill.index].GetChain(this.reserveSkill.chargeLv, false);
+                    skillData = skillInstances[this.reserveSkill.index].GetChain(this.reserveSkill.chargeLv, true);
                 else
                     return result;
             }
@@ -330,7 +334,7 @@ namespace ZENVITEC.Unit
             {
                 result = SkillState.Approach;
             }
-            else if (this.skillChainLog.Count > 1)
+            else if (this.skillChainLog.Count > 0)
             {
                 this.targetPos = null;
                 result = SkillState.Approach;

@@ -52,9 +52,8 @@ namespace ZENVITEC.Unit
         /// </summary>
 		public virtual void StopShake() {
 			this.shake.isShaking = false;
-			// Clearing the flag stops later restores, so a pending offset from this frame is not
-			// reverted.
-			this.enableFrameEnd = this.shake.isShaking;
+			// The restore flag stays as it is, so the next RevertShake still takes off an offset
+			// applied this frame; UpdateShake then clears it.
         }
     }
 }

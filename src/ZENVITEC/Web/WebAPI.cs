@@ -18,11 +18,7 @@ namespace ZENVITEC.Web {
         const string checkOpenBrowserUri = "ignition/openbrowser/";
         const string checkDisplayTitleUri = "ignition/displaytitle/";
         const string registerReviewUserUri = "ignition/registerreviewuser/";
-        /// <summary>
-        /// Shares its path with registerReviewUserUri, so CheckTermsDisplay posts to the same
-        /// endpoint as RegisterReviewUser.
-        /// </summary>
-        const string checkTermsDisplayUri = "ignition/registerreviewuser/";
+        const string checkTermsDisplayUri = "terms/display/";
         const string agreementTermsUri = "terms/agreement/";
         const string showLoginUri = "shop/login/";
 

@@ -8,13 +8,13 @@ namespace Solnemex.Tween.RectTransform
     {
         protected override void Awake()
         {
-            base.Awake();
-
-            // Stored values become offsets added to the position at Awake; this runs after
-            // base.Awake has already applied the raw value. Example: position (100, 0) with start
-            // (10, 0) gives (110, 0).
+            // Stored values become offsets added to the position at Awake; this runs before
+            // base.Awake applies the start point. Example: position (100, 0) with start (10, 0)
+            // gives (110, 0).
             startValue = this.RectTransform().anchoredPosition + startValue;
             endValue = this.RectTransform().anchoredPosition + endValue;
+
+            base.Awake();
         }
 
         protected override Vector2 CalculateCurrentValue(Vector2 start, Vector2 end, float factor)
