@@ -302,7 +302,7 @@ namespace ZENVITEC.Unit
             Data.SkillChain skillData = null;
             // An after-landing reservation waits while airborne and keeps the reservation, so a
             // later call can start it on landing. It always uses the grounded chain.
-            if (!reserveSkill.IsNull() && reserveSkill.type == SkillInvokeInfo.InvokeType.AfterLand)
+            if (reserveSkill.type == SkillInvokeInfo.InvokeType.AfterLand)
             {
                 if (isGrounded)
                     skillData = skillInstances[this.reserveSkill.index].GetChain(this.reserveSkill.chargeLv, true);
